@@ -1,5 +1,4 @@
 using DrawingManagementCommon.Const;
-using DrawingManagementCommon.Util;
 using DrawingManagementParking.Const;
 
 namespace DrawingManagementParking.Data
