@@ -1,0 +1,99 @@
+// 図面管理サーバー（WebAPI）の代替: HTTP on 127.0.0.1, POST /{context}/api/{API名} with a JSON body, JSON answers.
+using System;
+using System.IO;
+using System.Net;
+using System.Text;
+using System.Threading.Tasks;
+using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
+
+namespace DmsWebApi {
+  /// <summary>HTTP の受付。要求は1件ずつ順に処理する（データは1つのストア）。</summary>
+  public sealed class Server {
+    private readonly HttpListener listener = new HttpListener();
+    private readonly ApiRouter router;
+    private readonly string apiPath;
+    private readonly object gate = new object();
+
+    public Server(int port, string context, ApiRouter router) {
+      this.router = router;
+      apiPath = "/" + context + "/api/";
+      listener.Prefixes.Add("http://127.0.0.1:" + port + "/" + context + "/");
+    }
+
+    public void Start() => listener.Start();
+
+    public void Stop() {
+      listener.Stop();
+      listener.Close();
+    }
+
+    /// <summary>止められるまで要求を受け付ける</summary>
+    public async Task RunAsync() {
+      while (listener.IsListening) {
+        HttpListenerContext ctx;
+        try {
+          ctx = await listener.GetContextAsync();
+        } catch (Exception) when (!listener.IsListening) {
+          break;
+        } catch (HttpListenerException) {
+          break;
+        } catch (ObjectDisposedException) {
+          break;
+        }
+        _ = Task.Run(() => Handle(ctx));
+      }
+    }
+
+    private void Handle(HttpListenerContext ctx) {
+      try {
+        string path = ctx.Request.Url.AbsolutePath;
+        if (ctx.Request.HttpMethod != "POST" || !path.StartsWith(apiPath, StringComparison.Ordinal)) {
+          WriteText(ctx.Response, 404, "not found: " + ctx.Request.HttpMethod + " " + path);
+          return;
+        }
+        string api = Uri.UnescapeDataString(path.Substring(apiPath.Length).Trim('/'));
+        string body;
+        using (var reader = new StreamReader(ctx.Request.InputStream, Encoding.UTF8)) {
+          body = reader.ReadToEnd();
+        }
+        JObject json;
+        try {
+          json = string.IsNullOrWhiteSpace(body) ? new JObject() : JObject.Parse(body);
+        } catch (JsonException ex) {
+          WriteText(ctx.Response, 400, "bad JSON: " + ex.Message);
+          return;
+        }
+        var req = ApiRequest.FromJson(api, json);
+        ApiResponse res;
+        lock (gate) {
+          res = router.Dispatch(req);
+        }
+        Console.WriteLine("{0:HH:mm:ss} {1} {2} {3} -> {4}", DateTime.Now, api, req.ProcId, req.UserId,
+          res.MessageId == "" ? "OK" : res.MessageId);
+        WriteJson(ctx.Response, res.ToJson());
+      } catch (Exception ex) {
+        Console.Error.WriteLine(ex);
+        try { WriteText(ctx.Response, 500, ex.Message); } catch (Exception) { }
+      }
+    }
+
+    private static void WriteJson(HttpListenerResponse response, JObject json) {
+      byte[] bytes = new UTF8Encoding(false).GetBytes(json.ToString(Formatting.None));
+      response.StatusCode = 200;
+      response.ContentType = "application/json; charset=utf-8";
+      response.ContentLength64 = bytes.Length;
+      response.OutputStream.Write(bytes, 0, bytes.Length);
+      response.Close();
+    }
+
+    private static void WriteText(HttpListenerResponse response, int status, string text) {
+      byte[] bytes = new UTF8Encoding(false).GetBytes(text);
+      response.StatusCode = status;
+      response.ContentType = "text/plain; charset=utf-8";
+      response.ContentLength64 = bytes.Length;
+      response.OutputStream.Write(bytes, 0, bytes.Length);
+      response.Close();
+    }
+  }
+}
