@@ -18,7 +18,7 @@ namespace DmsWebApi.Apis {
     public const string PasswordRuleViolation = "EP0025";
     /// <summary>ユーザーが見つかりません: {0}</summary>
     public const string UserNotFound = "EP0028";
-    /// <summary>処理が完了しました。</summary>
+    /// <summary>{0}が完了しました。（引数は要求の ProcName）</summary>
     public const string Done = "I0001";
 
     /// <summary>User 表で返す列（パスワードは返さない。PASSWD 列は常に空）</summary>
@@ -105,7 +105,7 @@ namespace DmsWebApi.Apis {
         store.RemoveRows(Users.LoginTicketTable, r => DataStore.Get(r, "USERID") == userId);
       }
       store.Save();
-      return ApiResponse.Message(Done);
+      return ApiResponse.Message(Done, req.ProcName != "" ? req.ProcName : "ユーザー情報の登録");
     }
 
     /// <summary>
