@@ -40,7 +40,7 @@ namespace DmsWebApi {
     }
 
     private static JObject ReadJson(string path) {
-      using (var reader = new JsonTextReader(new StreamReader(path, Encoding.UTF8))) {
+      using (var reader = new JsonTextReader(new StreamReader(path, Encoding.UTF8)) { DateParseHandling = DateParseHandling.None }) {
         return JObject.Load(reader, new JsonLoadSettings { CommentHandling = CommentHandling.Ignore });
       }
     }

@@ -59,7 +59,9 @@ namespace DmsWebApi {
         }
         JObject json;
         try {
-          json = string.IsNullOrWhiteSpace(body) ? new JObject() : JObject.Parse(body);
+          // ファイルのアップロード（multipart/form-data）を受ける API はまだ無い: API 名だけで振り分ける（E0999）
+          bool multipart = (ctx.Request.ContentType ?? "").StartsWith("multipart/form-data", StringComparison.OrdinalIgnoreCase);
+          json = multipart || string.IsNullOrWhiteSpace(body) ? new JObject() : ParseJson(body);
         } catch (JsonException ex) {
           WriteText(ctx.Response, 400, "bad JSON: " + ex.Message);
           return;
@@ -75,6 +77,13 @@ namespace DmsWebApi {
       } catch (Exception ex) {
         Console.Error.WriteLine(ex);
         try { WriteText(ctx.Response, 500, ex.Message); } catch (Exception) { }
+      }
+    }
+
+    /// <summary>JSON を読む（日付らしい文字列も文字列のまま）</summary>
+    private static JObject ParseJson(string text) {
+      using (var reader = new JsonTextReader(new StringReader(text)) { DateParseHandling = DateParseHandling.None }) {
+        return JObject.Load(reader);
       }
     }
 
