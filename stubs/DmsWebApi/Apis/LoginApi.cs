@@ -15,9 +15,9 @@ namespace DmsWebApi.Apis {
   /// </summary>
   public sealed class LoginApi : IApiFamily {
     /// <summary>ユーザーIDまたはパスワードが違います。</summary>
-    public const string WrongUserOrPassword = "E0002";
+    public const string WrongUserOrPassword = "EP0002";
     /// <summary>認証キーが正しくありません。</summary>
-    public const string WrongAuthKey = "E0003";
+    public const string WrongAuthKey = "EP0003";
     /// <summary>アカウントがロックされています。</summary>
     public const string AccountLocked = "EP0027";
     /// <summary>二段階認証: 認証キーをメールで送信しました。</summary>
