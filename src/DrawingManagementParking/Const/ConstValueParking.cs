@@ -1,6 +1,6 @@
 namespace DrawingManagementParking.Const
 {
-    public class ConstValueParking
+    public partial class ConstValueParking
     {
         public class ParamRef
         {
