@@ -52,7 +52,15 @@ namespace Stec.Common.Utility
                 {
                     return Convert.ToInt32(value, CultureInfo.InvariantCulture);
                 }
-                catch (Exception ex) when (ex is FormatException || ex is InvalidCastException || ex is OverflowException)
+                catch (FormatException)
+                {
+                    return defaultValue;
+                }
+                catch (InvalidCastException)
+                {
+                    return defaultValue;
+                }
+                catch (OverflowException)
                 {
                     return defaultValue;
                 }
