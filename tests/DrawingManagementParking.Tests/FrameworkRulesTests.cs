@@ -1,0 +1,71 @@
+using System;
+using DrawingManagementCommon.Zokusei;
+using NUnit.Framework;
+using Stec.Common.Utility;
+
+namespace DrawingManagementParking.Tests
+{
+    /// <summary>The framework's conversion and check rules the screens rest on (J9-J12 input checks, J3/J6 columns).</summary>
+    [TestFixture]
+    public class FrameworkRulesTests
+    {
+        [Test]
+        public void ConvertUtility_ConvertsScreenAndJsonValues()
+        {
+            Assert.That(ConvertUtility.ToInt(true, 0), Is.EqualTo(1));
+            Assert.That(ConvertUtility.ToInt(false, 9), Is.EqualTo(0));
+            Assert.That(ConvertUtility.ToInt(" 12 ", 0), Is.EqualTo(12));
+            Assert.That(ConvertUtility.ToInt("abc", 7), Is.EqualTo(7));
+            Assert.That(ConvertUtility.ToInt(DBNull.Value, 3), Is.EqualTo(3));
+
+            Assert.That(ConvertUtility.ToBoolean("1"), Is.True);
+            Assert.That(ConvertUtility.ToBoolean("True"), Is.True);
+            Assert.That(ConvertUtility.ToBoolean("0"), Is.False);
+            Assert.That(ConvertUtility.ToBoolean(""), Is.False);
+            Assert.That(ConvertUtility.ToBoolean(null), Is.False);
+
+            Assert.That(ConvertUtility.ToString(null, "-"), Is.EqualTo("-"));
+            Assert.That(ConvertUtility.ToString(DBNull.Value), Is.EqualTo(""));
+            Assert.That(ConvertUtility.ToString(5), Is.EqualTo("5"));
+        }
+
+        [Test]
+        public void NumberUtility_IsIntParse_AcceptsOnlyHalfWidthIntegers()
+        {
+            Assert.That(NumberUtility.IsIntParse("123"), Is.True);
+            Assert.That(NumberUtility.IsIntParse("-5"), Is.True);
+            Assert.That(NumberUtility.IsIntParse("1.5"), Is.False);
+            Assert.That(NumberUtility.IsIntParse("１２"), Is.False);
+            Assert.That(NumberUtility.IsIntParse("99999999999"), Is.False);
+            Assert.That(NumberUtility.IsIntParse(""), Is.False);
+        }
+
+        [Test]
+        public void StringUtility_ChecksHalfWidthCharacters()
+        {
+            Assert.That(StringUtility.IsHalfAlphaNumber("AB12z"), Is.True);
+            Assert.That(StringUtility.IsHalfAlphaNumber(""), Is.False);
+            Assert.That(StringUtility.IsHalfAlphaNumber("ＡＢ１"), Is.False);
+            Assert.That(StringUtility.IsHalfAlphaNumber("A-1"), Is.False);
+
+            // the half-width check the instruction-sheet screens use (alphanumerics, symbols, half-width kana, space)
+            const string halfWidth = "^[!-~ｦ-ﾟ ]*$";
+            Assert.That(StringUtility.IsMatch("ｱｲｳ A-1", halfWidth), Is.True);
+            Assert.That(StringUtility.IsMatch("アイウ", halfWidth), Is.False);
+            Assert.That(StringUtility.IsMatch(null, halfWidth), Is.True);
+        }
+
+        [Test]
+        public void ZokuseiKomoku_BindNameAndTypeFollowTheServerCodes()
+        {
+            var grouped = new ZokuseiKomoku { ZOKUSEI_GROUP_ID = "G01", ZOKUSEI_KOMOKU_ID = "K05", INPUT_TYPE = "4" };
+            var plain = new ZokuseiKomoku { ZOKUSEI_KOMOKU_ID = "STATUS_NAME", INPUT_TYPE = "" };
+
+            Assert.That(grouped.BindColumnName(), Is.EqualTo("G01_K05"));
+            Assert.That(plain.BindColumnName(), Is.EqualTo("STATUS_NAME"));
+            Assert.That(grouped.getType(), Is.EqualTo(DmsZokuseiType.CHECKBOX).And.EqualTo(DmsZokuseiType.Checkbox));
+            Assert.That(plain.getType(), Is.EqualTo(DmsZokuseiType.STRING));
+            Assert.That(new ZokuseiKomoku { INPUT_TYPE = "2" }.getType(), Is.EqualTo(DmsZokuseiType.DateRadio));
+        }
+    }
+}
