@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.IO;
 using DrawingManagementParking.Converter;
+using NPOI.XSSF.UserModel;
 using NUnit.Framework;
 using PdfSharp.Drawing;
 using PdfSharp.Pdf;
@@ -62,6 +63,40 @@ namespace DrawingManagementParking.Tests
             bool ok = combine.Combine(new List<string> { a, Path.Combine(dir, "missing.pdf") }, Path.Combine(dir, "out.pdf"));
             Assert.That(ok, Is.False);
             Assert.That(combine.Message, Does.StartWith("PDF結合："));
+        }
+
+        [Test]
+        public void ExcelToPdf_GivesAtLeastOnePagePerSheet()
+        {
+            var book = new XSSFWorkbook();
+            foreach (string name in new[] { "表紙", "明細" })
+            {
+                var sheet = book.CreateSheet(name);
+                for (int r = 0; r < 3; r++)
+                {
+                    var row = sheet.CreateRow(r);
+                    row.CreateCell(0).SetCellValue(name + r);
+                    row.CreateCell(1).SetCellValue(r * 10);
+                }
+            }
+            string src = Path.Combine(dir, "book.xlsx");
+            using (var stream = File.Create(src)) book.Write(stream);
+            string dst = Path.Combine(dir, "pdf", "book.pdf");
+
+            var excelToPdf = new ExcelToPdf();
+            Assert.That(excelToPdf.ConvertPdf(src, dst), Is.True, excelToPdf.Message);
+
+            PdfDocument result = PdfReader.Open(dst, PdfDocumentOpenMode.Import);
+            Assert.That(result.PageCount, Is.GreaterThanOrEqualTo(2));
+        }
+
+        [Test]
+        public void ExcelToPdf_MissingSourceGivesFalseWithMessage()
+        {
+            var excelToPdf = new ExcelToPdf();
+            bool ok = excelToPdf.ConvertPdf(Path.Combine(dir, "missing.xlsx"), Path.Combine(dir, "out.pdf"));
+            Assert.That(ok, Is.False);
+            Assert.That(excelToPdf.Message, Does.StartWith("Excel=>PDF変換でErrorが発生しました。"));
         }
     }
 }

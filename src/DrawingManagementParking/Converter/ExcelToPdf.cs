@@ -115,7 +115,7 @@ namespace DrawingManagementParking.Converter
 
         private object ReleaseComObject(object obj)
         {
-            if (obj != null)
+            if (obj != null && Marshal.IsComObject(obj))
             {
                 Marshal.ReleaseComObject(obj);
             }
