@@ -29,7 +29,6 @@ using Stec.FormControl.Spread;
 using DrawingManagement.Window.Popup;
 using ExcelDataReader;
 using DrawingManagementParking.Const;
-using AxAcroPDFLib;
 using DrawingManagementParking.Trans;
 using DrawingManagementParking.Data;
 using DrawingManagementParking.Common;

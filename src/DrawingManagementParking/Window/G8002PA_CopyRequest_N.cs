@@ -16,8 +16,6 @@ using DrawingManagementParking.Common;
 using DrawingManagementParking.Const;
 using DrawingManagementParking.DataAccess;
 using DrawingManagementParking.Data;
-using NAZCA5EDM.ExternalControl.BaseForm;
-using NAZCA5EDM.ExternalFunction;
 
 
 namespace DrawingManagementParking.Window

@@ -18,7 +18,6 @@ using DrawingManagementCommon.Const;
 using DrawingManagementCommon.Trans;
 using DrawingManagementCommon.Common;
 using DrawingManagementCommon.Option;
-using InitDB;
 using System.Net;
 using System.Net.Http;
 using System.IO;

@@ -1,4 +1,3 @@
-using AxAcroPDFLib;
 using DrawingManagementCommon;
 using DrawingManagementCommon.Const;
 using DrawingManagementCommon.Dao;

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Data;
 using System.Drawing;
 using System.Windows.Forms;
-using GrapeCity.Win.Spread;
 using DrawingManagement.Common;
 using DrawingManagement.CustomControl;
 using DrawingManagement.Properties;

@@ -2,7 +2,6 @@ using System.Data.Odbc;
 using System.Drawing.Text;
 using System.Windows.Forms;
 
-using AxAcroPDFLib;
 
 using DrawingManagementCommon;
 using DrawingManagementCommon.Define;
@@ -13,7 +12,6 @@ using DrawingManagementParking.Common;
 using DrawingManagementParking.Define;
 using FarPoint.Win.Spread;
 using FarPoint.Win.Spread.CellType;
-using NAZCA5EDM;
 using PdfSharp.Pdf;
 using PdfSharp.Pdf.IO;
 using Stec.Common;

@@ -11,7 +11,6 @@ using DrawingManagementParking.Data;
 using FarPoint.Win.Spread;
 using FarPoint.Win.Spread.CellType;
 using FarPoint.Win.Spread.Model;
-using NAZCA5EDM;
 using System;
 using System.Collections.Generic;
 using System.Data;

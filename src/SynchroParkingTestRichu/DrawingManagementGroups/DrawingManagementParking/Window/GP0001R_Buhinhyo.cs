@@ -22,7 +22,6 @@ using FarPoint.Win.Spread.CellType;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using Stec.FormControl.Spread;
-using static NAZCA5EDM.EDM.Functions.ExecuteCommand;
 
 namespace DrawingManagementParking.Window
 {
