@@ -1,0 +1,1277 @@
+// FarPoint Spread の代替（スタンドイン）: FpSpread（シートを表示し、選択・編集させるコントロール）。
+// 表示と入力は中の DataGridView が受け持ち、値と書式はシート（SheetView）が持つ。
+// Stands in for FarPoint Spread for Windows Forms: the FpSpread control.
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Drawing;
+using System.Linq;
+using System.Text;
+using System.Text.RegularExpressions;
+using System.Windows.Forms;
+using FarPoint.Win.Spread.CellType;
+using FarPoint.Win.Spread.Model;
+
+namespace FarPoint.Win.Spread
+{
+    /// <summary>シートの一覧。</summary>
+    public class SheetViewCollection : IEnumerable<SheetView>
+    {
+        private readonly FpSpread owner;
+        private readonly List<SheetView> list = new List<SheetView>();
+
+        internal SheetViewCollection(FpSpread owner)
+        {
+            this.owner = owner;
+        }
+
+        public int Count => list.Count;
+
+        public SheetView this[int index] => list[index];
+
+        public void Add(SheetView sheet)
+        {
+            sheet.FpSpread = owner;
+            list.Add(sheet);
+            owner.OnSheetsChanged();
+        }
+
+        public void AddRange(SheetView[] sheets)
+        {
+            foreach (SheetView s in sheets)
+            {
+                s.FpSpread = owner;
+                list.Add(s);
+            }
+            owner.OnSheetsChanged();
+        }
+
+        public void Remove(SheetView sheet)
+        {
+            if (list.Remove(sheet))
+            {
+                sheet.FpSpread = null;
+                owner.OnSheetsChanged();
+            }
+        }
+
+        internal int IndexOf(SheetView sheet) => list.IndexOf(sheet);
+
+        public IEnumerator<SheetView> GetEnumerator() => list.GetEnumerator();
+
+        System.Collections.IEnumerator System.Collections.IEnumerable.GetEnumerator() => list.GetEnumerator();
+    }
+
+    /// <summary>スプレッド。アクティブシートを表示し、セルの選択と編集、イベントの発生を受け持つ。</summary>
+    public class FpSpread : Control
+    {
+        private readonly SpreadGrid grid;
+        private readonly ToolStrip tabStrip;
+        private readonly SpreadView rootView;
+        private readonly Dictionary<(InputMapMode, OperationMode), InputMap> inputMaps = new Dictionary<(InputMapMode, OperationMode), InputMap>();
+        private int activeSheetIndex;
+        private bool updating;
+        private bool refreshPosted;
+        private bool viewStale = true;
+        private int dragFromRow = -1;
+
+        public FpSpread()
+        {
+            rootView = new SpreadView(this);
+            Sheets = new SheetViewCollection(this);
+            grid = new SpreadGrid(this) { Dock = DockStyle.Fill };
+            tabStrip = new ToolStrip { Dock = DockStyle.Bottom, GripStyle = ToolStripGripStyle.Hidden, Visible = false };
+            Controls.Add(grid);
+            Controls.Add(tabStrip);
+            HookGrid();
+        }
+
+        #region シート
+
+        public SheetViewCollection Sheets { get; }
+
+        public int ActiveSheetIndex
+        {
+            get => Sheets.Count == 0 ? -1 : Math.Min(activeSheetIndex, Sheets.Count - 1);
+            set
+            {
+                if (value < 0 || value >= Sheets.Count || value == activeSheetIndex)
+                {
+                    activeSheetIndex = Math.Max(0, value);
+                    return;
+                }
+                activeSheetIndex = value;
+                MarkStale();
+                ActiveSheetChanged?.Invoke(this, EventArgs.Empty);
+            }
+        }
+
+        public SheetView ActiveSheet
+        {
+            get => ActiveSheetIndex < 0 ? null : Sheets[ActiveSheetIndex];
+            set => ActiveSheetIndex = Sheets.IndexOf(value);
+        }
+
+        /// <summary>アクティブシートのデータソース。</summary>
+        public object DataSource
+        {
+            get => ActiveSheet?.DataSource;
+            set
+            {
+                if (ActiveSheet == null)
+                {
+                    Sheets.Add(new SheetView());
+                }
+                ActiveSheet.DataSource = value;
+            }
+        }
+
+        /// <summary>スプレッド全体のビュー（イベント引数に渡すもの）。</summary>
+        public SpreadView GetRootWorkbook() => rootView;
+
+        internal void OnSheetsChanged()
+        {
+            if (activeSheetIndex >= Sheets.Count)
+            {
+                activeSheetIndex = Math.Max(0, Sheets.Count - 1);
+            }
+            RebuildTabs();
+            MarkStale();
+        }
+
+        #endregion
+
+        #region イベント
+
+        public event EventHandler ActiveSheetChanged;
+
+        public event CellClickEventHandler CellClick;
+
+        public event CellClickEventHandler CellDoubleClick;
+
+        public event ChangeEventHandler Change;
+
+        public event EditorNotifyEventHandler ButtonClicked;
+
+        public event EditorNotifyEventHandler ComboSelChange;
+
+        public event ErrorEventHandler Error;
+
+        public event DragMoveCompletedEventHandler RowDragMoveCompleted;
+
+        public event EditModeStartingEventHandler EditModeStarting;
+
+        public event EventHandler EditModeOn;
+
+        public event EventHandler EditModeOff;
+
+        #endregion
+
+        #region 設定（外観）
+
+        public bool AllowUserZoom { get; set; } = true;
+
+        /// <summary>行見出しのドラッグで行を移動できるか。</summary>
+        public bool AllowRowMove { get; set; }
+
+        /// <summary>選択した複数行をまとめて移動できるか。</summary>
+        public bool AllowRowMoveMultiple { get; set; }
+
+        public bool AllowUndo { get; set; } = true;
+
+        /// <summary>Ctrl+C / Ctrl+V などでクリップボードを使うか。</summary>
+        public bool AutoClipboard { get; set; } = true;
+
+        public ClipboardOptions ClipboardOptions { get; set; } = ClipboardOptions.NoHeaders;
+
+        /// <summary>貼り付ける文字が 1 つのとき、選択範囲全体に貼るか。</summary>
+        public bool ClipboardPasteToFill { get; set; }
+
+        public SplitBoxPolicy ColumnSplitBoxPolicy { get; set; } = SplitBoxPolicy.AsNeeded;
+
+        public SplitBoxPolicy RowSplitBoxPolicy { get; set; } = SplitBoxPolicy.AsNeeded;
+
+        /// <summary>編集開始時に文字を置き換えるか（false なら末尾に続ける）。</summary>
+        public bool EditModeReplace { get; set; }
+
+        public object FocusRenderer { get; set; }
+
+        public SpreadScrollBar HorizontalScrollBar { get; } = new SpreadScrollBar();
+
+        public SpreadScrollBar VerticalScrollBar { get; } = new SpreadScrollBar();
+
+        public NamedStyleCollection NamedStyles { get; } = new NamedStyleCollection();
+
+        public bool PaintActiveCellInSelection { get; set; }
+
+        /// <summary>選択した行・列の見出しを強調するか。</summary>
+        public bool PaintSelectionHeader { get; set; } = true;
+
+        public SelectionBlockOptions SelectionBlockOptions { get; set; } = SelectionBlockOptions.Cells;
+
+        public SpreadSkin Skin
+        {
+            get => skin;
+            set
+            {
+                skin = value;
+                MarkStale();
+            }
+        }
+
+        private SpreadSkin skin = DefaultSpreadSkins.Default;
+
+        public TabStripPlacement TabStripPlacement { get; set; } = TabStripPlacement.Bottom;
+
+        public TabStripPolicy TabStripPolicy { get; set; } = TabStripPolicy.AsNeeded;
+
+        public double TabStripRatio { get; set; } = 0.5;
+
+        public FarPoint.Win.VisualStyles VisualStyles { get; set; } = FarPoint.Win.VisualStyles.Auto;
+
+        #endregion
+
+        #region キー割り当て
+
+        /// <summary>通常の操作モードでのキー割り当て。</summary>
+        public InputMap GetInputMap(InputMapMode mode)
+        {
+            if (!inputMaps.TryGetValue((mode, OperationMode.Normal), out InputMap map))
+            {
+                map = new InputMap();
+                inputMaps[(mode, OperationMode.Normal)] = map;
+            }
+            return map;
+        }
+
+        public void SetInputMap(InputMapMode mode, OperationMode operationMode, InputMap map)
+        {
+            inputMaps[(mode, operationMode)] = map;
+        }
+
+        private InputMap CurrentInputMap(InputMapMode mode)
+        {
+            OperationMode op = ActiveSheet?.OperationMode ?? OperationMode.Normal;
+            if (inputMaps.TryGetValue((mode, op), out InputMap map) || inputMaps.TryGetValue((mode, OperationMode.Normal), out map))
+            {
+                return map;
+            }
+            return null;
+        }
+
+        /// <summary>キーに割り当てた操作を行う。割り当てがなければ false。</summary>
+        internal bool ProcessMappedKey(Keys keyData)
+        {
+            InputMap map = CurrentInputMap(grid.IsCurrentCellInEditMode ? InputMapMode.WhenAncestorOfFocused : InputMapMode.WhenFocused);
+            if (map?.Get(new Keystroke(keyData & Keys.KeyCode, keyData & Keys.Modifiers)) is SpreadAction action)
+            {
+                return RunAction(action);
+            }
+            return false;
+        }
+
+        internal bool ProcessMappedChar(char ch)
+        {
+            if (grid.IsCurrentCellInEditMode)
+            {
+                return false;
+            }
+            InputMap map = CurrentInputMap(InputMapMode.WhenFocused);
+            return map?.Get(new Keystroke(ch)) is SpreadAction action && RunAction(action);
+        }
+
+        #endregion
+
+        #region 操作
+
+        /// <summary>アクティブセルが見える位置までスクロールする。</summary>
+        public void ShowActiveCell(VerticalPosition verticalPosition, HorizontalPosition horizontalPosition)
+        {
+            SheetView sheet = ActiveSheet;
+            if (sheet == null)
+            {
+                return;
+            }
+            RefreshViewIfStale();
+            int row = sheet.ActiveRowIndex;
+            if (row < 0 || row >= grid.RowCount)
+            {
+                return;
+            }
+            int shown = Math.Max(1, grid.DisplayedRowCount(false));
+            int first;
+            switch (verticalPosition)
+            {
+                case VerticalPosition.Top:
+                    first = row;
+                    break;
+                case VerticalPosition.Center:
+                    first = row - shown / 2;
+                    break;
+                default:
+                    int current = Math.Max(0, grid.FirstDisplayedScrollingRowIndex);
+                    first = row < current ? row : row >= current + shown ? row - shown + 1 : current;
+                    break;
+            }
+            first = Math.Max(0, Math.Min(first, grid.RowCount - 1));
+            if (grid.Rows[first].Visible)
+            {
+                grid.FirstDisplayedScrollingRowIndex = first;
+            }
+        }
+
+        /// <summary>アクティブセルの編集を始める。</summary>
+        public void StartCellEditing(EventArgs e, bool selectAll)
+        {
+            RefreshViewIfStale();
+            if (!grid.Focused && grid.CanFocus)
+            {
+                grid.Focus();
+            }
+            grid.BeginEdit(selectAll);
+        }
+
+        /// <summary>シート sheetIndex の範囲で文字列を探す。見つからなければ rowFound / columnFound は -1。</summary>
+        public void Search(int sheetIndex, string searchString, bool matchCase, bool exactMatch, bool searchValues,
+            bool useRegularExpression, int rowStart, int columnStart, int rowEnd, int columnEnd, ref int rowFound, ref int columnFound)
+        {
+            rowFound = -1;
+            columnFound = -1;
+            if (sheetIndex < 0 || sheetIndex >= Sheets.Count || searchString == null)
+            {
+                return;
+            }
+            SheetView sheet = Sheets[sheetIndex];
+            StringComparison comparison = matchCase ? StringComparison.Ordinal : StringComparison.OrdinalIgnoreCase;
+            Regex regex = useRegularExpression ? new Regex(searchString, matchCase ? RegexOptions.None : RegexOptions.IgnoreCase) : null;
+            int lastRow = Math.Min(rowEnd, sheet.RowCount - 1);
+            int lastColumn = Math.Min(columnEnd, sheet.ColumnCount - 1);
+            for (int r = Math.Max(0, rowStart); r <= lastRow; r++)
+            {
+                for (int c = Math.Max(0, columnStart); c <= lastColumn; c++)
+                {
+                    string text = searchValues ? Convert.ToString(sheet.Cells[r, c].Value) ?? string.Empty : sheet.Cells[r, c].Text;
+                    bool hit = regex != null
+                        ? (exactMatch ? regex.Match(text) is Match m && m.Success && m.Length == text.Length : regex.IsMatch(text))
+                        : (exactMatch ? string.Equals(text, searchString, comparison) : text.IndexOf(searchString, comparison) >= 0);
+                    if (hit)
+                    {
+                        rowFound = r;
+                        columnFound = c;
+                        return;
+                    }
+                }
+            }
+        }
+
+        #endregion
+
+        #region シートの変更を画面へ
+
+        internal void OnSheetChanged(SheetView sheet, bool structural)
+        {
+            if (sheet == ActiveSheet)
+            {
+                MarkStale();
+            }
+        }
+
+        internal void OnActiveCellMoved(SheetView sheet)
+        {
+            if (sheet == ActiveSheet && !updating && !viewStale)
+            {
+                ApplyCurrentCell(sheet);
+            }
+        }
+
+        internal void OnSelectionChangedByCode(SheetView sheet)
+        {
+            if (sheet == ActiveSheet && !updating && !viewStale)
+            {
+                ApplySelection(sheet);
+            }
+        }
+
+        private void MarkStale()
+        {
+            viewStale = true;
+            if (IsHandleCreated && !refreshPosted && !updating)
+            {
+                refreshPosted = true;
+                BeginInvoke((MethodInvoker)(() =>
+                {
+                    refreshPosted = false;
+                    RefreshViewIfStale();
+                }));
+            }
+        }
+
+        protected override void OnHandleCreated(EventArgs e)
+        {
+            base.OnHandleCreated(e);
+            RefreshViewIfStale();
+        }
+
+        private void RefreshViewIfStale()
+        {
+            if (viewStale && !updating && !grid.IsCurrentCellInEditMode)
+            {
+                RefreshView();
+            }
+        }
+
+        private void RebuildTabs()
+        {
+            tabStrip.Items.Clear();
+            for (int i = 0; i < Sheets.Count; i++)
+            {
+                int index = i;
+                var button = new ToolStripButton(Sheets[i].SheetName) { CheckOnClick = false, Checked = i == ActiveSheetIndex };
+                button.Click += (s, e) => ActiveSheetIndex = index;
+                tabStrip.Items.Add(button);
+            }
+            tabStrip.Visible = TabStripPolicy == TabStripPolicy.AsNeeded && Sheets.Count > 1;
+        }
+
+        /// <summary>アクティブシートを表に描き直す。</summary>
+        private void RefreshView()
+        {
+            updating = true;
+            viewStale = false;
+            try
+            {
+                SheetView sheet = ActiveSheet;
+                foreach (ToolStripButton b in tabStrip.Items.OfType<ToolStripButton>())
+                {
+                    b.Checked = tabStrip.Items.IndexOf(b) == ActiveSheetIndex;
+                }
+                int firstRow = grid.RowCount > 0 ? Math.Max(0, grid.FirstDisplayedScrollingRowIndex) : 0;
+                grid.Rows.Clear();
+                grid.Columns.Clear();
+                if (sheet == null)
+                {
+                    return;
+                }
+                grid.GridColor = skin.GridLineColor;
+                grid.RowHeadersVisible = sheet.RowHeader.Visible;
+                grid.RowHeadersWidth = Math.Max(4, (int)sheet.RowHeader.Columns[0].Width);
+                grid.ColumnHeadersVisible = sheet.ColumnHeader.Visible && sheet.ColumnHeader.RowCount > 0;
+                grid.SelectionMode = sheet.IsRowSelectMode ? DataGridViewSelectionMode.FullRowSelect : DataGridViewSelectionMode.CellSelect;
+                grid.MultiSelect = sheet.OperationMode != OperationMode.SingleSelect;
+                grid.ReadOnly = !sheet.IsEditableMode;
+                grid.ColumnHeadersDefaultCellStyle.BackColor =
+                    (sheet.ColumnHeader.DefaultStyle.Renderer as EnhancedColumnHeaderRenderer)?.NormalBackgroundColor ?? skin.HeaderBackColor;
+
+                int columnCount = sheet.ColumnCount;
+                for (int c = 0; c < columnCount; c++)
+                {
+                    Column column = sheet.Columns[c];
+                    var gc = new DataGridViewColumn(new DataGridViewTextBoxCell())
+                    {
+                        HeaderText = HeaderText(sheet, c),
+                        Width = Math.Max(2, (int)column.Width),
+                        Visible = column.Visible,
+                        SortMode = DataGridViewColumnSortMode.Programmatic,
+                        Resizable = column.Resizable ? DataGridViewTriState.True : DataGridViewTriState.False,
+                    };
+                    gc.DefaultCellStyle.Alignment = ToAlignment(column.HorizontalAlignment);
+                    grid.Columns.Add(gc);
+                    gc.Frozen = c < sheet.FrozenColumnCount;
+                    gc.HeaderCell.SortGlyphDirection = column.SortIndicator == SortIndicator.Ascending ? SortOrder.Ascending
+                        : column.SortIndicator == SortIndicator.Descending ? SortOrder.Descending : SortOrder.None;
+                }
+
+                int rowCount = sheet.RowCount;
+                if (columnCount > 0 && rowCount > 0)
+                {
+                    var gridRows = new DataGridViewRow[rowCount];
+                    for (int r = 0; r < rowCount; r++)
+                    {
+                        var gr = new DataGridViewRow();
+                        for (int c = 0; c < columnCount; c++)
+                        {
+                            gr.Cells.Add(MakeGridCell(sheet, r, c));
+                        }
+                        gr.HeaderCell.Value = (r + 1).ToString();
+                        gridRows[r] = gr;
+                    }
+                    grid.Rows.AddRange(gridRows);
+                    for (int r = 0; r < rowCount; r++)
+                    {
+                        Row row = sheet.Rows[r];
+                        DataGridViewRow gr = grid.Rows[r];
+                        gr.Height = Math.Max(4, (int)row.Height);
+                        for (int c = 0; c < columnCount; c++)
+                        {
+                            ApplyCellFormat(sheet, gr.Cells[c], r, c);
+                        }
+                        if (!row.Visible)
+                        {
+                            gr.Visible = false;
+                        }
+                    }
+                    if (firstRow < grid.RowCount && grid.Rows[firstRow].Visible)
+                    {
+                        grid.FirstDisplayedScrollingRowIndex = firstRow;
+                    }
+                }
+                ApplyCurrentCell(sheet);
+                ApplySelection(sheet);
+            }
+            finally
+            {
+                updating = false;
+            }
+        }
+
+        private static string HeaderText(SheetView sheet, int column)
+        {
+            int last = sheet.ColumnHeader.RowCount - 1;
+            string text = last >= 0 ? sheet.ColumnHeader.Cells[last, column].Text : string.Empty;
+            if (!string.IsNullOrEmpty(text))
+            {
+                return text;
+            }
+            // 既定の見出しは A, B, ... Z, AA ...
+            var sb = new StringBuilder();
+            for (int n = column + 1; n > 0; n = (n - 1) / 26)
+            {
+                sb.Insert(0, (char)('A' + (n - 1) % 26));
+            }
+            return sb.ToString();
+        }
+
+        private static DataGridViewCell MakeGridCell(SheetView sheet, int r, int c)
+        {
+            Cell cell = sheet.Cells[r, c];
+            switch (cell.CellType)
+            {
+                case CheckBoxCellType _:
+                    return new DataGridViewCheckBoxCell { Value = CheckBoxCellType.ToBool(sheet.RawValue(cell)) };
+                case ComboBoxCellType combo:
+                    var cc = new DataGridViewComboBoxCell { DisplayStyle = DataGridViewComboBoxDisplayStyle.DropDownButton, FlatStyle = FlatStyle.Flat };
+                    string[] items = combo.Items ?? new string[0];
+                    cc.Items.AddRange(items.Cast<object>().ToArray());
+                    string text = cell.Text;
+                    if (text.Length > 0 && Array.IndexOf(items, text) < 0)
+                    {
+                        cc.Items.Add(text);
+                    }
+                    cc.Value = text.Length > 0 ? text : null;
+                    return cc;
+                case ButtonCellType button:
+                    return new DataGridViewButtonCell { Value = button.Text ?? cell.Text };
+                case HyperLinkCellType link:
+                    string linkText = !string.IsNullOrEmpty(link.Text) ? link.Text : cell.Text;
+                    if (link.BackgroundImage?.Image != null && string.IsNullOrEmpty(linkText))
+                    {
+                        return new DataGridViewImageCell { Value = link.BackgroundImage.Image, ImageLayout = DataGridViewImageCellLayout.Normal };
+                    }
+                    return new DataGridViewLinkCell { Value = linkText };
+                case ImageCellType image:
+                    return new DataGridViewImageCell
+                    {
+                        Value = sheet.RawValue(cell) as Image,
+                        ImageLayout = image.Style == FarPoint.Win.RenderStyle.Stretch ? DataGridViewImageCellLayout.Stretch : DataGridViewImageCellLayout.Normal,
+                    };
+                default:
+                    var tc = new DataGridViewTextBoxCell { Value = cell.Text };
+                    if (cell.CellType is TextCellType t && t.MaxLength > 0)
+                    {
+                        tc.MaxInputLength = t.MaxLength;
+                    }
+                    return tc;
+            }
+        }
+
+        private static void ApplyCellFormat(SheetView sheet, DataGridViewCell gc, int r, int c)
+        {
+            Cell cell = sheet.Cells[r, c];
+            Row row = cell.Row;
+            Column column = cell.Column;
+            bool locked = cell.Locked;
+            gc.ReadOnly = locked;
+            Color back = cell.BackColor != Color.Empty ? cell.BackColor : row.BackColor;
+            if (back == Color.Empty && locked)
+            {
+                back = sheet.LockedBackColor(column);
+            }
+            if (back != Color.Empty)
+            {
+                gc.Style.BackColor = back;
+            }
+            Color fore = cell.ForeColor != Color.Empty ? cell.ForeColor : row.ForeColor;
+            if (fore == Color.Empty && locked)
+            {
+                fore = column.LockForeColor;
+            }
+            if (fore != Color.Empty)
+            {
+                gc.Style.ForeColor = fore;
+            }
+            if (cell.HorizontalAlignment != CellHorizontalAlignment.General)
+            {
+                gc.Style.Alignment = ToAlignment(cell.HorizontalAlignment);
+            }
+            if (cell.CellPadding.Left > 0)
+            {
+                gc.Style.Padding = new Padding(cell.CellPadding.Left, 0, 0, 0);
+            }
+        }
+
+        private static DataGridViewContentAlignment ToAlignment(CellHorizontalAlignment alignment)
+        {
+            switch (alignment)
+            {
+                case CellHorizontalAlignment.Center:
+                    return DataGridViewContentAlignment.MiddleCenter;
+                case CellHorizontalAlignment.Right:
+                    return DataGridViewContentAlignment.MiddleRight;
+                default:
+                    return DataGridViewContentAlignment.MiddleLeft;
+            }
+        }
+
+        private void ApplyCurrentCell(SheetView sheet)
+        {
+            int r = sheet.ActiveRowIndex;
+            int c = sheet.ActiveColumnIndex;
+            if (r < 0 || r >= grid.RowCount || c < 0 || c >= grid.ColumnCount || !grid.Rows[r].Visible || !grid.Columns[c].Visible)
+            {
+                return;
+            }
+            bool was = updating;
+            updating = true;
+            try
+            {
+                grid.CurrentCell = grid.Rows[r].Cells[c];
+            }
+            catch (InvalidOperationException)
+            {
+                // 編集中などで移れないときはそのまま
+            }
+            finally
+            {
+                updating = was;
+            }
+        }
+
+        private void ApplySelection(SheetView sheet)
+        {
+            bool was = updating;
+            updating = true;
+            try
+            {
+                grid.ClearSelection();
+                foreach (CellRange range in sheet.GetSelections())
+                {
+                    int r0 = range.Row == -1 ? 0 : range.Row;
+                    int r1 = range.Row == -1 ? grid.RowCount : Math.Min(grid.RowCount, range.Row + range.RowCount);
+                    int c0 = range.Column == -1 ? 0 : range.Column;
+                    int c1 = range.Column == -1 ? grid.ColumnCount : Math.Min(grid.ColumnCount, range.Column + range.ColumnCount);
+                    for (int r = Math.Max(0, r0); r < r1; r++)
+                    {
+                        if (grid.SelectionMode == DataGridViewSelectionMode.FullRowSelect)
+                        {
+                            grid.Rows[r].Selected = true;
+                            continue;
+                        }
+                        for (int c = Math.Max(0, c0); c < c1; c++)
+                        {
+                            grid.Rows[r].Cells[c].Selected = true;
+                        }
+                    }
+                }
+            }
+            finally
+            {
+                updating = was;
+            }
+        }
+
+        #endregion
+
+        #region 画面の操作をシートとイベントへ
+
+        private void HookGrid()
+        {
+            grid.CellMouseDoubleClick += Grid_CellMouseDoubleClick;
+            grid.CellBeginEdit += Grid_CellBeginEdit;
+            grid.CellEndEdit += (s, e) =>
+            {
+                EditModeOff?.Invoke(this, EventArgs.Empty);
+                if (viewStale)
+                {
+                    MarkStale();
+                }
+            };
+            grid.CurrentCellDirtyStateChanged += Grid_CurrentCellDirtyStateChanged;
+            grid.CellValueChanged += Grid_CellValueChanged;
+            grid.CellContentClick += Grid_CellContentClick;
+            grid.EditingControlShowing += Grid_EditingControlShowing;
+            grid.SelectionChanged += (s, e) => SyncSelectionFromGrid();
+            grid.CurrentCellChanged += (s, e) => SyncSelectionFromGrid();
+            grid.DataError += (s, e) => e.ThrowException = false;
+            grid.ColumnWidthChanged += (s, e) =>
+            {
+                if (!updating && ActiveSheet != null && e.Column.Index < ActiveSheet.ColumnCount)
+                {
+                    ActiveSheet.Columns[e.Column.Index].Width = e.Column.Width;
+                }
+            };
+            grid.MouseDown += Grid_MouseDown;
+            grid.MouseUp += Grid_MouseUp;
+        }
+
+        /// <summary>マウスボタンを押したセルについて CellClick を上げる。Cancel なら選択を変えない。</summary>
+        internal bool RaiseCellClick(DataGridViewCellMouseEventArgs e)
+        {
+            if (CellClick == null)
+            {
+                return false;
+            }
+            Point p = ToSpreadPoint(e);
+            var args = new CellClickEventArgs(rootView, Math.Max(-1, e.RowIndex), Math.Max(-1, e.ColumnIndex), p.X, p.Y, e.Button,
+                e.RowIndex < 0 && e.ColumnIndex >= 0, e.ColumnIndex < 0 && e.RowIndex >= 0, false);
+            CellClick(this, args);
+            return args.Cancel;
+        }
+
+        private Point ToSpreadPoint(DataGridViewCellMouseEventArgs e)
+        {
+            Rectangle bounds = e.RowIndex >= -1 && e.ColumnIndex >= -1 ? grid.GetCellDisplayRectangle(e.ColumnIndex, e.RowIndex, false) : Rectangle.Empty;
+            return new Point(grid.Left + bounds.X + e.X, grid.Top + bounds.Y + e.Y);
+        }
+
+        private void Grid_CellMouseDoubleClick(object sender, DataGridViewCellMouseEventArgs e)
+        {
+            Point p = ToSpreadPoint(e);
+            CellDoubleClick?.Invoke(this, new CellClickEventArgs(rootView, Math.Max(-1, e.RowIndex), Math.Max(-1, e.ColumnIndex), p.X, p.Y, e.Button,
+                e.RowIndex < 0 && e.ColumnIndex >= 0, e.ColumnIndex < 0 && e.RowIndex >= 0, false));
+        }
+
+        private void Grid_CellBeginEdit(object sender, DataGridViewCellCancelEventArgs e)
+        {
+            if (updating)
+            {
+                return;
+            }
+            SheetView sheet = ActiveSheet;
+            if (sheet == null || !sheet.IsEditableMode)
+            {
+                e.Cancel = true;
+                return;
+            }
+            if (sheet.Cells[e.RowIndex, e.ColumnIndex].Locked)
+            {
+                e.Cancel = true;
+                RaiseError(EditError.ReadOnly, e.RowIndex, e.ColumnIndex);
+                return;
+            }
+            var args = new EditModeStartingEventArgs(e.RowIndex, e.ColumnIndex);
+            EditModeStarting?.Invoke(this, args);
+            if (args.Cancel)
+            {
+                e.Cancel = true;
+                return;
+            }
+            EditModeOn?.Invoke(this, EventArgs.Empty);
+        }
+
+        private void Grid_CurrentCellDirtyStateChanged(object sender, EventArgs e)
+        {
+            if (!updating && grid.IsCurrentCellDirty && (grid.CurrentCell is DataGridViewCheckBoxCell || grid.CurrentCell is DataGridViewComboBoxCell))
+            {
+                grid.CommitEdit(DataGridViewDataErrorContexts.Commit);
+            }
+        }
+
+        private void Grid_EditingControlShowing(object sender, DataGridViewEditingControlShowingEventArgs e)
+        {
+            if (e.Control is TextBox tb && ActiveSheet != null && grid.CurrentCell != null
+                && ActiveSheet.Cells[grid.CurrentCell.RowIndex, grid.CurrentCell.ColumnIndex].CellType is TextCellType t)
+            {
+                tb.CharacterCasing = t.CharacterCasing;
+                if (!EditModeReplace)
+                {
+                    tb.SelectionStart = tb.TextLength;
+                }
+            }
+        }
+
+        /// <summary>ユーザーが変えた値をシートに書き、イベントを上げる。</summary>
+        private void Grid_CellValueChanged(object sender, DataGridViewCellEventArgs e)
+        {
+            SheetView sheet = ActiveSheet;
+            if (updating || sheet == null || e.RowIndex < 0 || e.ColumnIndex < 0)
+            {
+                return;
+            }
+            DataGridViewCell gc = grid.Rows[e.RowIndex].Cells[e.ColumnIndex];
+            Cell cell = sheet.Cells[e.RowIndex, e.ColumnIndex];
+            switch (cell.CellType)
+            {
+                case CheckBoxCellType _:
+                    bool check = gc.Value is bool b && b;
+                    cell.Value = check;
+                    ButtonClicked?.Invoke(this, new EditorNotifyEventArgs(rootView, new FarPoint.Win.FpCheckBox { Checked = check }, e.RowIndex, e.ColumnIndex));
+                    break;
+                case ComboBoxCellType combo:
+                    int index = combo.Items == null ? -1 : Array.IndexOf(combo.Items, Convert.ToString(gc.Value));
+                    cell.Value = combo.ValueAt(index);
+                    var comboControl = new ComboBox();
+                    comboControl.Items.AddRange((combo.Items ?? new string[0]).Cast<object>().ToArray());
+                    comboControl.SelectedIndex = index;
+                    ComboSelChange?.Invoke(this, new EditorNotifyEventArgs(rootView, comboControl, e.RowIndex, e.ColumnIndex));
+                    break;
+                default:
+                    EditError? error = sheet.ApplyUserText(e.RowIndex, e.ColumnIndex, Convert.ToString(gc.Value));
+                    if (error != null)
+                    {
+                        RaiseError(error.Value, e.RowIndex, e.ColumnIndex);
+                        MarkStale();
+                        return;
+                    }
+                    break;
+            }
+            Change?.Invoke(this, new ChangeEventArgs(rootView, e.RowIndex, e.ColumnIndex));
+        }
+
+        private void RaiseError(EditError error, int row, int column)
+        {
+            var args = new ErrorEventArgs(error, row, column);
+            Error?.Invoke(this, args);
+            if (!args.Cancel && error != EditError.ReadOnly)
+            {
+                System.Media.SystemSounds.Beep.Play();
+            }
+        }
+
+        private void Grid_CellContentClick(object sender, DataGridViewCellEventArgs e)
+        {
+            SheetView sheet = ActiveSheet;
+            if (sheet == null || e.RowIndex < 0 || e.ColumnIndex < 0)
+            {
+                return;
+            }
+            Cell cell = sheet.Cells[e.RowIndex, e.ColumnIndex];
+            if (cell.CellType is ButtonCellType button && !cell.Locked)
+            {
+                var control = new Button { Text = button.Text ?? cell.Text };
+                ButtonClicked?.Invoke(this, new EditorNotifyEventArgs(rootView, control, e.RowIndex, e.ColumnIndex));
+            }
+        }
+
+        /// <summary>画面の現在セルと選択をシートに写す。</summary>
+        private void SyncSelectionFromGrid()
+        {
+            SheetView sheet = ActiveSheet;
+            if (updating || sheet == null)
+            {
+                return;
+            }
+            updating = true;
+            try
+            {
+                if (grid.CurrentCell != null)
+                {
+                    sheet.SetActiveCell(grid.CurrentCell.RowIndex, grid.CurrentCell.ColumnIndex);
+                }
+                var ranges = new List<CellRange>();
+                if (grid.SelectionMode == DataGridViewSelectionMode.FullRowSelect)
+                {
+                    foreach (int r in grid.SelectedRows.Cast<DataGridViewRow>().Select(x => x.Index).OrderBy(x => x))
+                    {
+                        ranges.Add(new CellRange(r, -1, 1, -1));
+                    }
+                }
+                else
+                {
+                    foreach (DataGridViewCell c in grid.SelectedCells.Cast<DataGridViewCell>().OrderBy(x => x.RowIndex).ThenBy(x => x.ColumnIndex))
+                    {
+                        ranges.Add(new CellRange(c.RowIndex, c.ColumnIndex, 1, 1));
+                    }
+                }
+                sheet.SetSelectionsFromView(ranges);
+            }
+            finally
+            {
+                updating = false;
+            }
+        }
+
+        private void Grid_MouseDown(object sender, MouseEventArgs e)
+        {
+            DataGridView.HitTestInfo hit = grid.HitTest(e.X, e.Y);
+            dragFromRow = AllowRowMove && e.Button == MouseButtons.Left && hit.Type == DataGridViewHitTestType.RowHeader ? hit.RowIndex : -1;
+        }
+
+        /// <summary>行見出しのドラッグで行を移す（連結シートではデータの並べ替えは RowDragMoveCompleted の受け手が行う）。</summary>
+        private void Grid_MouseUp(object sender, MouseEventArgs e)
+        {
+            int from = dragFromRow;
+            dragFromRow = -1;
+            SheetView sheet = ActiveSheet;
+            if (from < 0 || sheet == null)
+            {
+                return;
+            }
+            DataGridView.HitTestInfo hit = grid.HitTest(e.X, e.Y);
+            int to = hit.RowIndex;
+            if (to < 0 || to == from)
+            {
+                return;
+            }
+            int count = 1;
+            if (AllowRowMoveMultiple && grid.SelectedRows.Count > 1 && grid.Rows[from].Selected)
+            {
+                from = grid.SelectedRows.Cast<DataGridViewRow>().Min(x => x.Index);
+                count = grid.SelectedRows.Count;
+            }
+            RowDragMoveCompleted?.Invoke(this, new DragMoveCompletedEventArgs(from, to, count));
+        }
+
+        #endregion
+
+        #region 操作（SpreadActions）の実行
+
+        private bool RunAction(SpreadAction action)
+        {
+            SheetView sheet = ActiveSheet;
+            if (sheet == null)
+            {
+                return action == SpreadActions.None;
+            }
+            int r = sheet.ActiveRowIndex;
+            int c = sheet.ActiveColumnIndex;
+            switch (action.Name)
+            {
+                case nameof(SpreadActions.None):
+                case nameof(SpreadActions.Undo):
+                case nameof(SpreadActions.Redo):
+                    return true;
+                case nameof(SpreadActions.StartEditing):
+                case nameof(SpreadActions.StartEditingFormula):
+                case nameof(SpreadActions.ShowSubEditor):
+                    grid.BeginEdit(true);
+                    return true;
+                case nameof(SpreadActions.ComboShowList):
+                    grid.BeginEdit(true);
+                    if (grid.EditingControl is ComboBox box)
+                    {
+                        box.DroppedDown = true;
+                    }
+                    return true;
+                case nameof(SpreadActions.StopEditing):
+                    grid.EndEdit();
+                    return true;
+                case nameof(SpreadActions.CancelEditing):
+                    grid.CancelEdit();
+                    grid.EndEdit();
+                    return true;
+                case nameof(SpreadActions.ClearCell):
+                    ClearCells(sheet, new[] { new CellRange(r, c, 1, 1) });
+                    return true;
+                case nameof(SpreadActions.DateTimeNow):
+                    if (r < sheet.RowCount && c < sheet.ColumnCount && sheet.Cells[r, c].CellType is DateTimeCellType && !sheet.Cells[r, c].Locked)
+                    {
+                        sheet.Cells[r, c].Value = DateTime.Now;
+                        Change?.Invoke(this, new ChangeEventArgs(rootView, r, c));
+                    }
+                    return true;
+                case nameof(SpreadActions.ClipboardCopy):
+                    return CopyToClipboard(sheet, false);
+                case nameof(SpreadActions.ClipboardCopyAsStringSkipHidden):
+                    return CopyToClipboard(sheet, true);
+                case nameof(SpreadActions.ClipboardCut):
+                case nameof(SpreadActions.ClipboardCutAsStringSkipHidden):
+                    CopyToClipboard(sheet, action == SpreadActions.ClipboardCutAsStringSkipHidden);
+                    ClearCells(sheet, SelectionOrActive(sheet));
+                    return true;
+                case nameof(SpreadActions.ClipboardPasteAll):
+                    return PasteFromClipboard(sheet, false);
+                case nameof(SpreadActions.ClipboardPasteAsStringSkipHidden):
+                    return PasteFromClipboard(sheet, true);
+                case nameof(SpreadActions.SelectRow):
+                    sheet.ClearSelection();
+                    sheet.AddSelection(r, -1, 1, -1);
+                    return true;
+                case nameof(SpreadActions.SelectColumn):
+                    sheet.ClearSelection();
+                    sheet.AddSelection(-1, c, -1, 1);
+                    return true;
+                case nameof(SpreadActions.SelectSheet):
+                    sheet.ClearSelection();
+                    sheet.AddSelection(-1, -1, -1, -1);
+                    return true;
+                default:
+                    return MoveActiveCell(sheet, action.Name);
+            }
+        }
+
+        /// <summary>MoveTo* / ExtendTo* の移動。Extend は移動元から移動先までを選択する。</summary>
+        private bool MoveActiveCell(SheetView sheet, string name)
+        {
+            if (sheet.RowCount == 0 || sheet.ColumnCount == 0)
+            {
+                return true;
+            }
+            grid.EndEdit();
+            int r = sheet.ActiveRowIndex;
+            int c = sheet.ActiveColumnIndex;
+            int page = Math.Max(1, grid.DisplayedRowCount(false));
+            int pageCols = Math.Max(1, grid.DisplayedColumnCount(false));
+            bool extend = name.StartsWith("ExtendTo", StringComparison.Ordinal);
+            string target = name.Substring(extend ? "ExtendTo".Length : "MoveTo".Length);
+            int nr = r, nc = c;
+            switch (target)
+            {
+                case "NextRow": nr = NextVisibleRow(sheet, r, 1); break;
+                case "PreviousRow": nr = NextVisibleRow(sheet, r, -1); break;
+                case "NextColumnVisual": nc = NextVisibleColumn(sheet, c, 1); break;
+                case "PreviousColumnVisual": nc = NextVisibleColumn(sheet, c, -1); break;
+                case "NextColumnWrap":
+                    nc = NextVisibleColumn(sheet, c, 1);
+                    if (nc == c)
+                    {
+                        nc = NextVisibleColumn(sheet, -1, 1);
+                        nr = NextVisibleRow(sheet, r, 1);
+                    }
+                    break;
+                case "PreviousColumnWrap":
+                    nc = NextVisibleColumn(sheet, c, -1);
+                    if (nc == c)
+                    {
+                        nc = NextVisibleColumn(sheet, sheet.ColumnCount, -1);
+                        nr = NextVisibleRow(sheet, r, -1);
+                    }
+                    break;
+                case "NextPageOfRows": nr = Math.Min(sheet.RowCount - 1, r + page); break;
+                case "PreviousPageOfRows": nr = Math.Max(0, r - page); break;
+                case "NextPageOfColumns": nc = Math.Min(sheet.ColumnCount - 1, c + pageCols); break;
+                case "PreviousPageOfColumns": nc = Math.Max(0, c - pageCols); break;
+                case "FirstColumn": nc = NextVisibleColumn(sheet, -1, 1); break;
+                case "LastColumn": nc = NextVisibleColumn(sheet, sheet.ColumnCount, -1); break;
+                case "FirstCell": nr = NextVisibleRow(sheet, -1, 1); nc = NextVisibleColumn(sheet, -1, 1); break;
+                case "LastCell": nr = NextVisibleRow(sheet, sheet.RowCount, -1); nc = NextVisibleColumn(sheet, sheet.ColumnCount, -1); break;
+                default:
+                    return false;
+            }
+            sheet.SetActiveCell(nr, nc);
+            sheet.ClearSelection();
+            if (extend)
+            {
+                sheet.AddSelection(Math.Min(r, nr), Math.Min(c, nc), Math.Abs(nr - r) + 1, Math.Abs(nc - c) + 1);
+            }
+            else
+            {
+                sheet.AddSelection(nr, nc, 1, 1);
+            }
+            ShowActiveCell(VerticalPosition.Nearest, HorizontalPosition.Nearest);
+            return true;
+        }
+
+        private static int NextVisibleRow(SheetView sheet, int from, int step)
+        {
+            for (int r = from + step; r >= 0 && r < sheet.RowCount; r += step)
+            {
+                if (sheet.Rows[r].Visible)
+                {
+                    return r;
+                }
+            }
+            return Math.Max(0, Math.Min(from, sheet.RowCount - 1));
+        }
+
+        private static int NextVisibleColumn(SheetView sheet, int from, int step)
+        {
+            for (int c = from + step; c >= 0 && c < sheet.ColumnCount; c += step)
+            {
+                if (sheet.Columns[c].Visible)
+                {
+                    return c;
+                }
+            }
+            return Math.Max(0, Math.Min(from, sheet.ColumnCount - 1));
+        }
+
+        private static CellRange[] SelectionOrActive(SheetView sheet)
+        {
+            CellRange[] ranges = sheet.GetSelections();
+            return ranges.Length > 0 ? ranges : new[] { new CellRange(sheet.ActiveRowIndex, sheet.ActiveColumnIndex, 1, 1) };
+        }
+
+        /// <summary>範囲（-1 は全体）を行・列の位置の列にする。</summary>
+        private static IEnumerable<(int Row, int Column)> CellsOf(SheetView sheet, CellRange range)
+        {
+            int r0 = range.Row == -1 ? 0 : range.Row;
+            int r1 = range.Row == -1 ? sheet.RowCount : Math.Min(sheet.RowCount, range.Row + range.RowCount);
+            int c0 = range.Column == -1 ? 0 : range.Column;
+            int c1 = range.Column == -1 ? sheet.ColumnCount : Math.Min(sheet.ColumnCount, range.Column + range.ColumnCount);
+            for (int r = Math.Max(0, r0); r < r1; r++)
+            {
+                for (int c = Math.Max(0, c0); c < c1; c++)
+                {
+                    yield return (r, c);
+                }
+            }
+        }
+
+        private void ClearCells(SheetView sheet, IEnumerable<CellRange> ranges)
+        {
+            foreach (CellRange range in ranges)
+            {
+                foreach ((int r, int c) in CellsOf(sheet, range))
+                {
+                    Cell cell = sheet.Cells[r, c];
+                    if (!cell.Locked && sheet.IsEditableMode && cell.Value != null)
+                    {
+                        cell.Value = cell.CellType is CheckBoxCellType ? (object)false : null;
+                        Change?.Invoke(this, new ChangeEventArgs(rootView, r, c));
+                    }
+                }
+            }
+        }
+
+        /// <summary>選択範囲（なければアクティブセル）の文字をタブ区切りでクリップボードへ。</summary>
+        private bool CopyToClipboard(SheetView sheet, bool skipHidden)
+        {
+            if (!AutoClipboard)
+            {
+                return false;
+            }
+            CellRange[] ranges = SelectionOrActive(sheet);
+            var rowsByIndex = ranges.SelectMany(x => CellsOf(sheet, x))
+                .Where(p => !skipHidden || (sheet.Rows[p.Row].Visible && sheet.Columns[p.Column].Visible))
+                .GroupBy(p => p.Row).OrderBy(g => g.Key);
+            var sb = new StringBuilder();
+            foreach (var line in rowsByIndex)
+            {
+                sb.Append(string.Join("\t", line.OrderBy(p => p.Column).Select(p => sheet.Cells[p.Row, p.Column].Text)));
+                sb.Append("\r\n");
+            }
+            if (sb.Length > 0)
+            {
+                Clipboard.SetText(sb.ToString());
+            }
+            return true;
+        }
+
+        /// <summary>クリップボードの文字（タブ・改行区切り）をアクティブセルから貼る。ロックされたセルは飛ばす。</summary>
+        private bool PasteFromClipboard(SheetView sheet, bool skipHidden)
+        {
+            if (!AutoClipboard)
+            {
+                return false;
+            }
+            if (!sheet.IsEditableMode || !Clipboard.ContainsText())
+            {
+                return true;
+            }
+            string text = Clipboard.GetText().Replace("\r\n", "\n").TrimEnd('\n');
+            string[][] values = text.Split('\n').Select(l => l.Split('\t')).ToArray();
+            var targets = new List<(int Row, int Column, string Text)>();
+            if (ClipboardPasteToFill && values.Length == 1 && values[0].Length == 1 && sheet.SelectionCount > 0)
+            {
+                foreach (CellRange range in sheet.GetSelections())
+                {
+                    targets.AddRange(CellsOf(sheet, range).Select(p => (p.Row, p.Column, values[0][0])));
+                }
+            }
+            else
+            {
+                int r = sheet.ActiveRowIndex;
+                foreach (string[] line in values)
+                {
+                    while (skipHidden && r < sheet.RowCount && !sheet.Rows[r].Visible)
+                    {
+                        r++;
+                    }
+                    if (r >= sheet.RowCount)
+                    {
+                        break;
+                    }
+                    int c = sheet.ActiveColumnIndex;
+                    foreach (string value in line)
+                    {
+                        while (skipHidden && c < sheet.ColumnCount && !sheet.Columns[c].Visible)
+                        {
+                            c++;
+                        }
+                        if (c >= sheet.ColumnCount)
+                        {
+                            break;
+                        }
+                        targets.Add((r, c, value));
+                        c++;
+                    }
+                    r++;
+                }
+            }
+            foreach ((int r, int c, string value) in targets)
+            {
+                if (sheet.Cells[r, c].Locked)
+                {
+                    continue;
+                }
+                EditError? error = sheet.ApplyUserText(r, c, value);
+                if (error != null)
+                {
+                    RaiseError(error.Value, r, c);
+                    continue;
+                }
+                Change?.Invoke(this, new ChangeEventArgs(rootView, r, c));
+            }
+            return true;
+        }
+
+        #endregion
+
+        /// <summary>表の部分（DataGridView）。キー割り当てとクリックの取り消しを FpSpread に渡す。</summary>
+        private sealed class SpreadGrid : DataGridView
+        {
+            private readonly FpSpread owner;
+
+            public SpreadGrid(FpSpread owner)
+            {
+                this.owner = owner;
+                AllowUserToAddRows = false;
+                AllowUserToDeleteRows = false;
+                AllowUserToResizeRows = false;
+                AutoGenerateColumns = false;
+                EditMode = DataGridViewEditMode.EditOnKeystrokeOrF2;
+                BackgroundColor = SystemColors.Window;
+                RowHeadersWidthSizeMode = DataGridViewRowHeadersWidthSizeMode.DisableResizing;
+                ColumnHeadersHeightSizeMode = DataGridViewColumnHeadersHeightSizeMode.DisableResizing;
+            }
+
+            protected override bool ProcessCmdKey(ref Message msg, Keys keyData)
+            {
+                if (owner.ProcessMappedKey(keyData))
+                {
+                    return true;
+                }
+                return base.ProcessCmdKey(ref msg, keyData);
+            }
+
+            protected override void OnKeyPress(KeyPressEventArgs e)
+            {
+                if (owner.ProcessMappedChar(e.KeyChar))
+                {
+                    e.Handled = true;
+                    return;
+                }
+                base.OnKeyPress(e);
+            }
+
+            protected override void OnCellMouseDown(DataGridViewCellMouseEventArgs e)
+            {
+                if (owner.RaiseCellClick(e))
+                {
+                    return;
+                }
+                base.OnCellMouseDown(e);
+            }
+        }
+    }
+}
