@@ -456,6 +456,11 @@ namespace FarPoint.Win.Spread
                 grid.RowHeadersVisible = sheet.RowHeader.Visible;
                 grid.RowHeadersWidth = Math.Max(4, (int)sheet.RowHeader.Columns[0].Width);
                 grid.ColumnHeadersVisible = sheet.ColumnHeader.Visible && sheet.ColumnHeader.RowCount > 0;
+                if (grid.ColumnHeadersVisible)
+                {
+                    grid.ColumnHeadersDefaultCellStyle.WrapMode = DataGridViewTriState.True;
+                    grid.ColumnHeadersHeight = Math.Max(4, (int)Enumerable.Range(0, sheet.ColumnHeader.RowCount).Sum(i => sheet.ColumnHeader.Rows[i].Height));
+                }
                 grid.SelectionMode = sheet.IsRowSelectMode ? DataGridViewSelectionMode.FullRowSelect : DataGridViewSelectionMode.CellSelect;
                 grid.MultiSelect = sheet.OperationMode != OperationMode.SingleSelect;
                 grid.ReadOnly = !sheet.IsEditableMode;

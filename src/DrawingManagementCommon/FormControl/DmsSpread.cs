@@ -1,8 +1,12 @@
 using System;
-using System.Drawing;
+using System.Collections.Generic;
+using System.IO;
 using System.Linq;
+using System.Text;
 using System.Windows.Forms;
 using FarPoint.Win.Spread;
+using NPOI.SS.UserModel;
+using NPOI.XSSF.UserModel;
 
 namespace DrawingManagementCommon.FormControl
 {
@@ -11,6 +15,11 @@ namespace DrawingManagementCommon.FormControl
     /// </summary>
     public class DmsSpread : FpSpread
     {
+        public DmsSpread()
+        {
+            CellClick += DmsSpread_CellClick;
+        }
+
         /// <summary>画面の制御対象か（共通の活性制御から外すとき false）。</summary>
         public bool DisplayControled { get; set; } = true;
 
@@ -20,12 +29,15 @@ namespace DrawingManagementCommon.FormControl
         /// <summary>列幅などの保存に使う識別子。</summary>
         public string PerpetuationSerialId { get; set; }
 
+        /// <summary>右クリックのメニューに「コピー」（一覧をクリップボードへ）を出すか。</summary>
         public bool UseClipboardCopy { get; set; }
 
         public bool UseFrozen { get; set; }
 
+        /// <summary>右クリックのメニューに「CSV出力」を出すか。</summary>
         public bool UseOutputCsv { get; set; }
 
+        /// <summary>右クリックのメニューに「Excel出力」を出すか。</summary>
         public bool UseOutputExcel { get; set; }
 
         public bool UsePreviewKeyDown { get; set; }
@@ -93,6 +105,100 @@ namespace DrawingManagementCommon.FormControl
                     lines = Math.Max(lines, wrapped);
                 }
                 sheet.ColumnHeader.Rows[r].Height = lines * lineHeight + 6;
+            }
+        }
+            /// <summary>右クリックで、使う設定の出力メニューを出す。</summary>
+        private void DmsSpread_CellClick(object sender, CellClickEventArgs e)
+        {
+            if (e.Button != MouseButtons.Right || ActiveSheet == null || !(UseClipboardCopy || UseOutputCsv || UseOutputExcel))
+            {
+                return;
+            }
+            var menu = new ContextMenuStrip();
+            if (UseClipboardCopy)
+            {
+                menu.Items.Add("コピー", null, (s, a) => CopyAllToClipboard());
+            }
+            if (UseOutputCsv)
+            {
+                menu.Items.Add("CSV出力", null, (s, a) => SaveAs("CSV (*.csv)|*.csv", WriteCsv));
+            }
+            if (UseOutputExcel)
+            {
+                menu.Items.Add("Excel出力", null, (s, a) => SaveAs("Excel (*.xlsx)|*.xlsx", WriteExcel));
+            }
+            menu.Show(this, e.X, e.Y);
+        }
+
+        /// <summary>表示している列の見出しと、全行の文字（表示している行・列だけ）。</summary>
+        internal List<string[]> GetVisibleTable()
+        {
+            SheetView sheet = ActiveSheet;
+            int[] cols = Enumerable.Range(0, sheet.ColumnCount).Where(c => sheet.Columns[c].Visible).ToArray();
+            var table = new List<string[]>();
+            int headerRow = sheet.ColumnHeader.RowCount - 1;
+            table.Add(cols.Select(c => headerRow >= 0 ? sheet.ColumnHeader.Cells[headerRow, c].Text : sheet.Columns[c].Label).ToArray());
+            for (int r = 0; r < sheet.RowCount; r++)
+            {
+                if (sheet.Rows[r].Visible)
+                {
+                    table.Add(cols.Select(c => sheet.Cells[r, c].Text).ToArray());
+                }
+            }
+            return table;
+        }
+
+        private void CopyAllToClipboard()
+        {
+            var sb = new StringBuilder();
+            foreach (string[] line in GetVisibleTable())
+            {
+                sb.Append(string.Join("\t", line.Select(v => (v ?? string.Empty).Replace("\t", " ").Replace("\r\n", " ").Replace("\n", " "))));
+                sb.Append("\r\n");
+            }
+            Clipboard.SetText(sb.ToString());
+        }
+
+        private void SaveAs(string filter, Action<string> write)
+        {
+            using (var dialog = new SaveFileDialog { Filter = filter, OverwritePrompt = true })
+            {
+                if (dialog.ShowDialog(FindForm()) == DialogResult.OK)
+                {
+                    write(dialog.FileName);
+                }
+            }
+        }
+
+        /// <summary>一覧を CSV（UTF-8、値はすべて二重引用符で囲む）に書く。</summary>
+        internal void WriteCsv(string path)
+        {
+            var sb = new StringBuilder();
+            foreach (string[] line in GetVisibleTable())
+            {
+                sb.Append(string.Join(",", line.Select(v => "\"" + (v ?? string.Empty).Replace("\"", "\"\"") + "\"")));
+                sb.Append("\r\n");
+            }
+            System.IO.File.WriteAllText(path, sb.ToString(), new UTF8Encoding(true));
+        }
+
+        /// <summary>一覧を Excel ブック（1 シート、1 行目が見出し）に書く。</summary>
+        internal void WriteExcel(string path)
+        {
+            var book = new XSSFWorkbook();
+            ISheet sheet = book.CreateSheet(string.IsNullOrEmpty(ActiveSheet.SheetName) ? "Sheet1" : ActiveSheet.SheetName);
+            List<string[]> table = GetVisibleTable();
+            for (int r = 0; r < table.Count; r++)
+            {
+                IRow row = sheet.CreateRow(r);
+                for (int c = 0; c < table[r].Length; c++)
+                {
+                    row.CreateCell(c).SetCellValue(table[r][c] ?? string.Empty);
+                }
+            }
+            using (var stream = new FileStream(path, FileMode.Create, FileAccess.Write))
+            {
+                book.Write(stream);
             }
         }
     }
