@@ -103,11 +103,11 @@ namespace FarPoint.Win.Spread
         ReadOnly,
         /// <summary>入力された文字列をセル型が値に変換できない。</summary>
         ParseError,
-        /// <summary>入力の変換中の誤り（ParseError と同時には上げない。互換のため）。</summary>
+        /// <summary>書式の解釈の誤り（コードが比べる値。この代替は変換の誤りを ParseError で知らせ、これは上げない）。</summary>
         Parsing,
         /// <summary>値がセル型の許す範囲外。</summary>
         NotAllowValue,
-        /// <summary>編集が取り消され、元の値に戻った。</summary>
+        /// <summary>値の初期化の誤り（コードが比べる値。この代替は上げない）。</summary>
         Reset,
     }
 

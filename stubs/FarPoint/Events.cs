@@ -116,7 +116,7 @@ namespace FarPoint.Win.Spread
 
         public int Column { get; }
 
-        /// <summary>true にすると、誤りを知らせずに元の値へ戻す。</summary>
+        /// <summary>true にすると入力を黙って捨てる（元の値に戻す）。false ならセルに誤りの印も出す。</summary>
         public bool Cancel { get; set; }
     }
 

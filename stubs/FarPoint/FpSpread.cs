@@ -818,11 +818,19 @@ namespace FarPoint.Win.Spread
             {
                 case CheckBoxCellType _:
                     bool check = gc.Value is bool b && b;
+                    if (Equals(cell.Value, check))
+                    {
+                        return;
+                    }
                     cell.Value = check;
                     ButtonClicked?.Invoke(this, new EditorNotifyEventArgs(rootView, new FarPoint.Win.FpCheckBox { Checked = check }, e.RowIndex, e.ColumnIndex));
                     break;
                 case ComboBoxCellType combo:
                     int index = combo.Items == null ? -1 : Array.IndexOf(combo.Items, Convert.ToString(gc.Value));
+                    if (index < 0 || index == combo.IndexOfValue(sheet.RawValue(cell)))
+                    {
+                        return;
+                    }
                     cell.Value = combo.ValueAt(index);
                     var comboControl = new ComboBox();
                     comboControl.Items.AddRange((combo.Items ?? new string[0]).Cast<object>().ToArray());
@@ -830,11 +838,21 @@ namespace FarPoint.Win.Spread
                     ComboSelChange?.Invoke(this, new EditorNotifyEventArgs(rootView, comboControl, e.RowIndex, e.ColumnIndex));
                     break;
                 default:
-                    EditError? error = sheet.ApplyUserText(e.RowIndex, e.ColumnIndex, Convert.ToString(gc.Value));
+                    string text = Convert.ToString(gc.Value) ?? string.Empty;
+                    if (text == cell.Text)
+                    {
+                        return;
+                    }
+                    EditError? error = sheet.ApplyUserText(e.RowIndex, e.ColumnIndex, text);
                     if (error != null)
                     {
-                        RaiseError(error.Value, e.RowIndex, e.ColumnIndex);
                         MarkStale();
+                        if (!RaiseError(error.Value, e.RowIndex, e.ColumnIndex))
+                        {
+                            // 受け手が扱わなければ、値を戻したうえでセルに誤りの印を出す
+                            int row = e.RowIndex, column = e.ColumnIndex;
+                            BeginInvoke((MethodInvoker)(() => ShowCellError(row, column, error.Value, text)));
+                        }
                         return;
                     }
                     break;
@@ -842,13 +860,20 @@ namespace FarPoint.Win.Spread
             Change?.Invoke(this, new ChangeEventArgs(rootView, e.RowIndex, e.ColumnIndex));
         }
 
-        private void RaiseError(EditError error, int row, int column)
+        /// <summary>入力の誤りを知らせる。値は変えない。受け手が Cancel にしたら true。</summary>
+        internal bool RaiseError(EditError error, int row, int column)
         {
             var args = new ErrorEventArgs(error, row, column);
             Error?.Invoke(this, args);
-            if (!args.Cancel && error != EditError.ReadOnly)
+            return args.Cancel;
+        }
+
+        private void ShowCellError(int row, int column, EditError error, string text)
+        {
+            RefreshViewIfStale();
+            if (row < grid.RowCount && column < grid.ColumnCount)
             {
-                System.Media.SystemSounds.Beep.Play();
+                grid.Rows[row].Cells[column].ErrorText = error + ": " + text;
             }
         }
 
@@ -1266,16 +1291,34 @@ namespace FarPoint.Win.Spread
                     e.Handled = true;
                     return;
                 }
+                if (!char.IsControl(e.KeyChar) && !IsCurrentCellInEditMode && CurrentCell != null && CurrentCell.ReadOnly)
+                {
+                    // ロックされたセルへの入力
+                    owner.RaiseError(EditError.ReadOnly, CurrentCell.RowIndex, CurrentCell.ColumnIndex);
+                }
                 base.OnKeyPress(e);
             }
 
             protected override void OnCellMouseDown(DataGridViewCellMouseEventArgs e)
             {
-                if (owner.RaiseCellClick(e))
+                // 見出しのクリックは ColumnHeaderMouseClick / RowHeaderMouseClick で知らせる
+                if (e.RowIndex >= 0 && e.ColumnIndex >= 0 && owner.RaiseCellClick(e))
                 {
                     return;
                 }
                 base.OnCellMouseDown(e);
+            }
+
+            protected override void OnColumnHeaderMouseClick(DataGridViewCellMouseEventArgs e)
+            {
+                owner.RaiseCellClick(e);
+                base.OnColumnHeaderMouseClick(e);
+            }
+
+            protected override void OnRowHeaderMouseClick(DataGridViewCellMouseEventArgs e)
+            {
+                owner.RaiseCellClick(e);
+                base.OnRowHeaderMouseClick(e);
             }
         }
     }
