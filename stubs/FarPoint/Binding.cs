@@ -25,6 +25,9 @@ namespace FarPoint.Win.Spread
 
         public abstract bool HasField(string field);
 
+        /// <summary>項目の値の型。</summary>
+        public abstract Type FieldType(string field);
+
         public abstract object GetValue(object item, string field);
 
         public abstract void SetValue(object item, string field, object value);
@@ -111,6 +114,8 @@ namespace FarPoint.Win.Spread
         }
 
         public override bool HasField(string field) => !string.IsNullOrEmpty(field) && table.Columns.Contains(field);
+
+        public override Type FieldType(string field) => table.Columns[field].DataType;
 
         public override object GetValue(object item, string field)
         {
@@ -240,6 +245,8 @@ namespace FarPoint.Win.Spread
         }
 
         public override bool HasField(string field) => !string.IsNullOrEmpty(field) && properties.Find(field, false) != null;
+
+        public override Type FieldType(string field) => properties.Find(field, false).PropertyType;
 
         public override object GetValue(object item, string field) => properties.Find(field, false).GetValue(item);
 

@@ -32,8 +32,6 @@ namespace FarPoint.Win.Spread
 
         internal Dictionary<Column, Cell> CellMap { get; } = new Dictionary<Column, Cell>();
 
-        internal bool? OwnLocked { get; set; }
-
         public int Index => IsHeader ? Sheet.ColumnHeader.HeaderRows.IndexOf(this) : Sheet.IndexOfRow(this);
 
         public bool Visible { get; set; } = true;
@@ -47,12 +45,6 @@ namespace FarPoint.Win.Spread
         public Color ForeColor { get; set; } = Color.Empty;
 
         public FarPoint.Win.VisualStyles VisualStyles { get; set; } = FarPoint.Win.VisualStyles.Auto;
-
-        public bool Locked
-        {
-            get => OwnLocked ?? false;
-            set => OwnLocked = value;
-        }
 
         public void ResetBackColor() => BackColor = Color.Empty;
 
@@ -376,7 +368,7 @@ namespace FarPoint.Win.Spread
         /// <summary>位置 row から count 行を除く。</summary>
         public void Remove(int row, int count) => sheet.RemoveRows(row, count);
 
-        public Row Get(int index) => areaRows != null ? areaRows[index] : sheet.RowAt(index);
+        internal Row Get(int index) => areaRows != null ? areaRows[index] : sheet.RowAt(index);
 
         /// <summary>すべての行を除く。</summary>
         public void Clear()

@@ -19,7 +19,7 @@ namespace FarPoint.Win.Spread
     /// <summary>セルのクリック・ダブルクリック。</summary>
     public class CellClickEventArgs : EventArgs
     {
-        public CellClickEventArgs(SpreadView view, int row, int column, int x, int y, MouseButtons button,
+        internal CellClickEventArgs(SpreadView view, int row, int column, int x, int y, MouseButtons button,
             bool columnHeader, bool rowHeader, bool columnFooter)
         {
             View = view;
@@ -103,7 +103,7 @@ namespace FarPoint.Win.Spread
     /// <summary>入力の誤り。</summary>
     public class ErrorEventArgs : EventArgs
     {
-        public ErrorEventArgs(EditError editError, int row, int column)
+        internal ErrorEventArgs(EditError editError, int row, int column)
         {
             EditError = editError;
             Row = row;
@@ -125,7 +125,7 @@ namespace FarPoint.Win.Spread
     /// <summary>行のドラッグ移動が終わった。</summary>
     public class DragMoveCompletedEventArgs : EventArgs
     {
-        public DragMoveCompletedEventArgs(int fromIndex, int toIndex, int count)
+        internal DragMoveCompletedEventArgs(int fromIndex, int toIndex, int count)
         {
             FromIndex = fromIndex;
             ToIndex = toIndex;
@@ -144,7 +144,7 @@ namespace FarPoint.Win.Spread
     /// <summary>セルの編集を始めようとしている。</summary>
     public class EditModeStartingEventArgs : EventArgs
     {
-        public EditModeStartingEventArgs(int row, int column)
+        internal EditModeStartingEventArgs(int row, int column)
         {
             Row = row;
             Column = column;

@@ -15,7 +15,7 @@ using FarPoint.Win.Spread.Model;
 namespace FarPoint.Win.Spread
 {
     /// <summary>シートの一覧。</summary>
-    public class SheetViewCollection : IEnumerable<SheetView>
+    public class SheetViewCollection
     {
         private readonly FpSpread owner;
         private readonly List<SheetView> list = new List<SheetView>();
@@ -56,10 +56,6 @@ namespace FarPoint.Win.Spread
         }
 
         internal int IndexOf(SheetView sheet) => list.IndexOf(sheet);
-
-        public IEnumerator<SheetView> GetEnumerator() => list.GetEnumerator();
-
-        System.Collections.IEnumerator System.Collections.IEnumerable.GetEnumerator() => list.GetEnumerator();
     }
 
     /// <summary>スプレッド。アクティブシートを表示し、セルの選択と編集、イベントの発生を受け持つ。</summary>
@@ -106,11 +102,7 @@ namespace FarPoint.Win.Spread
             }
         }
 
-        public SheetView ActiveSheet
-        {
-            get => ActiveSheetIndex < 0 ? null : Sheets[ActiveSheetIndex];
-            set => ActiveSheetIndex = Sheets.IndexOf(value);
-        }
+        public SheetView ActiveSheet => ActiveSheetIndex < 0 ? null : Sheets[ActiveSheetIndex];
 
         /// <summary>アクティブシートのデータソース。</summary>
         public object DataSource

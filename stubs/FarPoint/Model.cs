@@ -7,7 +7,7 @@ namespace FarPoint.Win.Spread.Model
     /// <summary>セルの範囲。行選択では Column と ColumnCount が -1、列選択では Row と RowCount が -1。</summary>
     public class CellRange
     {
-        public CellRange(int row, int column, int rowCount, int columnCount)
+        internal CellRange(int row, int column, int rowCount, int columnCount)
         {
             Row = row;
             Column = column;
@@ -51,7 +51,7 @@ namespace FarPoint.Win.Spread.Model
     /// <summary>データモデルの変更。Row/Column が -1 のときは範囲全体。</summary>
     public class SheetDataModelEventArgs : EventArgs
     {
-        public SheetDataModelEventArgs(SheetDataModelEventType type, int row, int column)
+        internal SheetDataModelEventArgs(SheetDataModelEventType type, int row, int column)
         {
             Type = type;
             Row = row;

@@ -69,10 +69,10 @@ namespace FarPoint.Win.Spread
         /// <summary>ロックされたセルの背景色（列の LockBackColor がなければ）。</summary>
         public Color LockBackColor { get; set; } = Color.Empty;
 
-        /// <summary>連結時に項目の型からセル型を決めるか。</summary>
+        /// <summary>列を作るとき（AutoGenerateColumns）、項目の型からセル型を決めるか。</summary>
         public bool DataAutoCellTypes { get; set; } = true;
 
-        /// <summary>連結時に列幅を内容に合わせるか。</summary>
+        /// <summary>列を作るとき（AutoGenerateColumns）、列幅を内容に合わせるか。</summary>
         public bool DataAutoSizeColumns { get; set; } = true;
 
         /// <summary>連結時にデータソースの項目から列を作るか。</summary>
@@ -215,7 +215,7 @@ namespace FarPoint.Win.Spread
         }
 
         /// <summary>位置 column から count 列を除く。</summary>
-        public void RemoveColumns(int column, int count)
+        internal void RemoveColumns(int column, int count)
         {
             if (column < 0 || count <= 0 || column >= columns.Count)
             {
@@ -291,7 +291,37 @@ namespace FarPoint.Win.Spread
             {
                 columns[i].DataField = fields[i];
                 ColumnHeader.Cells[ColumnHeader.RowCount - 1, i].Value = fields[i];
+                if (DataAutoCellTypes)
+                {
+                    columns[i].CellType = CellTypeFor(binding.FieldType(fields[i]));
+                }
+                if (DataAutoSizeColumns)
+                {
+                    // 見出しと値の文字数から幅を見積もる（全角は 2 文字分）
+                    int chars = binding.Items.Take(200).Select(item => Convert.ToString(binding.GetValue(item, fields[i])) ?? string.Empty)
+                        .Append(fields[i]).Max(t => t.Sum(ch => ch < 0x100 ? 1 : 2));
+                    columns[i].Width = Math.Max(30, Math.Min(400, chars * 7 + 10));
+                }
             }
+        }
+
+        /// <summary>項目の型に合うセル型（bool はチェックボックス、数は数値、日付は日付、ほかは汎用）。</summary>
+        private static ICellType CellTypeFor(Type type)
+        {
+            type = Nullable.GetUnderlyingType(type) ?? type;
+            if (type == typeof(bool))
+            {
+                return new CheckBoxCellType();
+            }
+            if (type == typeof(DateTime))
+            {
+                return new DateTimeCellType();
+            }
+            if (type == typeof(int) || type == typeof(long) || type == typeof(short) || type == typeof(decimal) || type == typeof(double) || type == typeof(float))
+            {
+                return new NumberCellType { DecimalPlaces = type == typeof(decimal) || type == typeof(double) || type == typeof(float) ? 2 : 0 };
+            }
+            return new GeneralCellType();
         }
 
         /// <summary>連結時、データソースの項目の並びに行を合わせる（行の書式は項目ごとに保つ）。</summary>
@@ -329,8 +359,6 @@ namespace FarPoint.Win.Spread
         #region セルの値
 
         public object GetValue(int row, int column) => Cells[row, column].Value;
-
-        public void SetValue(int row, int column, object value) => Cells[row, column].Value = value;
 
         public void SetText(int row, int column, string text) => Cells[row, column].Text = text;
 
@@ -513,7 +541,7 @@ namespace FarPoint.Win.Spread
             {
                 return true;
             }
-            return cell.OwnLocked ?? cell.OwnerRow.OwnLocked ?? (cell.OwnerColumn.Locked || DefaultStyle.Locked);
+            return cell.OwnLocked ?? (cell.OwnerColumn.Locked || DefaultStyle.Locked);
         }
 
         /// <summary>ロックされたセルの背景色（なければ Empty）。</summary>
