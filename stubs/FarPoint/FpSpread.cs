@@ -59,8 +59,10 @@ namespace FarPoint.Win.Spread
     }
 
     /// <summary>スプレッド。アクティブシートを表示し、セルの選択と編集、イベントの発生を受け持つ。</summary>
-    public class FpSpread : Control
+    public class FpSpread : Control, ISupportInitialize
     {
+        private int initializing;
+
         private readonly SpreadGrid grid;
         private readonly ToolStrip tabStrip;
         private readonly SpreadView rootView;
@@ -80,6 +82,21 @@ namespace FarPoint.Win.Spread
             Controls.Add(grid);
             Controls.Add(tabStrip);
             HookGrid();
+        }
+
+        /// <summary>設定の間、画面への反映を止める（デザイナーが呼ぶ）。</summary>
+        public void BeginInit()
+        {
+            initializing++;
+        }
+
+        /// <summary>設定が終わったら画面に反映する。</summary>
+        public void EndInit()
+        {
+            if (initializing > 0 && --initializing == 0)
+            {
+                MarkStale();
+            }
         }
 
         #region シート
@@ -387,7 +404,7 @@ namespace FarPoint.Win.Spread
         private void MarkStale()
         {
             viewStale = true;
-            if (IsHandleCreated && !refreshPosted && !updating)
+            if (IsHandleCreated && !refreshPosted && !updating && initializing == 0)
             {
                 refreshPosted = true;
                 BeginInvoke((MethodInvoker)(() =>
@@ -406,7 +423,7 @@ namespace FarPoint.Win.Spread
 
         private void RefreshViewIfStale()
         {
-            if (viewStale && !updating && !grid.IsCurrentCellInEditMode)
+            if (viewStale && !updating && initializing == 0 && !grid.IsCurrentCellInEditMode)
             {
                 RefreshView();
             }

@@ -2,6 +2,7 @@
 // Stands in for FarPoint Spread for Windows Forms: SheetView.
 using System;
 using System.Collections.Generic;
+using System.ComponentModel;
 using System.Drawing;
 using System.Linq;
 using FarPoint.Win.Spread.CellType;
@@ -10,8 +11,9 @@ using FarPoint.Win.Spread.Model;
 namespace FarPoint.Win.Spread
 {
     /// <summary>シート。セルの値と書式、行と列、見出し、アクティブセルと選択、データソースとの連結を持つ。</summary>
-    public class SheetView
+    public class SheetView : ISupportInitialize
     {
+        private int initializing;
         private readonly List<Row> rows = new List<Row>();
         private readonly List<Column> columns = new List<Column>();
         private readonly Dictionary<object, Row> boundRows = new Dictionary<object, Row>(ReferenceComparer.Instance);
@@ -33,6 +35,21 @@ namespace FarPoint.Win.Spread
             RowHeader = new RowHeader(this);
             ColumnFooter = new ColumnFooter(this);
             Models = new SheetModels(this);
+        }
+
+        /// <summary>設定の間、スプレッドへの変更の知らせを止める（デザイナーが呼ぶ）。</summary>
+        public void BeginInit()
+        {
+            initializing++;
+        }
+
+        /// <summary>設定が終わったらスプレッドに知らせる。</summary>
+        public void EndInit()
+        {
+            if (initializing > 0 && --initializing == 0)
+            {
+                NotifyFormatChanged();
+            }
         }
 
         /// <summary>このシートを持つスプレッド。</summary>
@@ -640,9 +657,21 @@ namespace FarPoint.Win.Spread
             NotifyFormatChanged();
         }
 
-        internal void NotifyFormatChanged() => FpSpread?.OnSheetChanged(this, true);
+        internal void NotifyFormatChanged()
+        {
+            if (initializing == 0)
+            {
+                FpSpread?.OnSheetChanged(this, true);
+            }
+        }
 
-        internal void NotifyValuesChanged() => FpSpread?.OnSheetChanged(this, false);
+        internal void NotifyValuesChanged()
+        {
+            if (initializing == 0)
+            {
+                FpSpread?.OnSheetChanged(this, false);
+            }
+        }
 
         #endregion
     }
