@@ -170,6 +170,9 @@ namespace FarPoint.Win.Spread
 
         internal bool? OwnLocked { get; set; }
 
+        /// <summary>このセル自身にセル型があるか。</summary>
+        internal bool HasOwnCellType => cellType != null;
+
         public Row Row => OwnerRow;
 
         public Column Column => OwnerColumn;

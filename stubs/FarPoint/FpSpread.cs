@@ -72,12 +72,16 @@ namespace FarPoint.Win.Spread
         private bool refreshPosted;
         private bool viewStale = true;
         private int dragFromRow = -1;
+        private (int, int) readOnlyNotified = (-1, -1);
+        private readonly Dictionary<(int, int), string> cellErrors = new Dictionary<(int, int), string>();
+
+        protected override Size DefaultSize => new Size(200, 100);
 
         public FpSpread()
         {
             rootView = new SpreadView(this);
             Sheets = new SheetViewCollection(this);
-            grid = new SpreadGrid(this) { Dock = DockStyle.Fill };
+            grid = new SpreadGrid(this) { Dock = DockStyle.Fill, Visible = false };
             tabStrip = new ToolStrip { Dock = DockStyle.Bottom, GripStyle = ToolStripGripStyle.Hidden, Visible = false };
             Controls.Add(grid);
             Controls.Add(tabStrip);
@@ -415,10 +419,14 @@ namespace FarPoint.Win.Spread
             }
         }
 
+        /// <summary>画面ができたら、フォームの Load でのシートの設定が済んでから描く。</summary>
         protected override void OnHandleCreated(EventArgs e)
         {
             base.OnHandleCreated(e);
-            RefreshViewIfStale();
+            if (viewStale)
+            {
+                MarkStale();
+            }
         }
 
         private void RefreshViewIfStale()
@@ -442,7 +450,68 @@ namespace FarPoint.Win.Spread
             tabStrip.Visible = TabStripPolicy == TabStripPolicy.AsNeeded && Sheets.Count > 1;
         }
 
-        /// <summary>アクティブシートを表に描き直す。</summary>
+        /// <summary>画面のセルの種類。</summary>
+        private enum GridKind
+        {
+            Text,
+            Check,
+            Combo,
+            Button,
+            Link,
+            Image,
+        }
+
+        private static GridKind KindOf(ICellType type)
+        {
+            switch (type)
+            {
+                case CheckBoxCellType _:
+                    return GridKind.Check;
+                case ComboBoxCellType _:
+                    return GridKind.Combo;
+                case ButtonCellType _:
+                    return GridKind.Button;
+                case HyperLinkCellType link:
+                    return link.BackgroundImage?.Image != null && string.IsNullOrEmpty(link.Text) ? GridKind.Image : GridKind.Link;
+                case ImageCellType _:
+                    return GridKind.Image;
+                default:
+                    return GridKind.Text;
+            }
+        }
+
+        /// <summary>セル型に合う画面のセル（列の雛形、またはセル個別のもの）。</summary>
+        private static DataGridViewCell MakeGridCell(ICellType type)
+        {
+            switch (KindOf(type))
+            {
+                case GridKind.Check:
+                    return new DataGridViewCheckBoxCell();
+                case GridKind.Combo:
+                    var combo = new DataGridViewComboBoxCell { DisplayStyle = DataGridViewComboBoxDisplayStyle.DropDownButton, FlatStyle = FlatStyle.Flat };
+                    combo.Items.AddRange(((ComboBoxCellType)type).Items?.Cast<object>().ToArray() ?? new object[0]);
+                    return combo;
+                case GridKind.Button:
+                    return new DataGridViewButtonCell();
+                case GridKind.Link:
+                    return new DataGridViewLinkCell();
+                case GridKind.Image:
+                    return new DataGridViewImageCell
+                    {
+                        ImageLayout = type is ImageCellType image && image.Style == FarPoint.Win.RenderStyle.Stretch
+                            ? DataGridViewImageCellLayout.Stretch : DataGridViewImageCellLayout.Normal,
+                    };
+                default:
+                    var text = new DataGridViewTextBoxCell();
+                    if (type is TextCellType t && t.MaxLength > 0)
+                    {
+                        text.MaxInputLength = t.MaxLength;
+                    }
+                    return text;
+            }
+        }
+
+        /// <summary>アクティブシートを表に描き直す（値は CellValueNeeded、書式は CellFormatting で求めに応じて渡す）。</summary>
         private void RefreshView()
         {
             updating = true;
@@ -455,9 +524,12 @@ namespace FarPoint.Win.Spread
                     b.Checked = tabStrip.Items.IndexOf(b) == ActiveSheetIndex;
                 }
                 int firstRow = grid.RowCount > 0 ? Math.Max(0, grid.FirstDisplayedScrollingRowIndex) : 0;
-                grid.Rows.Clear();
+                cellErrors.Clear();
+                grid.RowCount = 0;
                 grid.Columns.Clear();
-                if (sheet == null)
+                // 列のない表は描かない（Mono の DataGridView は列がないまま描くと落ちることがある）
+                grid.Visible = sheet != null && sheet.ColumnCount > 0;
+                if (!grid.Visible)
                 {
                     return;
                 }
@@ -477,51 +549,88 @@ namespace FarPoint.Win.Spread
                     (sheet.ColumnHeader.DefaultStyle.Renderer as EnhancedColumnHeaderRenderer)?.NormalBackgroundColor ?? skin.HeaderBackColor;
 
                 int columnCount = sheet.ColumnCount;
+                var columnKinds = new GridKind[columnCount];
+                var gridColumns = new DataGridViewColumn[columnCount];
                 for (int c = 0; c < columnCount; c++)
                 {
                     Column column = sheet.Columns[c];
-                    var gc = new DataGridViewColumn(new DataGridViewTextBoxCell())
+                    ICellType type = column.CellType ?? sheet.Columns.Default.CellType ?? new GeneralCellType();
+                    columnKinds[c] = KindOf(type);
+                    var gc = new DataGridViewColumn(MakeGridCell(type))
                     {
                         HeaderText = HeaderText(sheet, c),
                         Width = Math.Max(2, (int)column.Width),
                         Visible = column.Visible,
                         SortMode = DataGridViewColumnSortMode.Programmatic,
                         Resizable = column.Resizable ? DataGridViewTriState.True : DataGridViewTriState.False,
+                        FillWeight = 1,
                     };
                     gc.DefaultCellStyle.Alignment = ToAlignment(column.HorizontalAlignment);
-                    grid.Columns.Add(gc);
-                    gc.Frozen = c < sheet.FrozenColumnCount;
-                    gc.HeaderCell.SortGlyphDirection = column.SortIndicator == SortIndicator.Ascending ? SortOrder.Ascending
+                    gridColumns[c] = gc;
+                }
+                grid.Columns.AddRange(gridColumns);
+                for (int c = 0; c < columnCount; c++)
+                {
+                    Column column = sheet.Columns[c];
+                    gridColumns[c].Frozen = c < sheet.FrozenColumnCount;
+                    gridColumns[c].HeaderCell.SortGlyphDirection = column.SortIndicator == SortIndicator.Ascending ? SortOrder.Ascending
                         : column.SortIndicator == SortIndicator.Descending ? SortOrder.Descending : SortOrder.None;
                 }
 
                 int rowCount = sheet.RowCount;
                 if (columnCount > 0 && rowCount > 0)
                 {
-                    var gridRows = new DataGridViewRow[rowCount];
-                    for (int r = 0; r < rowCount; r++)
-                    {
-                        var gr = new DataGridViewRow();
-                        for (int c = 0; c < columnCount; c++)
-                        {
-                            gr.Cells.Add(MakeGridCell(sheet, r, c));
-                        }
-                        gr.HeaderCell.Value = (r + 1).ToString();
-                        gridRows[r] = gr;
-                    }
-                    grid.Rows.AddRange(gridRows);
+                    // 行は共有の行でまとめて作り、セル個別のセル型があり画面のセルの種類が列と違う行
+                    // （コンボは項目が違うことがあるのですべて）だけ、その行のセルを作って入れる
+                    int pending = 0;
                     for (int r = 0; r < rowCount; r++)
                     {
                         Row row = sheet.Rows[r];
-                        DataGridViewRow gr = grid.Rows[r];
-                        gr.Height = Math.Max(4, (int)row.Height);
+                        Dictionary<int, ICellType> overrides = null;
+                        foreach (Cell cell in row.CellMap.Values)
+                        {
+                            int c = cell.Column.Index;
+                            if (!cell.HasOwnCellType || c < 0)
+                            {
+                                continue;
+                            }
+                            ICellType type = cell.CellType;
+                            if (KindOf(type) != columnKinds[c] || type is ComboBoxCellType)
+                            {
+                                (overrides = overrides ?? new Dictionary<int, ICellType>())[c] = type;
+                            }
+                        }
+                        if (overrides == null)
+                        {
+                            pending++;
+                            continue;
+                        }
+                        if (pending > 0)
+                        {
+                            grid.Rows.Add(pending);
+                            pending = 0;
+                        }
+                        var gr = new DataGridViewRow();
                         for (int c = 0; c < columnCount; c++)
                         {
-                            ApplyCellFormat(sheet, gr.Cells[c], r, c);
+                            gr.Cells.Add(overrides.TryGetValue(c, out ICellType type) ? MakeGridCell(type) : (DataGridViewCell)gridColumns[c].CellTemplate.Clone());
                         }
+                        grid.Rows.Add(gr);
+                    }
+                    if (pending > 0)
+                    {
+                        grid.Rows.Add(pending);
+                    }
+                    for (int r = 0; r < rowCount; r++)
+                    {
+                        Row row = sheet.Rows[r];
                         if (!row.Visible)
                         {
-                            gr.Visible = false;
+                            grid.Rows[r].Visible = false;
+                        }
+                        if ((int)row.Height != (int)sheet.Rows.Default.Height)
+                        {
+                            grid.Rows[r].Height = Math.Max(4, (int)row.Height);
                         }
                     }
                     if (firstRow < grid.RowCount && grid.Rows[firstRow].Visible)
@@ -555,56 +664,53 @@ namespace FarPoint.Win.Spread
             return sb.ToString();
         }
 
-        private static DataGridViewCell MakeGridCell(SheetView sheet, int r, int c)
+        /// <summary>画面のセル (r, c) に出す値。</summary>
+        private void Grid_CellValueNeeded(object sender, DataGridViewCellValueEventArgs e)
         {
-            Cell cell = sheet.Cells[r, c];
-            switch (cell.CellType)
+            SheetView sheet = ActiveSheet;
+            if (sheet == null || e.RowIndex < 0 || e.ColumnIndex < 0 || e.RowIndex >= sheet.RowCount || e.ColumnIndex >= sheet.ColumnCount)
             {
-                case CheckBoxCellType _:
-                    return new DataGridViewCheckBoxCell { Value = CheckBoxCellType.ToBool(sheet.RawValue(cell)) };
-                case ComboBoxCellType combo:
-                    var cc = new DataGridViewComboBoxCell { DisplayStyle = DataGridViewComboBoxDisplayStyle.DropDownButton, FlatStyle = FlatStyle.Flat };
-                    string[] items = combo.Items ?? new string[0];
-                    cc.Items.AddRange(items.Cast<object>().ToArray());
+                return;
+            }
+            Cell cell = sheet.Cells[e.RowIndex, e.ColumnIndex];
+            ICellType type = cell.CellType;
+            switch (KindOf(type))
+            {
+                case GridKind.Check:
+                    e.Value = CheckBoxCellType.ToBool(sheet.RawValue(cell));
+                    break;
+                case GridKind.Combo:
                     string text = cell.Text;
-                    if (text.Length > 0 && Array.IndexOf(items, text) < 0)
-                    {
-                        cc.Items.Add(text);
-                    }
-                    cc.Value = text.Length > 0 ? text : null;
-                    return cc;
-                case ButtonCellType button:
-                    return new DataGridViewButtonCell { Value = button.Text ?? cell.Text };
-                case HyperLinkCellType link:
-                    string linkText = !string.IsNullOrEmpty(link.Text) ? link.Text : cell.Text;
-                    if (link.BackgroundImage?.Image != null && string.IsNullOrEmpty(linkText))
-                    {
-                        return new DataGridViewImageCell { Value = link.BackgroundImage.Image, ImageLayout = DataGridViewImageCellLayout.Normal };
-                    }
-                    return new DataGridViewLinkCell { Value = linkText };
-                case ImageCellType image:
-                    return new DataGridViewImageCell
-                    {
-                        Value = sheet.RawValue(cell) as Image,
-                        ImageLayout = image.Style == FarPoint.Win.RenderStyle.Stretch ? DataGridViewImageCellLayout.Stretch : DataGridViewImageCellLayout.Normal,
-                    };
+                    e.Value = text.Length > 0 ? text : null;
+                    break;
+                case GridKind.Button:
+                    e.Value = ((ButtonCellType)type).Text ?? cell.Text;
+                    break;
+                case GridKind.Link:
+                    var link = (HyperLinkCellType)type;
+                    e.Value = !string.IsNullOrEmpty(link.Text) ? link.Text : cell.Text;
+                    break;
+                case GridKind.Image:
+                    e.Value = type is HyperLinkCellType h ? h.BackgroundImage.Image : sheet.RawValue(cell) as Image;
+                    break;
                 default:
-                    var tc = new DataGridViewTextBoxCell { Value = cell.Text };
-                    if (cell.CellType is TextCellType t && t.MaxLength > 0)
-                    {
-                        tc.MaxInputLength = t.MaxLength;
-                    }
-                    return tc;
+                    e.Value = cell.Text;
+                    break;
             }
         }
 
-        private static void ApplyCellFormat(SheetView sheet, DataGridViewCell gc, int r, int c)
+        /// <summary>画面のセル (r, c) の書式（背景・文字色はセル → 行 → ロック時の色、横位置、字下げ）。</summary>
+        private void Grid_CellFormatting(object sender, DataGridViewCellFormattingEventArgs e)
         {
-            Cell cell = sheet.Cells[r, c];
+            SheetView sheet = ActiveSheet;
+            if (sheet == null || e.RowIndex < 0 || e.ColumnIndex < 0 || e.RowIndex >= sheet.RowCount || e.ColumnIndex >= sheet.ColumnCount)
+            {
+                return;
+            }
+            Cell cell = sheet.Cells[e.RowIndex, e.ColumnIndex];
             Row row = cell.Row;
             Column column = cell.Column;
             bool locked = cell.Locked;
-            gc.ReadOnly = locked;
             Color back = cell.BackColor != Color.Empty ? cell.BackColor : row.BackColor;
             if (back == Color.Empty && locked)
             {
@@ -612,7 +718,7 @@ namespace FarPoint.Win.Spread
             }
             if (back != Color.Empty)
             {
-                gc.Style.BackColor = back;
+                e.CellStyle.BackColor = back;
             }
             Color fore = cell.ForeColor != Color.Empty ? cell.ForeColor : row.ForeColor;
             if (fore == Color.Empty && locked)
@@ -621,15 +727,15 @@ namespace FarPoint.Win.Spread
             }
             if (fore != Color.Empty)
             {
-                gc.Style.ForeColor = fore;
+                e.CellStyle.ForeColor = fore;
             }
             if (cell.HorizontalAlignment != CellHorizontalAlignment.General)
             {
-                gc.Style.Alignment = ToAlignment(cell.HorizontalAlignment);
+                e.CellStyle.Alignment = ToAlignment(cell.HorizontalAlignment);
             }
             if (cell.CellPadding.Left > 0)
             {
-                gc.Style.Padding = new Padding(cell.CellPadding.Left, 0, 0, 0);
+                e.CellStyle.Padding = new Padding(cell.CellPadding.Left, 0, 0, 0);
             }
         }
 
@@ -720,11 +826,18 @@ namespace FarPoint.Win.Spread
                 }
             };
             grid.CurrentCellDirtyStateChanged += Grid_CurrentCellDirtyStateChanged;
-            grid.CellValueChanged += Grid_CellValueChanged;
+            grid.CellValueNeeded += Grid_CellValueNeeded;
+            grid.CellValuePushed += Grid_CellValuePushed;
+            grid.CellFormatting += Grid_CellFormatting;
+            grid.CellErrorTextNeeded += (s, e) => e.ErrorText = cellErrors.TryGetValue((e.RowIndex, e.ColumnIndex), out string text) ? text : null;
             grid.CellContentClick += Grid_CellContentClick;
             grid.EditingControlShowing += Grid_EditingControlShowing;
             grid.SelectionChanged += (s, e) => SyncSelectionFromGrid();
-            grid.CurrentCellChanged += (s, e) => SyncSelectionFromGrid();
+            grid.CurrentCellChanged += (s, e) =>
+            {
+                readOnlyNotified = (-1, -1);
+                SyncSelectionFromGrid();
+            };
             grid.DataError += (s, e) => e.ThrowException = false;
             grid.ColumnWidthChanged += (s, e) =>
             {
@@ -779,7 +892,11 @@ namespace FarPoint.Win.Spread
             if (sheet.Cells[e.RowIndex, e.ColumnIndex].Locked)
             {
                 e.Cancel = true;
-                RaiseError(EditError.ReadOnly, e.RowIndex, e.ColumnIndex);
+                if (readOnlyNotified != (e.RowIndex, e.ColumnIndex))
+                {
+                    readOnlyNotified = (e.RowIndex, e.ColumnIndex);
+                    RaiseError(EditError.ReadOnly, e.RowIndex, e.ColumnIndex);
+                }
                 return;
             }
             var args = new EditModeStartingEventArgs(e.RowIndex, e.ColumnIndex);
@@ -814,14 +931,14 @@ namespace FarPoint.Win.Spread
         }
 
         /// <summary>ユーザーが変えた値をシートに書き、イベントを上げる。</summary>
-        private void Grid_CellValueChanged(object sender, DataGridViewCellEventArgs e)
+        private void Grid_CellValuePushed(object sender, DataGridViewCellValueEventArgs e)
         {
             SheetView sheet = ActiveSheet;
             if (updating || sheet == null || e.RowIndex < 0 || e.ColumnIndex < 0)
             {
                 return;
             }
-            DataGridViewCell gc = grid.Rows[e.RowIndex].Cells[e.ColumnIndex];
+            var gc = new { Value = e.Value };
             Cell cell = sheet.Cells[e.RowIndex, e.ColumnIndex];
             switch (cell.CellType)
             {
@@ -855,12 +972,12 @@ namespace FarPoint.Win.Spread
                     EditError? error = sheet.ApplyUserText(e.RowIndex, e.ColumnIndex, text);
                     if (error != null)
                     {
-                        MarkStale();
+                        grid.InvalidateCell(e.ColumnIndex, e.RowIndex);
                         if (!RaiseError(error.Value, e.RowIndex, e.ColumnIndex))
                         {
                             // 受け手が扱わなければ、値を戻したうえでセルに誤りの印を出す
                             int row = e.RowIndex, column = e.ColumnIndex;
-                            BeginInvoke((MethodInvoker)(() => ShowCellError(row, column, error.Value, text)));
+                            ShowCellError(row, column, error.Value, text);
                         }
                         return;
                     }
@@ -870,7 +987,7 @@ namespace FarPoint.Win.Spread
         }
 
         /// <summary>入力の誤りを知らせる。値は変えない。受け手が Cancel にしたら true。</summary>
-        internal bool RaiseError(EditError error, int row, int column)
+        private bool RaiseError(EditError error, int row, int column)
         {
             var args = new ErrorEventArgs(error, row, column);
             Error?.Invoke(this, args);
@@ -879,11 +996,8 @@ namespace FarPoint.Win.Spread
 
         private void ShowCellError(int row, int column, EditError error, string text)
         {
-            RefreshViewIfStale();
-            if (row < grid.RowCount && column < grid.ColumnCount)
-            {
-                grid.Rows[row].Cells[column].ErrorText = error + ": " + text;
-            }
+            cellErrors[(row, column)] = error + ": " + text;
+            grid.InvalidateCell(column, row);
         }
 
         private void Grid_CellContentClick(object sender, DataGridViewCellEventArgs e)
@@ -1278,10 +1392,23 @@ namespace FarPoint.Win.Spread
                 AllowUserToDeleteRows = false;
                 AllowUserToResizeRows = false;
                 AutoGenerateColumns = false;
+                VirtualMode = true;
                 EditMode = DataGridViewEditMode.EditOnKeystrokeOrF2;
                 BackgroundColor = SystemColors.Window;
                 RowHeadersWidthSizeMode = DataGridViewRowHeadersWidthSizeMode.DisableResizing;
                 ColumnHeadersHeightSizeMode = DataGridViewColumnHeadersHeightSizeMode.DisableResizing;
+            }
+
+            /// <summary>行見出しに行番号（1 から）を描く。</summary>
+            protected override void OnRowPostPaint(DataGridViewRowPostPaintEventArgs e)
+            {
+                base.OnRowPostPaint(e);
+                if (RowHeadersVisible)
+                {
+                    var bounds = new Rectangle(e.RowBounds.Left, e.RowBounds.Top, RowHeadersWidth, e.RowBounds.Height);
+                    TextRenderer.DrawText(e.Graphics, (e.RowIndex + 1).ToString(), RowHeadersDefaultCellStyle.Font ?? Font, bounds,
+                        RowHeadersDefaultCellStyle.ForeColor, TextFormatFlags.VerticalCenter | TextFormatFlags.Right);
+                }
             }
 
             protected override bool ProcessCmdKey(ref Message msg, Keys keyData)
@@ -1299,11 +1426,6 @@ namespace FarPoint.Win.Spread
                 {
                     e.Handled = true;
                     return;
-                }
-                if (!char.IsControl(e.KeyChar) && !IsCurrentCellInEditMode && CurrentCell != null && CurrentCell.ReadOnly)
-                {
-                    // ロックされたセルへの入力
-                    owner.RaiseError(EditError.ReadOnly, CurrentCell.RowIndex, CurrentCell.ColumnIndex);
                 }
                 base.OnKeyPress(e);
             }

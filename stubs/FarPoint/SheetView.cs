@@ -35,7 +35,25 @@ namespace FarPoint.Win.Spread
             RowHeader = new RowHeader(this);
             ColumnFooter = new ColumnFooter(this);
             Models = new SheetModels(this);
+            InitDefaultSize();
         }
+
+        /// <summary>新しいシートの大きさ（500 行 × 500 列）。</summary>
+        private void InitDefaultSize()
+        {
+            for (int i = 0; i < DefaultRowCount; i++)
+            {
+                rows.Add(new Row(this, false));
+            }
+            for (int i = 0; i < DefaultColumnCount; i++)
+            {
+                columns.Add(new Column(this));
+            }
+        }
+
+        private const int DefaultRowCount = 500;
+
+        private const int DefaultColumnCount = 500;
 
         /// <summary>設定の間、スプレッドへの変更の知らせを止める（デザイナーが呼ぶ）。</summary>
         public void BeginInit()
@@ -411,6 +429,7 @@ namespace FarPoint.Win.Spread
             DataSource = null;
             rows.Clear();
             columns.Clear();
+            InitDefaultSize();
             ColumnHeader.RowCount = 0;
             ColumnHeader.RowCount = 1;
             selections.Clear();
