@@ -32,6 +32,7 @@ namespace DrawingManagementCommon.FormControl
         /// <summary>右クリックのメニューに「コピー」（一覧をクリップボードへ）を出すか。</summary>
         public bool UseClipboardCopy { get; set; }
 
+        /// <summary>列の固定をメニューから使うか（画面はすべて false にする。値を持つだけ）。</summary>
         public bool UseFrozen { get; set; }
 
         /// <summary>右クリックのメニューに「CSV出力」を出すか。</summary>
@@ -40,8 +41,10 @@ namespace DrawingManagementCommon.FormControl
         /// <summary>右クリックのメニューに「Excel出力」を出すか。</summary>
         public bool UseOutputExcel { get; set; }
 
+        /// <summary>キーの先読みを使うか（画面はすべて false にする。値を持つだけ）。</summary>
         public bool UsePreviewKeyDown { get; set; }
 
+        /// <summary>見出しのクリックで並べ替えるか（画面はすべて false にし、並べ替えは画面が自分で行う。値を持つだけ）。</summary>
         public bool UseSort { get; set; }
 
         /// <summary>
