@@ -1,0 +1,49 @@
+using System.Collections.Generic;
+using System.Data;
+using System.Windows.Forms;
+
+namespace DrawingManagementCommon.FormControl
+{
+    /// <summary>
+    /// コンボボックス：DataTable の 2 列（表示・値）を選択肢にする。FirstBlank なら先頭に空の選択肢を置く。
+    /// </summary>
+    public class DmsComboBox : ComboBox
+    {
+        /// <summary>全コンボボックスの FlatStyle（起動時に設定）</summary>
+        public static FlatStyle GlobalFlatStyle { get; set; } = FlatStyle.Flat;
+
+        public DmsComboBox()
+        {
+            this.FlatStyle = GlobalFlatStyle;
+        }
+
+        /// <summary>先頭に空の選択肢を置くか</summary>
+        public bool FirstBlank { get; set; } = true;
+
+        /// <summary>
+        /// 選択肢を設定する
+        /// </summary>
+        /// <param name="table">選択肢の表（null なら選択肢なし）</param>
+        /// <param name="displayMember">表示する列</param>
+        /// <param name="valueMember">値の列</param>
+        public void setDataTable(DataTable table, string displayMember, string valueMember)
+        {
+            var items = new List<KeyValuePair<string, string>>();
+            if (this.FirstBlank)
+            {
+                items.Add(new KeyValuePair<string, string>(string.Empty, string.Empty));
+            }
+            if (table != null)
+            {
+                foreach (DataRow row in table.Rows)
+                {
+                    items.Add(new KeyValuePair<string, string>(row[displayMember].ToString(), row[valueMember].ToString()));
+                }
+            }
+            this.DataSource = null;
+            this.DisplayMember = "Key";
+            this.ValueMember = "Value";
+            this.DataSource = items;
+        }
+    }
+}

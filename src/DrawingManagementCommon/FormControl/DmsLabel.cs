@@ -1,0 +1,23 @@
+using System.Windows.Forms;
+using DrawingManagementCommon.Lang;
+
+namespace DrawingManagementCommon.FormControl
+{
+    /// <summary>
+    /// ラベル：LabelTypeId を設定するとその文言を表示する
+    /// </summary>
+    public class DmsLabel : Label
+    {
+        private LabelId labelTypeId;
+
+        public LabelId LabelTypeId
+        {
+            get { return this.labelTypeId; }
+            set
+            {
+                this.labelTypeId = value;
+                this.Text = DmsLanguage.GetText(value);
+            }
+        }
+    }
+}

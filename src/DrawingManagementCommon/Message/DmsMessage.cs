@@ -1,0 +1,30 @@
+namespace DrawingManagementCommon.Message
+{
+    /// <summary>
+    /// メッセージ ID の判定
+    /// </summary>
+    public static class DmsMessage
+    {
+        /// <summary>
+        /// 処理を続けられるか：メッセージ無し、I（情報）、S（状態）、Q（確認）、W（警告）は true、
+        /// E（エラー）、C（致命的）は false
+        /// </summary>
+        public static bool IsCanContinu(string messageId)
+        {
+            if (string.IsNullOrEmpty(messageId))
+            {
+                return true;
+            }
+            switch (messageId[0])
+            {
+                case 'I':
+                case 'S':
+                case 'Q':
+                case 'W':
+                    return true;
+                default:
+                    return false;
+            }
+        }
+    }
+}

@@ -1,0 +1,184 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Net.Http;
+using System.Threading.Tasks;
+using System.Windows.Forms;
+using DrawingManagementCommon.Const;
+using DrawingManagementCommon.Data;
+using DrawingManagementCommon.FormControl;
+using DrawingManagementCommon.Message;
+using Newtonsoft.Json;
+using Newtonsoft.Json.Converters;
+using Newtonsoft.Json.Linq;
+using Stec.Common.Log;
+
+namespace DrawingManagementCommon.Trans
+{
+    /// <summary>
+    /// WebAPI への要求。POST {APIUrl}/api/{WebAPI} に JSON（PgId, ProcId, ProcName, Language, UserId, Ticket, Params）を送り、
+    /// 応答（MessageId, MessageArgs と結果のキー）を受け取る。
+    /// </summary>
+    public class DmsWebRequest : IDisposable
+    {
+        /// <summary>サーバーに接続できないときのメッセージ（接続先設定が誤っています。）</summary>
+        public const string CONNECT_ERROR = "E0127";
+
+        private static readonly JsonSerializer serializer = JsonSerializer.Create(new JsonSerializerSettings
+        {
+            Converters = { new StringEnumConverter() }
+        });
+
+        private readonly UserInfo user;
+        private readonly DmsBaseForm form;
+        private Dictionary<string, object> parameters = new Dictionary<string, object>();
+        private ProcDefine procId;
+        private bool isProcIdSet;
+
+        public DmsWebRequest(DmsBaseForm form)
+            : this(UserInfo.GetInstance(), form.Name)
+        {
+            this.form = form;
+        }
+
+        public DmsWebRequest(UserInfo user, string pgId)
+        {
+            this.user = user;
+            this.PgId = pgId;
+            this.Language = SystemVariable.ApplicationLanguage;
+        }
+
+        /// <summary>呼び出す API</summary>
+        public WebAPIDefine WebAPI { get; set; }
+
+        /// <summary>API 内の処理 ID</summary>
+        public ProcDefine ProcId
+        {
+            get { return this.procId; }
+            set
+            {
+                this.procId = value;
+                this.isProcIdSet = true;
+            }
+        }
+
+        /// <summary>処理名（エラー表示用）</summary>
+        public string ProcName { get; set; } = string.Empty;
+        /// <summary>画面 ID</summary>
+        public string PgId { get; set; }
+        /// <summary>言語</summary>
+        public string Language { get; set; }
+        /// <summary>ユーザー ID（設定しなければログインユーザー）</summary>
+        public string UserId { get; set; }
+
+        /// <summary>応答 JSON</summary>
+        public JObject ResJson { get; private set; }
+        /// <summary>応答メッセージ ID（無ければ空）</summary>
+        public string ResMessageId { get; private set; } = string.Empty;
+        /// <summary>応答メッセージの差し込み引数</summary>
+        public object[] ResMessageArgs { get; private set; } = new object[0];
+
+        public void SetParams(string key, object value)
+        {
+            this.parameters[key] = value;
+        }
+
+        public void SetParams(Enum key, object value)
+        {
+            this.SetParams(key.ToString(), value);
+        }
+
+        /// <summary>
+        /// 要求を送信する。
+        /// </summary>
+        /// <param name="asynchro">true: 待機カーソルを出し、サーバーのメッセージ（確認以外）を表示する</param>
+        /// <param name="canContinuErrorExists">成功として扱うメッセージ ID</param>
+        /// <returns>メッセージ無し・I（情報）・S（状態）、または canContinuErrorExists のとき true</returns>
+        public Task<bool> DoPostAsync(bool asynchro = true, string canContinuErrorExists = "")
+        {
+            string url = SystemVariable.APIUrl.TrimEnd('/') + "/api/" + this.WebAPI.ToString();
+            string body = this.makeBody().ToString(Formatting.None);
+
+            Cursor cursor = null;
+            if (asynchro && this.form != null && !this.form.InvokeRequired)
+            {
+                cursor = this.form.Cursor;
+                this.form.Cursor = Cursors.WaitCursor;
+            }
+            try
+            {
+                string text = Task.Run(() => DmsHttpClient.GetInstance().PostJsonAsync(url, body)).Result;
+                this.ResJson = JObject.Parse(text);
+                this.ResMessageId = this.ResJson["MessageId"]?.ToString() ?? string.Empty;
+                JArray args = this.ResJson["MessageArgs"] as JArray;
+                this.ResMessageArgs = args == null ? new object[0] : args.Select(a => a is JValue v ? v.Value : (object)a.ToString()).ToArray();
+            }
+            catch (AggregateException ex) when (ex.InnerException is HttpRequestException || ex.InnerException is TaskCanceledException)
+            {
+                StecLogger.Fatal(string.Format("通信エラー {0}: {1}", url, ex.InnerException));
+                this.ResJson = null;
+                this.ResMessageId = CONNECT_ERROR;
+                this.ResMessageArgs = new object[0];
+                DMSMessageBox.ShowMessage(CONNECT_ERROR);
+                return Task.FromResult(false);
+            }
+            finally
+            {
+                if (cursor != null)
+                {
+                    this.form.Cursor = cursor;
+                }
+            }
+
+            if (asynchro && this.ResMessageId != string.Empty && !this.ResMessageId.StartsWith("Q"))
+            {
+                DMSMessageBox.ShowMessage(this.ResMessageId, this.ResMessageArgs);
+            }
+
+            bool isOk = this.ResMessageId == string.Empty
+                || this.ResMessageId.StartsWith("I") || this.ResMessageId.StartsWith("S")
+                || (canContinuErrorExists != string.Empty && this.ResMessageId == canContinuErrorExists);
+            return Task.FromResult(isOk);
+        }
+
+        /// <summary>送信する JSON</summary>
+        private JObject makeBody()
+        {
+            string userId = !string.IsNullOrEmpty(this.UserId) ? this.UserId : (this.user.UserId ?? string.Empty);
+            return new JObject
+            {
+                ["PgId"] = this.PgId ?? string.Empty,
+                ["ProcId"] = this.isProcIdSet ? this.procId.ToString() : string.Empty,
+                ["ProcName"] = this.ProcName ?? string.Empty,
+                ["Language"] = this.Language ?? string.Empty,
+                ["UserId"] = userId,
+                ["Ticket"] = this.user.Ticket ?? string.Empty,
+                ["Params"] = JObject.FromObject(this.parameters, serializer)
+            };
+        }
+
+        /// <summary>
+        /// 応答のキーを型 T で取り出す（キーが無ければ null）
+        /// </summary>
+        public T DeserializeObject<T>(string key)
+        {
+            JToken token = this.ResJson?[key];
+            if (token == null || token.Type == JTokenType.Null)
+            {
+                return default(T);
+            }
+            return token.ToObject<T>(serializer);
+        }
+
+        public T DeserializeObject<T>(Enum key)
+        {
+            return this.DeserializeObject<T>(key.ToString());
+        }
+
+        public void Dispose()
+        {
+            this.parameters.Clear();
+            this.ResJson = null;
+        }
+    }
+}
