@@ -1,7 +1,6 @@
 using DrawingManagementCommon.Const;
 using DrawingManagementCommon.Data;
 using DrawingManagementCommon.Trans;
-using DrawingManagementCommon.Util;
 using DrawingManagementParking.Window;
 
 namespace DrawingManagementParking.Data
