@@ -18,7 +18,6 @@ using DrawingManagementCommon.Const;
 using DrawingManagementCommon.Trans;
 using DrawingManagementCommon.Common;
 using DrawingManagementCommon.Option;
-using InitDB;
 using System.Net;
 using System.Net.Http;
 using System.IO;
@@ -66,7 +65,7 @@ namespace DrawingManagementParking {
       var loginResult = DialogResult.None;
 
       // Windows8タイル表示用に、AppUserModelIDをプロセスに設定する。
-      SetCurrentProcessExplicitAppUserModelID("jp.co.elsatro-soft-technologies.synchro-p");
+      try { SetCurrentProcessExplicitAppUserModelID("jp.co.elsatro-soft-technologies.synchro-p"); } catch (DllNotFoundException) { } // Mono: shell32 が無い
 
       Application.EnableVisualStyles();
       Application.SetCompatibleTextRenderingDefault(false);
