@@ -69,7 +69,8 @@ namespace DrawingManagement.Popup
             }
             this.Prg_Progress.Value = System.Math.Max(0, System.Math.Min(100, percent));
             this.Lbl_Message.Text = DMSMessageBox.GetMessageText(id);
-            this.Refresh();
+            // 起動処理は UI スレッドで進むので、ここで描画させる
+            Application.DoEvents();
         }
     }
 }
