@@ -94,21 +94,17 @@ namespace DrawingManagementCommon
         }
 
         /// <summary>
-        /// メッセージ画面をモーダルで表示する（UI スレッド以外から呼ばれたら開いている画面のスレッドで）
+        /// メッセージ画面をモーダルで表示する（開いている画面の前に。別スレッドから呼ばれたら単独で）
         /// </summary>
         private static DialogResult show(string text, string caption, MessageBoxButtons buttons)
         {
             Form owner = null;
             foreach (Form f in Application.OpenForms)
             {
-                if (f.Visible && f.IsHandleCreated && !(f is MessageForm))
+                if (f.Visible && f.IsHandleCreated && !(f is MessageForm) && !f.InvokeRequired)
                 {
                     owner = f;
                 }
-            }
-            if (owner != null && owner.InvokeRequired)
-            {
-                return (DialogResult)owner.Invoke(new Func<DialogResult>(() => show(text, caption, buttons)));
             }
             using (var form = new MessageForm(text, caption, buttons))
             {
