@@ -20,6 +20,18 @@ namespace DmsWebApi {
     public const string PolicyTable = "TBM_PASSWORD_POLICY";
     public const string LoginTicketTable = "TBT_LOGIN_TICKET";
 
+    /// <summary>
+    /// クライアントが暗号化して送るパスワード（StringUtility.Encryption: AES-256-CBC、鍵 SHA-256("SYNCHRO-P")、
+    /// 先頭 16 バイトが IV、Base64）を元に戻す。空文字は空のまま。
+    /// </summary>
+    public static string DecryptSent(string text) {
+      if (text == "") return "";
+      byte[] data = Convert.FromBase64String(text);
+      using var aes = Aes.Create();
+      aes.Key = SHA256.HashData(Encoding.UTF8.GetBytes("SYNCHRO-P"));
+      return Encoding.UTF8.GetString(aes.DecryptCbc(data.AsSpan(16), data.AsSpan(0, 16)));
+    }
+
     /// <summary>印刷制御の区分（TBM_KUBUN.KBN_CD）</summary>
     public const string PrintControlKbn = "PRINT_CONTROL";
 

@@ -74,7 +74,7 @@ namespace DmsWebApi.Apis {
     private ApiResponse CheckPassword(ApiRequest req) {
       JObject user = Users.Find(store, req.Param("USER_ID"));
       if (user == null) return ApiResponse.Message(UserNotFound, req.Param("USER_ID"));
-      string broken = BrokenRules(user, req.Param("PASSWORD"));
+      string broken = BrokenRules(user, Users.DecryptSent(req.Param("PASSWORD")));
       return broken == null ? new ApiResponse() : ApiResponse.Message(PasswordRuleViolation, broken);
     }
 
@@ -85,7 +85,7 @@ namespace DmsWebApi.Apis {
       JObject user = Users.Find(store, userId);
       if (user == null) return ApiResponse.Message(UserNotFound, userId);
 
-      string password = req.Param("PASSWD");
+      string password = Users.DecryptSent(req.Param("PASSWD"));
       if (password != "") {
         string broken = BrokenRules(user, password);
         if (broken != null) return ApiResponse.Message(PasswordRuleViolation, broken);
