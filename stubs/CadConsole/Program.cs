@@ -13,6 +13,7 @@ using PdfSharp.Drawing;
 using PdfSharp.Fonts;
 using PdfSharp.Pdf;
 
+using StandIn.Fonts;
 namespace CadConsole
 {
     public static class Program
@@ -79,10 +80,7 @@ namespace CadConsole
         /// <summary>図面のファイル名を書いた 1 ページの PDF</summary>
         private static void WritePdf(string output, string drawing, double width, double height)
         {
-            if (GlobalFontSettings.FontResolver == null)
-            {
-                GlobalFontSettings.FontResolver = new SystemFontResolver();
-            }
+            SystemFontResolver.Install();
             var document = new PdfDocument();
             PdfPage page = document.AddPage();
             page.Width = XUnit.FromPoint(width);

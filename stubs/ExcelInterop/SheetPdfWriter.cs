@@ -8,6 +8,7 @@ using PdfSharp;
 using PdfSharp.Drawing;
 using PdfSharp.Pdf;
 
+using StandIn.Fonts;
 namespace Microsoft.Office.Interop.Excel
 {
     internal class SheetPdfWriter

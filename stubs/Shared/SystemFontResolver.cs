@@ -1,18 +1,18 @@
-// Microsoft.Office.Interop.Excel（Excel の COM 相互運用アセンブリ）の代替: PDFsharp に文字を描かせるためのフォント解決。
+// Excel と AutoCAD のコンソールの代替（stubs/ExcelInterop, stubs/CadConsole）が共に使う: PDFsharp に文字を描かせるためのフォント解決。
 // PDFsharp 6 は Windows 以外ではフォントを自分で探さないので、システムにある TrueType フォントを 1 つ渡す
 // （日本語の字形を持つものを優先する）。
 using System.IO;
 using System.Linq;
 using PdfSharp.Fonts;
 
-namespace Microsoft.Office.Interop.Excel
+namespace StandIn.Fonts
 {
     internal class SystemFontResolver : IFontResolver
     {
         /// <summary>描画に使うフォントファミリー名（どの名前を求められてもこのフォントを返す）</summary>
-        internal const string FamilyName = "ExcelStandInFont";
+        internal const string FamilyName = "StandInFont";
 
-        private const string FaceName = "ExcelStandInFont#Regular";
+        private const string FaceName = "StandInFont#Regular";
 
         /// <summary>探す順（日本語と英数字の字形を両方持つ IPA ゴシックが先、無ければ英数字だけの DejaVu Sans）</summary>
         private static readonly string[] Candidates =
