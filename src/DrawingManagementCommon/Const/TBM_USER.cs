@@ -40,6 +40,12 @@ namespace DrawingManagementCommon.Const
     public enum TBM_KUBUN
     {
         KOMOKU_CD,
+        KOMOKU_NAME,
+        KOMOKU_VALUE,
+        DATA_ID,
+        EXPAND_FIELD1,
+        KUBUN,
+        KUBUN_VAL1,
     }
 
     /// <summary>各テーブル共通の列</summary>

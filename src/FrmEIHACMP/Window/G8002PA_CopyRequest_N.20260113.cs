@@ -8,7 +8,6 @@ using DrawingManagementCommon.Lang;
 using DrawingManagementCommon.Trans;
 using DrawingManagementParking.Common;
 using DrawingManagementParking.Data;
-using DrawingManagementParking.Resources;
 using FarPoint.Win.Spread;
 using System;
 using System.Collections.Generic;

@@ -21,6 +21,7 @@ using DrawingManagementCommon.Trans;
 using DrawingManagementCommon.Validation;
 
 using DrawingManagementParking.Const;
+using TBM_KUBUN = DrawingManagementParking.Const.TBM_KUBUN;
 using DrawingManagementParking.Converter;
 using DrawingManagementParking.Properties;
 using DrawingManagementParking.Window;

@@ -6,6 +6,7 @@ using DrawingManagementCommon.FormControl;
 using DrawingManagementCommon.Lang;
 using DrawingManagementCommon.Trans;
 using DrawingManagementParking.Const;
+using COMMON = DrawingManagementParking.Const.COMMON;
 using FarPoint.Win.Spread;
 using FarPoint.Win.Spread.CellType;
 using Newtonsoft.Json;

@@ -8,6 +8,7 @@ using DrawingManagementCommon.Data;
 using DrawingManagementCommon.Const;
 using DrawingManagementCommon.Error;
 using DrawingManagementParking.Const;
+using TBM_KUBUN = DrawingManagementParking.Const.TBM_KUBUN;
 using Stec.Common.Utility;
 using Stec.Common.Exception;
 using DrawingManagementCommon.Zokusei;
