@@ -18,7 +18,6 @@ using DrawingManagementParking.Common;
 using DrawingManagementParking.Window;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
-using Stec.Common.DBAccess;
 using Stec.Common.Utility;
 using System;
 using System.Collections.Generic;

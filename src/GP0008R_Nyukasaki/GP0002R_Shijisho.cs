@@ -22,7 +22,6 @@ using DrawingManagementCommon.Spread.Creator;
 using DrawingManagementCommon.Validation;
 using FarPoint.Win.Spread;
 using FarPoint.Win.Spread.CellType;
-using Stec.Common.Excel;
 using Stec.Common.Utility;
 using DrawingManagementCommon.Spread.ContentsChecker;
 using System.Data.OleDb;

@@ -33,5 +33,13 @@ namespace DrawingManagementCommon.Const
         /// <summary>帳票印刷・登録状況</summary>
         public static WebAPIDefine G0008_Indicator;
         public static WebAPIDefine AddFolder;
+
+        // 以下は Program が設定しない（製品版で差し替えない）API。既定の API を持つ。
+        /// <summary>プロパティ（図面情報）の保存・チェックイン</summary>
+        public static WebAPIDefine G0004_Property = WebAPIDefine.G0004P_Property;
+        /// <summary>プロパティの保存・チェックイン（アップロードするファイルがあるとき）</summary>
+        public static WebAPIDefine G0004_PropertyFileUpload = WebAPIDefine.G0004P_Property;
+        /// <summary>関連ファイルのアップロード</summary>
+        public static WebAPIDefine Related = WebAPIDefine.R0033_FileUpload;
     }
 }

@@ -130,5 +130,39 @@ namespace DrawingManagementCommon.Const
             Parking_G0002p,
             F8_COMUCHECK_KIHYO_COPY,
         }
+
+        /// <summary>
+        /// 属性項目（検索結果・プロパティの列）の型
+        /// </summary>
+        public enum ColumnType
+        {
+            /// <summary>文字</summary>
+            TEXT,
+            /// <summary>日付</summary>
+            DATE,
+            /// <summary>数値</summary>
+            NUM,
+            /// <summary>フラグ（チェックボックス）</summary>
+            FLG,
+            /// <summary>リンク</summary>
+            LINK,
+            /// <summary>選択肢</summary>
+            SELECT,
+            /// <summary>採番</summary>
+            SAIBAN,
+            /// <summary>カスタム</summary>
+            CUSTOM,
+            /// <summary>改訂</summary>
+            KAITEI,
+        }
+
+        /// <summary>
+        /// メニューから行う処理（排他ロックの対象の種類として渡す）
+        /// </summary>
+        public enum MenuMode
+        {
+            /// <summary>備考・出図禁止</summary>
+            BikouProhibit,
+        }
     }
 }

@@ -219,8 +219,9 @@ namespace DrawingManagementParking.Common
                 if (delIndent(meisai[i].ZUBAN).Length == 0) continue;
                 if (string.IsNullOrWhiteSpace(meisai[i].SAGYO))
                 {
+                    // 作業が選択されていない行があります。
                     markError(sheet, i, col);
-                    throw new LogicException("E0001", DmsLanguage.GetText(LabelId.LBL_SAGYO));
+                    throw new LogicException("E0093");
                 }
             }
         }

@@ -9,6 +9,10 @@ namespace DrawingManagementParking.Const
         KUBUN_ID,
         /// <summary>項目コード</summary>
         KOUMOKU_CODE,
+        /// <summary>項目名</summary>
+        KOUMOKU_NAME,
+        /// <summary>項目値1</summary>
+        KOUMOKU_VALUE1,
         /// <summary>属性項目ID</summary>
         ZOKUSEI_KOMOKU_ID,
     }

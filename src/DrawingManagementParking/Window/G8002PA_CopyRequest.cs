@@ -24,6 +24,7 @@ using System.IO;
 using System.Windows.Forms;
 using static DrawingManagementParking.Common.CopyRequestCommonFunc;
 using DrawingManagementParking.Data;
+using SystemVariable = DrawingManagementCommon.Data.SystemVariable;
 using DrawingManagementParking.Common;
 using System.Threading.Tasks;
 

@@ -11,7 +11,6 @@ using DrawingManagementCommon.FarPoint;
 using DrawingManagementCommon.FormControl;
 using DrawingManagementCommon.Lang;
 using FarPoint.Win.Spread;
-using Stec.FormControl;
 using DrawingManagementParking.Common;
 using DrawingManagementParking.Const;
 using DrawingManagementParking.DataAccess;

@@ -20,7 +20,6 @@ using DrawingManagementCommon.Log;
 using DrawingManagementCommon.Param;
 using FarPoint.Win.Spread;
 using FarPoint.Win.Spread.CellType;
-using Stec.FormControl.Spread;
 
 
 namespace DrawingManagementParking.Window

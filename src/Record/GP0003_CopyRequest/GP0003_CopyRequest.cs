@@ -16,6 +16,7 @@ using DrawingManagementCommon.Lock;
 using DrawingManagementCommon.Print;
 using DrawingManagementCommon.Trans;
 using Stec.Common.Log;
+using static DrawingManagementParking.Common.CopyRequestCommonFunc;
 
 namespace DrawingManagementParking.Window
 {

@@ -16,7 +16,6 @@ using System.Text.RegularExpressions;
 using System.Windows.Forms;
 using Stec.Common;
 using Stec.Common.Exception;
-using Stec.Common.File;
 using System.Linq.Expressions;
 using System.Net.Http;
 using DrawingManagementCommon.Lang;

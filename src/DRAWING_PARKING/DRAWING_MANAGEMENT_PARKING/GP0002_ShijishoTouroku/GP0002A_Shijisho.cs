@@ -18,7 +18,6 @@ using FarPoint.Win.Spread;
 using FarPoint.Win.Spread.CellType;
 using Newtonsoft.Json;
 using DrawingManagementCommon.Watch;
-using Stec.MIEL.NKM;
 using FarPoint.Win.Spread.Model;
 using Stec.Common;
 using ExcelDataReader;

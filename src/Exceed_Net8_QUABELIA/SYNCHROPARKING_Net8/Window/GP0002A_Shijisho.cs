@@ -12,7 +12,6 @@ using FarPoint.Win.Spread;
 using Microsoft.Win32;
 using Stec.Common.Exception;
 using Stec.Common.Utility;
-using Stec.FormControl.Utility;
 using System;
 using System.Collections.Generic;
 using System.Data;

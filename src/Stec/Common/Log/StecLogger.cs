@@ -43,6 +43,12 @@ namespace Stec.Common.Log
             write("FATAL", message);
         }
 
+        /// <summary>致命的なエラーを、その例外（種類・メッセージ・スタックトレース）と一緒に書く</summary>
+        public static void Fatal(object message, System.Exception ex)
+        {
+            write("FATAL", string.Format("{0}{1}{2}", message, Environment.NewLine, ex));
+        }
+
         public static void Log(System.Exception ex)
         {
             write("ERROR", ex);

@@ -15,8 +15,6 @@ using FarPoint.Win.Spread.CellType;
 using PdfSharp.Pdf;
 using PdfSharp.Pdf.IO;
 using Stec.Common;
-using Stec.Common.UI;
-using Stec.FormControl;
 
 using SB = DrawingManagementCommon.FormControl;
 

@@ -6,8 +6,6 @@ using System.Data;
 using FarPoint.Win.Spread;
 
 using Stec.Common;
-using Stec.Common.Function;
-using Stec.FormControl;
 using Stec.Common.Exception;
 
 using DrawingManagementCommon.Lang;

@@ -22,7 +22,6 @@ using FarPoint.Win.Spread;
 using FarPoint.Win.Spread.CellType;
 using Stec.Common.Log;
 using Stec.Common.Utility;
-using Stec.FormControl;
 using System;
 using System.Collections.Generic;
 using System.Data;

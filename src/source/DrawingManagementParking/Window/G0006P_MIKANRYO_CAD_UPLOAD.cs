@@ -17,7 +17,6 @@ using DrawingManagementCommon.ServiceReferenceHelper;
 using DrawingManagementCommon.Trans;
 using DrawingManagementParking.Common;
 using FarPoint.Win.Spread;
-using Stec.FormControl;
 using System.Data;
 using System.Windows.Forms;
 

@@ -26,7 +26,6 @@ namespace DrawingManagementParking.Window
     using FarPoint.Win.Spread;
     using FarPoint.Win.Spread.CellType;
     using NPOI.SS.UserModel;
-    using Stec.FormControl.Spread;
     using System;
     using System.Collections.Generic;
     using System.ComponentModel;

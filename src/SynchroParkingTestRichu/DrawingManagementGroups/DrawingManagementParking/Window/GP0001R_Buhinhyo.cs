@@ -21,7 +21,6 @@ using FarPoint.Win.Spread;
 using FarPoint.Win.Spread.CellType;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
-using Stec.FormControl.Spread;
 
 namespace DrawingManagementParking.Window
 {

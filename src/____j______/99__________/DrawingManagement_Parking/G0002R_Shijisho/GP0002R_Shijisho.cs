@@ -13,7 +13,6 @@ using FarPoint.Win.Spread;
 using FarPoint.Win.Spread.CellType;
 using FarPoint.Win.Spread.Model;
 using Stec.Common.Utility;
-using Stec.FormControl;
 using System;
 using System.Collections.Generic;
 using System.Data;

@@ -11,7 +11,6 @@ using DrawingManagementParking.Common;
 using DrawingManagementParking.Converter;
 using FarPoint.Win.Spread;
 using Stec.Common.Utility;
-using Stec.FormControl.Common;
 using System;
 using System.Collections.Generic;
 using System.Data;
