@@ -4,11 +4,7 @@ using System.Data;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
-using DrawingManagementParking.Business;
 using DrawingManagementParking.Const;
-using DrawingManagementParking.Private;
-using DrawingManagementParking.Research;
-using DrawingManagementParking.Spread.Creator;
 using DrawingManagementCommon;
 using DrawingManagementCommon.Business;
 using DrawingManagementCommon.Const;
@@ -29,10 +25,7 @@ using System.Diagnostics.Eventing.Reader;
 using Stec.Common.Exception;
 using DrawingManagementCommon.Util;
 using DrawingManagementParking.Common;
-using DrawingManagementCommon.Const.NoteConst;
-using DrawingManagementParking.Utility.PDFControl;
 using DrawingManagementCommon.Import.ExportMail;
-using DrawingManagementParking.Research.ORT;
 using NPOI.SS.Formula.Functions;
 
 namespace DrawingManagementParking.Window

@@ -27,7 +27,6 @@ using Newtonsoft.Json;
 using DrawingManagement.Window.Popup;
 using ExcelDataReader;
 using DrawingManagementParking.Const;
-using DrawingManagementParking.Trans;
 using DrawingManagementParking.Data;
 using DrawingManagementParking.Common;
 using System.Net.Http;

@@ -13,7 +13,6 @@ using DrawingManagementCommon.Lang;
 using FarPoint.Win.Spread;
 using DrawingManagementParking.Common;
 using DrawingManagementParking.Const;
-using DrawingManagementParking.DataAccess;
 using DrawingManagementParking.Data;
 
 

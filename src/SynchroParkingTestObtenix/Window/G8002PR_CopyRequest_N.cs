@@ -4,7 +4,6 @@ namespace DrawingManagementParking.Window
     using DrawingManagementCommon.FormControl;
     using DrawingManagementCommon.Utility;
     using DrawingManagementParking.Data;
-    using DrawingManagementParking.Utility;
     using System;
     using System.Data;
     using System.IO.Compression;

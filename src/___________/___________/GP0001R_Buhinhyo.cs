@@ -2,7 +2,6 @@ using DrawingManagementCommon;
 using DrawingManagementCommon.Common;
 using DrawingManagementCommon.Lang;
 using DrawingManagementCommon.Message;
-using DrawingManagementParking.Order;
 using FarPoint.Win.Spread;
 using FarPoint.Win.Spread.CellType;
 using Newtonsoft.Json;

@@ -5,7 +5,6 @@ using DrawingManagementCommon.Error;
 using DrawingManagementCommon.FormControl;
 using DrawingManagementCommon.Lang;
 using DrawingManagementCommon.Validation;
-using DrawingManagementParking.CAPICommon;
 using DrawingManagementParking.Common;
 using DrawingManagementParking.Const;
 using FarPoint.Win.Spread;

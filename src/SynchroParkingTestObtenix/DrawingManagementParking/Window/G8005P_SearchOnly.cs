@@ -14,7 +14,6 @@ using static System.Windows.Forms.AxHost;
 using DrawingManagementCommon.Lang;
 using DrawingManagementCommon.FormControl;
 using DrawingManagement.Common;
-using DrawingManagementParking.JidouUploadService;
 using DrawingManagementCommon.Data;
 using DrawingManagementCommon;
 using DrawingManagementCommon.Files;

@@ -9,7 +9,6 @@ using DrawingManagementCommon.FormControl;
 using DrawingManagementCommon.Log;
 using DrawingManagementCommon.SqlOpe;
 using DrawingManagementParking.Common;
-using DrawingManagementParking.Define;
 using FarPoint.Win.Spread;
 using FarPoint.Win.Spread.CellType;
 using PdfSharp.Pdf;

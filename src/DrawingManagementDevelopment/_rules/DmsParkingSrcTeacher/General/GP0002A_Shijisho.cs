@@ -1,7 +1,6 @@
 using DrawingManagementCommon.FormControl;
 using DrawingManagementParking.Common;
 using DrawingManagementParking.Const;
-using DrawingManagementParking.Validation;
 using DrawingManagementCommon.Validation;
 using System;
 using System.Collections.Generic;
@@ -13,7 +12,6 @@ using FarPoint.Win.Spread.Model;
 using DrawingManagementCommon;
 using DrawingManagementCommon.Files;
 using DrawingManagementParking.Window;
-using DrawingManagementParking.Dao.NAZCA5EDM;
 using DrawingManagementCommon.Dao.NAZCA5EDM;
 using Stec.Common;
 using ExcelDataReader;

@@ -17,8 +17,6 @@ using DrawingManagementCommon.Trans;
 using DrawingManagementCommon.Utility;
 using DrawingManagementCommon.Validation;
 using DrawingManagementParking.Const;
-using DrawingManagementParking.Control;
-using DrawingManagementParking.Control.FuncApi;
 using DrawingManagementParking.Common;
 using FarPoint.Win;
 using FarPoint.Win.Spread;

@@ -18,8 +18,6 @@ using System.IO;
 using System.Threading.Tasks;
 using System.Windows.Forms;
 using DrawingManagementCommon.Files;
-using DrawingManagementParking.Excel.CustomCell;
-using DrawingManagementParking.ExcelControlArea;
 using FarPoint.Win.Spread.CellType;
 using DrawingManagementCommon.Log;
 
