@@ -15,6 +15,8 @@ using DrawingManagementCommon.Lang;
 using DrawingManagementCommon.Lock;
 using DrawingManagementCommon.Print;
 using DrawingManagementCommon.Trans;
+using DrawingManagementParking.Data;
+using SystemVariable = DrawingManagementCommon.Data.SystemVariable;
 using Stec.Common.Log;
 using static DrawingManagementParking.Common.CopyRequestCommonFunc;
 
