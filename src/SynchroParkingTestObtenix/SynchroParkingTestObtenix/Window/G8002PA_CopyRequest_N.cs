@@ -9,14 +9,11 @@ using DrawingManagementCommon.FormControl;
 using DrawingManagementCommon.Log;
 using DrawingManagementCommon.SqlOpe;
 using DrawingManagementParking.Common;
-using DrawingManagementParking.Define;
 using FarPoint.Win.Spread;
 using FarPoint.Win.Spread.CellType;
 using PdfSharp.Pdf;
 using PdfSharp.Pdf.IO;
 using Stec.Common;
-using Stec.Common.UI;
-using Stec.FormControl;
 
 using SB = DrawingManagementCommon.FormControl;
 

@@ -11,7 +11,6 @@ using DrawingManagementParking.Common;
 using DrawingManagementParking.Converter;
 using FarPoint.Win.Spread;
 using Stec.Common.Utility;
-using Stec.FormControl.Common;
 using System;
 using System.Collections.Generic;
 using System.Data;
@@ -19,8 +18,6 @@ using System.IO;
 using System.Threading.Tasks;
 using System.Windows.Forms;
 using DrawingManagementCommon.Files;
-using DrawingManagementParking.Excel.CustomCell;
-using DrawingManagementParking.ExcelControlArea;
 using FarPoint.Win.Spread.CellType;
 using DrawingManagementCommon.Log;
 
