@@ -85,5 +85,9 @@ namespace DrawingManagementCommon.Const
         ZTEH_JGEN,
         get_DataFiles_Record_Checkin_Common,
         get_DataFiles_Record_Upload,
+        /// <summary>画面共通のファイル操作（ProcType: 一覧・ダウンロード・アップロード・レコード情報・チェックアウト/イン・公開送付・印刷権限）</summary>
+        DmsFile,
+        /// <summary>排他（ProcType: LOCK / RELEASE）</summary>
+        DmsHaita,
     }
 }

@@ -1,11 +1,16 @@
 using System;
 using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
 using System.Linq;
 using System.Net.Http;
+using System.Net.Http.Headers;
+using System.Text;
 using System.Threading.Tasks;
 using System.Windows.Forms;
 using DrawingManagementCommon.Const;
 using DrawingManagementCommon.Data;
+using DrawingManagementCommon.Files;
 using DrawingManagementCommon.FormControl;
 using DrawingManagementCommon.Message;
 using Newtonsoft.Json;
@@ -76,7 +81,7 @@ namespace DrawingManagementCommon.Trans
         /// <summary>応答メッセージ ID（無ければ空）</summary>
         public string ResMessageId { get; private set; } = string.Empty;
         /// <summary>応答メッセージの差し込み引数</summary>
-        public object[] ResMessageArgs { get; private set; } = new object[0];
+        public string[] ResMessageArgs { get; private set; } = new string[0];
 
         public void SetParams(string key, object value)
         {
@@ -96,9 +101,98 @@ namespace DrawingManagementCommon.Trans
         /// <returns>メッセージ無し・I（情報）・S（状態）、または canContinuErrorExists のとき true</returns>
         public Task<bool> DoPostAsync(bool asynchro = true, string canContinuErrorExists = "")
         {
-            string url = SystemVariable.APIUrl.TrimEnd('/') + "/api/" + this.WebAPI.ToString();
             string body = this.makeBody().ToString(Formatting.None);
+            DmsHttpAnswer answer = this.send(() => new StringContent(body, Encoding.UTF8, "application/json"), asynchro);
+            if (answer == null)
+            {
+                return Task.FromResult(false);
+            }
+            return Task.FromResult(this.readAnswer(answer, asynchro, canContinuErrorExists));
+        }
 
+        /// <summary>
+        /// ファイルをアップロードする（multipart/form-data: パート json に要求、file0, file1 ... に各ファイル）。
+        /// 各ファイルの情報（識別子・ファイル名・種別）はパラメータ UploadFiles で送る。応答は DoPostAsync と同じに読む。
+        /// </summary>
+        public Task<bool> FileuploadAsync(List<DmsFileUploadItem> files, bool asynchro = true)
+        {
+            this.SetParams(UPLOAD_FILES, files);
+            string body = this.makeBody().ToString(Formatting.None);
+            DmsHttpAnswer answer = this.send(() =>
+            {
+                var content = new MultipartFormDataContent();
+                content.Add(new StringContent(body, Encoding.UTF8, "application/json"), "json");
+                for (int i = 0; i < files.Count; i++)
+                {
+                    var file = new ByteArrayContent(File.ReadAllBytes(files[i].LocalPath));
+                    file.Headers.ContentType = new MediaTypeHeaderValue("application/octet-stream");
+                    content.Add(file, "file" + i, Path.GetFileName(files[i].LocalPath));
+                }
+                return content;
+            }, asynchro);
+            if (answer == null)
+            {
+                return Task.FromResult(false);
+            }
+            return Task.FromResult(this.readAnswer(answer, asynchro, string.Empty));
+        }
+
+        /// <summary>
+        /// ダウンロードしたファイルの名前（フォルダを含まない）
+        /// </summary>
+        public string DownloadFileName { get; private set; }
+
+        /// <summary>
+        /// 要求を送信し、応答のファイルをフォルダに保存する。サーバーがファイルの代わりにメッセージを返したときは false。
+        /// </summary>
+        /// <param name="dir">保存先フォルダ（無ければ作る）</param>
+        /// <param name="fileName">保存するファイル名（null ならサーバーが付けた名前。どちらも DownloadFileName で読める）</param>
+        /// <param name="asynchro">true: 待機カーソルを出し、サーバーのメッセージを表示する</param>
+        /// <param name="isOpen">true: 保存したファイルを関連付けられたプログラムで開く</param>
+        public Task<bool> DoDownload(string dir, string fileName = null, bool asynchro = true, bool isOpen = false)
+        {
+            this.DownloadFileName = null;
+            string body = this.makeBody().ToString(Formatting.None);
+            DmsHttpAnswer answer = this.send(() => new StringContent(body, Encoding.UTF8, "application/json"), asynchro);
+            if (answer == null)
+            {
+                return Task.FromResult(false);
+            }
+            if (answer.IsJson)
+            {
+                // ファイルが無い: メッセージを読む（メッセージ無しでもファイルは無いので失敗）
+                this.readAnswer(answer, asynchro, string.Empty);
+                return Task.FromResult(false);
+            }
+
+            this.ResJson = null;
+            this.ResMessageId = string.Empty;
+            this.ResMessageArgs = new string[0];
+            string name = string.IsNullOrEmpty(fileName) ? Path.GetFileName(answer.FileName ?? string.Empty) : fileName;
+            if (string.IsNullOrEmpty(name))
+            {
+                name = this.WebAPI.ToString() + "_" + DateTime.Now.ToString("yyyyMMddHHmmss");
+            }
+            Directory.CreateDirectory(dir);
+            string path = Path.Combine(dir, name);
+            File.WriteAllBytes(path, answer.Body);
+            this.DownloadFileName = name;
+            if (isOpen)
+            {
+                Process.Start(new ProcessStartInfo(path) { UseShellExecute = true });
+            }
+            return Task.FromResult(true);
+        }
+
+        /// <summary>アップロードするファイルの情報を送るパラメータ名</summary>
+        public const string UPLOAD_FILES = "UploadFiles";
+
+        /// <summary>
+        /// 送信する（通信できなければ接続エラーを表示して null）
+        /// </summary>
+        private DmsHttpAnswer send(Func<HttpContent> makeContent, bool asynchro)
+        {
+            string url = SystemVariable.APIUrl.TrimEnd('/') + "/api/" + this.WebAPI.ToString();
             Cursor cursor = null;
             if (asynchro && this.form != null && !this.form.InvokeRequired)
             {
@@ -107,20 +201,22 @@ namespace DrawingManagementCommon.Trans
             }
             try
             {
-                string text = Task.Run(() => DmsHttpClient.GetInstance().PostJsonAsync(url, body)).Result;
-                this.ResJson = JObject.Parse(text);
-                this.ResMessageId = this.ResJson["MessageId"]?.ToString() ?? string.Empty;
-                JArray args = this.ResJson["MessageArgs"] as JArray;
-                this.ResMessageArgs = args == null ? new object[0] : args.Select(a => a is JValue v ? v.Value : (object)a.ToString()).ToArray();
+                return Task.Run(async () =>
+                {
+                    using (HttpContent content = makeContent())
+                    {
+                        return await DmsHttpClient.GetInstance().PostAsync(url, content).ConfigureAwait(false);
+                    }
+                }).Result;
             }
             catch (AggregateException ex) when (ex.InnerException is HttpRequestException || ex.InnerException is TaskCanceledException)
             {
                 StecLogger.Fatal(string.Format("通信エラー {0}: {1}", url, ex.InnerException));
                 this.ResJson = null;
                 this.ResMessageId = CONNECT_ERROR;
-                this.ResMessageArgs = new object[0];
+                this.ResMessageArgs = new string[0];
                 DMSMessageBox.ShowMessage(CONNECT_ERROR);
-                return Task.FromResult(false);
+                return null;
             }
             finally
             {
@@ -129,16 +225,26 @@ namespace DrawingManagementCommon.Trans
                     this.form.Cursor = cursor;
                 }
             }
+        }
+
+        /// <summary>
+        /// JSON の応答（MessageId, MessageArgs と結果のキー）を読む
+        /// </summary>
+        private bool readAnswer(DmsHttpAnswer answer, bool asynchro, string canContinuErrorExists)
+        {
+            this.ResJson = JObject.Parse(Encoding.UTF8.GetString(answer.Body));
+            this.ResMessageId = this.ResJson["MessageId"]?.ToString() ?? string.Empty;
+            JArray args = this.ResJson["MessageArgs"] as JArray;
+            this.ResMessageArgs = args == null ? new string[0] : args.Select(a => a.Type == JTokenType.Null ? null : a.ToString()).ToArray();
 
             if (asynchro && this.ResMessageId != string.Empty && !this.ResMessageId.StartsWith("Q"))
             {
                 DMSMessageBox.ShowMessage(this.ResMessageId, this.ResMessageArgs);
             }
 
-            bool isOk = this.ResMessageId == string.Empty
+            return this.ResMessageId == string.Empty
                 || this.ResMessageId.StartsWith("I") || this.ResMessageId.StartsWith("S")
                 || (canContinuErrorExists != string.Empty && this.ResMessageId == canContinuErrorExists);
-            return Task.FromResult(isOk);
         }
 
         /// <summary>送信する JSON</summary>
