@@ -1,4 +1,5 @@
 // 図面管理サーバー（WebAPI）の代替: one request as the client's DmsWebRequest posts it.
+using System.Collections.Generic;
 using Newtonsoft.Json.Linq;
 
 namespace DmsWebApi {
@@ -15,6 +16,9 @@ namespace DmsWebApi {
     public string UserId { get; set; } = "";
     public string Ticket { get; set; } = "";
     public JObject Params { get; set; } = new JObject();
+
+    /// <summary>アップロードされたファイル（multipart の file0, file1 ... の順）</summary>
+    public List<UploadedFile> Files { get; set; } = new List<UploadedFile>();
 
     /// <summary>チケットで確認したセッション（API_COMMON_03・ログインでは null）</summary>
     public Session Session { get; set; }
@@ -45,5 +49,17 @@ namespace DmsWebApi {
       if (token.Type == JTokenType.Object || token.Type == JTokenType.Array) return token.ToString(Newtonsoft.Json.Formatting.None);
       return token.ToString();
     }
+  }
+
+  /// <summary>アップロードされた1ファイル（パート名・ファイル名・内容）</summary>
+  public sealed class UploadedFile {
+    public UploadedFile(string name, string fileName, byte[] data) {
+      Name = name;
+      FileName = fileName;
+      Data = data;
+    }
+    public string Name { get; }
+    public string FileName { get; }
+    public byte[] Data { get; }
   }
 }

@@ -25,6 +25,13 @@ namespace DmsWebApi {
       return this;
     }
 
+    /// <summary>ダウンロードの応答（ファイルの名前と内容）。null ならば JSON の応答</summary>
+    public string FileName { get; private set; }
+    public byte[] FileBody { get; private set; }
+
+    /// <summary>ファイルを返す応答</summary>
+    public static ApiResponse File(string fileName, byte[] body) => new ApiResponse { FileName = fileName, FileBody = body };
+
     /// <summary>結果キーを設定する（値は Json.NET の形で送る）</summary>
     public ApiResponse Set(string key, object value) {
       result[key] = value == null ? JValue.CreateNull() : value as JToken ?? JToken.FromObject(value);

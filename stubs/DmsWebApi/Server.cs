@@ -1,5 +1,6 @@
 // 図面管理サーバー（WebAPI）の代替: HTTP on 127.0.0.1, POST /{context}/api/{API名} with a JSON body, JSON answers.
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Net;
 using System.Text;
@@ -53,27 +54,43 @@ namespace DmsWebApi {
           return;
         }
         string api = Uri.UnescapeDataString(path.Substring(apiPath.Length).Trim('/'));
-        string body;
-        using (var reader = new StreamReader(ctx.Request.InputStream, Encoding.UTF8)) {
-          body = reader.ReadToEnd();
+        byte[] raw;
+        using (var buffer = new MemoryStream()) {
+          ctx.Request.InputStream.CopyTo(buffer);
+          raw = buffer.ToArray();
         }
         JObject json;
+        var files = new List<UploadedFile>();
         try {
-          // ファイルのアップロード（multipart/form-data）を受ける API はまだ無い: API 名だけで振り分ける（E0999）
-          bool multipart = (ctx.Request.ContentType ?? "").StartsWith("multipart/form-data", StringComparison.OrdinalIgnoreCase);
-          json = multipart || string.IsNullOrWhiteSpace(body) ? new JObject() : ParseJson(body);
+          // ファイルのアップロード（multipart/form-data）: パート json が要求、file0, file1 ... がファイル
+          string contentType = ctx.Request.ContentType ?? "";
+          string body;
+          if (contentType.StartsWith("multipart/form-data", StringComparison.OrdinalIgnoreCase)) {
+            var parts = Multipart.Parse(raw, contentType);
+            var jsonPart = parts.Find(p => p.Name == "json");
+            body = jsonPart == null ? "" : Encoding.UTF8.GetString(jsonPart.Data);
+            files.AddRange(parts.FindAll(p => p.FileName != null).ConvertAll(p => new UploadedFile(p.Name, p.FileName, p.Data)));
+          } else {
+            body = Encoding.UTF8.GetString(raw);
+          }
+          json = string.IsNullOrWhiteSpace(body) ? new JObject() : ParseJson(body);
         } catch (JsonException ex) {
           WriteText(ctx.Response, 400, "bad JSON: " + ex.Message);
           return;
         }
         var req = ApiRequest.FromJson(api, json);
+        req.Files = files;
         ApiResponse res;
         lock (gate) {
           res = router.Dispatch(req);
         }
         Console.WriteLine("{0:HH:mm:ss} {1} {2} {3} -> {4}", DateTime.Now, api, req.ProcId, req.UserId,
           res.MessageId == "" ? "OK" : res.MessageId);
-        WriteJson(ctx.Response, res.ToJson());
+        if (res.FileBody != null) {
+          WriteFile(ctx.Response, res.FileName, res.FileBody);
+        } else {
+          WriteJson(ctx.Response, res.ToJson());
+        }
       } catch (Exception ex) {
         Console.Error.WriteLine(ex);
         try { WriteText(ctx.Response, 500, ex.Message); } catch (Exception) { }
@@ -91,6 +108,16 @@ namespace DmsWebApi {
       byte[] bytes = new UTF8Encoding(false).GetBytes(json.ToString(Formatting.None));
       response.StatusCode = 200;
       response.ContentType = "application/json; charset=utf-8";
+      response.ContentLength64 = bytes.Length;
+      response.OutputStream.Write(bytes, 0, bytes.Length);
+      response.Close();
+    }
+
+    /// <summary>ファイルを返す（ダウンロード）: application/octet-stream, Content-Disposition に UTF-8 のファイル名</summary>
+    private static void WriteFile(HttpListenerResponse response, string fileName, byte[] bytes) {
+      response.StatusCode = 200;
+      response.ContentType = "application/octet-stream";
+      response.AddHeader("Content-Disposition", "attachment; filename*=UTF-8''" + Uri.EscapeDataString(fileName));
       response.ContentLength64 = bytes.Length;
       response.OutputStream.Write(bytes, 0, bytes.Length);
       response.Close();
