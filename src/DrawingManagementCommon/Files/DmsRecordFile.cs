@@ -56,6 +56,8 @@ namespace DrawingManagementCommon.Files
         public string FILE_NAME { get; set; }
         /// <summary>文書種別区分（拡張子、"." 付き）</summary>
         public string DOC_KIND_KBN { get; set; }
+        /// <summary>メインファイルフラグ（"1":メインファイル。サーバーのファイル一覧で）</summary>
+        public string MAIN_FILE_FLG { get; set; }
         /// <summary>このファイル（レコード）を処理できなかった理由のメッセージID（サーバーが返す一覧で）</summary>
         public string MessageId { get; set; }
 

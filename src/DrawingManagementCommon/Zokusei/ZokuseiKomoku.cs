@@ -4,7 +4,7 @@ namespace DrawingManagementCommon.Zokusei
     /// <summary>
     /// 属性項目
     /// </summary>
-    public class ZokuseiKomoku
+    public partial class ZokuseiKomoku
     {
         /// <summary>属性グループID</summary>
         public string ZOKUSEI_GROUP_ID { get; set; }

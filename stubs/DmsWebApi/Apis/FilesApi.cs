@@ -21,6 +21,7 @@ namespace DmsWebApi.Apis {
     public const string PublishTable = "TBW_PUBLISH";
     public const string RecordTable = "TBW_RECORD";
     public const string LinkTable = "TBW_SAGYO_LINK";
+    public const string CadExtensionTable = "TBM_CAD_CONVERT_EXT";
 
     /// <summary>ファイルが見つかりません: {0}</summary>
     public const string FileNotFound = "E0099";
@@ -53,6 +54,7 @@ namespace DmsWebApi.Apis {
         ["CHECKOUT_CANCEL"] = CheckoutCancel,
         ["PUBLISH"] = Publish,
         ["PRINT_AUTH"] = PrintAuth,
+        ["CAD_EXT"] = CadExtensions,
       };
     }
 
@@ -325,6 +327,10 @@ namespace DmsWebApi.Apis {
       bool canPrint = kubun != null && DataStore.Get(kubun, "KOMOKU_NAME") == PrintAllowedName;
       return new ApiResponse().Set("PrintControl", code).Set("CanPrint", canPrint ? "1" : "0");
     }
+
+    /// <summary>CAD_EXT: PDF に変換する CAD ファイルの拡張子（TBM_CAD_CONVERT_EXT の EXTENSION） → Extensions</summary>
+    private ApiResponse CadExtensions(ApiRequest req) =>
+      new ApiResponse().Set("Extensions", new JArray(store.Rows(CadExtensionTable).Select(r => DataStore.Get(r, "EXTENSION")).Where(e => e != "")));
 
     // ---------- 排他 ----------
 
