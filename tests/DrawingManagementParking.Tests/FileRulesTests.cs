@@ -2,12 +2,14 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Text;
+using DrawingManagement.Common;
 using DrawingManagementCommon.Const;
 using DrawingManagementCommon.Data;
 using DrawingManagementCommon.Files;
 using DrawingManagementCommon.FormControl;
 using DrawingManagementCommon.Lock;
 using DrawingManagementCommon.Trans;
+using DrawingManagementParking.Common;
 using DrawingManagementParking.Data;
 using NUnit.Framework;
 
@@ -98,6 +100,41 @@ namespace DrawingManagementParking.Tests
             {
                 other.HaitaLock(HAITA.TBW_RECORD, new[] { "R-LOCK-1" }, false);
                 Assert.That(other.isHaitaEditable(), Is.True);
+            }
+        }
+
+        [Test]
+        public void CheckedOutRecord_IsRefusedToAnother_CheckInUploadsTheEditedFileAndReleasesIt()
+        {
+            DmsCommand.SetInstance(new DmsCommandParking());
+            string local = Path.Combine(Path.GetTempPath(), "Zumen_" + Path.GetRandomFileName() + ".dwg");
+            File.WriteAllBytes(local, new byte[] { 1, 1, 1 });
+            Login("user1", "User1Pass01");
+            using (var form = new DmsBaseForm())
+            {
+                Upload(form, "R-CO-1", local).Dispose();
+                Assert.That(DmsCommand.GetInstance().ProcCheckout(form, new[] { "R-CO-1" }, false), Is.True);
+                var edit = new DmsRecordFile { RECORD_ID = "R-CO-1", FILE_NAME = Path.GetFileNameWithoutExtension(local), DOC_KIND_KBN = ".dwg" };
+                edit.SetHiddenPath(true);
+                File.WriteAllBytes(Path.Combine(edit.Hidden_EditFilePath, edit.Hidden_FileName), new byte[] { 2, 2 });
+
+                Login("admin", "Admin12345");
+                using (DmsWebRequest req = Upload(form, "R-CO-1", local))
+                {
+                    Assert.That(req.DeserializeObject<List<DmsRecordFile>>("ErrorFiles").Select(e => e.MessageId), Is.EqualTo(new[] { "E0014" }));
+                }
+
+                Login("user1", "User1Pass01");
+                Assert.That(DmsCommand.GetInstance().ProcCheckIn(form, new[] { "R-CO-1" }, false), Is.True);
+                var main = new DmsRecordFile { RECORD_ID = "R-CO-1" };
+                Assert.That(main.DowonloadSaveTo(form, false), Is.True);
+                Assert.That(File.ReadAllBytes(Path.Combine(main.Hidden_FilePath, main.Hidden_FileName)), Is.EqualTo(new byte[] { 2, 2 }));
+
+                Login("admin", "Admin12345");
+                using (DmsWebRequest req = Upload(form, "R-CO-1", local))
+                {
+                    Assert.That(req.DeserializeObject<List<DmsRecordFile>>("ErrorFiles"), Is.Empty);
+                }
             }
         }
     }
