@@ -42,7 +42,6 @@ namespace DrawingManagement.Window
             ProcDiv
         }
 
-        protected Panel panel;
         protected TableLayoutPanel Lay_Screen;
         protected FlowLayoutPanel Lay_Chk;
         protected FlowLayoutPanel Lay_Button;
@@ -99,7 +98,6 @@ namespace DrawingManagement.Window
 
         private void InitializeComponent()
         {
-            this.panel = new Panel { Name = "panel", Dock = DockStyle.Fill, AutoScroll = true };
             this.Lay_Screen = new TableLayoutPanel { Name = "Lay_Screen", Dock = DockStyle.Top, AutoSize = true, ColumnCount = 1, Padding = new Padding(10) };
             this.Lay_Screen.ColumnStyles.Add(new ColumnStyle(SizeType.Percent, 100F));
 

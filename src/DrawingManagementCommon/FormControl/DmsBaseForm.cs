@@ -1,31 +1,55 @@
 using System;
 using System.Collections.Generic;
+using System.Net.Sockets;
 using System.Windows.Forms;
+using DrawingManagementCommon.Const;
 using DrawingManagementCommon.Data;
 using DrawingManagementCommon.Error;
+using DrawingManagementCommon.Lang;
 
 namespace DrawingManagementCommon.FormControl
 {
     /// <summary>
-    /// 画面の基底クラス。画面から開いた子画面（ChildWindows）、開いた元の画面（OwnerForm）、
+    /// 画面の基底クラス。画面の入力項目を載せるパネル（panel）、画面 ID（GamenId：権限の判定に使う）、
+    /// 画面から開いた子画面（ChildWindows）、開いた元の画面（OwnerForm）、
     /// 下部のステータス表示（StatusMessage）と例外の表示を持つ。
     /// </summary>
-    public class DmsBaseForm : Form
+    public partial class DmsBaseForm : Form
     {
         private readonly StatusStrip statusStrip;
         private readonly ToolStripStatusLabel statusLabel;
 
+        /// <summary>表示後の通知を済ませたか</summary>
+        private bool isLoadVisibleAfterRaised;
+
+        /// <summary>
+        /// 表示し終えた後の通知の型
+        /// </summary>
+        public delegate void LoadVisibleAfterHandler(object sender, DmsGenericEventArgs e);
+
+        /// <summary>画面を初めて表示し終えた後に通知する（引数の Data は画面自身）</summary>
+        public event LoadVisibleAfterHandler LoadVisibleAfter;
+
         public DmsBaseForm()
         {
+            this.panel = new DmsPanel { Name = "panel", Dock = DockStyle.Fill, AutoScroll = true };
             this.statusLabel = new ToolStripStatusLabel { Name = "Lbl_Status", Spring = true, TextAlign = System.Drawing.ContentAlignment.MiddleLeft };
             this.statusStrip = new StatusStrip { Name = "Sts_Status", SizingGrip = false };
             this.statusStrip.Items.Add(this.statusLabel);
             this.Controls.Add(this.statusStrip);
+            this.Controls.Add(this.panel);
+            this.panel.BringToFront();
             if (SystemVariable.ClientIcon != null)
             {
                 this.Icon = SystemVariable.ClientIcon;
             }
         }
+
+        /// <summary>画面の入力項目を載せるパネル（画面全体）</summary>
+        public DmsPanel panel;
+
+        /// <summary>画面 ID（権限は画面 ID ごと）</summary>
+        public DmsCommonConstValue.FormId GamenId { get; set; }
 
         /// <summary>この画面から開いている子画面</summary>
         public List<DmsBaseForm> ChildWindows { get; } = new List<DmsBaseForm>();
@@ -58,11 +82,196 @@ namespace DrawingManagementCommon.FormControl
         }
 
         /// <summary>
+        /// 画面をモードレスで開く。開いた元の画面（owner、null ならメイン画面）の子画面になり、閉じると外れる。
+        /// </summary>
+        /// <param name="owner">開いた元の画面（null ならメイン画面）</param>
+        /// <param name="isSetOwner">true なら元の画面を Owner にもする（元の画面より前に出て、一緒に最小化される）</param>
+        public void ShowForm(DmsBaseForm owner, bool isSetOwner = true)
+        {
+            DmsBaseForm parent = owner ?? findMainForm();
+            if (parent != null && parent != this)
+            {
+                this.OwnerForm = parent;
+                if (!parent.ChildWindows.Contains(this))
+                {
+                    parent.ChildWindows.Add(this);
+                }
+                if (isSetOwner)
+                {
+                    this.Owner = parent;
+                }
+            }
+            this.Show();
+        }
+
+        /// <summary>
+        /// 開いた元の画面との親子関係を解く
+        /// </summary>
+        /// <param name="isRemoveOwner">true なら Owner（前面の関係）も解く</param>
+        public void RemoveFromOwnerForm(bool isRemoveOwner)
+        {
+            if (this.OwnerForm != null)
+            {
+                this.OwnerForm.ChildWindows.Remove(this);
+                if (isRemoveOwner && this.Owner == this.OwnerForm)
+                {
+                    this.Owner = null;
+                }
+                this.OwnerForm = null;
+            }
+        }
+
+        /// <summary>
         /// 例外を記録して表示する
         /// </summary>
         public void ShowException(Exception ex)
         {
             DmsSendException.doAsync(ex, UserInfo.GetInstance().UserId, this.Name);
+        }
+
+        /// <summary>
+        /// 画面タイトルを設定する
+        /// </summary>
+        /// <param name="title">画面の名前</param>
+        /// <param name="isShowSystemTitle">前にシステム名（設定の SystemTitle）を付けるか</param>
+        /// <param name="isShowUserName">後ろにログインユーザー名を付けるか</param>
+        public void SetCustomTitle(string title, bool isShowSystemTitle, bool isShowUserName)
+        {
+            this.Text = BuildTitle(title, isShowSystemTitle ? DrawingManagementCommon.Properties.Settings.Default.SystemTitle : null,
+                isShowUserName ? UserInfo.GetInstance().UserName : null);
+        }
+
+        /// <summary>
+        /// 画面タイトルを画面 ID の文言（ラベルマスタ）にする（前にシステム名を付ける）
+        /// </summary>
+        public void SetFormTitle(DmsCommonConstValue.FormId formId)
+        {
+            this.SetCustomTitle(DmsLanguage.GetText(formId.ToString()), true, false);
+        }
+
+        /// <summary>
+        /// 画面タイトルの文字列：「システム名 - 画面名 [ユーザー名]」（空の部分は付けない）
+        /// </summary>
+        public static string BuildTitle(string title, string systemTitle, string userName)
+        {
+            string text = title ?? string.Empty;
+            if (!string.IsNullOrEmpty(systemTitle))
+            {
+                text = string.IsNullOrEmpty(text) ? systemTitle : systemTitle + " - " + text;
+            }
+            if (!string.IsNullOrEmpty(userName))
+            {
+                text += " [" + userName + "]";
+            }
+            return text;
+        }
+
+        /// <summary>
+        /// ログインユーザーのこの画面（GamenId）の権限が参照のみか（更新の権限が無い）
+        /// </summary>
+        public bool isAccessReadOnly()
+        {
+            return !UserInfo.GetInstance().checkAccessLevelOver(this.GamenId, DmsCommonConstValue.SECURITY.WRITE);
+        }
+
+        /// <summary>
+        /// サーバーに接続できるか（設定の WebAPI のアドレスに TCP でつながるか）
+        /// </summary>
+        public bool isAvailable()
+        {
+            Uri uri;
+            if (string.IsNullOrEmpty(SystemVariable.APIUrl) || !Uri.TryCreate(SystemVariable.APIUrl, UriKind.Absolute, out uri))
+            {
+                return false;
+            }
+            try
+            {
+                using (var client = new TcpClient())
+                {
+                    var connect = client.ConnectAsync(uri.Host, uri.Port);
+                    return connect.Wait(3000) && client.Connected;
+                }
+            }
+            catch (Exception)
+            {
+                return false;
+            }
+        }
+
+        /// <summary>
+        /// 画面の入力項目（panel 内の入力コントロール）をまとめて活性・非活性にする
+        /// </summary>
+        /// <param name="isEnabled">活性にするか</param>
+        /// <param name="isExceptButton">ボタンはそのままにするか</param>
+        public void SetEnabled(bool isEnabled, bool isExceptButton)
+        {
+            setEnabled(this.panel, isEnabled, isExceptButton);
+        }
+
+        private static void setEnabled(Control parent, bool isEnabled, bool isExceptButton)
+        {
+            foreach (Control c in parent.Controls)
+            {
+                if (c is ButtonBase && !(c is CheckBox) && !(c is RadioButton))
+                {
+                    if (!isExceptButton)
+                    {
+                        c.Enabled = isEnabled;
+                    }
+                }
+                else if (c is DmsSpread spread)
+                {
+                    if (spread.DisplayControled)
+                    {
+                        spread.Enabled = isEnabled;
+                    }
+                }
+                else if (c is TextBoxBase || c is ComboBox || c is CheckBox || c is RadioButton || c is DateTimePicker
+                    || c is ListBox || c is NumericUpDown || c is TreeView)
+                {
+                    c.Enabled = isEnabled;
+                }
+                else if (c.HasChildren)
+                {
+                    setEnabled(c, isEnabled, isExceptButton);
+                }
+            }
+        }
+
+        protected override void OnShown(EventArgs e)
+        {
+            base.OnShown(e);
+            if (!this.isLoadVisibleAfterRaised)
+            {
+                this.isLoadVisibleAfterRaised = true;
+                // 表示を描き終えてから通知する
+                this.BeginInvoke(new Action(() => this.LoadVisibleAfter?.Invoke(this, new DmsGenericEventArgs(this))));
+            }
+        }
+
+        protected override void OnFormClosed(FormClosedEventArgs e)
+        {
+            base.OnFormClosed(e);
+            // 閉じた画面は開いた元の画面の子画面から外す
+            if (this.OwnerForm != null)
+            {
+                this.OwnerForm.ChildWindows.Remove(this);
+            }
+        }
+
+        /// <summary>
+        /// メイン画面：開いている画面のうち、開いた元の画面を持たない最初の画面（ログイン後に開くメイン画面）
+        /// </summary>
+        private DmsBaseForm findMainForm()
+        {
+            foreach (Form f in Application.OpenForms)
+            {
+                if (f is DmsBaseForm form && form != this && form.OwnerForm == null && !form.IsDisposed && !form.Modal)
+                {
+                    return form;
+                }
+            }
+            return null;
         }
     }
 }

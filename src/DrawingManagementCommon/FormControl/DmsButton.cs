@@ -1,11 +1,23 @@
 using System.Windows.Forms;
+using DrawingManagementCommon.Lang;
 
 namespace DrawingManagementCommon.FormControl
 {
     /// <summary>
-    /// ボタン
+    /// ボタン：LabelTypeId を設定するとその文言を表示する
     /// </summary>
     public class DmsButton : Button
     {
+        private LabelId labelTypeId;
+
+        public LabelId LabelTypeId
+        {
+            get { return this.labelTypeId; }
+            set
+            {
+                this.labelTypeId = value;
+                this.Text = DmsLanguage.GetText(value);
+            }
+        }
     }
 }

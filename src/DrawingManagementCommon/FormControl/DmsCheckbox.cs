@@ -1,4 +1,6 @@
+using System.Drawing;
 using System.Windows.Forms;
+using DrawingManagementCommon.Const;
 
 namespace DrawingManagementCommon.FormControl
 {
@@ -7,5 +9,10 @@ namespace DrawingManagementCommon.FormControl
     /// </summary>
     public class DmsCheckbox : CheckBox
     {
+        /// <summary>入力エラーの色にする</summary>
+        public void SetErrorColor()
+        {
+            this.BackColor = DmsConstColor.ERROR_BACK_COLOR;
+        }
     }
 }

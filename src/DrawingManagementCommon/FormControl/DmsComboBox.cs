@@ -1,6 +1,8 @@
 using System.Collections.Generic;
 using System.Data;
+using System.Drawing;
 using System.Windows.Forms;
+using DrawingManagementCommon.Const;
 
 namespace DrawingManagementCommon.FormControl
 {
@@ -19,6 +21,28 @@ namespace DrawingManagementCommon.FormControl
 
         /// <summary>先頭に空の選択肢を置くか</summary>
         public bool FirstBlank { get; set; } = true;
+
+        /// <summary>
+        /// 選択肢と選択をすべて消す
+        /// </summary>
+        public void Init()
+        {
+            this.DataSource = null;
+            this.Items.Clear();
+            this.Text = string.Empty;
+        }
+
+        /// <summary>入力エラーの色にする</summary>
+        public void SetErrorColor()
+        {
+            this.BackColor = DmsConstColor.ERROR_BACK_COLOR;
+        }
+
+        /// <summary>入力エラーの色を戻す</summary>
+        public void ResetErrorColor()
+        {
+            this.BackColor = SystemColors.Window;
+        }
 
         /// <summary>
         /// 選択肢を設定する

@@ -1,6 +1,7 @@
 using System;
 using System.Drawing;
 using System.Windows.Forms;
+using DrawingManagementCommon.Const;
 
 namespace DrawingManagementCommon.FormControl
 {
@@ -9,9 +10,6 @@ namespace DrawingManagementCommon.FormControl
     /// </summary>
     public class DmsTextBox : TextBox
     {
-        /// <summary>入力エラーの背景色</summary>
-        public static readonly Color ErrorBackColor = Color.FromArgb(255, 200, 200);
-
         private readonly Label placeholderLabel;
 
         public DmsTextBox()
@@ -42,7 +40,7 @@ namespace DrawingManagementCommon.FormControl
         /// <summary>入力エラーの色にする</summary>
         public void SetErrorColor()
         {
-            this.BackColor = ErrorBackColor;
+            this.BackColor = DmsConstColor.ERROR_BACK_COLOR;
         }
 
         /// <summary>入力エラーの色を戻す</summary>
