@@ -8,7 +8,7 @@ namespace DrawingManagement.Popup
     /// <summary>
     /// 起動中画面：起動処理の進み具合（プログレスバー）と処理中のメッセージを表示する
     /// </summary>
-    public class P0006_SplashScreen : Form
+    public class P0006_SplashScreen : System.Windows.Forms.Form
     {
         private readonly Label Lbl_Title;
         private readonly Label Lbl_Message;
