@@ -1,4 +1,7 @@
 using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Reflection;
 using System.Data;
 using System.Drawing;
 using System.Windows.Forms;
@@ -26,12 +29,75 @@ namespace DrawingManagementCommon
 
         public static DialogResult ShowMessage(string messageId, params object[] args)
         {
+            return ShowMessage(null, messageId, args);
+        }
+
+        /// <summary>
+        /// メッセージを owner の画面の前に表示する
+        /// </summary>
+        /// <param name="owner">前に出す画面（null なら開いている画面）</param>
+        /// <param name="messageId">メッセージ ID</param>
+        /// <param name="args">本文の {0}, {1} … に差し込む値</param>
+        public static DialogResult ShowMessage(IWin32Window owner, string messageId, params object[] args)
+        {
             Generic?.Invoke(null, new DmsGenericEventArgs(messageId));
 
             string text = GetMessageText(messageId, args);
             bool isQuestion = messageId.StartsWith("Q");
-            return show(text + Environment.NewLine + "(" + messageId + ")", caption(messageId),
+            return show(owner, text + Environment.NewLine + "(" + messageId + ")", caption(messageId),
                 isQuestion ? MessageBoxButtons.YesNo : MessageBoxButtons.OK);
+        }
+
+        /// <summary>
+        /// 一括処理で処理できなかったものの一覧を 1 つのメッセージで表示する。
+        /// 1 行に 1 件、「名前：理由」（名前は RECORD_NAME、無ければ FILE_NAME。理由は MessageId のメッセージ本文）。
+        /// </summary>
+        /// <param name="procName">処理名</param>
+        /// <param name="errorRecords">処理できなかったもの（DmsRecordFile など）</param>
+        public static DialogResult ShowProccessErrorBulk(string procName, IEnumerable errorRecords)
+        {
+            string text = GetProccessErrorBulkText(procName, errorRecords);
+            return show(null, text, caption("E"), MessageBoxButtons.OK);
+        }
+
+        /// <summary>
+        /// ShowProccessErrorBulk の本文
+        /// </summary>
+        public static string GetProccessErrorBulkText(string procName, IEnumerable errorRecords)
+        {
+            var lines = new List<string>();
+            foreach (object record in errorRecords ?? new object[0])
+            {
+                if (record == null)
+                {
+                    continue;
+                }
+                string name = readProperty(record, "RECORD_NAME");
+                if (string.IsNullOrEmpty(name))
+                {
+                    name = readProperty(record, "FILE_NAME");
+                }
+                if (string.IsNullOrEmpty(name))
+                {
+                    name = record.ToString();
+                }
+                string messageId = readProperty(record, "MessageId");
+                lines.Add(string.IsNullOrEmpty(messageId) ? name : name + "：" + GetMessageText(messageId));
+            }
+            string head = string.Format("{0}できなかったものがあります（{1}件）。", procName, lines.Count);
+            return head + Environment.NewLine + string.Join(Environment.NewLine, lines);
+        }
+
+        /// <summary>名前の公開プロパティの値（無ければ null）</summary>
+        private static string readProperty(object record, string name)
+        {
+            PropertyInfo property = record.GetType().GetProperty(name, BindingFlags.Public | BindingFlags.Instance);
+            if (property == null)
+            {
+                return null;
+            }
+            object value = property.GetValue(record, null);
+            return value == null ? null : value.ToString();
         }
 
         /// <summary>
@@ -47,7 +113,7 @@ namespace DrawingManagementCommon
             {
                 return ShowMessage(logic.MessageId, logic.MessageArgs);
             }
-            return show(ex.Message, "システムエラー", MessageBoxButtons.OK);
+            return show(null, ex.Message, "システムエラー", MessageBoxButtons.OK);
         }
 
         /// <summary>
@@ -96,14 +162,20 @@ namespace DrawingManagementCommon
         /// <summary>
         /// メッセージ画面をモーダルで表示する（開いている画面の前に。別スレッドから呼ばれたら単独で）
         /// </summary>
-        private static DialogResult show(string text, string caption, MessageBoxButtons buttons)
+        private static DialogResult show(IWin32Window owner, string text, string caption, MessageBoxButtons buttons)
         {
-            Form owner = null;
-            foreach (Form f in Application.OpenForms)
+            if (owner is Control ownerControl && (ownerControl.IsDisposed || !ownerControl.Visible || ownerControl.InvokeRequired))
             {
-                if (f.Visible && f.IsHandleCreated && !(f is MessageForm) && !f.InvokeRequired)
+                owner = null;
+            }
+            if (owner == null)
+            {
+                foreach (Form f in Application.OpenForms)
                 {
-                    owner = f;
+                    if (f.Visible && f.IsHandleCreated && !(f is MessageForm) && !f.InvokeRequired)
+                    {
+                        owner = f;
+                    }
                 }
             }
             using (var form = new MessageForm(text, caption, buttons))
@@ -128,14 +200,22 @@ namespace DrawingManagementCommon
                 this.TopMost = true;
                 this.ClientSize = new Size(400, 150);
 
+                // 本文の行数に合わせて高さを広げる（一覧のメッセージは長い）
                 var label = new Label
                 {
                     Name = "Lbl_Message",
                     Text = text,
                     Location = new Point(16, 16),
-                    Size = new Size(368, 80),
+                    AutoSize = true,
+                    MaximumSize = new Size(368, 0),
                 };
                 this.Controls.Add(label);
+                int textHeight = Math.Min(Math.Max(label.PreferredHeight, 80), 600);
+                this.ClientSize = new Size(400, textHeight + 70);
+                if (label.PreferredHeight > textHeight)
+                {
+                    this.AutoScroll = true;
+                }
 
                 if (buttons == MessageBoxButtons.YesNo)
                 {
@@ -155,12 +235,70 @@ namespace DrawingManagementCommon
                     Name = "Btn_" + result,
                     Text = text,
                     DialogResult = result,
-                    Location = new Point(x, 108),
+                    Location = new Point(x, this.ClientSize.Height - 42),
                     Size = new Size(88, 28),
                 };
                 this.Controls.Add(button);
                 return button;
             }
+        }
+    }
+
+    /// <summary>
+    /// メッセージの応答（DialogResult と相互に代入・比較できる）
+    /// </summary>
+    public struct DMSMessageBoxResult : IEquatable<DMSMessageBoxResult>
+    {
+        public static readonly DMSMessageBoxResult Yes = new DMSMessageBoxResult(DialogResult.Yes);
+        public static readonly DMSMessageBoxResult No = new DMSMessageBoxResult(DialogResult.No);
+        public static readonly DMSMessageBoxResult OK = new DMSMessageBoxResult(DialogResult.OK);
+        public static readonly DMSMessageBoxResult Cancel = new DMSMessageBoxResult(DialogResult.Cancel);
+
+        private readonly DialogResult value;
+
+        private DMSMessageBoxResult(DialogResult value)
+        {
+            this.value = value;
+        }
+
+        public static implicit operator DMSMessageBoxResult(DialogResult value)
+        {
+            return new DMSMessageBoxResult(value);
+        }
+
+        public static implicit operator DialogResult(DMSMessageBoxResult result)
+        {
+            return result.value;
+        }
+
+        public static bool operator ==(DMSMessageBoxResult a, DMSMessageBoxResult b)
+        {
+            return a.value == b.value;
+        }
+
+        public static bool operator !=(DMSMessageBoxResult a, DMSMessageBoxResult b)
+        {
+            return a.value != b.value;
+        }
+
+        public bool Equals(DMSMessageBoxResult other)
+        {
+            return this.value == other.value;
+        }
+
+        public override bool Equals(object obj)
+        {
+            return obj is DMSMessageBoxResult other && this.Equals(other);
+        }
+
+        public override int GetHashCode()
+        {
+            return (int)this.value;
+        }
+
+        public override string ToString()
+        {
+            return this.value.ToString();
         }
     }
 }

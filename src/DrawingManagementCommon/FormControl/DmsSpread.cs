@@ -3,7 +3,10 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Text;
+using System.Drawing;
 using System.Windows.Forms;
+using DrawingManagementCommon.Const;
+using DrawingManagementCommon.Zokusei;
 using FarPoint.Win.Spread;
 using NPOI.SS.UserModel;
 using NPOI.XSSF.UserModel;
@@ -86,6 +89,48 @@ namespace DrawingManagementCommon.FormControl
             sheet.ColumnHeader.Cells[sheet.ColumnHeader.RowCount - 1, index].Text = field;
             sheet.BindDataColumn(index, field);
             sheet.Columns[index].Visible = false;
+        }
+
+        /// <summary>
+        /// 属性項目ごとに列を末尾に加える：見出しは項目名、データソースの列は BindColumnName()、幅は WIDTH（0 なら既定）。
+        /// </summary>
+        /// <param name="komokuList">属性項目（並び順のまま）</param>
+        public void addZokuseiColumn(List<ZokuseiKomoku> komokuList)
+        {
+            SheetView sheet = ActiveSheet;
+            int headerRow = sheet.ColumnHeader.RowCount - 1;
+            foreach (ZokuseiKomoku komoku in komokuList)
+            {
+                int index = sheet.ColumnCount;
+                sheet.ColumnCount = index + 1;
+                sheet.ColumnHeader.Cells[headerRow, index].Text = komoku.ColumnHeaderName();
+                sheet.BindDataColumn(index, komoku.BindColumnName());
+                if (komoku.WIDTH > 0)
+                {
+                    sheet.Columns[index].Width = komoku.WIDTH;
+                }
+            }
+        }
+
+        /// <summary>
+        /// 入力エラーの色（DmsConstColor.ERROR_BACK_COLOR）にしたセルを元の色に戻す（全シート）
+        /// </summary>
+        public void ResetErrorColor()
+        {
+            for (int i = 0; i < Sheets.Count; i++)
+            {
+                SheetView sheet = Sheets[i];
+                for (int r = 0; r < sheet.RowCount; r++)
+                {
+                    for (int c = 0; c < sheet.ColumnCount; c++)
+                    {
+                        if (sheet.Cells[r, c].BackColor == DmsConstColor.ERROR_BACK_COLOR)
+                        {
+                            sheet.Cells[r, c].BackColor = Color.Empty;
+                        }
+                    }
+                }
+            }
         }
 
         /// <summary>列見出しの高さを、見出しの文字（改行を含む）が収まる高さに合わせる。</summary>

@@ -37,6 +37,44 @@ namespace DrawingManagementCommon.FormControl
             }
         }
 
+        /// <summary>全角文字の入力を許すか（false なら半角の英数字・記号・カナだけ）</summary>
+        public bool AllowFullWithCharacter
+        {
+            get { return this.allowFullWithCharacter; }
+            set
+            {
+                this.allowFullWithCharacter = value;
+                // 半角だけの欄は日本語入力を使わない
+                this.ImeMode = value ? ImeMode.NoControl : ImeMode.Disable;
+            }
+        }
+
+        private bool allowFullWithCharacter = true;
+
+        /// <summary>
+        /// 半角文字か（ASCII の表示文字と半角カナ）
+        /// </summary>
+        public static bool IsHalfWidthChar(char c)
+        {
+            return (c >= '\u0020' && c <= '\u007E') || (c >= '\uFF61' && c <= '\uFF9F');
+        }
+
+        /// <summary>
+        /// 全角文字を除いた文字列
+        /// </summary>
+        public static string RemoveFullWidthChars(string text)
+        {
+            var builder = new System.Text.StringBuilder(text.Length);
+            foreach (char c in text)
+            {
+                if (IsHalfWidthChar(c) || char.IsControl(c))
+                {
+                    builder.Append(c);
+                }
+            }
+            return builder.ToString();
+        }
+
         /// <summary>入力エラーの色にする</summary>
         public void SetErrorColor()
         {
@@ -49,8 +87,30 @@ namespace DrawingManagementCommon.FormControl
             this.BackColor = SystemColors.Window;
         }
 
+        protected override void OnKeyPress(KeyPressEventArgs e)
+        {
+            if (!this.allowFullWithCharacter && !char.IsControl(e.KeyChar) && !IsHalfWidthChar(e.KeyChar))
+            {
+                e.Handled = true;
+                return;
+            }
+            base.OnKeyPress(e);
+        }
+
         protected override void OnTextChanged(EventArgs e)
         {
+            if (!this.allowFullWithCharacter)
+            {
+                // 貼り付けなどで入った全角文字は取り除く
+                string halfWidth = RemoveFullWidthChars(this.Text);
+                if (halfWidth != this.Text)
+                {
+                    int caret = Math.Max(0, this.SelectionStart - (this.Text.Length - halfWidth.Length));
+                    this.Text = halfWidth;
+                    this.SelectionStart = Math.Min(caret, halfWidth.Length);
+                    return;
+                }
+            }
             base.OnTextChanged(e);
             this.updatePlaceholder();
         }

@@ -6,6 +6,16 @@ namespace DrawingManagementCommon.Message
     public static class DmsMessage
     {
         /// <summary>
+        /// メッセージ本文の後ろに ID を付けたもの（ステータス表示用）：「本文(ID)」
+        /// </summary>
+        /// <param name="messageId">メッセージ ID</param>
+        /// <param name="args">本文の {0}, {1} … に差し込む値</param>
+        public static string GetMessageWithId(string messageId, params object[] args)
+        {
+            return DMSMessageBox.GetMessageText(messageId, args) + "(" + messageId + ")";
+        }
+
+        /// <summary>
         /// 処理を続けられるか：メッセージ無し、I（情報）、S（状態）、Q（確認）、W（警告）は true、
         /// E（エラー）、C（致命的）は false
         /// </summary>
