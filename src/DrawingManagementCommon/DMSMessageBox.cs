@@ -50,7 +50,7 @@ namespace DrawingManagementCommon
 
         /// <summary>
         /// 一括処理で処理できなかったものの一覧を 1 つのメッセージで表示する。
-        /// 1 行に 1 件、「名前：理由」（名前は RECORD_NAME、無ければ FILE_NAME。理由は MessageId のメッセージ本文）。
+        /// 1 行に 1 件、「名前：理由」（名前は RECORD_NAME、無ければ FILE_NAME。理由は MessageId のメッセージ本文で、{0} に名前が入る）。
         /// </summary>
         /// <param name="procName">処理名</param>
         /// <param name="errorRecords">処理できなかったもの（DmsRecordFile など）</param>
@@ -82,7 +82,7 @@ namespace DrawingManagementCommon
                     name = record.ToString();
                 }
                 string messageId = readProperty(record, "MessageId");
-                lines.Add(string.IsNullOrEmpty(messageId) ? name : name + "：" + GetMessageText(messageId));
+                lines.Add(string.IsNullOrEmpty(messageId) ? name : name + "：" + GetMessageText(messageId, name));
             }
             string head = string.Format("{0}できなかったものがあります（{1}件）。", procName, lines.Count);
             return head + Environment.NewLine + string.Join(Environment.NewLine, lines);

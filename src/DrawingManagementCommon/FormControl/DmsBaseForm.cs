@@ -175,6 +175,14 @@ namespace DrawingManagementCommon.FormControl
         }
 
         /// <summary>
+        /// ログインユーザーがこの画面（GamenId）を更新できるか（isAccessReadOnly の逆）
+        /// </summary>
+        public bool isAccessWritable()
+        {
+            return !this.isAccessReadOnly();
+        }
+
+        /// <summary>
         /// サーバーに接続できるか（設定の WebAPI のアドレスに TCP でつながるか）
         /// </summary>
         public bool isAvailable()

@@ -2,6 +2,7 @@ using System;
 using System.Drawing;
 using System.Windows.Forms;
 using DrawingManagementCommon.Const;
+using DrawingManagementCommon.Utility;
 
 namespace DrawingManagementCommon.FormControl
 {
@@ -52,11 +53,11 @@ namespace DrawingManagementCommon.FormControl
         private bool allowFullWithCharacter = true;
 
         /// <summary>
-        /// 半角文字か（ASCII の表示文字と半角カナ）
+        /// 半角文字か（Shift_JIS で 1 バイトの文字：英数字・記号・半角カナ）
         /// </summary>
         public static bool IsHalfWidthChar(char c)
         {
-            return (c >= '\u0020' && c <= '\u007E') || (c >= '\uFF61' && c <= '\uFF9F');
+            return StringUtility.GetByteCount(c.ToString()) == 1;
         }
 
         /// <summary>
