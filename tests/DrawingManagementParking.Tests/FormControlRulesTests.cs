@@ -1,6 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
+using System.Drawing;
+using System.IO;
 using DrawingManagement.Form;
 using DrawingManagementCommon;
 using DrawingManagementCommon.Const;
@@ -9,6 +11,8 @@ using DrawingManagementCommon.FormControl;
 using DrawingManagementCommon.Message;
 using DrawingManagementCommon.Node;
 using NUnit.Framework;
+using PdfSharp.Drawing;
+using PdfSharp.Pdf;
 
 namespace DrawingManagementParking.Tests
 {
@@ -92,6 +96,33 @@ namespace DrawingManagementParking.Tests
 
             Assert.That(DmsCommonConstValue.SECURITY.KOUKAI.GetDescription(), Is.EqualTo("公開"));
             Assert.That(EnumUtility.GetDescription(DmsCommonConstValue.SECURITY.ADD), Is.EqualTo("ADD"));
+        }
+
+        [Test]
+        public void PDFiumApi_CountsPagesAndDrawsOnePage()
+        {
+            string path = Path.Combine(Path.GetTempPath(), "fc-rules-" + Path.GetRandomFileName() + ".pdf");
+            using (var document = new PdfDocument())
+            {
+                document.AddPage().Width = XUnit.FromPoint(200);
+                PdfPage second = document.AddPage();
+                second.Width = XUnit.FromPoint(300);
+                second.Height = XUnit.FromPoint(100);
+                document.Save(path);
+            }
+            try
+            {
+                Assert.That(PDFiumApi.GetMaxPage(path), Is.EqualTo(2));
+                Assert.That(PDFiumApi.GetMaxPage(path + ".missing"), Is.EqualTo(0));
+                using (Image page = PDFiumApi.GetPDFPageImage(path, 1, 2d))
+                {
+                    Assert.That(page.Size, Is.EqualTo(new Size(600, 200)), "the second page at 144 dpi");
+                }
+            }
+            finally
+            {
+                File.Delete(path);
+            }
         }
 
         [Test]
