@@ -2,7 +2,6 @@
 
 using DrawingManagement;
 using DrawingManagement.Common;
-using DrawingManagement.FormControl;
 using DrawingManagement.Window;
 using DrawingManagement.Window.Mikanryo;
 using DrawingManagementCommon;

@@ -2,7 +2,6 @@
 
 using DrawingManagement.Common;
 using DrawingManagement.Data;
-using DrawingManagement.FormControl;
 using DrawingManagement.Window.Mikanryo;
 using DrawingManagementCommon;
 using DrawingManagementCommon.Const;

@@ -2,7 +2,6 @@
 
 using DrawingManagement.Common;
 using DrawingManagement.Data;
-using DrawingManagement.FormControl;
 using DrawingManagementCommon.Const;
 using DrawingManagementCommon.Data;
 using DrawingManagementCommon.DmsAttribute;

@@ -8,7 +8,7 @@ namespace DrawingManagementParking.Window
     using DrawingManagementCommon.Data.Dao.Single;
     using DrawingManagementCommon.Data.DataAccess;
     using DrawingManagementCommon.Data.Dto;
-    using DrawingManagementCommon.DMSMessageBox;
+    using DrawingManagementCommon;
     using DrawingManagementCommon.Error;
     using DrawingManagementCommon.Files;
     using DrawingManagementCommon.FormControl;

@@ -1,11 +1,9 @@
-using DrawingManagement.Print;
 using DrawingManagement.Window;
 using DrawingManagementCommon;
 using DrawingManagementCommon.Bean;
 using DrawingManagementCommon.Const;
 using DrawingManagementCommon.Data;
 using DrawingManagementCommon.FormControl;
-using DrawingManagementCommon.FormControl.Spread;
 using DrawingManagementCommon.Lang;
 using DrawingManagementCommon.Message;
 using DrawingManagementCommon.Trans;
