@@ -207,41 +207,39 @@ namespace DrawingManagementCommon.FormControl
         }
 
         /// <summary>
-        /// 画面の入力項目（panel 内の入力コントロール）をまとめて活性・非活性にする
+        /// 画面の部品（入力項目・ボタン・一覧）の使用可否をまとめて切り替える
         /// </summary>
-        /// <param name="isEnabled">活性にするか</param>
-        /// <param name="isExceptButton">ボタンはそのままにするか</param>
-        public void SetEnabled(bool isEnabled, bool isExceptButton)
+        /// <param name="isEnabled">使えるようにするか</param>
+        /// <param name="isReadOnly">テキストを読み取り専用にするか</param>
+        public void SetEnabled(bool isEnabled, bool isReadOnly)
         {
-            setEnabled(this.panel, isEnabled, isExceptButton);
+            setEnabled(this, isEnabled, isReadOnly);
         }
 
-        private static void setEnabled(Control parent, bool isEnabled, bool isExceptButton)
+        private static void setEnabled(Control parent, bool isEnabled, bool isReadOnly)
         {
             foreach (Control c in parent.Controls)
             {
-                if (c is ButtonBase && !(c is CheckBox) && !(c is RadioButton))
+                if (c is TextBoxBase textBox)
                 {
-                    if (!isExceptButton)
-                    {
-                        c.Enabled = isEnabled;
-                    }
+                    textBox.ReadOnly = isReadOnly;
                 }
-                else if (c is DmsSpread spread)
+                if (c is DmsSpread spread)
                 {
+                    // 共通の活性制御から外したスプレッドはそのまま
                     if (spread.DisplayControled)
                     {
                         spread.Enabled = isEnabled;
                     }
                 }
-                else if (c is TextBoxBase || c is ComboBox || c is CheckBox || c is RadioButton || c is DateTimePicker
-                    || c is ListBox || c is NumericUpDown || c is TreeView)
+                else if (c is ButtonBase || c is TextBoxBase || c is ListControl || c is DateTimePicker
+                    || c is NumericUpDown || c is TreeView)
                 {
                     c.Enabled = isEnabled;
                 }
                 else if (c.HasChildren)
                 {
-                    setEnabled(c, isEnabled, isExceptButton);
+                    setEnabled(c, isEnabled, isReadOnly);
                 }
             }
         }

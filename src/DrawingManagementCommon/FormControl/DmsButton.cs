@@ -1,23 +1,11 @@
 using System.Windows.Forms;
-using DrawingManagementCommon.Lang;
 
 namespace DrawingManagementCommon.FormControl
 {
     /// <summary>
-    /// ボタン：LabelTypeId を設定するとその文言を表示する
+    /// ボタン
     /// </summary>
-    public class DmsButton : Button
+    public partial class DmsButton : Button
     {
-        private LabelId labelTypeId;
-
-        public LabelId LabelTypeId
-        {
-            get { return this.labelTypeId; }
-            set
-            {
-                this.labelTypeId = value;
-                this.Text = DmsLanguage.GetText(value);
-            }
-        }
     }
 }
