@@ -143,10 +143,10 @@ namespace DrawingManagementParking.Tests
                 var ex = Assert.Throws<LogicException>(() => Validator.ValidateLength("項目", text, 5));
                 Assert.That(ex.MessageId, Is.EqualTo("E0004"));
                 Assert.That(ex.MessageArgs, Is.EqualTo(new object[] { "項目", "5", "6" }));
-                Assert.That(text.BackColor, Is.EqualTo(DmsTextBox.ErrorBackColor));
+                Assert.That(text.BackColor, Is.EqualTo(DmsConstColor.ERROR_BACK_COLOR));
 
                 Validator.ResetErrorColor(form);
-                Assert.That(text.BackColor, Is.Not.EqualTo(DmsTextBox.ErrorBackColor));
+                Assert.That(text.BackColor, Is.Not.EqualTo(DmsConstColor.ERROR_BACK_COLOR));
 
                 text.Text = "12a";
                 Assert.That(Assert.Throws<LogicException>(() => Validator.ValidateInteger("項目", text)).MessageId, Is.EqualTo("E0005"));

@@ -1,6 +1,8 @@
 using System;
 using System.Drawing;
 using System.Windows.Forms;
+using DrawingManagementCommon.Const;
+using DrawingManagementCommon.Utility;
 
 namespace DrawingManagementCommon.FormControl
 {
@@ -9,9 +11,6 @@ namespace DrawingManagementCommon.FormControl
     /// </summary>
     public class DmsTextBox : TextBox
     {
-        /// <summary>入力エラーの背景色</summary>
-        public static readonly Color ErrorBackColor = Color.FromArgb(255, 200, 200);
-
         private readonly Label placeholderLabel;
 
         public DmsTextBox()
@@ -39,10 +38,48 @@ namespace DrawingManagementCommon.FormControl
             }
         }
 
+        /// <summary>全角文字の入力を許すか（false なら半角の英数字・記号・カナだけ）</summary>
+        public bool AllowFullWithCharacter
+        {
+            get { return this.allowFullWithCharacter; }
+            set
+            {
+                this.allowFullWithCharacter = value;
+                // 半角だけの欄は日本語入力を使わない
+                this.ImeMode = value ? ImeMode.NoControl : ImeMode.Disable;
+            }
+        }
+
+        private bool allowFullWithCharacter = true;
+
+        /// <summary>
+        /// 半角文字か（Shift_JIS で 1 バイトの文字：英数字・記号・半角カナ）
+        /// </summary>
+        public static bool IsHalfWidthChar(char c)
+        {
+            return StringUtility.GetByteCount(c.ToString()) == 1;
+        }
+
+        /// <summary>
+        /// 全角文字を除いた文字列
+        /// </summary>
+        public static string RemoveFullWidthChars(string text)
+        {
+            var builder = new System.Text.StringBuilder(text.Length);
+            foreach (char c in text)
+            {
+                if (IsHalfWidthChar(c) || char.IsControl(c))
+                {
+                    builder.Append(c);
+                }
+            }
+            return builder.ToString();
+        }
+
         /// <summary>入力エラーの色にする</summary>
         public void SetErrorColor()
         {
-            this.BackColor = ErrorBackColor;
+            this.BackColor = DmsConstColor.ERROR_BACK_COLOR;
         }
 
         /// <summary>入力エラーの色を戻す</summary>
@@ -51,8 +88,30 @@ namespace DrawingManagementCommon.FormControl
             this.BackColor = SystemColors.Window;
         }
 
+        protected override void OnKeyPress(KeyPressEventArgs e)
+        {
+            if (!this.allowFullWithCharacter && !char.IsControl(e.KeyChar) && !IsHalfWidthChar(e.KeyChar))
+            {
+                e.Handled = true;
+                return;
+            }
+            base.OnKeyPress(e);
+        }
+
         protected override void OnTextChanged(EventArgs e)
         {
+            if (!this.allowFullWithCharacter)
+            {
+                // 貼り付けなどで入った全角文字は取り除く
+                string halfWidth = RemoveFullWidthChars(this.Text);
+                if (halfWidth != this.Text)
+                {
+                    int caret = Math.Max(0, this.SelectionStart - (this.Text.Length - halfWidth.Length));
+                    this.Text = halfWidth;
+                    this.SelectionStart = Math.Min(caret, halfWidth.Length);
+                    return;
+                }
+            }
             base.OnTextChanged(e);
             this.updatePlaceholder();
         }

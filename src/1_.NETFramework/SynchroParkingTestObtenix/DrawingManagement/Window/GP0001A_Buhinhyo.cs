@@ -4,7 +4,7 @@ namespace DrawingManagementParking.Window
     using DrawingManagement.Common.Const;
     using DrawingManagement.Data;
     using DrawingManagementCommon.Data;
-    using DrawingManagementCommon.DMSMessageBox;
+    using DrawingManagementCommon;
     using DrawingManagementCommon.Error;
     using DrawingManagementCommon.Files;
     using DrawingManagementCommon.FormControl;
