@@ -18,7 +18,7 @@ namespace DrawingManagement.Window
     /// ユーザー情報の登録・変更画面（基底）。ユーザーマスタ画面から渡されたユーザー、
     /// またはログインユーザー自身（LoginUserEdit）の情報を編集する。製品版は派生クラスで項目を足す。
     /// </summary>
-    public class M0004_Dialog : DmsBaseForm
+    public partial class M0004_Dialog : DmsBaseForm
     {
         /// <summary>{0}は既に登録されています。</summary>
         protected const string MSG_DUPLICATE = "EP0056";

@@ -40,6 +40,8 @@ namespace DrawingManagementCommon.Const
     public enum TBM_KUBUN
     {
         KOMOKU_CD,
+        DATA_ID,
+        EXPAND_FIELD1,
     }
 
     /// <summary>各テーブル共通の列</summary>

@@ -10,7 +10,7 @@ namespace DrawingManagementCommon.FormControl
     /// 画面の基底クラス。画面から開いた子画面（ChildWindows）、開いた元の画面（OwnerForm）、
     /// 下部のステータス表示（StatusMessage）と例外の表示を持つ。
     /// </summary>
-    public class DmsBaseForm : Form
+    public partial class DmsBaseForm : Form
     {
         private readonly StatusStrip statusStrip;
         private readonly ToolStripStatusLabel statusLabel;

@@ -5,7 +5,7 @@ namespace DrawingManagementCommon.FormControl
     /// <summary>
     /// ボタン
     /// </summary>
-    public class DmsButton : Button
+    public partial class DmsButton : Button
     {
     }
 }

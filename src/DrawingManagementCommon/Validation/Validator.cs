@@ -7,7 +7,7 @@ namespace DrawingManagementCommon.Validation
     /// <summary>
     /// 入力チェック。誤りがあればその項目をエラー色にしてフォーカスを移し、LogicException を投げる。
     /// </summary>
-    public static class Validator
+    public static partial class Validator
     {
         /// <summary>{0}を入力してください。</summary>
         public const string REQUIRED = "E0001";

@@ -16,6 +16,8 @@ using System.Collections.Generic;
 using System.Data;
 using System.Drawing;
 using System.Windows.Forms;
+using Lang = DrawingManagementCommon.Lang;
+using Lock = DrawingManagementCommon.Lock;
 
 namespace DrawingManagementParking.Window
 {
@@ -599,7 +601,7 @@ namespace DrawingManagementParking.Window
                     string r = req.ResMessageId;
                     if (r == "I0001")
                     {
-                        SystemVariable.Userprint = req.DeserializeObject<string>(RES_PARAMS.UserPrint.ToString());
+                        DrawingManagementParking.Data.SystemVariable.Userprint = req.DeserializeObject<string>(RES_PARAMS.UserPrint.ToString());
                         isChange = false;
                         Close();
                     }

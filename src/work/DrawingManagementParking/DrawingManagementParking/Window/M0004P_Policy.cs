@@ -1,7 +1,6 @@
 using DrawingManagementCommon.Const;
 using DrawingManagementCommon.Error;
 using DrawingManagementCommon.Lang;
-using DrawingManagementCommon.Text;
 using DrawingManagementCommon.Trans;
 using DrawingManagementCommon.Data;
 using DrawingManagementCommon.FormControl;
