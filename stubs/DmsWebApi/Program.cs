@@ -22,6 +22,7 @@ namespace DmsWebApi {
         new CommonApi(store),
         new LoginApi(store, sessions),
         new M0004Api(store),
+        new UserMasterApi(store),
       };
       foreach (var family in families) family.Register(router);
 

@@ -82,12 +82,6 @@ namespace DmsWebApi {
     public static int PolicyInt(DataStore store, string column) =>
       int.TryParse(DataStore.Get(Policy(store), column), NumberStyles.Integer, CultureInfo.InvariantCulture, out int v) ? v : 0;
 
-    /// <summary>パスワード変更時の有効期限（PASS_YUKO_KIGEN 日後。0 なら無期限 = ""）</summary>
-    public static string NewValidTerm(DataStore store, DateTime today) {
-      int days = PolicyInt(store, "PASS_YUKO_KIGEN");
-      return days > 0 ? today.Date.AddDays(days).ToString(DateFormat, CultureInfo.InvariantCulture) : "";
-    }
-
     /// <summary>パスワードの有効期限切れか（PASSWD_VALIDTERM が今日より前）</summary>
     public static bool IsPasswordExpired(JObject user, DateTime today) {
       string term = DataStore.Get(user, "PASSWD_VALIDTERM");

@@ -17,6 +17,8 @@ namespace DrawingManagementParking.Window
         private readonly ToolStripMenuItem Mnu_File;
         private readonly ToolStripMenuItem Mnu_UserEdit;
         private readonly ToolStripMenuItem Mnu_Exit;
+        private readonly ToolStripMenuItem Mnu_Master;
+        private readonly ToolStripMenuItem Mnu_UserMaster;
 
         public G0002P_Main()
         {
@@ -34,6 +36,11 @@ namespace DrawingManagementParking.Window
             this.Mnu_File.DropDownItems.Add(this.Mnu_Exit);
             this.Mnu_Main = new MenuStrip { Name = "Mnu_Main" };
             this.Mnu_Main.Items.Add(this.Mnu_File);
+            this.Mnu_Master = new ToolStripMenuItem { Name = "Mnu_Master", Text = "マスタ(&M)" };
+            this.Mnu_UserMaster = new ToolStripMenuItem { Name = "Mnu_UserMaster", Text = "ユーザーマスタ(&U)" };
+            this.Mnu_Master.DropDownItems.Add(this.Mnu_UserMaster);
+            this.Mnu_Main.Items.Add(this.Mnu_Master);
+            this.Mnu_UserMaster.Click += new EventHandler(this.Mnu_UserMaster_Click);
             this.Controls.Add(this.Mnu_Main);
             this.MainMenuStrip = this.Mnu_Main;
 
@@ -51,8 +58,32 @@ namespace DrawingManagementParking.Window
             }
 
             UserInfo user = UserInfo.GetInstance();
+            // ユーザーマスタは管理者だけ
+            this.Mnu_Master.Visible = "1".Equals(user.AdminFlg);
             this.StatusMessage = string.Format("ログインユーザー: {0}（{1}）{2}", user.UserName, user.UserId,
                 DrawingManagementParking.Data.SystemVariable.IsExternalUser ? "　外部ユーザー" : string.Empty);
+        }
+
+        /// <summary>
+        /// ユーザーマスタ（管理者のみ）
+        /// </summary>
+        private void Mnu_UserMaster_Click(object sender, EventArgs e)
+        {
+            try
+            {
+                if (!"1".Equals(UserInfo.GetInstance().AdminFlg))
+                {
+                    return;
+                }
+                using (var frm = new M0004P_User())
+                {
+                    frm.ShowDialogForm(this);
+                }
+            }
+            catch (Exception ex)
+            {
+                this.ShowException(ex);
+            }
         }
 
         /// <summary>

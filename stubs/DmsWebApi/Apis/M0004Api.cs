@@ -10,7 +10,7 @@ namespace DmsWebApi.Apis {
   /// <summary>
   /// ユーザー情報 API（M0004_API）。
   /// PROCESS1 / ProcDiv=LOAD_USER: ユーザー・権限一覧・印刷制御一覧。
-  /// PROCESS34: パスワードの規則チェック（違反 = EP0025、引数は規則の文）。
+  /// PROCESS34: パスワードの規則チェック（違反 = EP0025、引数は規則の文。まだ無いユーザーは新規として）。
   /// PROCESS3 / ProcDiv=SAVE_USER: ユーザー情報の保存（PASSWD があれば新しいパスワード）。
   /// </summary>
   public sealed class M0004Api : IApiFamily {
@@ -72,9 +72,9 @@ namespace DmsWebApi.Apis {
 
     /// <summary>PROCESS34: パスワードの規則チェック。Params USER_ID, PASSWORD。</summary>
     private ApiResponse CheckPassword(ApiRequest req) {
+      // 管理者がユーザーマスタで追加する新しいユーザー（まだ無い）は、今のパスワードとの比較なしで検査する
       JObject user = Users.Find(store, req.Param("USER_ID"));
-      if (user == null) return ApiResponse.Message(UserNotFound, req.Param("USER_ID"));
-      string broken = BrokenRules(user, Users.DecryptSent(req.Param("PASSWORD")));
+      string broken = PolicyRules.Broken(store, user, Users.DecryptSent(req.Param("PASSWORD")));
       return broken == null ? new ApiResponse() : ApiResponse.Message(PasswordRuleViolation, broken);
     }
 
@@ -87,7 +87,7 @@ namespace DmsWebApi.Apis {
 
       string password = Users.DecryptSent(req.Param("PASSWD"));
       if (password != "") {
-        string broken = BrokenRules(user, password);
+        string broken = PolicyRules.Broken(store, user, password);
         if (broken != null) return ApiResponse.Message(PasswordRuleViolation, broken);
       }
 
@@ -96,7 +96,7 @@ namespace DmsWebApi.Apis {
       }
       if (password != "") {
         Users.SetPassword(user, password);
-        user["PASSWD_VALIDTERM"] = Users.NewValidTerm(store, DateTime.Now);
+        user["PASSWD_VALIDTERM"] = PolicyRules.ValidTerm(store, "NEW_PASS_YUKO_KIGEN", DateTime.Now);
         user["LOGIN_ATTEMPT_NUM"] = "0";
         // 管理者がリセットを指示したとき以外は、変更が済んだのでリセット状態を解く
         if (req.Param("PASSWD_UPDATEWAIT") != "1") user["PASSWD_UPDATEWAIT"] = "0";
@@ -106,29 +106,6 @@ namespace DmsWebApi.Apis {
       }
       store.Save();
       return ApiResponse.Message(Done, req.ProcName != "" ? req.ProcName : "ユーザー情報の登録");
-    }
-
-    /// <summary>
-    /// パスワードの規則（TBM_PASSWORD_POLICY の PASS_MIN_LENGTH〜PASS_MAX_LENGTH 文字、
-    /// 英大文字・英小文字・数字を各1文字以上、現在のパスワードと違うこと）。守られていれば null、
-    /// 守られていなければ破った規則の文。規則例外ユーザー（EXCEPTION_USER_FLG）は長さと文字種を問わない。
-    /// </summary>
-    private string BrokenRules(JObject user, string password) {
-      var broken = new List<string>();
-      if (DataStore.Get(user, "EXCEPTION_USER_FLG") != "1") {
-        int min = Users.PolicyInt(store, "PASS_MIN_LENGTH");
-        int max = Users.PolicyInt(store, "PASS_MAX_LENGTH");
-        if ((min > 0 && password.Length < min) || (max > 0 && password.Length > max)) {
-          broken.Add(min > 0 && max > 0 ? $"{min}文字以上{max}文字以内" : min > 0 ? $"{min}文字以上" : $"{max}文字以内");
-        }
-        if (!Regex.IsMatch(password, "[A-Z]") || !Regex.IsMatch(password, "[a-z]") || !Regex.IsMatch(password, "[0-9]")) {
-          broken.Add("英大文字・英小文字・数字を各1文字以上");
-        }
-      }
-      if (Users.CheckPassword(user, password)) {
-        broken.Add("現在のパスワードと異なるもの");
-      }
-      return broken.Count == 0 ? null : string.Join("、", broken);
     }
   }
 }
