@@ -177,7 +177,7 @@ namespace DrawingManagement.Window
 
         private void InitializeComponent()
         {
-            this.Split_Main = new SplitContainer { Name = "Split_Main", Dock = DockStyle.Fill, SplitterDistance = 220 };
+            this.Split_Main = new SplitContainer { Name = "Split_Main", Dock = DockStyle.Fill, FixedPanel = FixedPanel.Panel1 };
             this.Tree_Group = new TreeView { Name = "Tree_Group", Dock = DockStyle.Fill, HideSelection = false };
 
             this.Lay_Filter = new FlowLayoutPanel { Name = "Lay_Filter", Dock = DockStyle.Top, AutoSize = true };
@@ -224,6 +224,7 @@ namespace DrawingManagement.Window
             this.Text = "ユーザーマスタ";
             this.StartPosition = FormStartPosition.CenterParent;
             this.ClientSize = new Size(1000, 600);
+            this.Split_Main.SplitterDistance = 220;
         }
 
         #region 派生画面が処理するイベント
