@@ -107,6 +107,10 @@ namespace DrawingManagement.Window
 
         protected SplitContainer Split_Main;
         protected TreeView Tree_Group;
+        protected FlowLayoutPanel Lay_GroupButton;
+        protected DmsButton Btn_AddGroup;
+        protected DmsButton Btn_DelGroup;
+        protected DmsButton Btn_AddMember;
         protected FlowLayoutPanel Lay_Filter;
         protected DmsTextBox Txt_Filter;
         protected DmsButton Btn_Filter;
@@ -171,6 +175,11 @@ namespace DrawingManagement.Window
             this.Chk_outputAllMember.Click += (s, e) => this.JugdeVisible();
             this.Chk_outputWithDelUser.Click += (s, e) => this.JugdeVisible();
             this.Tree_Group.AfterSelect += new TreeViewEventHandler(this.Tree_Group_AfterSelect);
+            this.Tree_Group.BeforeLabelEdit += (s, e) => e.CancelEdit = this.isReadOnly || e.Node.Parent == null;
+            this.Tree_Group.AfterLabelEdit += new NodeLabelEditEventHandler(this.Tree_Group_AfterLabelEdit);
+            this.Btn_AddGroup.Click += new EventHandler(this.Btn_AddGroup_Click);
+            this.Btn_DelGroup.Click += new EventHandler(this.Btn_DelGroup_Click);
+            this.Btn_AddMember.Click += new EventHandler(this.Btn_AddMember_Click);
             this.Spr_User.CellClick += (s, e) => this.BeginInvoke(new Action(this.setButtonControl));
             this.Spr_User.CellDoubleClick += (s, e) => { if (!e.ColumnHeader) this.Btn_EditUser_Click(s, e); };
         }
@@ -178,7 +187,12 @@ namespace DrawingManagement.Window
         private void InitializeComponent()
         {
             this.Split_Main = new SplitContainer { Name = "Split_Main", Dock = DockStyle.Fill, FixedPanel = FixedPanel.Panel1 };
-            this.Tree_Group = new TreeView { Name = "Tree_Group", Dock = DockStyle.Fill, HideSelection = false };
+            this.Tree_Group = new TreeView { Name = "Tree_Group", Dock = DockStyle.Fill, HideSelection = false, LabelEdit = true };
+            this.Lay_GroupButton = new FlowLayoutPanel { Name = "Lay_GroupButton", Dock = DockStyle.Bottom, AutoSize = true };
+            this.Btn_AddGroup = new DmsButton { Name = "Btn_AddGroup", Text = "グループ追加", Size = new Size(100, 28) };
+            this.Btn_DelGroup = new DmsButton { Name = "Btn_DelGroup", Text = "グループ削除", Size = new Size(100, 28) };
+            this.Btn_AddMember = new DmsButton { Name = "Btn_AddMember", Text = "グループに入れる", Size = new Size(130, 28) };
+            this.Lay_GroupButton.Controls.AddRange(new Control[] { this.Btn_AddGroup, this.Btn_DelGroup, this.Btn_AddMember });
 
             this.Lay_Filter = new FlowLayoutPanel { Name = "Lay_Filter", Dock = DockStyle.Top, AutoSize = true };
             this.Txt_Filter = new DmsTextBox { Name = "Txt_Filter", Width = 200 };
@@ -213,6 +227,7 @@ namespace DrawingManagement.Window
             this.Lay_Button.Controls.Add(this.Btn_Regist);
 
             this.Split_Main.Panel1.Controls.Add(this.Tree_Group);
+            this.Split_Main.Panel1.Controls.Add(this.Lay_GroupButton);
             this.Split_Main.Panel2.Controls.Add(this.Spr_User);
             this.Split_Main.Panel2.Controls.Add(this.Lay_Filter);
             this.Split_Main.Panel2.Controls.Add(this.Lay_UserButton);
@@ -492,6 +507,105 @@ namespace DrawingManagement.Window
             return node == null ? string.Empty : ((IDictionary<string, string>)node.Tag)["USER_GROUP_ID"];
         }
 
+        /// <summary>グループ追加ボタン：選んだグループの下に新しいグループ（仮ID NEW_n）を作り、名前を編集する</summary>
+        private void Btn_AddGroup_Click(object sender, EventArgs e)
+        {
+            TreeNode parent = this.Tree_Group.SelectedNode ?? this.Tree_Group.Nodes[0];
+            int n = this.getAllNodes(this.Tree_Group.Nodes).Count(node => ((IDictionary<string, string>)node.Tag)["USER_GROUP_ID"].StartsWith("NEW_")) + 1;
+            IDictionary<string, string> parentTag = (IDictionary<string, string>)parent.Tag;
+            TreeNode node = new TreeNode("新しいグループ" + n)
+            {
+                Tag = newGroupTag("NEW_" + n, parentTag["USER_GROUP_ID"], parentTag["SORT_KEY"])
+            };
+            parent.Nodes.Add(node);
+            parent.Expand();
+            this.Tree_Group.SelectedNode = node;
+            this.changed();
+            node.BeginEdit();
+        }
+
+        /// <summary>グループ削除ボタン：選んだグループと下のグループを消し、所属していたユーザーを外す</summary>
+        private void Btn_DelGroup_Click(object sender, EventArgs e)
+        {
+            TreeNode node = this.Tree_Group.SelectedNode;
+            if (node == null || node.Parent == null)
+            {
+                return;
+            }
+            DataTable users = (DataTable)this.Spr_User.DataSource;
+            foreach (TreeNode removed in new[] { node }.Concat(this.getAllNodes(node.Nodes)))
+            {
+                string groupId = ((IDictionary<string, string>)removed.Tag)["USER_GROUP_ID"];
+                foreach (DataRow user in users.Rows)
+                {
+                    if (splitGroups(user[COLUMNS_USER.NOW_GROUP.ToString()]).Contains(groupId))
+                    {
+                        this.delGroupMember(user, groupId);
+                    }
+                }
+                if (!groupId.StartsWith("NEW_"))
+                {
+                    this.delGroupIdList.Add(groupId);
+                }
+            }
+            TreeNode parent = node.Parent;
+            node.Remove();
+            foreach (DataRow user in users.Rows)
+            {
+                this.refreshNowGroup(user);
+            }
+            this.Tree_Group.SelectedNode = parent;
+            this.changed();
+        }
+
+        /// <summary>グループ名を変えたとき</summary>
+        private void Tree_Group_AfterLabelEdit(object sender, NodeLabelEditEventArgs e)
+        {
+            if (e.Label == null || e.Label.Trim().Length == 0)
+            {
+                e.CancelEdit = true;
+                return;
+            }
+            this.changed();
+        }
+
+        /// <summary>グループに入れるボタン：選んだユーザーを選んだグループの所属にする</summary>
+        private void Btn_AddMember_Click(object sender, EventArgs e)
+        {
+            string groupId = this.selectedGroupId();
+            DataRow user = this.selectedUser();
+            if (groupId.Length == 0 || user == null)
+            {
+                return;
+            }
+            List<string> now = splitGroups(user[COLUMNS_USER.NOW_GROUP.ToString()]);
+            if (now.Contains(groupId))
+            {
+                return;
+            }
+            List<string> add = splitGroups(user[COLUMNS_USER.ADD_GROUP.ToString()]);
+            List<string> del = splitGroups(user[COLUMNS_USER.DEL_GROUP.ToString()]);
+            now.Add(groupId);
+            if (!del.Remove(groupId))
+            {
+                add.Add(groupId);
+            }
+            user[COLUMNS_USER.NOW_GROUP.ToString()] = string.Join(GROUP_SEPARATOR, now);
+            user[COLUMNS_USER.ADD_GROUP.ToString()] = string.Join(GROUP_SEPARATOR, add);
+            user[COLUMNS_USER.DEL_GROUP.ToString()] = string.Join(GROUP_SEPARATOR, del);
+            this.refreshNowGroup(user);
+            this.changed();
+        }
+
+        /// <summary>変更ありにする</summary>
+        private void changed()
+        {
+            this.isChange = true;
+            this.SetCSVControlEnable();
+            this.JugdeVisible();
+            this.setButtonControl();
+        }
+
         /// <summary>グループから外すボタン：選んだユーザーを選んだグループから外す</summary>
         private void Btn_DelUser_Click(object sender, EventArgs e)
         {
@@ -575,13 +689,15 @@ namespace DrawingManagement.Window
 
         #region 使用可否
 
-        /// <summary>ボタンの使用可否：編集はユーザーを選んでいるとき、登録は変更があるとき</summary>
+        /// <summary>ボタンの使用可否：編集はユーザーを選んでいるとき、登録は照会のみでないとき</summary>
         protected void setButtonControl()
         {
             bool selected = this.selectedUser() != null;
             this.Btn_EditUser.Enabled = selected;
             this.Btn_DelUser.Enabled = !this.isReadOnly && selected && this.selectedGroupId().Length > 0;
-            this.Btn_Regist.Enabled = !this.isReadOnly && this.isChange;
+            this.Btn_AddMember.Enabled = this.Btn_DelUser.Enabled;
+            this.Btn_DelGroup.Enabled = !this.isReadOnly && this.selectedGroupId().Length > 0;
+            this.Btn_Regist.Enabled = !this.isReadOnly;
         }
 
         /// <summary>CSV・Excel 出力は未登録の変更が無いときだけ</summary>
@@ -596,6 +712,9 @@ namespace DrawingManagement.Window
         {
             this.Btn_AddUser.Enabled = true;
             this.btn_RollConfig.Enabled = true;
+            this.Btn_AddGroup.Enabled = true;
+            this.Btn_DelGroup.Enabled = true;
+            this.Btn_AddMember.Enabled = true;
         }
 
         /// <summary>照会のみの状態にする（編集の部品を使えなくする。ユーザー・権限は照会で開ける）</summary>
@@ -603,6 +722,9 @@ namespace DrawingManagement.Window
         {
             this.Btn_AddUser.Enabled = false;
             this.Btn_DelUser.Enabled = false;
+            this.Btn_AddGroup.Enabled = false;
+            this.Btn_DelGroup.Enabled = false;
+            this.Btn_AddMember.Enabled = false;
             this.Btn_Regist.Enabled = false;
         }
 

@@ -67,6 +67,7 @@ namespace DrawingManagementParking.Window
         private void InitializeComponent()
         {
             this.Spr_Roll = new DmsSpread { Name = "Spr_Roll", Dock = DockStyle.Fill };
+            this.Spr_Roll.Sheets.Add(new SheetView { SheetName = "Sheet1" });
             this.Lay_Button = new FlowLayoutPanel { Name = "Lay_Button", Dock = DockStyle.Bottom, AutoSize = true, FlowDirection = FlowDirection.RightToLeft };
             this.Btn_Cancel = new DmsButton { Name = "Btn_Cancel", Text = "キャンセル", Size = new Size(90, 28) };
             this.Btn_OK = new DmsButton { Name = "Btn_OK", Text = "決定", Size = new Size(90, 28) };
