@@ -23,6 +23,7 @@ namespace DmsWebApi {
         new LoginApi(store, sessions),
         new M0004Api(store),
         new FilesApi(store),
+        new UserMasterApi(store),
       };
       foreach (var family in families) family.Register(router);
 
