@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 using DrawingManagementParking.Window;
-using DrawingManagementParking.Const.Enums;
+using static DrawingManagementParking.Const.Enums;
 
 namespace DrawingManagementParking
 {

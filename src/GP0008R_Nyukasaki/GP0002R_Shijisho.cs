@@ -6,26 +6,19 @@ using System.Linq;
 using System.Windows.Forms;
 using DrawingManagementParking.Const;
 using DrawingManagementCommon;
-using DrawingManagementCommon.Business;
 using DrawingManagementCommon.Const;
 using DrawingManagementCommon.Data;
 using DrawingManagementCommon.Error;
 using DrawingManagementCommon.FormControl;
-using DrawingManagementCommon.Import;
 using DrawingManagementCommon.Lang;
-using DrawingManagementCommon.Research;
-using DrawingManagementCommon.Spread.Creator;
 using DrawingManagementCommon.Validation;
 using FarPoint.Win.Spread;
 using FarPoint.Win.Spread.CellType;
 using Stec.Common.Utility;
-using DrawingManagementCommon.Spread.ContentsChecker;
 using System.Data.OleDb;
 using System.Diagnostics.Eventing.Reader;
 using Stec.Common.Exception;
-using DrawingManagementCommon.Util;
 using DrawingManagementParking.Common;
-using DrawingManagementCommon.Import.ExportMail;
 using NPOI.SS.Formula.Functions;
 
 namespace DrawingManagementParking.Window

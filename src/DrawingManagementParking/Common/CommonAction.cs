@@ -4,7 +4,6 @@ using DrawingManagementCommon.Const;
 using DrawingManagementCommon.Files;
 using DrawingManagementCommon.FormControl;
 using DrawingManagementCommon.Lang;
-using DrawingManagementCommon.Utils;
 using DrawingManagement.Common;
 using System.Collections.Generic;
 using DrawingManagementParking.Window;

@@ -16,8 +16,6 @@ using DrawingManagementCommon.Data;
 using DrawingManagementCommon.Error;
 using DrawingManagementCommon.FormControl;
 using DrawingManagementCommon.Lang;
-using DrawingManagementCommon.Log;
-using DrawingManagementCommon.Param;
 using FarPoint.Win.Spread;
 using FarPoint.Win.Spread.CellType;
 

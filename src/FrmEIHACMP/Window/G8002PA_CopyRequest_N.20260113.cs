@@ -2,7 +2,6 @@ using DrawingManagementCommon;
 using DrawingManagementCommon.Common;
 using DrawingManagementCommon.Const;
 using DrawingManagementCommon.Data;
-using DrawingManagementCommon.Error.Exceptions;
 using DrawingManagementCommon.FormControl;
 using DrawingManagementCommon.Lang;
 using DrawingManagementCommon.Trans;

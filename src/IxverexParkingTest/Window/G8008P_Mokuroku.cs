@@ -6,7 +6,6 @@ using DrawingManagementCommon.Error;
 using DrawingManagementCommon.FormControl;
 using DrawingManagementCommon.Lang;
 using DrawingManagementCommon.Saiban;
-using DrawingManagementCommon.SpreadUtility;
 using DrawingManagementCommon.Trans;
 using DrawingManagementCommon.Zokusei;
 using DrawingManagementParking;

@@ -11,7 +11,6 @@ using DrawingManagementCommon;
 using DrawingManagementParking.Common;
 using DrawingManagementCommon.Files;
 using DrawingManagementCommon.Validation;
-using DrawingManagementCommon.Dto;
 
 namespace DrawingManagementParking.Window
 {

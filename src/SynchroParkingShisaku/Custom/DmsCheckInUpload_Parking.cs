@@ -17,8 +17,6 @@ using DrawingManagementCommon.Files;
 
 using DrawingManagementCommon.Message;
 using DrawingManagementCommon.Common;
-using DrawingManagementCommon.Join;
-using DrawingManagementCommon.Record;
 
 namespace DrawingManagementParking.Common
 {

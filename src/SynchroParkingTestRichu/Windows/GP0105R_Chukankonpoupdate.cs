@@ -1,7 +1,5 @@
 using DrawingManagementCommon;
 using DrawingManagementCommon.Const;
-using DrawingManagementCommon.Dao;
-using DrawingManagementCommon.DTO.Record;
 using DrawingManagementCommon.FormControl;
 using DrawingManagementCommon.Message;
 using DrawingManagementCommon.Trans;

@@ -4,7 +4,6 @@ using System.Data;
 using System.Drawing;
 using System.Windows.Forms;
 using DrawingManagement.Common;
-using DrawingManagement.CustomControl;
 using DrawingManagement.Properties;
 using DrawingManagementCommon;
 using DrawingManagementCommon.Const;

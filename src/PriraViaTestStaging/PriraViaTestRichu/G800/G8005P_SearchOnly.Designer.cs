@@ -10,7 +10,6 @@ using DrawingManagement;
 using FarPoint.Win.Spread;
 using FarPoint.Win.Spread.CellType;
 using FarPoint.Win.Spread.Model;
-using FarPoint.Win.Spread.UI;
 using DrawingManagementCommon;
 using DrawingManagementCommon.Const;
 using DrawingManagementCommon.Lang;

@@ -5,7 +5,7 @@ using DrawingManagementCommon.Error;
 using DrawingManagementCommon.Files;
 using DrawingManagementCommon.Lang;
 using DrawingManagementCommon.Trans;
-using DrawingManagementParking.Const.Enums;
+using static DrawingManagementParking.Const.Enums;
 using Stec.Common.Log;
 using System;
 using System.Collections.Generic;

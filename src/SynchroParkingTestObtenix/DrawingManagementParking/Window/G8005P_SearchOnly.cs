@@ -1,4 +1,3 @@
-using DrawingManagementCommon.Logging;
 using DrawingManagementCommon.Trans;
 using DrawingManagementCommon.Zokusei;
 using DrawingManagementParking.Common;
@@ -17,7 +16,6 @@ using DrawingManagement.Common;
 using DrawingManagementCommon.Data;
 using DrawingManagementCommon;
 using DrawingManagementCommon.Files;
-using DrawingManagementCommon.Record;
 
 namespace DrawingManagement.Window
 {

@@ -4,10 +4,7 @@ using System.Windows.Forms;
 
 
 using DrawingManagementCommon;
-using DrawingManagementCommon.Define;
 using DrawingManagementCommon.FormControl;
-using DrawingManagementCommon.Log;
-using DrawingManagementCommon.SqlOpe;
 using DrawingManagementParking.Common;
 using FarPoint.Win.Spread;
 using FarPoint.Win.Spread.CellType;

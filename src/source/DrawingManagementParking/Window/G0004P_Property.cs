@@ -7,7 +7,6 @@ using DrawingManagement.Window.Mikanryo;
 using DrawingManagementCommon;
 using DrawingManagementCommon.Const;
 using DrawingManagementCommon.Data;
-using DrawingManagementCommon.DmsAttribute;
 using DrawingManagementCommon.Error;
 using DrawingManagementCommon.Files;
 using DrawingManagementCommon.FormControl;

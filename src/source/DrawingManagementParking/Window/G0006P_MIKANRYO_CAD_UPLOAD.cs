@@ -1,18 +1,14 @@
 #region
 
 using DrawingManagement.Common;
-using DrawingManagement.Data;
 using DrawingManagement.Window.Mikanryo;
 using DrawingManagementCommon;
 using DrawingManagementCommon.Const;
 using DrawingManagementCommon.Data;
-using DrawingManagementCommon.Document;
 using DrawingManagementCommon.Files;
 using DrawingManagementCommon.FormControl;
 using DrawingManagementCommon.Lang;
-using DrawingManagementCommon.Log;
 using DrawingManagementCommon.Message;
-using DrawingManagementCommon.ServiceReferenceHelper;
 using DrawingManagementCommon.Trans;
 using DrawingManagementParking.Common;
 using FarPoint.Win.Spread;

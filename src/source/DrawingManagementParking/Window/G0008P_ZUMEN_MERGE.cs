@@ -1,10 +1,8 @@
 #region
 
 using DrawingManagement.Common;
-using DrawingManagement.Data;
 using DrawingManagementCommon.Const;
 using DrawingManagementCommon.Data;
-using DrawingManagementCommon.DmsAttribute;
 using DrawingManagementCommon.FormControl;
 using DrawingManagementCommon.Lang;
 using DrawingManagementCommon.Message;

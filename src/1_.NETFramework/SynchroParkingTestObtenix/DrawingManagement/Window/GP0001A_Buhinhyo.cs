@@ -1,8 +1,6 @@
 namespace DrawingManagementParking.Window
 {
     using DrawingManagement.Common;
-    using DrawingManagement.Common.Const;
-    using DrawingManagement.Data;
     using DrawingManagementCommon.Data;
     using DrawingManagementCommon;
     using DrawingManagementCommon.Error;

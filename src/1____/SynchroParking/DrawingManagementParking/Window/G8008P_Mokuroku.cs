@@ -14,7 +14,6 @@ using DrawingManagementCommon.Trans;
 using DrawingManagementParking.Const;
 using DrawingManagementCommon.Error;
 using DrawingManagementCommon.Data;
-using DrawingManagementCommon.File;
 using DrawingManagementCommon.Files;
 using DrawingManagementCommon.Const;
 using Stec.Common.Exception;

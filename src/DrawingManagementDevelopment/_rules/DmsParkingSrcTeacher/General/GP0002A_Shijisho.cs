@@ -12,7 +12,6 @@ using FarPoint.Win.Spread.Model;
 using DrawingManagementCommon;
 using DrawingManagementCommon.Files;
 using DrawingManagementParking.Window;
-using DrawingManagementCommon.Dao.NAZCA5EDM;
 using Stec.Common;
 using ExcelDataReader;
 using DrawingManagementCommon.Lang;
@@ -21,7 +20,6 @@ using Newtonsoft.Json;
 using System.Linq;
 using DrawingManagementCommon.Const;
 using static System.Net.Mime.MediaTypeNames;
-using DrawingManagementCommon.CommonFunc;
 using FarPoint.Win;
 
 namespace DrawingManagementParking.Window

@@ -1,5 +1,4 @@
 using DrawingManagement.Common;
-using DrawingManagement.Models;
 using DrawingManagementCommon;
 using DrawingManagementCommon.Const;
 using DrawingManagementCommon.Data;

@@ -1,5 +1,4 @@
 using DrawingManagementCommon;
-using DrawingManagementCommon.Comm;
 using DrawingManagementCommon.Const;
 using DrawingManagementCommon.FormControl;
 using DrawingManagementCommon.Lang;

@@ -1,13 +1,11 @@
 using DrawingManagement.Window;
 using DrawingManagementCommon;
-using DrawingManagementCommon.Bean;
 using DrawingManagementCommon.Const;
 using DrawingManagementCommon.Data;
 using DrawingManagementCommon.FormControl;
 using DrawingManagementCommon.Lang;
 using DrawingManagementCommon.Message;
 using DrawingManagementCommon.Trans;
-using DrawingManagementCommon.Util;
 using DrawingManagementCommon.Validation;
 using DrawingManagementCommon.Zokusei;
 using FarPoint.Win;

@@ -1,6 +1,5 @@
 using DrawingManagement.Common;
 using DrawingManagementCommon;
-using DrawingManagementCommon.Business;
 using DrawingManagementCommon.Const;
 using DrawingManagementCommon.Data;
 using DrawingManagementCommon.Error;
@@ -436,7 +435,7 @@ namespace DrawingManagementParking.Window
         /// </summary>
         /// <param name="sender"></param>
         /// <param name="e"></param>
-        private void Spr_ShijishoMeisai_Error(object sender, ErrorEventArgs e)
+        private void Spr_ShijishoMeisai_Error(object sender, FarPoint.Win.Spread.ErrorEventArgs e)
         {
             try
             {

@@ -9,7 +9,6 @@ using System.Linq;
 using System.Text;
 using System.Threading.Tasks;
 using System.Windows.Forms;
-using DrawingManagementCommon.Util;
 using Stec.Common.Exception;
 using Stec.Common.Utility;
 using DrawingManagementParking.Const;

@@ -2,9 +2,7 @@ using DrawingManagement.Form;
 using DrawingManagementCommon;
 using DrawingManagementCommon.Const;
 using DrawingManagementCommon.Data;
-using DrawingManagementCommon.DataTemplate;
 using DrawingManagementCommon.FormControl;
-using DrawingManagementCommon.Selector;
 using DrawingManagementCommon.Trans;
 using DrawingManagementCommon.Utility;
 using DrawingManagementParking.Common;
@@ -19,7 +17,6 @@ using System.Threading.Tasks;
 using System.Windows.Forms;
 using DrawingManagementCommon.Files;
 using FarPoint.Win.Spread.CellType;
-using DrawingManagementCommon.Log;
 
 namespace DrawingManagementParking.Window
 {

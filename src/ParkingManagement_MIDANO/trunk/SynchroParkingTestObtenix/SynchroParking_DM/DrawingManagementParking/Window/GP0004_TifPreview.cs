@@ -1,7 +1,6 @@
 using DrawingManagement.Common;
 using DrawingManagementCommon;
 using DrawingManagementCommon.Const;
-using DrawingManagementCommon.Control;
 using DrawingManagementCommon.Data;
 using DrawingManagementCommon.Error;
 using DrawingManagementCommon.Files;

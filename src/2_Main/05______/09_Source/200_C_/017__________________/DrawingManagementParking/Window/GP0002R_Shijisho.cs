@@ -4,7 +4,6 @@ using DrawingManagementCommon.Data;
 using DrawingManagementCommon.Error;
 using DrawingManagementCommon.FormControl;
 using DrawingManagementCommon.Lang;
-using DrawingManagementCommon.Logging;
 using DrawingManagementCommon.Trans;
 using DrawingManagementParking.Common;
 using FarPoint.Win.Spread;
