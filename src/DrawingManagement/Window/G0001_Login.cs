@@ -41,12 +41,12 @@ namespace DrawingManagement.Window
             this.Btn_Cancel = new DmsButton { Name = "Btn_Cancel", Text = "キャンセル", Location = new Point(245, 100), Size = new Size(85, 28), TabIndex = 3, DialogResult = DialogResult.Cancel };
             this.Btn_OK.Click += new EventHandler(this.Btn_OK_Click);
 
-            this.Controls.Add(this.Lbl_UserId);
-            this.Controls.Add(this.Txt_UserId);
-            this.Controls.Add(this.Lbl_Password);
-            this.Controls.Add(this.Txt_Password);
-            this.Controls.Add(this.Btn_OK);
-            this.Controls.Add(this.Btn_Cancel);
+            this.panel.Controls.Add(this.Lbl_UserId);
+            this.panel.Controls.Add(this.Txt_UserId);
+            this.panel.Controls.Add(this.Lbl_Password);
+            this.panel.Controls.Add(this.Txt_Password);
+            this.panel.Controls.Add(this.Btn_OK);
+            this.panel.Controls.Add(this.Btn_Cancel);
             this.AcceptButton = this.Btn_OK;
             this.CancelButton = this.Btn_Cancel;
 

@@ -142,8 +142,6 @@ namespace DrawingManagement.Window
             }
 
             this.panel.Controls.Add(this.Lay_Screen);
-            this.Controls.Add(this.panel);
-            this.panel.BringToFront();
             this.Name = "M0004_Dialog";
             this.Text = "ユーザー情報";
             this.FormBorderStyle = FormBorderStyle.FixedDialog;

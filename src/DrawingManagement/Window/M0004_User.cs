@@ -231,8 +231,8 @@ namespace DrawingManagement.Window
             this.Split_Main.Panel2.Controls.Add(this.Spr_User);
             this.Split_Main.Panel2.Controls.Add(this.Lay_Filter);
             this.Split_Main.Panel2.Controls.Add(this.Lay_UserButton);
-            this.Controls.Add(this.Split_Main);
-            this.Controls.Add(this.Lay_Button);
+            this.panel.Controls.Add(this.Split_Main);
+            this.panel.Controls.Add(this.Lay_Button);
             this.Split_Main.BringToFront();
 
             this.Name = "M0004_User";

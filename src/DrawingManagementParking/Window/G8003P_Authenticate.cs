@@ -53,11 +53,11 @@ namespace DrawingManagementParking.Window
             this.Btn_Cancel = new DmsButton { Name = "Btn_Cancel", Text = "キャンセル", Location = new Point(275, 110), Size = new Size(85, 28), TabIndex = 2, DialogResult = DialogResult.Cancel };
             this.Btn_OK.Click += new EventHandler(this.Btn_OK_Click);
 
-            this.Controls.Add(this.Lbl_Guide);
-            this.Controls.Add(this.Lbl_AuthKey);
-            this.Controls.Add(this.Txt_AuthKey);
-            this.Controls.Add(this.Btn_OK);
-            this.Controls.Add(this.Btn_Cancel);
+            this.panel.Controls.Add(this.Lbl_Guide);
+            this.panel.Controls.Add(this.Lbl_AuthKey);
+            this.panel.Controls.Add(this.Txt_AuthKey);
+            this.panel.Controls.Add(this.Btn_OK);
+            this.panel.Controls.Add(this.Btn_Cancel);
             this.AcceptButton = this.Btn_OK;
             this.CancelButton = this.Btn_Cancel;
         }

@@ -74,8 +74,8 @@ namespace DrawingManagementParking.Window
             this.Btn_DelRoll = new DmsButton { Name = "Btn_DelRoll", Text = "権限削除", Size = new Size(90, 28) };
             this.Btn_AddRoll = new DmsButton { Name = "Btn_AddRoll", Text = "権限追加", Size = new Size(90, 28) };
             this.Lay_Button.Controls.AddRange(new Control[] { this.Btn_Cancel, this.Btn_OK, this.Btn_DelRoll, this.Btn_AddRoll });
-            this.Controls.Add(this.Spr_Roll);
-            this.Controls.Add(this.Lay_Button);
+            this.panel.Controls.Add(this.Spr_Roll);
+            this.panel.Controls.Add(this.Lay_Button);
             this.Spr_Roll.BringToFront();
             this.Btn_AddRoll.Click += new EventHandler(this.Btn_AddRoll_Click);
             this.Btn_DelRoll.Click += new EventHandler(this.Btn_DelRoll_Click);
