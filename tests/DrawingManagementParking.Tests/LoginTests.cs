@@ -53,8 +53,8 @@ namespace DrawingManagementParking.Tests
                 if (!(form is G8003P_Authenticate)) return;
                 // first a wrong key, then the key the server "mailed" (its outbox)
                 string key = File.ReadAllLines(Path.Combine(ServerFixture.DataFolder, "outbox.txt")).Last(l => l.Contains(" nidan1 ")).Split(' ')[2];
-                form.Controls["Txt_AuthKey"].Text = tries++ == 0 ? (key == "000000" ? "111111" : "000000") : key;
-                ((Button)form.Controls["Btn_OK"]).PerformClick();
+                form.Controls.Find("Txt_AuthKey", true)[0].Text = tries++ == 0 ? (key == "000000" ? "111111" : "000000") : key;
+                ((Button)form.Controls.Find("Btn_OK", true)[0]).PerformClick();
             }))
             {
                 UserInfoParking info = Login("nidan1", "Nidan1Pass01", out bool isLogin);
