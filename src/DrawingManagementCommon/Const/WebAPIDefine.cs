@@ -89,5 +89,7 @@ namespace DrawingManagementCommon.Const
         DmsFile,
         /// <summary>排他（ProcType: LOCK / RELEASE）</summary>
         DmsHaita,
+        /// <summary>指示書の選択ダイアログ（ProcType: SAKUBAN_DAICHO 作番台帳 / RICCHU_LIST 立注一覧 / IMPORT_TARGET 取込項目）</summary>
+        ShijishoDialogAPI,
     }
 }
