@@ -159,7 +159,15 @@ namespace DrawingManagementParking.Window
                 {
                     return;
                 }
-                this.sakubanList = req.DeserializeObject<DataTable>("SakubanList");
+                this.sakubanList = req.DeserializeObject<DataTable>("SakubanList") ?? new DataTable();
+                // 行が無いと列も来ないので、一覧の列は揃えておく
+                foreach (string[] column in COLUMNS)
+                {
+                    if (!this.sakubanList.Columns.Contains(column[0]))
+                    {
+                        this.sakubanList.Columns.Add(column[0]);
+                    }
+                }
             }
             this.Spr_Sakuban.ActiveSheet.DataSource = this.sakubanList;
             this.Btn_OK.Enabled = this.sakubanList != null && this.sakubanList.Rows.Count > 0;

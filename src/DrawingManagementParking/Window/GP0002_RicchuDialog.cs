@@ -166,7 +166,15 @@ namespace DrawingManagementParking.Window
                 {
                     return;
                 }
-                this.ricchuList = req.DeserializeObject<DataTable>("RicchuList");
+                this.ricchuList = req.DeserializeObject<DataTable>("RicchuList") ?? new DataTable();
+                // 行が無いと列も来ないので、一覧の列は揃えておく
+                foreach (string[] column in COLUMNS)
+                {
+                    if (!this.ricchuList.Columns.Contains(column[0]))
+                    {
+                        this.ricchuList.Columns.Add(column[0]);
+                    }
+                }
             }
             this.Spr_Ricchu.ActiveSheet.DataSource = this.ricchuList;
             this.Btn_OK.Enabled = this.ricchuList != null && this.ricchuList.Rows.Count > 0;
