@@ -11,7 +11,7 @@ namespace DrawingManagementParking.Window
     /// <summary>
     /// メイン画面：メニューから各画面を開く。開いた画面は ChildWindows に入る。
     /// </summary>
-    public class G0002P_Main : DmsBaseForm
+    public partial class G0002P_Main : DmsBaseForm
     {
         private readonly MenuStrip Mnu_Main;
         private readonly ToolStripMenuItem Mnu_File;
