@@ -89,5 +89,7 @@ namespace DrawingManagementCommon.Const
         DmsFile,
         /// <summary>排他（ProcType: LOCK / RELEASE）</summary>
         DmsHaita,
+        /// <summary>G8012P 改訂情報変更（Search: 今の改訂番号、Update: 新しい改訂番号の登録）</summary>
+        G8012P_EditKaiteiNo,
     }
 }
