@@ -1094,7 +1094,7 @@ namespace DrawingManagement.Window
                     {
                         RECORD_ID = row[TBW_RECORD.RECORD_ID.ToString()].ToString(),
                         FILE_ID = files.Columns.Contains(TBW_FILE.FILE_ID.ToString()) ? f[TBW_FILE.FILE_ID.ToString()].ToString() : "",
-                        FILE_NAME = Path.GetFileName(local),
+                        FILE_NAME = Path.GetFileNameWithoutExtension(local),
                         FileName = Path.GetFileName(local),
                         DOC_KIND_KBN = Path.GetExtension(local).ToLower(),
                         MAIN_FILE_FLG = files.Columns.Contains("MAIN_FILE_FLG") ? f["MAIN_FILE_FLG"].ToString() : "0",
@@ -1112,7 +1112,7 @@ namespace DrawingManagement.Window
         {
             foreach (DmsRecordFile uploaded in uploadedFiles)
             {
-                foreach (string path in this.hiddenUploadPaths.Where(p => Path.GetFileName(p) == uploaded.FILE_NAME
+                foreach (string path in this.hiddenUploadPaths.Where(p => Path.GetFileNameWithoutExtension(p) == uploaded.FILE_NAME
                     && p.Contains(uploaded.RECORD_ID ?? "\0")).ToList())
                 {
                     if (File.Exists(path))
