@@ -124,6 +124,8 @@ namespace DrawingManagement.Window
 
         /// <summary>属性グループごとの表示中の表（タブのスプレッドに連結）</summary>
         private readonly List<DataTable> zokuseiDispTables = new List<DataTable>();
+        /// <summary>サムネイルのページ数</summary>
+        private int thumbnailPageCount;
         /// <summary>アップロードする編集済みメインファイル（ローカルパス）</summary>
         private readonly List<string> hiddenUploadPaths = new List<string>();
 
@@ -690,7 +692,7 @@ namespace DrawingManagement.Window
             this.Btn_PrevPage.Enabled = pageCount > 1 && this.tiffCurPage > 0;
             this.Btn_NextPage.Enabled = pageCount > 1 && this.tiffCurPage < pageCount - 1;
             this.Lbl_Page.Text = pageCount > 0 ? string.Format("{0} / {1}", this.tiffCurPage + 1, pageCount) : string.Empty;
-            this.Btn_PrevPage.Tag = pageCount;
+            this.thumbnailPageCount = pageCount;
         }
 
         /// <summary>
@@ -698,7 +700,7 @@ namespace DrawingManagement.Window
         /// </summary>
         protected void Pic_Thumbnail_ImageClick(object sender, EventArgs e)
         {
-            int pageCount = this.Btn_PrevPage.Tag is int n ? n : 0;
+            int pageCount = this.thumbnailPageCount;
             if (pageCount > 1)
             {
                 this.tiffCurPage = (this.tiffCurPage + 1) % pageCount;
@@ -1014,7 +1016,6 @@ namespace DrawingManagement.Window
                     break;
                 }
             }
-            this._sysdate = this._sysdate ?? string.Empty;
             this.setPropertyDisp(this.recordIndexDisp, 0, null);
         }
 
