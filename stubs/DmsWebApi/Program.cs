@@ -25,6 +25,7 @@ namespace DmsWebApi {
         new FilesApi(store),
         new UserMasterApi(store),
         new ShijishoDialogApi(store),
+        new PropertyApi(store),
       };
       foreach (var family in families) family.Register(router);
 

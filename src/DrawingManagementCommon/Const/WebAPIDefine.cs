@@ -91,5 +91,7 @@ namespace DrawingManagementCommon.Const
         DmsHaita,
         /// <summary>指示書の選択ダイアログ（ProcType: SAKUBAN_DAICHO 作番台帳 / RICCHU_LIST 立注一覧 / IMPORT_TARGET 取込項目）</summary>
         ShijishoDialogAPI,
+        /// <summary>G8012P 改訂情報変更（Search: 今の改訂番号、Update: 新しい改訂番号の登録）</summary>
+        G8012P_EditKaiteiNo,
     }
 }
