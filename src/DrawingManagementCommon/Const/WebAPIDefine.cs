@@ -89,5 +89,7 @@ namespace DrawingManagementCommon.Const
         DmsFile,
         /// <summary>排他（ProcType: LOCK / RELEASE）</summary>
         DmsHaita,
+        /// <summary>作業・共有フォルダ（ProcType: LIST / SEND）</summary>
+        DmsFolder,
     }
 }
