@@ -806,11 +806,6 @@ namespace DrawingManagement.Window
         {
             foreach (DataRow file in this._searchList.Rows.Cast<DataRow>().ToList())
             {
-                if (this.listTable.Rows.Count >= this._maxCount)
-                {
-                    DMSMessageBox.ShowMessage("E0101", DmsLanguage.GetText(LabelId.S_LABEL_45));
-                    break;
-                }
                 string fileName = file[COL_FILE_NAME].ToString();
                 string localPath = file[COL_LOCAL_PATH].ToString();
                 bool result;
@@ -819,9 +814,22 @@ namespace DrawingManagement.Window
                 {
                     continue;
                 }
-                this.putFileOnRow(this.emptyNewRow(), fileName, localPath, found);
+                // 一覧に在る図番ならその行、無ければファイルの付いていない未採番の行
+                int row = found.Rows.Count == 0 ? -1 : this.listTable.Rows.IndexOf(this.listTable.Rows.Cast<DataRow>()
+                    .FirstOrDefault(r => r[COL_RECORD_ID].ToString() == found.Rows[0][COL_RECORD_ID].ToString()));
+                if (row < 0 && this.listTable.Rows.Count >= this._maxCount && !this.hasEmptyNewRow())
+                {
+                    DMSMessageBox.ShowMessage("E0101", DmsLanguage.GetText(LabelId.S_LABEL_45));
+                    break;
+                }
+                this.putFileOnRow(row >= 0 ? row : this.emptyNewRow(), fileName, localPath, found);
             }
             this.setEnabledControl();
+        }
+
+        private bool hasEmptyNewRow()
+        {
+            return this.listTable.Rows.Cast<DataRow>().Any(r => r[COL_STATUS].ToString() == STATUS_NEW && string.IsNullOrEmpty(r[COL_LOCAL_PATH].ToString()));
         }
 
         /// <summary>ファイルの付いていない未採番の行（無ければ一行加える）</summary>
