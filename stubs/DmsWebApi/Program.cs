@@ -26,6 +26,7 @@ namespace DmsWebApi {
         new UserMasterApi(store),
         new ShijishoDialogApi(store),
         new PropertyApi(store),
+        new SaibanApi(store),
       };
       foreach (var family in families) family.Register(router);
 

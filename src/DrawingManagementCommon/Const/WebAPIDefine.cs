@@ -93,5 +93,7 @@ namespace DrawingManagementCommon.Const
         ShijishoDialogAPI,
         /// <summary>G8012P 改訂情報変更（Search: 今の改訂番号、Update: 新しい改訂番号の登録）</summary>
         G8012P_EditKaiteiNo,
+        /// <summary>作業・共有フォルダ（ProcType: LIST / SEND）</summary>
+        DmsFolder,
     }
 }
