@@ -25,6 +25,7 @@ namespace DmsWebApi {
         new FilesApi(store),
         new UserMasterApi(store),
         new RecordStatusApi(store),
+        new SearchItemApi(store),
       };
       foreach (var family in families) family.Register(router);
 
