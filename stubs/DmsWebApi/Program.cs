@@ -26,6 +26,7 @@ namespace DmsWebApi {
         new UserMasterApi(store),
         new RecordStatusApi(store),
         new SearchItemApi(store),
+        new DispCustomApi(store),
       };
       foreach (var family in families) family.Register(router);
 

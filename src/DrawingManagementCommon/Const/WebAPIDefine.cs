@@ -89,5 +89,7 @@ namespace DrawingManagementCommon.Const
         DmsFile,
         /// <summary>排他（ProcType: LOCK / RELEASE）</summary>
         DmsHaita,
+        /// <summary>表示カスタマイズ（G0013P_DispCustom、ProcType: GET / SAVE）</summary>
+        G0013_DispCustom,
     }
 }
