@@ -8,7 +8,7 @@ using DrawingManagementCommon.FormControl;
 using DrawingManagementCommon.Lang;
 using DrawingManagementCommon.Trans;
 
-namespace DrawingManagementParking.Window
+namespace DrawingManagement.Window
 {
     /// <summary>
     /// 出図禁止ダイアログ：1 件のレコードを出図禁止にする（理由を備考に残す）。

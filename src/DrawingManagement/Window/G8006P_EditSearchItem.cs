@@ -11,7 +11,7 @@ using DrawingManagementCommon.FormControl;
 using DrawingManagementCommon.Lang;
 using DrawingManagementCommon.Trans;
 
-namespace DrawingManagementParking.Window
+namespace DrawingManagement.Window
 {
     /// <summary>
     /// 絞込条件編集：検索専用画面に並べる絞込条件（属性項目、最大 20 項目）とその順を選ぶダイアログ。
