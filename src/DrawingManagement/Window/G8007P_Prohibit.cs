@@ -15,7 +15,7 @@ namespace DrawingManagement.Window
     /// 開く前に検索画面が PreCheck でレコードの状態（RcordStatus）を読み、開けるかを判定する
     /// （サーバーのメッセージがあれば PreMessageId / PreMessageArgs）。
     /// 登録すると UpdateRecordStatus（ProcType=PROHIBIT_LOCK）で出図禁止にし、DialogResult.OK で閉じる。
-    /// 解除は検索画面の出図禁止解除（PROHIBIT_UNLOCK）。
+    /// 解除は検索画面の出図禁止解除（PROHIBIT_UNLOCK）。閉じるとき、検索画面が取った排他を解除する。
     /// </summary>
     public class G8007P_Prohibit : DmsBaseForm
     {
@@ -135,6 +135,16 @@ namespace DrawingManagement.Window
             {
                 this.ShowException(ex);
             }
+        }
+
+        /// <summary>
+        /// 閉じるとき、検索画面が開く前に取った出図禁止の排他（BikouProhibit）を解除する
+        /// （開かなかったときは検索画面が自分で解除する）
+        /// </summary>
+        protected override void OnFormClosed(FormClosedEventArgs e)
+        {
+            base.OnFormClosed(e);
+            this.HaitaRelese(DmsCommonConstValue.MenuMode.BikouProhibit, new string[] { this.recordId }, false);
         }
     }
 }
