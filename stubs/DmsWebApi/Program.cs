@@ -27,6 +27,9 @@ namespace DmsWebApi {
         new ShijishoDialogApi(store),
         new PropertyApi(store),
         new SaibanApi(store),
+        new RecordStatusApi(store),
+        new SearchItemApi(store),
+        new DispCustomApi(store),
       };
       foreach (var family in families) family.Register(router);
 

@@ -95,5 +95,7 @@ namespace DrawingManagementCommon.Const
         G8012P_EditKaiteiNo,
         /// <summary>作業・共有フォルダ（ProcType: LIST / SEND）</summary>
         DmsFolder,
+        /// <summary>表示カスタマイズ（G0013P_DispCustom、ProcType: GET / SAVE）</summary>
+        G0013_DispCustom,
     }
 }
