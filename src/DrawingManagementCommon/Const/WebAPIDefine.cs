@@ -89,5 +89,7 @@ namespace DrawingManagementCommon.Const
         DmsFile,
         /// <summary>排他（ProcType: LOCK / RELEASE）</summary>
         DmsHaita,
+        /// <summary>リンク設定（G0011_Link。ProcType: LIST / ADD / DELETE）</summary>
+        G0011_Link,
     }
 }

@@ -560,5 +560,19 @@ namespace DrawingManagementCommon.Lang
         lbl_ShijishoZubanZokusei,
         remarks,
         uncheck,
+        /// <summary>中止（展開画面）</summary>
+        TENKAI_CANCEL,
+        /// <summary>属性（展開画面の右クリックメニュー）</summary>
+        TENKAI_PROPERTIES,
+        /// <summary>リンク設定（展開画面の右クリックメニュー、G0011）</summary>
+        TENKAI_LINK,
+        /// <summary>すべて展開（逆展開画面の右クリックメニュー）</summary>
+        TENKAI_EXPAND_ALL,
+        /// <summary>子の記録ID（リンク設定画面）</summary>
+        TENKAI_LINK_CHILD_ID,
+        /// <summary>追加（リンク設定画面）</summary>
+        TENKAI_LINK_ADD,
+        /// <summary>削除（リンク設定画面）</summary>
+        TENKAI_LINK_DELETE,
     }
 }
