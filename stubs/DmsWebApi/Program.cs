@@ -24,6 +24,7 @@ namespace DmsWebApi {
         new M0004Api(store),
         new FilesApi(store),
         new UserMasterApi(store),
+        new TenkaiApi(store),
       };
       foreach (var family in families) family.Register(router);
 
