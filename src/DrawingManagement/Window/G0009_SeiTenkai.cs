@@ -113,7 +113,8 @@ namespace DrawingManagement.Window
         {
             if (!this.isShow && !this.DesignMode)
             {
-                this.Close();
+                // 表示の処理（DmsBaseForm.OnShown）を終えてから閉じる
+                this.BeginInvoke(new Action(this.Close));
             }
         }
 
