@@ -30,6 +30,7 @@ namespace DmsWebApi {
         new RecordStatusApi(store),
         new SearchItemApi(store),
         new DispCustomApi(store),
+        new TenkaiApi(store),
       };
       foreach (var family in families) family.Register(router);
 

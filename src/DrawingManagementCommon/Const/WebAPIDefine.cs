@@ -97,5 +97,7 @@ namespace DrawingManagementCommon.Const
         DmsFolder,
         /// <summary>表示カスタマイズ（G0013P_DispCustom、ProcType: GET / SAVE）</summary>
         G0013_DispCustom,
+        /// <summary>リンク設定（G0011_Link。ProcType: LIST / ADD / DELETE）</summary>
+        G0011_Link,
     }
 }
