@@ -3,12 +3,10 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
 using DrawingManagement.Common;
-using DrawingManagementCommon;
 using DrawingManagementCommon.Const;
 using DrawingManagementCommon.Files;
 using DrawingManagementCommon.FormControl;
 using DrawingManagementCommon.Lang;
-using DrawingManagementCommon.Trans;
 
 namespace DrawingManagement.Window
 {
@@ -17,38 +15,18 @@ namespace DrawingManagement.Window
     /// 開く前に呼び出し元が PreCheck を呼び、PreMessageId / PreMessageArgs / PreErrorList を見て開くかを決める。
     /// サーバーとは CustomWebAPI.SelfApproval（ProcType: CHECK / APPROVE）でやり取りする。
     /// </summary>
-    public class G0002_DialogSelfApproval : DmsBaseForm
+    public class G0002_DialogSelfApproval : RecordRequestBaseForm
     {
-        private enum REQ_PARAMS
-        {
-            /// <summary>処理種別（CHECK / APPROVE）</summary>
-            ProcType,
-            /// <summary>承認する図番</summary>
-            RECORD_ID_LIST,
-            /// <summary>承認コメント</summary>
-            COMMENT,
-        }
-
-        private readonly string[] recordIds;
-        private List<DmsRecordFile> targetList = new List<DmsRecordFile>();
         private ListBox Lst_Target;
         private DmsTextBox Txt_Comment;
         private DmsButton Btn_Approve;
         private DmsButton Btn_Cancel;
 
-        /// <summary>承認前チェックのメッセージID（空なら問題なし）</summary>
-        public string PreMessageId { get; private set; } = "";
-        /// <summary>承認前チェックのメッセージの引数</summary>
-        public object[] PreMessageArgs { get; private set; } = new object[0];
-        /// <summary>承認できない図番とその理由（MessageId）</summary>
-        public List<DmsRecordFile> PreErrorList { get; private set; } = new List<DmsRecordFile>();
         /// <summary>承認した図番（閉じた後に呼び出し元が読む）</summary>
         public List<DmsRecordFile> ApprovedList { get; private set; } = new List<DmsRecordFile>();
 
-        public G0002_DialogSelfApproval(string[] recordIds)
+        public G0002_DialogSelfApproval(string[] recordIds) : base(recordIds)
         {
-            this.recordIds = DmsCommand.DelDupOrBlank(recordIds ?? new string[0]);
-            this.GamenId = DmsCommonConstValue.FormId.Main;
             this.Lst_Target = new ListBox { Name = "Lst_Target", Dock = DockStyle.Fill };
             this.Txt_Comment = new DmsTextBox { Name = "Txt_Comment", Dock = DockStyle.Bottom, Multiline = true, Height = 80 };
             var buttons = new FlowLayoutPanel { Name = "Lay_Button", Dock = DockStyle.Bottom, Height = 36, FlowDirection = FlowDirection.RightToLeft };
@@ -76,34 +54,23 @@ namespace DrawingManagement.Window
         /// </summary>
         public void PreCheck()
         {
-            this.PreMessageId = "";
-            this.PreMessageArgs = new object[0];
-            this.PreErrorList = new List<DmsRecordFile>();
             if (this.recordIds.Length == 0)
             {
+                this.ClearPreCheck();
                 this.PreMessageId = "E0010";
                 return;
             }
-            using (var req = new DmsWebRequest(this))
-            {
-                req.WebAPI = CustomWebAPI.SelfApproval;
-                req.ProcName = DmsLanguage.GetText(LabelId.L0725);
-                req.SetParams(REQ_PARAMS.ProcType, "CHECK");
-                req.SetParams(REQ_PARAMS.RECORD_ID_LIST, this.recordIds);
-                req.DoPostAsync(false).Wait();
-                if (req.ResJson == null)
-                {
-                    this.PreMessageId = DmsWebRequest.CONNECT_ERROR;
-                    return;
-                }
-                this.PreMessageId = req.ResMessageId ?? "";
-                this.PreMessageArgs = req.ResMessageArgs.Cast<object>().ToArray();
-                if (req.ResJson["TargetList"] != null)
-                {
-                    this.targetList = req.DeserializeObject<List<DmsRecordFile>>("TargetList");
-                    this.PreErrorList = req.DeserializeObject<List<DmsRecordFile>>("ErrorList");
-                }
-            }
+            this.PreCheckRequest(null);
+        }
+
+        protected override WebAPIDefine RequestWebAPI
+        {
+            get { return CustomWebAPI.SelfApproval; }
+        }
+
+        protected override string RequestProcName
+        {
+            get { return DmsLanguage.GetText(LabelId.L0725); }
         }
 
         /// <summary>承認する: 承認できた図番を ApprovedList に入れて閉じる</summary>
@@ -111,24 +78,12 @@ namespace DrawingManagement.Window
         {
             try
             {
-                using (var req = new DmsWebRequest(this))
+                var approved = this.PostTargets("APPROVE", req => req.SetParams(REQ_PARAMS.COMMENT, this.Txt_Comment.Text));
+                if (approved == null)
                 {
-                    req.WebAPI = CustomWebAPI.SelfApproval;
-                    req.ProcName = DmsLanguage.GetText(LabelId.L0725);
-                    req.SetParams(REQ_PARAMS.ProcType, "APPROVE");
-                    req.SetParams(REQ_PARAMS.RECORD_ID_LIST, this.targetList.Select(t => t.RECORD_ID).ToArray());
-                    req.SetParams(REQ_PARAMS.COMMENT, this.Txt_Comment.Text);
-                    if (!req.DoPostAsync(true).Result)
-                    {
-                        return;
-                    }
-                    this.ApprovedList = req.DeserializeObject<List<DmsRecordFile>>("Records");
-                    var errors = req.DeserializeObject<List<DmsRecordFile>>("ErrorRecords");
-                    if (errors.Count > 0)
-                    {
-                        DMSMessageBox.ShowProccessErrorBulk(DmsLanguage.GetText(LabelId.L0725), errors);
-                    }
+                    return;
                 }
+                this.ApprovedList = approved;
                 if (this.ApprovedList.Count > 0)
                 {
                     this.DialogResult = DialogResult.OK;

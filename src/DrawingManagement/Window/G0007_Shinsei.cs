@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
-using System.Linq;
 using System.Windows.Forms;
 using DrawingManagement.Common;
 using DrawingManagementCommon;
@@ -9,7 +8,6 @@ using DrawingManagementCommon.Const;
 using DrawingManagementCommon.Files;
 using DrawingManagementCommon.FormControl;
 using DrawingManagementCommon.Lang;
-using DrawingManagementCommon.Trans;
 
 namespace DrawingManagement.Window
 {
@@ -19,25 +17,8 @@ namespace DrawingManagement.Window
     /// PreMessageId / PreMessageArgs / PreErrorList を見て開くかを決める。
     /// サーバーとは CustomWebAPI.Shinsei（ProcType: CHECK / SHINSEI）でやり取りする。
     /// </summary>
-    public class G0007_Shinsei : DmsBaseForm
+    public class G0007_Shinsei : RecordRequestBaseForm
     {
-        /// <summary>リクエストパラメータ</summary>
-        protected enum REQ_PARAMS
-        {
-            /// <summary>処理種別（CHECK / SHINSEI）</summary>
-            ProcType,
-            /// <summary>申請する図番</summary>
-            RECORD_ID_LIST,
-            /// <summary>承認者のユーザーID</summary>
-            SHONIN_USER_ID,
-            /// <summary>申請コメント</summary>
-            COMMENT,
-        }
-
-        /// <summary>選ばれた図番</summary>
-        protected string[] recordIds;
-        /// <summary>申請できる図番（PreCheck で決まる）</summary>
-        protected List<DmsRecordFile> targetList = new List<DmsRecordFile>();
         /// <summary>承認者の候補（USERID, USERNAME）</summary>
         protected DataTable approverList = new DataTable();
 
@@ -47,20 +28,12 @@ namespace DrawingManagement.Window
         protected DmsButton Btn_Shinsei;
         protected DmsButton Btn_Cancel;
 
-        /// <summary>申請前チェックのメッセージID（空なら問題なし）</summary>
-        public string PreMessageId { get; protected set; } = "";
-        /// <summary>申請前チェックのメッセージの引数</summary>
-        public object[] PreMessageArgs { get; protected set; } = new object[0];
-        /// <summary>申請できない図番とその理由（MessageId）</summary>
-        public List<DmsRecordFile> PreErrorList { get; protected set; } = new List<DmsRecordFile>();
         /// <summary>申請した図番（閉じた後に呼び出し元が読む）</summary>
         public List<DmsRecordFile> RequestedList { get; protected set; } = new List<DmsRecordFile>();
 
-        public G0007_Shinsei(string[] recordIds)
+        public G0007_Shinsei(string[] recordIds) : base(recordIds)
         {
-            this.recordIds = DmsCommand.DelDupOrBlank(recordIds ?? new string[0]);
             this.InitializeComponent();
-            this.GamenId = DmsCommonConstValue.FormId.Main;
             this.Load += new EventHandler(this.G0007_Shinsei_Load);
             this.Btn_Shinsei.Click += new EventHandler(this.Btn_Shinsei_Click);
             this.Btn_Cancel.Click += (s, e) => this.Close();
@@ -111,30 +84,17 @@ namespace DrawingManagement.Window
         /// </summary>
         public void PreCheck()
         {
-            this.PreMessageId = "";
-            this.PreMessageArgs = new object[0];
-            this.PreErrorList = new List<DmsRecordFile>();
-            using (var req = new DmsWebRequest(this))
-            {
-                req.WebAPI = CustomWebAPI.Shinsei;
-                req.ProcName = DmsLanguage.GetText(LabelId.REQUEST);
-                req.SetParams(REQ_PARAMS.ProcType, "CHECK");
-                req.SetParams(REQ_PARAMS.RECORD_ID_LIST, this.recordIds);
-                req.DoPostAsync(false).Wait();
-                if (req.ResJson == null)
-                {
-                    this.PreMessageId = DmsWebRequest.CONNECT_ERROR;
-                    return;
-                }
-                this.PreMessageId = req.ResMessageId ?? "";
-                this.PreMessageArgs = req.ResMessageArgs.Cast<object>().ToArray();
-                if (req.ResJson["TargetList"] != null)
-                {
-                    this.targetList = req.DeserializeObject<List<DmsRecordFile>>("TargetList");
-                    this.PreErrorList = req.DeserializeObject<List<DmsRecordFile>>("ErrorList");
-                    this.approverList = req.DeserializeObject<DataTable>("ApproverList");
-                }
-            }
+            this.PreCheckRequest(req => this.approverList = req.DeserializeObject<DataTable>("ApproverList"));
+        }
+
+        protected override WebAPIDefine RequestWebAPI
+        {
+            get { return CustomWebAPI.Shinsei; }
+        }
+
+        protected override string RequestProcName
+        {
+            get { return DmsLanguage.GetText(LabelId.REQUEST); }
         }
 
         private void G0007_Shinsei_Load(object sender, EventArgs e)
@@ -170,25 +130,16 @@ namespace DrawingManagement.Window
                     DMSMessageBox.ShowMessage("E0002", DmsLanguage.GetText("SHONIN_USER"));
                     return;
                 }
-                using (var req = new DmsWebRequest(this))
+                var requested = this.PostTargets("SHINSEI", req =>
                 {
-                    req.WebAPI = CustomWebAPI.Shinsei;
-                    req.ProcName = DmsLanguage.GetText(LabelId.REQUEST);
-                    req.SetParams(REQ_PARAMS.ProcType, "SHINSEI");
-                    req.SetParams(REQ_PARAMS.RECORD_ID_LIST, this.targetList.Select(t => t.RECORD_ID).ToArray());
                     req.SetParams(REQ_PARAMS.SHONIN_USER_ID, approver);
                     req.SetParams(REQ_PARAMS.COMMENT, this.Txt_Comment.Text);
-                    if (!req.DoPostAsync(true).Result)
-                    {
-                        return;
-                    }
-                    this.RequestedList = req.DeserializeObject<List<DmsRecordFile>>("Records");
-                    var errors = req.DeserializeObject<List<DmsRecordFile>>("ErrorRecords");
-                    if (errors.Count > 0)
-                    {
-                        DMSMessageBox.ShowProccessErrorBulk(DmsLanguage.GetText(LabelId.REQUEST), errors);
-                    }
+                });
+                if (requested == null)
+                {
+                    return;
                 }
+                this.RequestedList = requested;
                 if (this.RequestedList.Count > 0)
                 {
                     this.DialogResult = DialogResult.OK;
