@@ -6,7 +6,7 @@ namespace DrawingManagementParking.Data
     /// <summary>
     /// コピー依頼情報
     /// </summary>
-    public class CopyRequestHeaderInfo
+    public partial class CopyRequestHeaderInfo
     {
         public CopyRequestHeaderInfo()
         {
