@@ -102,7 +102,7 @@ namespace DrawingManagementParking.Window
         private List<string> komokuIdList = new List<string>();
 
         /// <summary>登録したか（呼び出し元の再表示に使う）</summary>
-        public bool isUpdated = false;
+        private bool isUpdated = false;
 
         /// <summary>図番の図面情報を取る共通処理</summary>
         private readonly CopyRequestCommonFunc fnc = new CopyRequestCommonFunc("K");
@@ -272,7 +272,9 @@ namespace DrawingManagementParking.Window
                 item.TECH_KBN = dr[CopyRequestCommonFunc.COLUMNS_MEISAI_INFO.TECH_KBN.ToString()].ToString();
                 item.PAGECOUNT_TOTAL = int.Parse(dr[CopyRequestCommonFunc.COLUMNS_MEISAI_INFO.PAGECOUNT_TOTAL.ToString()].ToString());
                 item.PAPER_SIZE_DEF = dr[CopyRequestCommonFunc.COLUMNS_MEISAI_INFO.PAPER_SIZE_DEF.ToString()].ToString();
-                if (string.IsNullOrWhiteSpace(item.PAPER_SIZE) || CopyRequestCommonFunc.SIZE_MIXED == item.PAPER_SIZE_DEF)
+                // 変更サイズ：A1～A4 以外と、ページごとにサイズが混在する図面は 原寸
+                bool isSizeA = item.PAPER_SIZE == "A1" || item.PAPER_SIZE == "A2" || item.PAPER_SIZE == "A3" || item.PAPER_SIZE == "A4";
+                if (!isSizeA || CopyRequestCommonFunc.SIZE_MIXED == item.PAPER_SIZE_DEF)
                 {
                     item.PAPER_SIZE = CopyRequestCommonFunc.SIZE_GENSUN;
                 }
