@@ -134,6 +134,7 @@ namespace DrawingManagementParking.Window
         {
                 SHIJISHO_KANRI_NO = 0,  //管理番号
                 REFERENCE,              //REF番号
+                SHIJISHO_SANSHO = REFERENCE, //指示書参照（ボタン列）
                 HAKKO_DATE,             //発行日
                 HAKKO_RIYU,             //発行理由
                 ASSY_NAME,              //号機

@@ -18,6 +18,8 @@ namespace DrawingManagementCommon.Lang
         /// </summary>
         public static string GetText(string id)
         {
+            // 番号で渡された ID（((int)LabelId.X).ToString()）は名前に直す
+            if (int.TryParse(id, out int number) && System.Enum.IsDefined(typeof(LabelId), number)) id = ((LabelId)number).ToString();
             DataTable labels = SystemTables.Labels;
             if (labels != null && labels.Columns.Contains("LABEL_ID") && labels.Columns.Contains("LABEL"))
             {

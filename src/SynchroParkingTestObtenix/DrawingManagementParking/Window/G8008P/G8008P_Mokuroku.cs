@@ -21,14 +21,8 @@ namespace DrawingManagementParking.Window
     {
         #region 変数宣言
 
-        private string receiveRecordId;
-        protected DataTable MokurokuKaitei;
-        protected DataTable MokurokuHeader;
-        protected DataTable MokurokuMeisai;
         //要求された属性情報を保持
-        protected List<ZokuseiKomoku> ZumenMokurokuZokuseiKomoku;
         //属性情報を保持
-        protected Dictionary<string, ZokuseiKomoku> zokuseiKomokuList;
 
         #endregion
 
@@ -637,30 +631,6 @@ namespace DrawingManagementParking.Window
         #endregion
 
         #region コントロール
-        private DmsSpread Spr_ShijisyoList;
-        private DmsLabel Lbl_MokurokuNo;
-        private DmsTextBox Txt_Sakuban;
-        private DmsLabel Lbl_KanriBangou;
-        private DmsLabel Lbl_Sakuban;
-        private DmsLabel Lbl_BukkenNm;
-        private DmsLabel Lbl_Katashiki;
-        private DmsTextBox Txt_KanriBangou;
-        private DmsTextBox Txt_Katashiki;
-        private DmsTextBox Txt_BukkenNm;
-        private DmsSpread Spr_Kaitei;
-        private DmsTextBox Txt_KenchikuKanriNo;
-        private DmsTextBox Txt_ManualKanriNo;
-        private DmsTextBox Txt_DenkiKanriNo;
-        private DmsTextBox Txt_KikaiKanriNo;
-        private DmsTextBox Txt_SekoKanriNo;
-        private DmsTextBox Txt_KaishuNm;
-        private DmsTextBox Txt_KojiNm;
-        private DmsLabel Lbl_KojiYmd;
-        private DmsLabel Lbl_KojiNm;
-        private DmsLabel Lbl_KaishuNm;
-        private DmsLabel Lbl_KaishuYmd;
-        private DmsDate Date_KojiYmd;
-        private DmsDate Date_KaishuYmd;
         #endregion
     }
 }
