@@ -23,7 +23,7 @@ namespace DrawingManagementParking.Window
         /// <summary>
         /// デザイナー サポートに必要なメソッドです。
         /// 上から順に：目録番号・改訂番号と採番、基本情報、改訂一覧、指示書一覧、目次（各図書の管理番号・名称・備考）、
-        /// 特記事項、添付ファイル、プレビュー・登録・チェックインのボタン。画面は縦にスクロールする。
+        /// 特記事項、添付ファイル、プレビュー・登録・チェックインのボタン。画面（panel）は縦にスクロールする。
         /// </summary>
         private void InitializeComponent()
         {
@@ -120,6 +120,7 @@ namespace DrawingManagementParking.Window
             ((System.ComponentModel.ISupportInitialize)(this.Spr_Kaitei_Sheet1)).BeginInit();
             ((System.ComponentModel.ISupportInitialize)(this.Spr_ShijisyoList)).BeginInit();
             ((System.ComponentModel.ISupportInitialize)(this.Spr_ShijisyoList_Sheet1)).BeginInit();
+            this.panel.SuspendLayout();
             this.SuspendLayout();
             // 
             // tableLayoutPanel1
@@ -792,9 +793,8 @@ namespace DrawingManagementParking.Window
             // 
             this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 12F);
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
-            this.AutoScroll = true;
             this.ClientSize = new System.Drawing.Size(900, 700);
-            this.Controls.Add(this.tableLayoutPanel1);
+            this.panel.Controls.Add(this.tableLayoutPanel1);
             this.KeyPreview = true;
             this.Name = "G8008P_Mokuroku";
             this.Text = "成果物目録";
@@ -816,6 +816,8 @@ namespace DrawingManagementParking.Window
             this.Pnl_Mokuji.PerformLayout();
             this.tableLayoutPanel9.ResumeLayout(false);
             this.tableLayoutPanel9.PerformLayout();
+            this.panel.ResumeLayout(false);
+            this.panel.PerformLayout();
             this.ResumeLayout(false);
             this.PerformLayout();
         }
