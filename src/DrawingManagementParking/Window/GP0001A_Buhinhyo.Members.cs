@@ -422,12 +422,13 @@ namespace DrawingManagementParking.Window
 
         /// <summary>
         /// 開閉アイコンとエリアを top から置き、次の top を返す
+        /// （開閉はアイコンの画像で判断する：表示前の画面では Visible が常に false のため）
         /// </summary>
         private int placeArea(PictureBox icon, Control area, int top)
         {
             icon.Top = top + 2;
             area.Top = top;
-            if (area.Visible)
+            if (icon.Image == ImgMinus)
             {
                 return area.Bottom + 4;
             }
