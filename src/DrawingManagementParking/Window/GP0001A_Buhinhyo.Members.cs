@@ -523,7 +523,7 @@ namespace DrawingManagementParking.Window
             Validator.ValidateLength(DmsLanguage.GetText(LabelId.C_URAKE_SAKUSEISHI), Txt_DraftingName, 80);
             if (!string.IsNullOrWhiteSpace(Txt_DraftingDate.Text))
             {
-                Validator.ValidateDateFormat(DmsLanguage.GetText(LabelId.C_HIN_JISSHIBI), Txt_DraftingDate, "yyyy/MM/dd");
+                Validator.ValidateDateFormat(DmsLanguage.GetText(LabelId.C_URAKE_SAKUSEISHI), Txt_DraftingDate, "yyyy/MM/dd");
             }
             Validator.ValidateLength(DmsLanguage.GetText(LabelId.C_HIN_KIJI), Txt_Kiji, 540);
 
@@ -750,7 +750,7 @@ namespace DrawingManagementParking.Window
         /// 明細行に削除・入替の状態を付ける
         /// </summary>
         /// <param name="rowIdx">行</param>
-        /// <param name="status">"1":入替元（更新済）/"2":削除/"3":入替元（新規）/"4":改訂での削除</param>
+        /// <param name="status">"1":入替元（更新済）/"2":即時削除（改訂記号なし）/"3":入替元（新規）/"4":改訂記号付きの削除</param>
         private void setDeleteRow(int rowIdx, string status)
         {
             if (rowIdx < 0 || isGroupHeader(rowIdx))
@@ -759,11 +759,6 @@ namespace DrawingManagementParking.Window
             }
             SheetView wkSheet = Spr_Result.ActiveSheet;
             wkSheet.Cells[rowIdx, colIdx_MEISAI_STATUS].Text = status;
-            if ("4".Equals(status))
-            {
-                // 改訂での削除は現在の改訂記号を付ける
-                wkSheet.Cells[rowIdx, colIdx_KAITEI_KIGO].Text = numberKaiteiNo();
-            }
             showMeisaiStatus(rowIdx);
             enableDelLastRow();
         }
