@@ -20,7 +20,7 @@ namespace DrawingManagementParking.Common
     /// 明細の図番・作業のチェック、図番インデント、ビジネスルールチェック（図面情報の取得）、
     /// 処理区分・部数の計算に使う値の整理、帳票種類によるソートキー。
     /// </summary>
-    public class CopyRequestCommonFunc
+    public partial class CopyRequestCommonFunc
     {
         #region 定数
 
