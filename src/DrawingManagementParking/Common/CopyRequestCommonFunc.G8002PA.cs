@@ -104,8 +104,9 @@ namespace DrawingManagementParking.Common
         public void Img_Config_Clic()
         {
             SheetView sheet = spread.ActiveSheet;
-            int first = (int)ExColumns[0];
-            bool visible = !(first < sheet.ColumnCount && sheet.Columns[columnOf(sheet, ExColumns[0])].Visible);
+            int first = columnOf(sheet, ExColumns[0]);
+            if (first < 0) return;
+            bool visible = !sheet.Columns[first].Visible;
             foreach (COLUMNS_MEISAI_INFO c in ExColumns)
             {
                 int col = columnOf(sheet, c);
@@ -504,7 +505,9 @@ namespace DrawingManagementParking.Common
             if (!string.IsNullOrWhiteSpace(header.FUTAN_CODE) && futanCodeList != null && futanCodeList.Columns.Count > 0)
             {
                 string code = header.FUTAN_CODE.Trim();
-                bool exists = futanCodeList.Rows.Cast<DataRow>().Any(r => code == r[0].ToString().Trim());
+                // 負担コードの列（CD、無ければ先頭の列）
+                int col = futanCodeList.Columns.Contains("CD") ? futanCodeList.Columns.IndexOf("CD") : 0;
+                bool exists = futanCodeList.Rows.Cast<DataRow>().Any(r => code == r[col].ToString().Trim());
                 if (!exists)
                 {
                     throw new LogicException("E0112", code, "負担コード");
@@ -745,70 +748,115 @@ namespace DrawingManagementParking.Common
         }
 
         /// <summary>
-        /// ブレインテックへの出力：一時フォルダの図面ファイルを出力先（info["PATH"]）に出力順の番号を付けて置き、
-        /// 同じ名前のジョブ票（CSV：番号、ファイル、図番、帳票種類、作図サイズ、変更サイズ、出力サイズ、部数、押印）を書く。
-        /// 部数は isPrint なら画面の印刷部数、そうでなければ依頼の部数（帳票種類ごと）。
+        /// ブレインテックへの出力：出力票（1 全体、2 指示書、3 部品表・指示書）ごとに、対象の図面ファイルを
+        /// 出力先（info["PATH"]）へ「連番4桁+図番_作業-票番号.拡張子」で置き、ジョブ定義（依頼番号-票番号.lst）を書く。
+        /// ジョブ定義は GP0003_CopyRequest と同じ形式（[JobDefine] に共通設定 info["COMMON_SETTING"]・用紙・折り・部数・押印、
+        /// [Files] にファイル、[FileDefineN] に出力サイズ）。
+        /// 部数は isPrint なら画面の印刷部数を未印刷の分から全体・指示書・部品表指示書の順に割り当て、そうでなければ依頼の部数。
+        /// 図面ファイルが無ければメッセージを出して false。
         /// </summary>
         public bool doOutput(CopyRequestHeaderInfo header, List<CopyRequestMeisaiInfo> list, Dictionary<string, string> info, string tempFolderPath, bool isPrint)
         {
             string destPath = info["PATH"];
-            string jobName = (header.COPY_REQUEST_NO ?? "CopyRequest") + "_" + DateTime.Now.ToString("yyyyMMddHHmmss");
-            string stamp = string.Join("/", new[]
+            string commonInfo = info.ContainsKey("COMMON_SETTING") ? info["COMMON_SETTING"] ?? string.Empty : string.Empty;
+            int[] copies = sheetCopies(header, isPrint);
+
+            for (int sheetNo = 1; sheetNo <= 3; sheetNo++)
             {
-                "1" == header.IN_HIDUKE ? "日付" : null, "1" == header.IN_SONAE ? "備" : null, "1" == header.IN_TEIKOU ? "訂" : null,
-                "1" == header.IN_SANKOU ? "参考" : null, "1" == header.IN_EIBUN ? "英文" : null
-            }.Where(s => s != null));
+                if (copies[sheetNo - 1] <= 0) continue;
 
-            StringBuilder job = new StringBuilder();
-            job.AppendLine("NO,FILE,ZUBAN,DOCUMENT_TYPE,PAPER_SIZE_DEF,PAPER_SIZE,OUTPUT_SIZE,BUSU,STAMP");
-            int no = 0;
-            foreach (CopyRequestMeisaiInfo item in list)
-            {
-                string zuban = delIndent(item.ZUBAN);
-                string source = new[] { ".pdf", ".tif" }.Select(ext => tempFolderPath + zuban + ext).FirstOrDefault(File.Exists);
-                if (source == null) return false;
+                List<string> files = new List<string>();
+                List<string> defines = new List<string>();
+                foreach (CopyRequestMeisaiInfo item in list.Where(m => isSheetTarget(sheetNo, m)))
+                {
+                    string zuban = delIndent(item.ZUBAN);
+                    string source = new[] { ".pdf", ".tif" }.Select(ext => tempFolderPath + zuban + ext).FirstOrDefault(File.Exists);
+                    if (source == null)
+                    {
+                        DMSMessageBox.ShowMessage("E0099", tempFolderPath + zuban);
+                        return false;
+                    }
+                    int count = files.Count + 1;
+                    string ext = Path.GetExtension(source);
+                    string fileName = string.Format("{0:0000}{1}_{2}-{3}{4}", count, zuban, item.SAGYO ?? string.Empty, sheetNo, ext);
+                    File.Copy(source, Path.Combine(destPath, fileName), true);
+                    files.Add(string.Format("File{0}={1},{2}", count, fileName, ".pdf" == ext ? "PDF" : "TIFF"));
 
-                no++;
-                string fileName = jobName + "_" + no.ToString("D4") + Path.GetExtension(source);
-                File.Copy(source, Path.Combine(destPath, fileName), true);
+                    // 変更サイズ（原寸は作図サイズ）。ページごとにサイズが混在する図面は指定しない
+                    string pageSize = SIZE_GENSUN == item.PAPER_SIZE ? item.PAPER_SIZE_DEF : item.PAPER_SIZE;
+                    if (!string.IsNullOrEmpty(pageSize) && pageSize.Length >= 2 && SIZE_MIXED != pageSize)
+                    {
+                        string define = string.Format("[FileDefine{0}]\nOutSize={1}", count, pageSize.Substring(1, 1));
+                        if (SIZE_GENSUN != item.PAPER_SIZE && "A4" == pageSize) define += "\nDrawingRotateA4=1";
+                        defines.Add(define);
+                    }
+                }
+                if (files.Count == 0) continue;
 
-                int busu = isPrint ? printBusu() : busuOf(header, item);
-                job.AppendLine(string.Join(",", no, fileName, zuban, item.DOCUMENT_TYPE, item.PAPER_SIZE_DEF, item.PAPER_SIZE,
-                                           outputSize(header, item.PAPER_SIZE_DEF), busu, stamp));
+                string jobFileName = string.Format("{0}-{1}.lst", header.COPY_REQUEST_NO, sheetNo);
+                StringBuilder job = new StringBuilder();
+                job.AppendLine("[JobDefine]");
+                job.AppendLine("Job=" + jobFileName);
+                foreach (string line in commonInfo.Split('\n').Where(l => !string.IsNullOrWhiteSpace(l)))
+                {
+                    job.AppendLine(line.TrimEnd('\r'));
+                }
+                job.AppendLine("Paper=" + (header.YOUSHI_KBN ?? "1"));
+                job.AppendLine("Fold=" + (header.ORI_KBN ?? "1"));
+                job.AppendLine("Copy=" + copies[sheetNo - 1]);
+                if ("1" == header.IN_SONAE || "1" == header.IN_HIDUKE)
+                {
+                    job.AppendLine("Stamp=1");
+                    job.AppendLine("StampNo=" + ("1" == header.IN_SONAE ? "9" : "8"));
+                    job.AppendLine("StampColor=2");
+                    job.AppendLine("StampDate=1");
+                    job.AppendLine("StampPositionMode=0");
+                }
+                job.AppendLine();
+                job.AppendLine("[Files]");
+                files.ForEach(f => job.AppendLine(f));
+                foreach (string define in defines)
+                {
+                    job.AppendLine();
+                    foreach (string line in define.Split('\n')) job.AppendLine(line);
+                }
+                File.WriteAllText(Path.Combine(destPath, jobFileName), job.ToString());
             }
-            File.WriteAllText(Path.Combine(destPath, jobName + ".csv"), job.ToString(), Encoding.UTF8);
             return true;
         }
 
         /// <summary>
-        /// 依頼の部数：全体に、指示書は指示書分、部品表・購入仕様書・指示書は部品表・指示書分を足す
+        /// 出力票の対象：1 全体は全行、2 指示書、3 部品表・購入仕様書・指示書
         /// </summary>
-        private static int busuOf(CopyRequestHeaderInfo header, CopyRequestMeisaiInfo item)
+        private static bool isSheetTarget(int sheetNo, CopyRequestMeisaiInfo item)
         {
-            int busu = header.BUSU_ALL;
-            if ("指示書".Equals(item.DOCUMENT_TYPE)) busu += header.BUSU_SHIJISHO;
-            if ("部品表".Equals(item.DOCUMENT_TYPE) || "(PG)購入仕様書".Equals(item.DOCUMENT_TYPE) || "指示書".Equals(item.DOCUMENT_TYPE))
+            switch (sheetNo)
             {
-                busu += header.BUSU_BUHINHYO_SHIJISHO;
+                case 1: return true;
+                case 2: return "指示書".Equals(item.DOCUMENT_TYPE);
+                default: return "部品表".Equals(item.DOCUMENT_TYPE) || "(PG)購入仕様書".Equals(item.DOCUMENT_TYPE) || "指示書".Equals(item.DOCUMENT_TYPE);
             }
-            return busu;
         }
 
         /// <summary>
-        /// 作図サイズの出力サイズ（SIZE_A1～A4：1～4 が A1～A4）。指定の無いサイズは原寸。
+        /// 出力票ごとの部数（全体、指示書、部品表・指示書）。isPrint なら印刷済部数の後から印刷部数の分だけを順に割り当てる。
         /// </summary>
-        private static string outputSize(CopyRequestHeaderInfo header, string paperSizeDef)
+        private int[] sheetCopies(CopyRequestHeaderInfo header, bool isPrint)
         {
-            string size;
-            switch (paperSizeDef)
+            int[] busu = { header.BUSU_ALL, header.BUSU_SHIJISHO, header.BUSU_BUHINHYO_SHIJISHO };
+            if (!isPrint) return busu;
+
+            int skip = header.BUSU_ZUMI;
+            int rest = printBusu();
+            int[] copies = new int[3];
+            for (int i = 0; i < 3; i++)
             {
-                case "A1": size = header.SIZE_A1; break;
-                case "A2": size = header.SIZE_A2; break;
-                case "A3": size = header.SIZE_A3; break;
-                case "A4": size = header.SIZE_A4; break;
-                default: size = null; break;
+                int remain = Math.Max(0, busu[i] - skip);
+                skip = Math.Max(0, skip - busu[i]);
+                copies[i] = Math.Min(remain, rest);
+                rest -= copies[i];
             }
-            return string.IsNullOrWhiteSpace(size) ? SIZE_GENSUN : "A" + size;
+            return copies;
         }
 
         #endregion
