@@ -1061,7 +1061,7 @@ namespace DrawingManagementParking.Window
             this.Lbl_InfoPaperTitle.TabIndex = 95;
             this.Lbl_InfoPaperTitle.AutoSize = true;
             this.Lbl_InfoPaperTitle.Text = "用紙";
-            this.Lbl_InfoPaperTitle.ForeColor = System.Drawing.Color.White;
+            this.Lbl_InfoPaperTitle.BackColor = System.Drawing.Color.Transparent;
             // 
             // Lbl_InfoPaperValue
             // 
@@ -1069,6 +1069,7 @@ namespace DrawingManagementParking.Window
             this.Lbl_InfoPaperValue.TabIndex = 96;
             this.Lbl_InfoPaperValue.AutoSize = true;
             this.Lbl_InfoPaperValue.Text = "";
+            this.Lbl_InfoPaperValue.BackColor = System.Drawing.Color.Transparent;
             // 
             // Lbl_InfoOriTitle
             // 
@@ -1076,7 +1077,7 @@ namespace DrawingManagementParking.Window
             this.Lbl_InfoOriTitle.TabIndex = 97;
             this.Lbl_InfoOriTitle.AutoSize = true;
             this.Lbl_InfoOriTitle.Text = "折り";
-            this.Lbl_InfoOriTitle.ForeColor = System.Drawing.Color.White;
+            this.Lbl_InfoOriTitle.BackColor = System.Drawing.Color.Transparent;
             // 
             // Lbl_InfoOriValue
             // 
@@ -1084,6 +1085,7 @@ namespace DrawingManagementParking.Window
             this.Lbl_InfoOriValue.TabIndex = 98;
             this.Lbl_InfoOriValue.AutoSize = true;
             this.Lbl_InfoOriValue.Text = "";
+            this.Lbl_InfoOriValue.BackColor = System.Drawing.Color.Transparent;
             // 
             // Lbl_InfoHodomeTitle
             // 
@@ -1091,7 +1093,7 @@ namespace DrawingManagementParking.Window
             this.Lbl_InfoHodomeTitle.TabIndex = 99;
             this.Lbl_InfoHodomeTitle.AutoSize = true;
             this.Lbl_InfoHodomeTitle.Text = "穂留め";
-            this.Lbl_InfoHodomeTitle.ForeColor = System.Drawing.Color.White;
+            this.Lbl_InfoHodomeTitle.BackColor = System.Drawing.Color.Transparent;
             // 
             // Lbl_InfoHodomeValue
             // 
@@ -1099,6 +1101,7 @@ namespace DrawingManagementParking.Window
             this.Lbl_InfoHodomeValue.TabIndex = 100;
             this.Lbl_InfoHodomeValue.AutoSize = true;
             this.Lbl_InfoHodomeValue.Text = "";
+            this.Lbl_InfoHodomeValue.BackColor = System.Drawing.Color.Transparent;
             // 
             // Lbl_InfoAnaAkeTitle
             // 
@@ -1106,7 +1109,7 @@ namespace DrawingManagementParking.Window
             this.Lbl_InfoAnaAkeTitle.TabIndex = 101;
             this.Lbl_InfoAnaAkeTitle.AutoSize = true;
             this.Lbl_InfoAnaAkeTitle.Text = "穴開け";
-            this.Lbl_InfoAnaAkeTitle.ForeColor = System.Drawing.Color.White;
+            this.Lbl_InfoAnaAkeTitle.BackColor = System.Drawing.Color.Transparent;
             // 
             // Lbl_InfoAnaAkeValue
             // 
@@ -1114,6 +1117,7 @@ namespace DrawingManagementParking.Window
             this.Lbl_InfoAnaAkeValue.TabIndex = 102;
             this.Lbl_InfoAnaAkeValue.AutoSize = true;
             this.Lbl_InfoAnaAkeValue.Text = "";
+            this.Lbl_InfoAnaAkeValue.BackColor = System.Drawing.Color.Transparent;
             // 
             // Lbl_InfoDaishiTitle
             // 
@@ -1121,7 +1125,7 @@ namespace DrawingManagementParking.Window
             this.Lbl_InfoDaishiTitle.TabIndex = 103;
             this.Lbl_InfoDaishiTitle.AutoSize = true;
             this.Lbl_InfoDaishiTitle.Text = "台紙";
-            this.Lbl_InfoDaishiTitle.ForeColor = System.Drawing.Color.White;
+            this.Lbl_InfoDaishiTitle.BackColor = System.Drawing.Color.Transparent;
             // 
             // Lbl_InfoDaishiValue
             // 
@@ -1129,6 +1133,7 @@ namespace DrawingManagementParking.Window
             this.Lbl_InfoDaishiValue.TabIndex = 104;
             this.Lbl_InfoDaishiValue.AutoSize = true;
             this.Lbl_InfoDaishiValue.Text = "";
+            this.Lbl_InfoDaishiValue.BackColor = System.Drawing.Color.Transparent;
             // 
             // Lbl_InfoColorTitle
             // 
@@ -1136,7 +1141,7 @@ namespace DrawingManagementParking.Window
             this.Lbl_InfoColorTitle.TabIndex = 105;
             this.Lbl_InfoColorTitle.AutoSize = true;
             this.Lbl_InfoColorTitle.Text = "台紙色";
-            this.Lbl_InfoColorTitle.ForeColor = System.Drawing.Color.White;
+            this.Lbl_InfoColorTitle.BackColor = System.Drawing.Color.Transparent;
             // 
             // Lbl_InfoColorValue
             // 
@@ -1144,6 +1149,7 @@ namespace DrawingManagementParking.Window
             this.Lbl_InfoColorValue.TabIndex = 106;
             this.Lbl_InfoColorValue.AutoSize = true;
             this.Lbl_InfoColorValue.Text = "";
+            this.Lbl_InfoColorValue.BackColor = System.Drawing.Color.Transparent;
             // 
             // Lbl_InfoDouitsuTitle
             // 
@@ -1151,7 +1157,7 @@ namespace DrawingManagementParking.Window
             this.Lbl_InfoDouitsuTitle.TabIndex = 107;
             this.Lbl_InfoDouitsuTitle.AutoSize = true;
             this.Lbl_InfoDouitsuTitle.Text = "同一図面";
-            this.Lbl_InfoDouitsuTitle.ForeColor = System.Drawing.Color.White;
+            this.Lbl_InfoDouitsuTitle.BackColor = System.Drawing.Color.Transparent;
             // 
             // Lbl_InfoDouitsuValue
             // 
@@ -1159,6 +1165,7 @@ namespace DrawingManagementParking.Window
             this.Lbl_InfoDouitsuValue.TabIndex = 108;
             this.Lbl_InfoDouitsuValue.AutoSize = true;
             this.Lbl_InfoDouitsuValue.Text = "";
+            this.Lbl_InfoDouitsuValue.BackColor = System.Drawing.Color.Transparent;
             // 
             // Lbl_InfoNyusyukoTitle
             // 
@@ -1166,7 +1173,7 @@ namespace DrawingManagementParking.Window
             this.Lbl_InfoNyusyukoTitle.TabIndex = 109;
             this.Lbl_InfoNyusyukoTitle.AutoSize = true;
             this.Lbl_InfoNyusyukoTitle.Text = "入出庫";
-            this.Lbl_InfoNyusyukoTitle.ForeColor = System.Drawing.Color.White;
+            this.Lbl_InfoNyusyukoTitle.BackColor = System.Drawing.Color.Transparent;
             // 
             // Lbl_InfoNyusyukoValue
             // 
@@ -1174,6 +1181,7 @@ namespace DrawingManagementParking.Window
             this.Lbl_InfoNyusyukoValue.TabIndex = 110;
             this.Lbl_InfoNyusyukoValue.AutoSize = true;
             this.Lbl_InfoNyusyukoValue.Text = "";
+            this.Lbl_InfoNyusyukoValue.BackColor = System.Drawing.Color.Transparent;
             // 
             // Lbl_InfoHenkyakuTitle
             // 
@@ -1181,7 +1189,7 @@ namespace DrawingManagementParking.Window
             this.Lbl_InfoHenkyakuTitle.TabIndex = 111;
             this.Lbl_InfoHenkyakuTitle.AutoSize = true;
             this.Lbl_InfoHenkyakuTitle.Text = "返却";
-            this.Lbl_InfoHenkyakuTitle.ForeColor = System.Drawing.Color.White;
+            this.Lbl_InfoHenkyakuTitle.BackColor = System.Drawing.Color.Transparent;
             // 
             // Lbl_InfoHenkyakuValue
             // 
@@ -1189,6 +1197,7 @@ namespace DrawingManagementParking.Window
             this.Lbl_InfoHenkyakuValue.TabIndex = 112;
             this.Lbl_InfoHenkyakuValue.AutoSize = true;
             this.Lbl_InfoHenkyakuValue.Text = "";
+            this.Lbl_InfoHenkyakuValue.BackColor = System.Drawing.Color.Transparent;
             // 
             // Lbl_InfoStampTitle
             // 
@@ -1196,7 +1205,7 @@ namespace DrawingManagementParking.Window
             this.Lbl_InfoStampTitle.TabIndex = 113;
             this.Lbl_InfoStampTitle.AutoSize = true;
             this.Lbl_InfoStampTitle.Text = "押印";
-            this.Lbl_InfoStampTitle.ForeColor = System.Drawing.Color.White;
+            this.Lbl_InfoStampTitle.BackColor = System.Drawing.Color.Transparent;
             // 
             // Lbl_InfoStampValue
             // 
@@ -1204,6 +1213,7 @@ namespace DrawingManagementParking.Window
             this.Lbl_InfoStampValue.TabIndex = 114;
             this.Lbl_InfoStampValue.AutoSize = true;
             this.Lbl_InfoStampValue.Text = "";
+            this.Lbl_InfoStampValue.BackColor = System.Drawing.Color.Transparent;
             // 
             // Lbl_InfoPaperSizeTitle
             // 
@@ -1211,7 +1221,7 @@ namespace DrawingManagementParking.Window
             this.Lbl_InfoPaperSizeTitle.TabIndex = 115;
             this.Lbl_InfoPaperSizeTitle.AutoSize = true;
             this.Lbl_InfoPaperSizeTitle.Text = "出力サイズ";
-            this.Lbl_InfoPaperSizeTitle.ForeColor = System.Drawing.Color.White;
+            this.Lbl_InfoPaperSizeTitle.BackColor = System.Drawing.Color.Transparent;
             // 
             // Lbl_InfoPaperSizeValue
             // 
@@ -1219,6 +1229,7 @@ namespace DrawingManagementParking.Window
             this.Lbl_InfoPaperSizeValue.TabIndex = 116;
             this.Lbl_InfoPaperSizeValue.AutoSize = true;
             this.Lbl_InfoPaperSizeValue.Text = "";
+            this.Lbl_InfoPaperSizeValue.BackColor = System.Drawing.Color.Transparent;
             // 
             // Pnl_BusuInfo
             // 
