@@ -295,7 +295,7 @@ namespace DrawingManagement.Window
         /// </summary>
         protected new bool isAccessReadOnly()
         {
-            return !"1".Equals(UserInfo.GetInstance().AdminFlg);
+            return !UserInfo.GetInstance().AdminFlg;
         }
 
         #endregion

@@ -34,8 +34,8 @@ namespace DrawingManagementCommon.Data
         public string UserId { get; private set; } = string.Empty;
         /// <summary>ユーザー名</summary>
         public string UserName { get; private set; } = string.Empty;
-        /// <summary>管理者フラグ（"1"：管理者）</summary>
-        public string AdminFlg { get; private set; } = "0";
+        /// <summary>管理者か（サーバーの AdminFlg が "1"）</summary>
+        public bool AdminFlg { get; private set; }
         /// <summary>セッションチケット。ログイン後の通信に付ける。</summary>
         public string Ticket { get; private set; } = string.Empty;
         /// <summary>次回起動用の長期ログインチケット</summary>
@@ -123,7 +123,7 @@ namespace DrawingManagementCommon.Data
             this.Ticket = ticket;
             this.UserId = req.DeserializeObject<string>("UserId") ?? userId;
             this.UserName = req.DeserializeObject<string>("UserName") ?? string.Empty;
-            this.AdminFlg = req.DeserializeObject<string>("AdminFlg") ?? "0";
+            this.AdminFlg = "1" == req.DeserializeObject<string>("AdminFlg");
             this.LoginTicket = req.DeserializeObject<string>("LoginTicket") ?? string.Empty;
             this.accessLevels = req.DeserializeObject<Dictionary<string, int>>("AccessLevels") ?? new Dictionary<string, int>();
 

@@ -59,7 +59,7 @@ namespace DrawingManagementParking.Window
 
             UserInfo user = UserInfo.GetInstance();
             // ユーザーマスタは管理者だけ
-            this.Mnu_Master.Visible = "1".Equals(user.AdminFlg);
+            this.Mnu_Master.Visible = user.AdminFlg;
             this.StatusMessage = string.Format("ログインユーザー: {0}（{1}）{2}", user.UserName, user.UserId,
                 DrawingManagementParking.Data.SystemVariable.IsExternalUser ? "　外部ユーザー" : string.Empty);
         }
@@ -71,7 +71,7 @@ namespace DrawingManagementParking.Window
         {
             try
             {
-                if (!"1".Equals(UserInfo.GetInstance().AdminFlg))
+                if (!UserInfo.GetInstance().AdminFlg)
                 {
                     return;
                 }
