@@ -301,7 +301,7 @@ namespace DrawingManagementParking.Window
             }
             else
             {
-                Date_KiboNoki.Value = kiboNoki;
+                Date_KiboNoki.Value = kiboNoki.Value;
             }
 
             // 配布先発行者

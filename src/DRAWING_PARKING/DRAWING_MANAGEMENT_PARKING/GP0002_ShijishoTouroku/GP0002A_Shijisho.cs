@@ -173,7 +173,7 @@ namespace DrawingManagementParking.Window
             SheetView ActiveSheet = spread.ActiveSheet;
             int startRow = -1;
             for (int i = 0; i < ActiveSheet.SelectionCount; i++){
-                CellRange item = ActiveSheet.GetSelection(i);
+                FarPoint.Win.Spread.Model.CellRange item = ActiveSheet.GetSelection(i);
                 // 1行の範囲が複数行選択されている
                 if(item.RowCount > 1) return true;
                 if (startRow == -1){

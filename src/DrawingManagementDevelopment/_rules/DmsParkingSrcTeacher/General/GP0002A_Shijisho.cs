@@ -150,7 +150,7 @@ namespace DrawingManagementParking.Window
 
                 //cell範囲チェック
                 SheetView activeSheet = Spr_ShijishoMeisai.ActiveSheet;
-                CellRange selection = Spr_ShijishoMeisai.ActiveSheet.GetSelection(0);
+                FarPoint.Win.Spread.Model.CellRange selection = Spr_ShijishoMeisai.ActiveSheet.GetSelection(0);
 
                 //clip処理を定義
                 DrawingManagementParking.Common.ShijishoCommonFunc.KEY_TYPE keyType;
