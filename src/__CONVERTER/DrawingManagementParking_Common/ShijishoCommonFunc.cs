@@ -648,6 +648,7 @@ namespace DrawingManagementParking.Common
             SHOKI_HYOUJI,
 
             SAIBAN_ZUMI,
+            MITOUROKU,
 
             TOUROKU_ZUMI,
 
