@@ -69,25 +69,26 @@ namespace DrawingManagementParking.Window
 
         /// <summary>
         /// 明細スプレッドの列（ShijishoCommonFunc.ListConfIdx の順：ラベルID、連結する列名、幅、表示、文字の配置、IME）。
+        /// 図（ZU）はプレビューのアイコンだけを出す列なので見出しを持たない。
         /// 連結する列名は明細テーブル（TBW_SHIJISHO_MEISAI）と画面用の列（ShijishoCommonFunc.SHIJISHO_MEISAI）。
         /// </summary>
         private readonly string[,] listConfAry = new string[,]
         {
-            { "F80502_SpreadCol1",      "KOUBAN",                   "40",  VISIBLE.ON,  "RIGHT",  "" },
-            { "F80502_SpreadCol_Zu",    "ZU",                       "30",  VISIBLE.ON,  "CENTER", "" },
-            { "F80502_SpreadCol_Add",   "ROW_ADD_FLG_VIEW",         "30",  VISIBLE.ON,  "CENTER", "" },
-            { "F80502_SpreadCol_Del",   "ROW_DEL_FLG_VIEW",         "40",  VISIBLE.ON,  "CENTER", "" },
-            { "F80502_SpreadCol_Tehai", "TEHAI_TORIKESHI_FLG_VIEW", "40",  VISIBLE.ON,  "CENTER", "" },
-            { "F80502_SpreadCol2",      "D",                        "50",  VISIBLE.ON,  "RIGHT",  IME_MODE.OFF },
-            { "F80502_SpreadCol3",      "C",                        "50",  VISIBLE.ON,  "RIGHT",  IME_MODE.OFF },
-            { "F80502_SpreadCol4",      "B",                        "50",  VISIBLE.ON,  "RIGHT",  IME_MODE.OFF },
-            { "F80502_SpreadCol5",      "A",                        "50",  VISIBLE.ON,  "RIGHT",  IME_MODE.OFF },
-            { "code",                   "CODE",                     "50",  VISIBLE.ON,  "LEFT",   IME_MODE.OFF },
-            { "F80502_SpreadCol7",      "ZUBAN",                    "140", VISIBLE.ON,  "LEFT",   IME_MODE.OFF },
-            { "F80502_SpreadCol_Kaitei","ZOKUSEI_KAITEI_NO",        "50",  VISIBLE.ON,  "RIGHT",  IME_MODE.OFF },
-            { "F80502_SpreadCol8",      "SAGYO",                    "40",  VISIBLE.ON,  "CENTER", IME_MODE.OFF },
-            { "F80502_SpreadCol9",      "HINMEI",                   "200", VISIBLE.ON,  "LEFT",   IME_MODE.ON },
-            { "F80502_SpreadCol10",     "ZAISHITSU",                "140", VISIBLE.ON,  "LEFT",   IME_MODE.ON },
+            { "C_HIN_KOUBAN",           "KOUBAN",                   "40",  VISIBLE.ON,  "RIGHT",  "" },
+            { "",                       "ZU",                       "24",  VISIBLE.ON,  "CENTER", "" },
+            { "S_LABEL_45",             "ROW_ADD_FLG_VIEW",         "24",  VISIBLE.ON,  "CENTER", "" },
+            { "Del",                    "ROW_DEL_FLG_VIEW",         "36",  VISIBLE.ON,  "CENTER", "" },
+            { "ID300000023",            "TEHAI_TORIKESHI_FLG_VIEW", "36",  VISIBLE.ON,  "CENTER", "" },
+            { "F80502_SpreadCol2",      "D",                        "40",  VISIBLE.ON,  "RIGHT",  IME_MODE.OFF },
+            { "F80502_SpreadCol3",      "C",                        "40",  VISIBLE.ON,  "RIGHT",  IME_MODE.OFF },
+            { "F80502_SpreadCol4",      "B",                        "40",  VISIBLE.ON,  "RIGHT",  IME_MODE.OFF },
+            { "F80502_SpreadCol5",      "A",                        "40",  VISIBLE.ON,  "RIGHT",  IME_MODE.OFF },
+            { "code",                   "CODE",                     "40",  VISIBLE.ON,  "LEFT",   IME_MODE.OFF },
+            { "F80502_SpreadCol7",      "ZUBAN",                    "120", VISIBLE.ON,  "LEFT",   IME_MODE.OFF },
+            { "KAITEI_NO",              "ZOKUSEI_KAITEI_NO",        "40",  VISIBLE.ON,  "RIGHT",  IME_MODE.OFF },
+            { "F80502_SpreadCol8",      "SAGYO",                    "36",  VISIBLE.ON,  "CENTER", IME_MODE.OFF },
+            { "F80502_SpreadCol9",      "HINMEI",                   "160", VISIBLE.ON,  "LEFT",   IME_MODE.ON },
+            { "F80502_SpreadCol10",     "ZAISHITSU",                "100", VISIBLE.ON,  "LEFT",   IME_MODE.ON },
             { "F80301_Label41",         "KATASHIKI",                "160", VISIBLE.ON,  "LEFT",   IME_MODE.OFF },
             { "remarks",                "BIKO",                     "240", VISIBLE.ON,  "LEFT",   IME_MODE.ON },
             { "",                       "SOZAI",                    "0",   VISIBLE.OFF, "LEFT",   "" },
