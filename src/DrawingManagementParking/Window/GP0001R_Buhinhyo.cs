@@ -23,33 +23,20 @@ namespace DrawingManagementParking.Window
     {
         #region ***メンバ変数***
         /// <summary>項番の列のインデックス</summary>
-        private int colIdx_KOBAN;
         /// <summary>改訂記号の列のインデックス</summary>
-        private int colIdx_KAITEI_KIGO;
 
         /// <summary>工事区分の列のインデックス</summary>
-        private int colIdx_KOJI_KBN;
         /// <summary>改訂項の列のインデックス</summary>
-        private int colIdx_A;
         /// <summary>図番の列のインデックス</summary>
-        private int colIdx_Zuban;
         /// <summary>作業の列のインデックス</summary>
-        private int colIdx_SAGYO;
         /// <summary>部品名称の列のインデックス</summary>
-        private int colIdx_BUHIN;
         /// <summary>材質の列のインデックス</summary>
-        private int colIdx_ZAISHITSU;
         /// <summary>素材寸法の列のインデックス</summary>
-        private int colIdx_SOZAI_SUNPOU;
         /// <summary>備考の列のインデックス</summary>
-        private int colIdx_BIKOU;
         /// <summary>明細ステータスの列のインデックス</summary>
-        private int colIdx_MEISAI_STATUS;
         /// <summary>差の列のインデックス</summary>
-        private int colIdx_DELTA_NO;
 
         /// <summary>改訂の改訂記号の列のインデックス</summary>
-        private int colIdx_Kaitei_kaitei_Kigou;
         /// <summary>改訂の履歴の列のインデックス</summary>
         private int colIdx_Kaitei_Raireki;
         /// <summary>改訂の指示書の列のインデックス</summary>
@@ -57,14 +44,11 @@ namespace DrawingManagementParking.Window
         /// <summary>改訂の実施の列のインデックス</summary>
         private int colIdx_Kaitei_Jisshi;
         /// <summary>改訂の年月日の列のインデックス</summary>
-        private int colIdx_Kaitei_Date;
         /// <summary>改訂の記入者の列のインデックス</summary>
-        private int colIdx_Kaitei_Name;
         /// <summary>改訂の監査の列のインデックス</summary>
         private int colIdx_Kaitei_Status;
 
         /// <summary>作業一覧</summary>
-        private List<string> workList;
 
         /// <summary>データ保持用</summary>
         private string[,] listConfAry;
