@@ -604,7 +604,7 @@ namespace DrawingManagementParking.Window
         /// <param name="colIdx">列</param>
         /// <param name="itemName">項目名</param>
         /// <param name="isMessage">タスクバーへのエラーメッセージ出力の要否</param>
-        public static void ValidateInteger(SheetView wkSheet, int rowIdx, int colIdx, string itemName, bool isMessage)
+        public static void ValidateInteger(SheetView wkSheet, int rowIdx, int colIdx, string itemName, bool isMessage = true)
         {
             var controlText = wkSheet.Cells[rowIdx, colIdx].Text;
             if (!string.IsNullOrEmpty(controlText))
