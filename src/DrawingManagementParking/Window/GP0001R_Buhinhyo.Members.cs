@@ -119,10 +119,14 @@ namespace DrawingManagementParking.Window
 
         #region 一覧の定義（ラベルID・連結する列名・幅・表示 1/0）
 
-        /// <summary>明細の列。作業の数量は Z … A の順（A が colIdx_A、その左へ B、C …）。</summary>
+        /// <summary>
+        /// 明細の列。作業の数量は Z … A の順（A が colIdx_A、その左へ B、C …）。
+        /// 明細ID は改訂の明細ID と同じ 2 列目（改訂明細IDの振り直しは colIdx_MEISAI_ID で改訂の行を振る）。
+        /// </summary>
         private static readonly string[,] meisaiConfAry = new string[,]
         {
             { "L0560", TBW_E_BOM_MEISAI.KUMIZU.ToString(), "40", "1" },
+            { TBW_E_BOM_MEISAI.MEISAI_ID.ToString(), TBW_E_BOM_MEISAI.MEISAI_ID.ToString(), "0", "0" },
             { "L0515", TBW_E_BOM_MEISAI.KOBAN.ToString(), "40", "1" },
             { "L0206", TBW_E_BOM_MEISAI.KAITEI_KIGO.ToString(), "70", "1" },
             { "Z", TBW_E_BOM_MEISAI.SURYO_Z.ToString(), "32", "1" },
@@ -161,7 +165,6 @@ namespace DrawingManagementParking.Window
             { "L0565", TBW_E_BOM_MEISAI.SUNPOU.ToString(), "140", "1" },
             { "L0409", TBW_E_BOM_MEISAI.BIKOU.ToString(), "200", "1" },
             { "L1028", TBW_E_BOM_MEISAI.HYOJUN.ToString(), "40", "1" },
-            { TBW_E_BOM_MEISAI.MEISAI_ID.ToString(), TBW_E_BOM_MEISAI.MEISAI_ID.ToString(), "0", "0" },
             { TBW_E_BOM_MEISAI.MEISAI_STATUS.ToString(), TBW_E_BOM_MEISAI.MEISAI_STATUS.ToString(), "0", "0" },
             { TBW_E_BOM_MEISAI.HONTAI_FLG.ToString(), TBW_E_BOM_MEISAI.HONTAI_FLG.ToString(), "0", "0" },
             { TBW_E_BOM_MEISAI.KOJI_FLG.ToString(), TBW_E_BOM_MEISAI.KOJI_FLG.ToString(), "0", "0" },
@@ -841,7 +844,7 @@ namespace DrawingManagementParking.Window
                 req.SetParams(SEARCH_REQ_PARAMS.ZubanList.ToString(), sendData);
                 req.SetParams(SEARCH_REQ_PARAMS.ProcType.ToString(), "ZUBAN_LIST");
                 req.SetParams(DATA_KBN_PARAMS.DataKbn.ToString(), "R");
-                if (!req.DoPostAsync(false).Result) return;
+                if (!req.DoPostAsync(true).Result) return;
                 if (!string.IsNullOrWhiteSpace(req.ResMessageId)) return;
 
                 DataTable metaDt = req.DeserializeObject<DataTable>(SEARCH_RES_PARAMS.ZokuseiList.ToString());
@@ -1160,7 +1163,7 @@ namespace DrawingManagementParking.Window
                 req.SetParams(TBW_RECORD.RECORD_ID.ToString(), receiveRecordId);
                 req.SetParams(TBW_FILE.DOC_KIND_KBN.ToString(), "2");
                 req.SetParams(SEARCH_REQ_PARAMS.ProcType.ToString(), "FILEID");
-                if (req.DoPostAsync(false).Result && string.IsNullOrWhiteSpace(req.ResMessageId))
+                if (req.DoPostAsync(true).Result && string.IsNullOrWhiteSpace(req.ResMessageId))
                 {
                     DataTable ids = req.DeserializeObject<DataTable>("FileId");
                     if (ids != null && ids.Rows.Count > 0)
