@@ -1,11 +1,17 @@
+using System;
 using System.Collections.Generic;
+using System.Data;
 using System.Linq;
+using System.Windows.Forms;
 using DrawingManagement.Common;
 using DrawingManagement.Window;
 using DrawingManagementCommon;
 using DrawingManagementCommon.Const;
+using DrawingManagementCommon.FormControl;
 using DrawingManagementCommon.Lang;
 using DrawingManagementParking.Common;
+using DrawingManagement.Window.Mikanryo;
+using DrawingManagement.Window.ZumenMerge;
 
 namespace DrawingManagementParking.Window
 {
@@ -14,6 +20,135 @@ namespace DrawingManagementParking.Window
     /// </summary>
     public partial class G0002P_Main
     {
+        /// <summary>
+        /// 画面のキーダウンイベント：ショートカットキーで各画面をオープン（Ctrl+O / Ctrl+F）
+        /// </summary>
+        private void G0002P_Main_KeyDown(object sender, KeyEventArgs e)
+        {
+            try
+            {
+                SetShortcutKeys.ShortcutKeyOpen(e);
+            }
+            catch (Exception ex)
+            {
+                this.ShowException(ex);
+            }
+        }
+
+        /// <summary>
+        /// メニューから、ショートカットキーと同じ処理（権限チェック・開いている画面の再利用）で画面を開く
+        /// </summary>
+        /// <param name="keyData">Ctrl+F（検索）/ Ctrl+O（直接検索）</param>
+        private void OpenByShortcutKey(Keys keyData)
+        {
+            this.G0002P_Main_KeyDown(this, new KeyEventArgs(keyData));
+        }
+
+        /// <summary>
+        /// 採番登録
+        /// </summary>
+        private void Mnu_Saiban_Click(object sender, EventArgs e)
+        {
+            try
+            {
+                if (!DmsCommand.GetInstance().HasSaibanAuth(this))
+                {
+                    return;
+                }
+                using (var window = new G0005P_SaibanToroku())
+                {
+                    window.prmZokuseiGroupId = string.Empty;
+                    window.ShowDialogForm(this);
+                }
+            }
+            catch (Exception ex)
+            {
+                this.ShowException(ex);
+            }
+        }
+
+        /// <summary>
+        /// 帳票の新規作成：レコードIDが空の画面を、CommonAction.OpenCustomUpdateGamen と同じく開く
+        /// </summary>
+        /// <param name="create">画面を作る（コンストラクタにレコードID 空を渡す）</param>
+        private void OpenNewRecord(Func<DmsBaseForm> create)
+        {
+            try
+            {
+                Cursor.Current = Cursors.WaitCursor;
+                DmsBaseForm openFrm = create();
+                openFrm.ShowForm(this, false);
+            }
+            catch (Exception ex)
+            {
+                this.ShowException(ex);
+            }
+            finally
+            {
+                Cursor.Current = Cursors.Default;
+            }
+        }
+
+        /// <summary>
+        /// 公開フォルダへ送付：メイン画面には選択したレコードが無いため、送付画面が「選択したファイルなし」を知らせる
+        /// </summary>
+        private void Mnu_SendPublish_Click(object sender, EventArgs e)
+        {
+            try
+            {
+                ((DmsCommandParking)DmsCommand.GetInstance()).OpenSendToPublish(this, new string[0], null, "0");
+            }
+            catch (Exception ex)
+            {
+                this.ShowException(ex);
+            }
+        }
+
+        /// <summary>
+        /// 図面マージ（フォルダ未選択・ファイル一覧は空で開く）
+        /// </summary>
+        private void Mnu_ZumenMerge_Click(object sender, EventArgs e)
+        {
+            try
+            {
+                new G0008P_ZUMEN_MERGE(new DataTable(), null).ShowForm(this);
+            }
+            catch (Exception ex)
+            {
+                this.ShowException(ex);
+            }
+        }
+
+        /// <summary>
+        /// 未完了CADアップロード（プロパティは空で開く）
+        /// </summary>
+        private void Mnu_MikanryoCadUpload_Click(object sender, EventArgs e)
+        {
+            try
+            {
+                new G0006P_MIKANRYO_CAD_UPLOAD(new DataTable()).ShowForm(this);
+            }
+            catch (Exception ex)
+            {
+                this.ShowException(ex);
+            }
+        }
+
+        /// <summary>
+        /// Excelアドイン：シートの管理番号を取得する
+        /// </summary>
+        private void Mnu_ExcelAddin_Click(object sender, EventArgs e)
+        {
+            try
+            {
+                new G8010P_ExcelAddin().ShowForm(this);
+            }
+            catch (Exception ex)
+            {
+                this.ShowException(ex);
+            }
+        }
+
         /// <summary>
         /// プロパティ画面（インスタンス）を開く（正展開・逆展開の画面から）
         /// </summary>
