@@ -530,6 +530,7 @@ namespace DrawingManagement.Window
             if (init)
             {
                 this.ImgJoken.Image = ImgMinus;
+                this.Lay_SearchItem.PerformLayout(); // Mono: セルの位置はレイアウトしてから決まる
                 jokenHeight = (int)this.Lay_SearchItem.RowStyles[Lay_SearchItem.GetPositionFromControl(this.Lay_Item1).Row].Height;
                 buttonHeight = (int)this.Lay_SearchItem.RowStyles[Lay_SearchItem.GetPositionFromControl(this.Lay_Btn).Row].Height;
                 createControl();
