@@ -247,7 +247,8 @@ namespace DrawingManagementCommon.FormControl
         protected override void OnShown(EventArgs e)
         {
             base.OnShown(e);
-            if (!this.isLoadVisibleAfterRaised)
+            // 読み込みで閉じた画面（ハンドルが無い）には通知しない
+            if (!this.isLoadVisibleAfterRaised && this.IsHandleCreated && !this.IsDisposed)
             {
                 this.isLoadVisibleAfterRaised = true;
                 // 表示を描き終えてから通知する
