@@ -34,8 +34,7 @@ namespace DrawingManagementParking.Window
             // 
             // imageList1
             // 
-            this.imageList1.ImageStream = ((System.Windows.Forms.ImageListStreamer)(resources.GetObject("imageList1.ImageStream")));
-            this.imageList1.Images.SetKeyName(0, "minus.gif");
+            this.imageList1.Images.Add("minus.gif", DrawingManagementParking.Properties.Resources.minus); // G0004P_Property.resx（ImageStream）が無いため、同じ画像をリソースから
             // 
             // Page_Common
             // 
