@@ -31,6 +31,8 @@ namespace DmsWebApi {
         new SearchItemApi(store),
         new DispCustomApi(store),
         new TenkaiApi(store),
+        new BaseInfoApi(store),
+        new MokurokuApi(store),
       };
       foreach (var family in families) family.Register(router);
 

@@ -40,9 +40,13 @@ namespace DmsWebApi.Apis {
     private static int SortKey(JObject row) => int.TryParse(DataStore.Get(row, "SORT_KEY"), out int n) ? n : int.MaxValue;
 
     /// <summary>GET_JOKEN: ログインユーザーの絞込条件 → SearchEntryList（SORT_KEY, ZOKUSEI_KOMOKU_ID, ZOKUSEI_KOMOKU_NAME, INPUT_TYPE, ZOKUSEI_SELECT_CNT）</summary>
-    private ApiResponse GetJoken(ApiRequest req) {
+    private ApiResponse GetJoken(ApiRequest req) =>
+      new ApiResponse().Set("SearchEntryList", SearchEntryList(store, req.Session.UserId));
+
+    /// <summary>ユーザーの絞込条件（SORT_KEY 順、属性項目にないものは除く）: GET_JOKEN と BaseInfo の SearchEntryList</summary>
+    public static JArray SearchEntryList(DataStore store, string userId) {
       var list = new JArray();
-      foreach (var entry in store.FindRows(EntryTable, "USER_ID", req.Session.UserId).OrderBy(SortKey)) {
+      foreach (var entry in store.FindRows(EntryTable, "USER_ID", userId).OrderBy(SortKey)) {
         string id = DataStore.Get(entry, "ZOKUSEI_KOMOKU_ID");
         var komoku = store.FindRow(KomokuTable, "ZOKUSEI_KOMOKU_ID", id);
         if (komoku == null) continue;
@@ -54,7 +58,7 @@ namespace DmsWebApi.Apis {
           ["ZOKUSEI_SELECT_CNT"] = store.FindRows(SelectTable, "ZOKUSEI_KOMOKU_ID", id).Count.ToString(),
         });
       }
-      return new ApiResponse().Set("SearchEntryList", list);
+      return list;
     }
 
     /// <summary>GET_JOKEN_KOMOKU: 絞込条件にできる属性項目 → ZokuseiKomokuList（ZOKUSEI_KOMOKU_ID, ZOKUSEI_KOMOKU_NAME, INPUT_TYPE）</summary>
