@@ -33,6 +33,7 @@ namespace DmsWebApi {
         new TenkaiApi(store),
         new BaseInfoApi(store),
         new MokurokuApi(store),
+        new FileUploadedListApi(store),
       };
       foreach (var family in families) family.Register(router);
 
