@@ -94,7 +94,9 @@ namespace DrawingManagementCommon.Files
 
             string baseName = !string.IsNullOrEmpty(this.FILE_NAME) ? Path.GetFileNameWithoutExtension(this.Hidden_FileName)
                 : !string.IsNullOrEmpty(this.RECORD_NAME) ? this.RECORD_NAME : this.RECORD_ID;
-            this.Hidden_PdfFileName = string.IsNullOrEmpty(baseName) ? null : baseName + ".pdf";
+            // 参照ファイルは PDF（TIFF の参照ファイルは TIFF のまま。プレビュー GP0004_TifPreview が拡張子で見分ける）
+            string refExt = ".tif".Equals(this.DOC_KIND_KBN, StringComparison.OrdinalIgnoreCase) || ".tiff".Equals(this.DOC_KIND_KBN, StringComparison.OrdinalIgnoreCase) ? this.DOC_KIND_KBN : ".pdf";
+            this.Hidden_PdfFileName = string.IsNullOrEmpty(baseName) ? null : baseName + refExt;
         }
 
         /// <summary>

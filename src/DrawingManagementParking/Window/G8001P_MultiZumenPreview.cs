@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Drawing;
+using System.Drawing.Imaging;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
@@ -13,8 +14,9 @@ using DrawingManagementCommon.Lang;
 namespace DrawingManagementParking.Window
 {
     /// <summary>
-    /// 図面プレビュー（複数表示）：ダウンロードした参照 PDF を 1 ファイル 1 子画面で並べて表示する画面。
-    /// 左に表示中の図面の一覧、右に子画面（ページの画像・ページ番号・前へ/次へ・拡大/縮小）。
+    /// 図面プレビュー（複数表示）：ダウンロードした参照ファイル（PDF / TIFF）を 1 ファイル 1 子画面で並べて表示する画面。
+    /// 左に表示中の図面の一覧、右に子画面（図面プレビュー GP0004_TifPreview：ページ送り・回転・拡大/縮小・印刷。
+    /// 子画面のメニュー「ウィンドウ」から別の図面プレビューへ送る・取り出す）。
     /// 開いている画面は StaticVariable.MultiPreviewList に並び（CommonAction.OpenG8001P が登録する）、
     /// 画面番号（GamenNo）で区別する。閉じると一覧から外れる（CommonAction.ReleaseG8001P と同じ）。
     /// </summary>
@@ -60,8 +62,8 @@ namespace DrawingManagementParking.Window
             this.mdiClient = this.Controls.OfType<MdiClient>().First();
             this.mdiClient.BringToFront();
 
-            // 表示できる（ページのある）PDF が 1 つでもあれば開ける
-            this.IsOpen = this.firstFiles.Any(f => PDFiumApi.GetMaxPage(pdfPath(f)) > 0);
+            // 表示できる（ページのある）ファイルが 1 つでもあれば開ける
+            this.IsOpen = this.firstFiles.Any(f => pageCount(pdfPath(f)) > 0);
             this.Load += new EventHandler(this.G8001P_MultiZumenPreview_Load);
             this.MdiChildActivate += new EventHandler(this.G8001P_MultiZumenPreview_MdiChildActivate);
         }
@@ -95,14 +97,13 @@ namespace DrawingManagementParking.Window
             foreach (DmsRecordFile file in pdffiles ?? new DmsRecordFile[0])
             {
                 string path = pdfPath(file);
-                int maxPage = PDFiumApi.GetMaxPage(path);
-                if (maxPage == 0)
+                if (pageCount(path) == 0)
                 {
                     errors.Add(file);
                     continue;
                 }
-                var child = new ZumenPage(file, path, maxPage) { MdiParent = this };
-                child.FormClosed += (s, e) => this.delRecordListDisp((Form)s);
+                // 子画面が閉じる（取り出す・別の画面へ送る）ときは、子画面が delRecordListDisp を呼ぶ
+                var child = new GP0004_TifPreview(file) { MdiParent = this, Text = DmsCommand.GetRecordDispName(file) };
                 this.Lst_Record.Items.Add(new RecordListItem { Child = child, DispName = child.Text });
                 child.Show();
                 last = child;
@@ -172,6 +173,30 @@ namespace DrawingManagementParking.Window
                 string.Join(Environment.NewLine, files.Select(DmsCommand.GetRecordDispName)));
         }
 
+        /// <summary>表示できるページの数（PDF はページ数、TIFF などの画像はフレーム数。読めなければ 0）</summary>
+        private static int pageCount(string path)
+        {
+            if (path == null || !File.Exists(path))
+            {
+                return 0;
+            }
+            if (".pdf".Equals(Path.GetExtension(path), StringComparison.OrdinalIgnoreCase))
+            {
+                return PDFiumApi.GetMaxPage(path);
+            }
+            try
+            {
+                using (Image image = Image.FromFile(path))
+                {
+                    return image.GetFrameCount(FrameDimension.Page);
+                }
+            }
+            catch (Exception ex) when (ex is OutOfMemoryException || ex is ArgumentException || ex is IOException)
+            {
+                return 0;
+            }
+        }
+
         private static string pdfPath(DmsRecordFile file)
         {
             if (file == null || string.IsNullOrEmpty(file.Hidden_PdfPath) || string.IsNullOrEmpty(file.Hidden_PdfFileName))
@@ -179,98 +204,6 @@ namespace DrawingManagementParking.Window
                 return null;
             }
             return Path.Combine(file.Hidden_PdfPath, file.Hidden_PdfFileName);
-        }
-
-        /// <summary>
-        /// 子画面：1 つの PDF のページを画像で表示する（ページ番号・前へ/次へ・拡大/縮小）
-        /// </summary>
-        private class ZumenPage : Form
-        {
-            private const int ZOOM_CHANGE = 25;
-            private const int ZOOM_MINIMUM = 25;
-            private const int ZOOM_MAXIMUM = 400;
-
-            private readonly string path;
-            private readonly int maxPage;
-            private int curPage;
-            private int zoomLevel = 100;
-
-            private readonly Panel Pnl_Thumbnail;
-            private readonly PictureBox Pic_Thumbnail;
-            private readonly DmsButton Btn_BeforePrevPage;
-            private readonly DmsButton Btn_NextPrevPage;
-            private readonly Label Lbl_Page;
-            private readonly DmsButton Btn_ZoomOut;
-            private readonly DmsButton Btn_ZoomIn;
-            private readonly Label Lbl_ZoomLevelDisp;
-
-            public ZumenPage(DmsRecordFile file, string path, int maxPage)
-            {
-                this.path = path;
-                this.maxPage = maxPage;
-                this.Text = DmsCommand.GetRecordDispName(file);
-                this.ClientSize = new Size(700, 550);
-
-                var bar = new FlowLayoutPanel { Dock = DockStyle.Top, Height = 34, WrapContents = false };
-                this.Btn_BeforePrevPage = new DmsButton { Name = "Btn_BeforePrevPage", Text = "前へ", Size = new Size(60, 26) };
-                this.Lbl_Page = new Label { Name = "Lbl_Page", Size = new Size(80, 26), TextAlign = ContentAlignment.MiddleCenter };
-                this.Btn_NextPrevPage = new DmsButton { Name = "Btn_NextPrevPage", Text = "次へ", Size = new Size(60, 26) };
-                this.Btn_ZoomOut = new DmsButton { Name = "Btn_ZoomOut", Text = "縮小", Size = new Size(60, 26), Margin = new Padding(20, 3, 3, 3) };
-                this.Lbl_ZoomLevelDisp = new Label { Name = "Lbl_ZoomLevelDisp", Size = new Size(60, 26), TextAlign = ContentAlignment.MiddleCenter };
-                this.Btn_ZoomIn = new DmsButton { Name = "Btn_ZoomIn", Text = "拡大", Size = new Size(60, 26) };
-                bar.Controls.AddRange(new Control[] { this.Btn_BeforePrevPage, this.Lbl_Page, this.Btn_NextPrevPage, this.Btn_ZoomOut, this.Lbl_ZoomLevelDisp, this.Btn_ZoomIn });
-
-                this.Pnl_Thumbnail = new Panel { Name = "Pnl_Thumbnail", Dock = DockStyle.Fill, AutoScroll = true, BackColor = Color.Gray };
-                this.Pic_Thumbnail = new PictureBox { Name = "Pic_Thumbnail", SizeMode = PictureBoxSizeMode.AutoSize, Location = new Point(0, 0) };
-                this.Pnl_Thumbnail.Controls.Add(this.Pic_Thumbnail);
-
-                this.Controls.Add(this.Pnl_Thumbnail);
-                this.Controls.Add(bar);
-
-                this.Btn_BeforePrevPage.Click += (s, e) => this.showPage(this.curPage - 1);
-                this.Btn_NextPrevPage.Click += (s, e) => this.showPage(this.curPage + 1);
-                this.Btn_ZoomOut.Click += (s, e) => this.setZoomLevel(this.zoomLevel - ZOOM_CHANGE);
-                this.Btn_ZoomIn.Click += (s, e) => this.setZoomLevel(this.zoomLevel + ZOOM_CHANGE);
-                this.Load += (s, e) => this.showPage(0);
-            }
-
-            /// <summary>ページ（0 から）を今の倍率で表示する</summary>
-            private void showPage(int page)
-            {
-                if (page < 0 || page >= this.maxPage)
-                {
-                    return;
-                }
-                this.curPage = page;
-                Image old = this.Pic_Thumbnail.Image;
-                this.Pic_Thumbnail.Image = PDFiumApi.GetPDFPageImage(this.path, page, this.zoomLevel / 100d);
-                if (old != null)
-                {
-                    old.Dispose();
-                }
-                this.Lbl_Page.Text = string.Format("{0} / {1}", page + 1, this.maxPage);
-                this.Lbl_ZoomLevelDisp.Text = this.zoomLevel + "%";
-                this.Btn_BeforePrevPage.Enabled = page > 0;
-                this.Btn_NextPrevPage.Enabled = page < this.maxPage - 1;
-                this.Btn_ZoomOut.Enabled = this.zoomLevel > ZOOM_MINIMUM;
-                this.Btn_ZoomIn.Enabled = this.zoomLevel < ZOOM_MAXIMUM;
-            }
-
-            private void setZoomLevel(int level)
-            {
-                this.zoomLevel = Math.Max(ZOOM_MINIMUM, Math.Min(ZOOM_MAXIMUM, level));
-                this.showPage(this.curPage);
-            }
-
-            protected override void OnFormClosed(FormClosedEventArgs e)
-            {
-                base.OnFormClosed(e);
-                if (this.Pic_Thumbnail.Image != null)
-                {
-                    this.Pic_Thumbnail.Image.Dispose();
-                    this.Pic_Thumbnail.Image = null;
-                }
-            }
         }
     }
 }

@@ -78,13 +78,18 @@ namespace DmsWebApi.Apis {
 
     private static bool IsPdf(JObject file) => DataStore.Get(file, "DOC_KIND_KBN").Equals(".pdf", StringComparison.OrdinalIgnoreCase);
 
-    /// <summary>表示用の PDF: 指定のファイルが PDF ならそれ、無ければメインファイルが PDF ならそれ、無ければ改訂の PDF の最初</summary>
+    /// <summary>表示用の PDF: 指定のファイルが PDF ならそれ、無ければメインファイルが PDF ならそれ、無ければ改訂の PDF の最初、PDF が無ければ TIFF の最初</summary>
     private JObject FindPdf(string recordId, string kaitei, string fileId) {
       var files = RevisionFiles(recordId, kaitei);
       return files.FirstOrDefault(f => fileId != "" && DataStore.Get(f, "FILE_ID") == fileId && IsPdf(f))
         ?? files.FirstOrDefault(f => DataStore.Get(f, "MAIN_FILE_FLG") == "1" && IsPdf(f))
-        ?? files.FirstOrDefault(IsPdf);
+        ?? files.FirstOrDefault(IsPdf)
+        ?? files.FirstOrDefault(IsTiff);
     }
+
+    /// <summary>TIFF（PDF の無い改訂では参照ファイルとしてプレビュー GP0004_TifPreview に出す）</summary>
+    private static bool IsTiff(JObject file) =>
+      new[] { ".tif", ".tiff" }.Contains(DataStore.Get(file, "DOC_KIND_KBN").ToLowerInvariant());
 
     /// <summary>元ファイル: FILE_ID のファイル、FILE_ID が空ならメインファイル</summary>
     private JObject FindOrigin(string recordId, string kaitei, string fileId) {

@@ -473,8 +473,9 @@ namespace DrawingManagementParking.Window
             }
             else
             {
-                Pic_Thumbnail.Image = (Image)imgSrc.Clone();
-                Pic_Thumbnail.Image.SelectActiveFrame(new FrameDimension(Pic_Thumbnail.Image.FrameDimensionsList[0]), pageIdx);
+                // Mono (libgdiplus): RotateFlip on a Clone of a multi-page TIFF frees the shared frame twice and aborts; show a copy of the frame
+                imgSrc.SelectActiveFrame(new FrameDimension(imgSrc.FrameDimensionsList[0]), pageIdx);
+                Pic_Thumbnail.Image = new Bitmap(imgSrc);
             }
             if (rotate != 0)
             {
@@ -1708,6 +1709,7 @@ namespace DrawingManagementParking.Window
             this.Pic_Thumbnail.Name = "Pic_Thumbnail";
             this.Pic_Thumbnail.Size = new System.Drawing.Size(792, 528);
             this.Pic_Thumbnail.SizeMode = System.Windows.Forms.PictureBoxSizeMode.Zoom;
+            this.Pic_Thumbnail.WaitOnLoad = true; // Mono: LoadAsync leaves Image null until loaded (Windows shows InitialImage), so the page count read next was 0
             this.Pic_Thumbnail.TabIndex = 3;
             this.Pic_Thumbnail.TabStop = false;
             this.Pic_Thumbnail.MouseDown += new System.Windows.Forms.MouseEventHandler(this.Pic_Thumbnail_MouseDown);
