@@ -24,7 +24,7 @@ namespace DrawingManagement.Window.Mikanryo
 
         /// <summary>
         /// デザイナー サポートに必要なメソッドです。
-        /// 上にプロパティ一覧、下にフッターのボタン（印刷・閉じる）。
+        /// 上にプロパティ一覧（未完了の CAD ファイル）、下にフッターのボタン（アップロード・印刷・閉じる）。
         /// </summary>
         private void InitializeComponent()
         {
@@ -33,6 +33,7 @@ namespace DrawingManagement.Window.Mikanryo
             this.Pnl_Footer = new System.Windows.Forms.FlowLayoutPanel();
             this.Btn_Close = new DrawingManagementCommon.FormControl.DmsButton();
             this.Btn_Print = new DrawingManagementCommon.FormControl.DmsButton();
+            this.Btn_Upload = new DrawingManagementCommon.FormControl.DmsButton();
             ((System.ComponentModel.ISupportInitialize)(this.Spr_Property)).BeginInit();
             ((System.ComponentModel.ISupportInitialize)(this.Spr_Property_Sheet1)).BeginInit();
             this.Pnl_Footer.SuspendLayout();
@@ -55,6 +56,7 @@ namespace DrawingManagement.Window.Mikanryo
             this.Pnl_Footer.AutoSize = true;
             this.Pnl_Footer.Controls.Add(this.Btn_Close);
             this.Pnl_Footer.Controls.Add(this.Btn_Print);
+            this.Pnl_Footer.Controls.Add(this.Btn_Upload);
             this.Pnl_Footer.Dock = System.Windows.Forms.DockStyle.Bottom;
             this.Pnl_Footer.FlowDirection = System.Windows.Forms.FlowDirection.RightToLeft;
             this.Pnl_Footer.Name = "Pnl_Footer";
@@ -78,6 +80,14 @@ namespace DrawingManagement.Window.Mikanryo
             this.Btn_Print.UseVisualStyleBackColor = true;
             this.Btn_Print.Click += new System.EventHandler(this.Btn_Print_Click);
             // 
+            // Btn_Upload
+            // 
+            this.Btn_Upload.AutoSize = true;
+            this.Btn_Upload.Name = "Btn_Upload";
+            this.Btn_Upload.Text = "アップロード";
+            this.Btn_Upload.UseVisualStyleBackColor = true;
+            this.Btn_Upload.Click += new System.EventHandler(this.Btn_Upload_Click);
+            // 
             // G0006P_MIKANRYO_CAD_UPLOAD
             // 
             this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 12F);
@@ -86,6 +96,7 @@ namespace DrawingManagement.Window.Mikanryo
             this.panel.Controls.Add(this.Spr_Property);
             this.panel.Controls.Add(this.Pnl_Footer);
             this.Name = "G0006P_MIKANRYO_CAD_UPLOAD";
+            this.Load += new System.EventHandler(this.G0006P_MIKANRYO_CAD_UPLOAD_Load);
             ((System.ComponentModel.ISupportInitialize)(this.Spr_Property)).EndInit();
             ((System.ComponentModel.ISupportInitialize)(this.Spr_Property_Sheet1)).EndInit();
             this.Pnl_Footer.ResumeLayout(false);
@@ -103,5 +114,6 @@ namespace DrawingManagement.Window.Mikanryo
         private System.Windows.Forms.FlowLayoutPanel Pnl_Footer;
         private DrawingManagementCommon.FormControl.DmsButton Btn_Close;
         private DrawingManagementCommon.FormControl.DmsButton Btn_Print;
+        private DrawingManagementCommon.FormControl.DmsButton Btn_Upload;
     }
 }

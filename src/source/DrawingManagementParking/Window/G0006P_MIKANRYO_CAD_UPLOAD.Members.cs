@@ -8,7 +8,8 @@ using DrawingManagementCommon.FormControl;
 namespace DrawingManagement.Window.Mikanryo
 {
     /// <summary>
-    /// 未完了 CAD アップロード画面：受け取ったプロパティ（1 行 1 ファイル）を一覧に出し、印刷・閉じるのフッターを持つ
+    /// 未完了 CAD アップロード画面：受け取ったプロパティ（1 行 1 ファイル）を一覧に出し、印刷・閉じるのフッターを持つ。
+    /// 一覧を探す・アップロードするのは G0006P_MIKANRYO_CAD_UPLOAD.Upload.cs
     /// </summary>
     public partial class G0006P_MIKANRYO_CAD_UPLOAD : DmsBaseForm
     {
@@ -45,6 +46,15 @@ namespace DrawingManagement.Window.Mikanryo
         {
             Spr_Property.ActiveSheet.OperationMode = FarPoint.Win.Spread.OperationMode.ReadOnly;
             Spr_Property.ActiveSheet.DataSource = propertyDataTable;
+            // 選択欄（未完了の一覧の列 SELECT）だけは入力できる
+            if (propertyDataTable != null && propertyDataTable.Columns.Contains(COL_SELECT))
+            {
+                Spr_Property.ActiveSheet.OperationMode = FarPoint.Win.Spread.OperationMode.Normal;
+                for (int i = 0; i < propertyDataTable.Columns.Count; i++)
+                {
+                    Spr_Property.ActiveSheet.Columns[i].Locked = propertyDataTable.Columns[i].ColumnName != COL_SELECT;
+                }
+            }
         }
 
         /// <summary>

@@ -7,7 +7,8 @@ using FarPoint.Win.Spread.CellType;
 namespace DrawingManagement.Window.ZumenMerge
 {
 	/// <summary>
-	/// 図面マージ画面：マージするファイルの一覧（列は FLIST の順）と、開いたフォルダ
+	/// 図面マージ画面：マージするファイルの一覧（列は FLIST の順）と、開いたフォルダ。
+	/// マージの操作（追加・並べ替え・マージ）は G0008P_ZUMEN_MERGE.Merge.cs
 	/// </summary>
 	public partial class G0008P_ZUMEN_MERGE : DmsBaseForm
 	{
@@ -30,6 +31,14 @@ namespace DrawingManagement.Window.ZumenMerge
 				if (value == null)
 				{
 					return;
+				}
+				// 空の一覧（メニューから開いた）には FLIST の列を作る。選択欄は bool
+				if (value.Columns.Count == 0)
+				{
+					foreach (FLIST column in Enum.GetValues(typeof(FLIST)))
+					{
+						value.Columns.Add(column.ToString(), column == FLIST.CHECKBOX ? typeof(bool) : typeof(string));
+					}
 				}
 				for (int i = 0; i < sheet.ColumnCount && i < value.Columns.Count; i++)
 				{
