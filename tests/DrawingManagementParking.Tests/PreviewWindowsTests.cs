@@ -223,12 +223,15 @@ namespace DrawingManagementParking.Tests
             Assert.That(single.RecordId, Is.EqualTo("PV-TIF-1"));
         }
 
+        /// <summary>Clicks a zoom image and waits for the zoom label to change (the zoom runs after a Task.Yield).</summary>
         private static void Click(Control form, string name)
         {
             Control control = PreviewData.Find<Control>(form, name);
+            Label zoom = PreviewData.Find<Label>(form, "Lbl_ZoomLevelDisp");
+            string before = zoom.Text;
             control.GetType().GetMethod("OnClick", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
                 .Invoke(control, new object[] { EventArgs.Empty });
-            PreviewData.DoEvents();
+            for (int i = 0; i < 100 && zoom.Text == before; i++) PreviewData.DoEvents(1);
         }
 
         [Test]

@@ -100,16 +100,16 @@ namespace DrawingManagementParking.Tests
 
             var upload = OpenFromMenu<G0006P_MIKANRYO_CAD_UPLOAD>(main, "Mnu_MikanryoCadUpload");
             SheetView sheet = PreviewData.Find<DmsSpread>(upload, "Spr_Property").ActiveSheet;
-            Assert.That(((DataTable)sheet.DataSource).Rows.Cast<DataRow>().Select(r => r["ファイル名"].ToString()), Is.EqualTo(new[] { "PV-C-1.dwg", "PV-C-2.dwg" }));
+            Assert.That(Listed(sheet), Is.EqualTo(new[] { "PV-C-1.dwg", "PV-C-2.dwg" }));
 
             // nothing chosen: the code's own message
-            sheet.Cells[0, 0].Value = false;
-            sheet.Cells[1, 0].Value = false;
+            var rows = ((DataTable)sheet.DataSource).Rows.Cast<DataRow>().ToList();
+            for (int row = 0; row < rows.Count; row++) sheet.Cells[row, 0].Value = false;
             Assert.That(Press(upload, "Btn_Upload").Single(), Does.StartWith("E0002"));
 
-            sheet.Cells[0, 0].Value = true;
+            sheet.Cells[rows.FindIndex(r => r["ファイル名"].ToString() == "PV-C-1.dwg"), 0].Value = true;
             Assert.That(Press(upload, "Btn_Upload").Single(), Does.StartWith("I0001"));
-            Assert.That(((DataTable)sheet.DataSource).Rows.Cast<DataRow>().Select(r => r["ファイル名"].ToString()), Is.EqualTo(new[] { "PV-C-2.dwg" }));
+            Assert.That(Listed(sheet), Is.EqualTo(new[] { "PV-C-2.dwg" }));
 
             // the server holds the edited drawing and the record is checked in
             var stored = new DmsRecordFile { RECORD_ID = "PV-C-1" };
@@ -118,6 +118,10 @@ namespace DrawingManagementParking.Tests
             Assert.That(RecordStatus("PV-C-1"), Is.Empty, "checked in");
             Assert.That(RecordStatus("PV-C-2"), Is.EqualTo("admin"), "still checked out");
         }
+
+        /// <summary>This test's files in the list (other tests' records may lie in the same edit folders).</summary>
+        private static string[] Listed(SheetView sheet) =>
+            ((DataTable)sheet.DataSource).Rows.Cast<DataRow>().Select(r => r["ファイル名"].ToString()).Where(n => n.StartsWith("PV-C-")).ToArray();
 
         /// <summary>Who has the record checked out (DmsFile INFO).</summary>
         private static string RecordStatus(string recordId)

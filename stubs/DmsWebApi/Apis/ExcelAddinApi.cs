@@ -5,8 +5,9 @@ using Newtonsoft.Json.Linq;
 namespace DmsWebApi.Apis {
   /// <summary>
   /// Excel アドイン API（Excel_GetKanriNo）: シートの管理No（KanriNo）の図面を探す。
-  /// 管理No は共通の属性グループ（TBM_ZOKUSEI_GROUP の SORT_NO 最小）の先頭の属性項目（図番）の値（TBW_ZOKUSEI）。
-  /// → ZumenList（RECORD_ID, KAITEI_NO: その値を持つ最新の改訂, ZOKUSEI_VALUE）。無ければ E0112、管理No が空なら E0001。
+  /// 管理No は図番：共通の属性グループ（TBM_ZOKUSEI_GROUP の SORT_NO 最小）の先頭の属性項目（プロパティで登録した図番）か、
+  /// 採番した図番の項目（COMMON_FLG=1, SYSTEM_FIX_FLG=1, INPUT_TYPE=7）の値（TBW_ZOKUSEI）。
+  /// → ZumenList（RECORD_ID, KAITEI_NO: レコードの最新の改訂, ZOKUSEI_VALUE）。無ければ E0112、管理No が空なら E0001。
   /// </summary>
   public sealed class ExcelAddinApi : IApiFamily {
     /// <summary>{0}を入力してください。</summary>
@@ -38,15 +39,18 @@ namespace DmsWebApi.Apis {
     private ApiResponse GetKanriNo(ApiRequest req) {
       string kanriNo = req.Param("KanriNo").Trim();
       if (kanriNo == "") return ApiResponse.Message(Required, KanriNoLabel);
-      string komokuId = KanriNoKomokuId();
+      var komokuIds = store.Rows(PropertyApi.ZokuseiKomokuTable)
+        .Where(k => DataStore.Get(k, "COMMON_FLG") == "1" && DataStore.Get(k, "SYSTEM_FIX_FLG") == "1" && DataStore.Get(k, "INPUT_TYPE") == "7")
+        .Select(k => DataStore.Get(k, "ZOKUSEI_KOMOKU_ID")).Concat(new[] { KanriNoKomokuId() }).ToList();
       var hit = store.Rows(PropertyApi.ZokuseiTable)
-        .Where(z => DataStore.Get(z, "ZOKUSEI_KOMOKU_ID") == komokuId && DataStore.Get(z, "ZOKUSEI_VALUE") == kanriNo)
-        .OrderByDescending(z => ToInt(DataStore.Get(z, "KAITEI_NO")))
-        .FirstOrDefault();
+        .FirstOrDefault(z => komokuIds.Contains(DataStore.Get(z, "ZOKUSEI_KOMOKU_ID")) && DataStore.Get(z, "ZOKUSEI_VALUE") == kanriNo);
       if (hit == null) return ApiResponse.Message(NotExists, KanriNoLabel, " " + kanriNo + " ");
+      string recordId = DataStore.Get(hit, "RECORD_ID");
+      int kaitei = store.FindRows(FilesApi.RecordTable, "RECORD_ID", recordId).Concat(store.FindRows(PropertyApi.ZokuseiTable, "RECORD_ID", recordId))
+        .Select(r => ToInt(DataStore.Get(r, "KAITEI_NO"))).DefaultIfEmpty(0).Max();
       var row = new JObject {
-        ["RECORD_ID"] = DataStore.Get(hit, "RECORD_ID"),
-        ["KAITEI_NO"] = ToInt(DataStore.Get(hit, "KAITEI_NO")).ToString(),
+        ["RECORD_ID"] = recordId,
+        ["KAITEI_NO"] = kaitei.ToString(),
         ["ZOKUSEI_VALUE"] = kanriNo,
       };
       return new ApiResponse().Set("ZumenList", new JArray(row));

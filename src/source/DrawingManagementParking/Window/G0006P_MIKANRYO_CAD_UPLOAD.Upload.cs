@@ -19,10 +19,10 @@ namespace DrawingManagement.Window.Mikanryo
     /// </summary>
     public partial class G0006P_MIKANRYO_CAD_UPLOAD
     {
-        /// <summary>一覧の列：選択・識別子・レコード名・改訂・ファイル名・更新日時</summary>
+        /// <summary>一覧の列：選択・識別子・図面名（レコード名）・改訂・ファイル名・更新日時</summary>
         private const string COL_SELECT = "選択";
         private const string COL_RECORD_ID = "RECORD_ID";
-        private const string COL_RECORD_NAME = "図番";
+        private const string COL_RECORD_NAME = "図面名";
         private const string COL_KAITEI_NO = "改訂";
         private const string COL_FILE_NAME = "ファイル名";
         private const string COL_UPDATE_DATE = "更新日時";
