@@ -42,10 +42,29 @@ namespace DrawingManagementParking.Tests
             Application.DoEvents();
         }
 
+        /// <summary>Runs what was posted to it on the test's thread, when the test pumps its events.</summary>
+        private sealed class PumpContext : System.Threading.SynchronizationContext
+        {
+            private readonly Queue<Action> posted = new Queue<Action>();
+            public override void Post(System.Threading.SendOrPostCallback d, object state) { lock (posted) posted.Enqueue(() => d(state)); }
+            public void Run()
+            {
+                while (true)
+                {
+                    Action next;
+                    lock (posted) { if (posted.Count == 0) return; next = posted.Dequeue(); }
+                    next();
+                }
+            }
+        }
+
+        public static readonly System.Threading.SynchronizationContext Pump = new PumpContext();
+
         public static void DoEvents(int times = 5)
         {
             for (int i = 0; i < times; i++)
             {
+                ((PumpContext)Pump).Run();
                 Application.DoEvents();
                 System.Threading.Thread.Sleep(20);
             }
@@ -229,6 +248,9 @@ namespace DrawingManagementParking.Tests
             Control control = PreviewData.Find<Control>(form, name);
             Label zoom = PreviewData.Find<Label>(form, "Lbl_ZoomLevelDisp");
             string before = zoom.Text;
+            // as on the program's UI thread, what the zoom awaits continues on this test's thread (Mono's WindowsFormsSynchronizationContext
+            // posts to the thread of the first test that made one)
+            System.Threading.SynchronizationContext.SetSynchronizationContext(PreviewData.Pump);
             control.GetType().GetMethod("OnClick", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
                 .Invoke(control, new object[] { EventArgs.Empty });
             for (int i = 0; i < 100 && zoom.Text == before; i++) PreviewData.DoEvents(1);
