@@ -500,6 +500,7 @@ namespace FarPoint.Win.Spread
                     {
                         ImageLayout = type is ImageCellType image && image.Style == FarPoint.Win.RenderStyle.Stretch
                             ? DataGridViewImageCellLayout.Stretch : DataGridViewImageCellLayout.Normal,
+                        Style = { NullValue = null }, // 画像の無いセルは空（×印を出さない）
                     };
                 default:
                     var text = new DataGridViewTextBoxCell();

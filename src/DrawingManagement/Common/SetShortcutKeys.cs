@@ -38,7 +38,7 @@ namespace DrawingManagementParking.Common
                 // 以前に開いた図面検索画面があれば利用する
                 foreach (DmsBaseForm openForm in Application.OpenForms)
                 {
-                    if (openForm.GamenId == FormId.G0006 && !openForm.IsDisposed)
+                    if (openForm.GamenId == FormId.F_046 && !openForm.IsDisposed)
                     {
                         if (openForm is G8004P_DirectSearch)
                         {
@@ -69,7 +69,7 @@ namespace DrawingManagementParking.Common
                 // 以前に開いた図面検索画面があれば利用する
                 foreach (DmsBaseForm openForm in Application.OpenForms)
                 {
-                    if (openForm.GamenId == FormId.G8009 && !openForm.IsDisposed)
+                    if (openForm.GamenId == FormId.G8005P && !openForm.IsDisposed)
                     {
                         if (openForm is G8005P_SearchOnly)
                         {

@@ -132,28 +132,29 @@ namespace DrawingManagementCommon.Const
         }
 
         /// <summary>
-        /// 属性項目（検索結果・プロパティの列）の型
+        /// 属性項目（検索結果・プロパティの列）の型：値は属性項目の入力タイプのコード（INPUT_TYPE）。
+        /// 検索画面は ToString() の文字列を INPUT_TYPE と比べる（日付 "2"、数値 "3"、フラグ "4"、カスタム "10"）。
         /// </summary>
-        public enum ColumnType
+        public static class ColumnType
         {
             /// <summary>文字</summary>
-            TEXT,
+            public const int TEXT = 1;
             /// <summary>日付</summary>
-            DATE,
+            public const int DATE = 2;
             /// <summary>数値</summary>
-            NUM,
+            public const int NUM = 3;
             /// <summary>フラグ（チェックボックス）</summary>
-            FLG,
+            public const int FLG = 4;
             /// <summary>リンク</summary>
-            LINK,
+            public const int LINK = 5;
             /// <summary>選択肢</summary>
-            SELECT,
-            /// <summary>採番</summary>
-            SAIBAN,
-            /// <summary>カスタム</summary>
-            CUSTOM,
+            public const int SELECT = 6;
+            /// <summary>採番（図番）</summary>
+            public const int SAIBAN = 7;
             /// <summary>改訂</summary>
-            KAITEI,
+            public const int KAITEI = 8;
+            /// <summary>カスタム</summary>
+            public const int CUSTOM = 10;
         }
 
         /// <summary>

@@ -256,6 +256,35 @@ namespace DrawingManagementCommon.FormControl
             }
         }
 
+        /// <summary>Mono: 所有者から外した画面のウィンドウを作り直している間（Load を繰り返さない）</summary>
+        private bool isRecreatingTopLevel;
+
+        protected override void OnParentChanged(EventArgs e)
+        {
+            base.OnParentChanged(e);
+            // Mono: 表示中の画面を所有者から外す（RemoveOwnedForm / Owner = null）と、画面が非表示の親ウィンドウの下に移るため、作り直して画面に戻す
+            if (this.Parent == null && this.TopLevel && this.IsHandleCreated && this.Visible && !this.IsDisposed && !this.Disposing && !this.isRecreatingTopLevel)
+            {
+                this.isRecreatingTopLevel = true;
+                try
+                {
+                    this.RecreateHandle();
+                }
+                finally
+                {
+                    this.isRecreatingTopLevel = false;
+                }
+            }
+        }
+
+        protected override void OnLoad(EventArgs e)
+        {
+            if (!this.isRecreatingTopLevel)
+            {
+                base.OnLoad(e);
+            }
+        }
+
         protected override void OnFormClosed(FormClosedEventArgs e)
         {
             base.OnFormClosed(e);

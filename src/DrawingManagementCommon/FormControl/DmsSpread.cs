@@ -98,6 +98,8 @@ namespace DrawingManagementCommon.FormControl
         public void addZokuseiColumn(List<ZokuseiKomoku> komokuList)
         {
             SheetView sheet = ActiveSheet;
+            // 列は属性項目で決める（データソースの項目から列を作り直さない）
+            sheet.AutoGenerateColumns = false;
             int headerRow = sheet.ColumnHeader.RowCount - 1;
             foreach (ZokuseiKomoku komoku in komokuList)
             {

@@ -98,7 +98,7 @@ namespace DrawingManagementCommon.Trans
         /// </summary>
         /// <param name="asynchro">true: 待機カーソルを出し、サーバーのメッセージ（確認以外）を表示する</param>
         /// <param name="canContinuErrorExists">成功として扱うメッセージ ID</param>
-        /// <returns>メッセージ無し・I（情報）・S（状態）、または canContinuErrorExists のとき true</returns>
+        /// <returns>メッセージ無し・I（情報）・S（状態）・Q（確認: 呼び出し元が聞いて送り直す）、または canContinuErrorExists のとき true</returns>
         public Task<bool> DoPostAsync(bool asynchro = true, string canContinuErrorExists = "")
         {
             string body = this.makeBody().ToString(Formatting.None);
@@ -243,7 +243,7 @@ namespace DrawingManagementCommon.Trans
             }
 
             return this.ResMessageId == string.Empty
-                || this.ResMessageId.StartsWith("I") || this.ResMessageId.StartsWith("S")
+                || this.ResMessageId.StartsWith("I") || this.ResMessageId.StartsWith("S") || this.ResMessageId.StartsWith("Q")
                 || (canContinuErrorExists != string.Empty && this.ResMessageId == canContinuErrorExists);
         }
 

@@ -51,7 +51,7 @@ namespace DmsWebApi.Apis {
         .Set("SearchEntryList", SearchItemApi.SearchEntryList(store, userId))
         .Set("JokenList", Kubun(JokenKbn, "KOMOKU_NAME", "VALUE_SUPPORT2", "VALUE_SUPPORT3"))
         .Set("JokenCustomList", Kubun(JokenCustomKbn, "VALUE_SUPPORT1", "VALUE_SUPPORT2", "VALUE_SUPPORT3", "VALUE_SUPPORT4", "VALUE_SUPPORT5"))
-        .Set("ColumnList", ColumnList());
+        .Set("ColumnList", DataStore.ToTable(ColumnRows(store)));
     }
 
     /// <summary>区分 kbnCd の行（KOMOKU_CD を KOMOKU_ID として）</summary>
@@ -65,13 +65,18 @@ namespace DmsWebApi.Apis {
       return table;
     }
 
-    /// <summary>属性項目を属性グループの並び、項目の並びの順に</summary>
-    private JArray ColumnList() {
+    /// <summary>属性項目を属性グループの並び、項目の並びの順に（検索結果の列: BaseInfo の ColumnList と検索・CSV 出力）</summary>
+    public static List<JObject> ColumnRows(DataStore store) {
       var groupOrder = store.Rows(GroupTable).ToDictionary(g => DataStore.Get(g, "ZOKUSEI_GROUP_ID"), SortNo);
-      var komoku = store.Rows(SearchItemApi.KomokuTable)
+      return store.Rows(SearchItemApi.KomokuTable)
         .OrderBy(k => groupOrder.TryGetValue(DataStore.Get(k, "ZOKUSEI_GROUP_ID"), out int g) ? g : int.MaxValue)
-        .ThenBy(SortNo);
-      return DataStore.ToTable(komoku);
+        .ThenBy(SortNo).ToList();
+    }
+
+    /// <summary>列のデータの名前（クライアントの ZokuseiKomoku.BindColumnName と同じ: グループ ID_項目 ID、グループが無ければ項目 ID）</summary>
+    public static string BindColumnName(JObject komoku) {
+      string group = DataStore.Get(komoku, "ZOKUSEI_GROUP_ID"), id = DataStore.Get(komoku, "ZOKUSEI_KOMOKU_ID");
+      return group == "" ? id : group + "_" + id;
     }
   }
 }
