@@ -500,7 +500,6 @@ namespace FarPoint.Win.Spread
                     {
                         ImageLayout = type is ImageCellType image && image.Style == FarPoint.Win.RenderStyle.Stretch
                             ? DataGridViewImageCellLayout.Stretch : DataGridViewImageCellLayout.Normal,
-                        Style = { NullValue = null }, // 画像の無いセルは空（×印を出さない）
                     };
                 default:
                     var text = new DataGridViewTextBoxCell();
@@ -511,6 +510,9 @@ namespace FarPoint.Win.Spread
                     return text;
             }
         }
+
+        /// <summary>画像の無いセルに描く透明の画像</summary>
+        private static readonly Image EmptyImage = new Bitmap(1, 1);
 
         /// <summary>アクティブシートを表に描き直す（値は CellValueNeeded、書式は CellFormatting で求めに応じて渡す）。</summary>
         private void RefreshView()
@@ -692,7 +694,8 @@ namespace FarPoint.Win.Spread
                     e.Value = !string.IsNullOrEmpty(link.Text) ? link.Text : cell.Text;
                     break;
                 case GridKind.Image:
-                    e.Value = type is HyperLinkCellType h ? h.BackgroundImage.Image : sheet.RawValue(cell) as Image;
+                    // 画像の無いセルは透明の画像（null では表が×印を描く）
+                    e.Value = (type is HyperLinkCellType h ? h.BackgroundImage.Image : sheet.RawValue(cell) as Image) ?? EmptyImage;
                     break;
                 default:
                     e.Value = cell.Text;

@@ -269,6 +269,8 @@ namespace DrawingManagementCommon.FormControl
                 try
                 {
                     this.RecreateHandle();
+                    // 作り直しで開いている画面の一覧（Application.OpenForms）から外れるため、表示し直して戻す
+                    this.SetVisibleCore(true);
                 }
                 finally
                 {

@@ -76,7 +76,9 @@ namespace DrawingManagementParking.Common
         }
 
         /// <summary>
-        /// レコードの文書種別データ: dataKbn（データ区分）, docType（文書種別）, hasLink（作業リンクがあれば "1"）
+        /// レコードの文書種別データ: dataKbn（データ区分）, docType（文書種別）, hasLink（作業リンクがあれば "1"）,
+        /// changeableKaitei（改訂番号を変えられる: 他のユーザーがチェックアウトしていない）, enableHaizu（出図禁止にできる: チェックアウト中でない）,
+        /// enableHaizuKaijo（出図禁止を解除できる: 出図禁止中）。値は "1" / "0"。
         /// </summary>
         public bool GetParkingCustomType(DmsBaseForm form, string recordId, out Dictionary<string, string> resultList)
         {
@@ -92,6 +94,12 @@ namespace DrawingManagementParking.Common
                 [ConstValueParking.GET_RECORDTYPE_PARKING.docType.ToString()] = info["DOC_TYPE"]?.ToString() ?? string.Empty,
                 [ConstValueParking.GET_RECORDTYPE_PARKING.hasLink.ToString()] = info["HAS_LINK"]?.ToString() ?? "0",
             };
+            string checkOutUser = info["CHECK_OUT_USER_ID"]?.ToString() ?? string.Empty;
+            bool prohibited = info["PROHIBIT"]?.ToString() == "1";
+            resultList[ConstValueParking.GET_RECORDTYPE_PARKING.changeableKaitei.ToString()] =
+                checkOutUser.Length == 0 || checkOutUser == DrawingManagementCommon.Data.UserInfo.GetInstance().UserId ? "1" : "0";
+            resultList[ConstValueParking.GET_RECORDTYPE_PARKING.enableHaizu.ToString()] = checkOutUser.Length == 0 ? "1" : "0";
+            resultList[ConstValueParking.GET_RECORDTYPE_PARKING.enableHaizuKaijo.ToString()] = prohibited ? "1" : "0";
             return true;
         }
 

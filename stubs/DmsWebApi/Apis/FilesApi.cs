@@ -221,7 +221,7 @@ namespace DmsWebApi.Apis {
     // ---------- レコード ----------
 
     /// <summary>
-    /// INFO: RECORD_ID_LIST → Records（RECORD_ID, KAITEI_NO: 最新, RECORD_NAME, DATA_KBN, DOC_TYPE, HAS_LINK, CHECK_OUT_USER_ID, HAS_PDF）、
+    /// INFO: RECORD_ID_LIST → Records（RECORD_ID, KAITEI_NO: 最新, RECORD_NAME, DATA_KBN, DOC_TYPE, HAS_LINK, CHECK_OUT_USER_ID, HAS_PDF, PROHIBIT: 出図禁止中）、
     /// ErrorRecords（無いレコード: RECORD_ID, MessageId E0112）
     /// </summary>
     private ApiResponse Info(ApiRequest req) {
@@ -246,6 +246,7 @@ namespace DmsWebApi.Apis {
           ["HAS_LINK"] = store.Rows(LinkTable).Any(l => DataStore.Get(l, "RECORD_ID") == id) ? "1" : "0",
           ["CHECK_OUT_USER_ID"] = checkout == null ? "" : DataStore.Get(checkout, "USER_ID"),
           ["HAS_PDF"] = FindPdf(id, kaitei.ToString(), "") != null ? "1" : "0",
+          ["PROHIBIT"] = store.FindRow(RecordStatusApi.ProhibitTable, "RECORD_ID", id) != null ? "1" : "0",
         });
       }
       return new ApiResponse().Set("Records", records).Set("ErrorRecords", errors);
