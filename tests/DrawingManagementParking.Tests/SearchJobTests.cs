@@ -86,5 +86,112 @@ namespace DrawingManagementParking.Tests
                 CloseAll();
             }
         }
+
+        /// <summary>selects the result rows of the given records as a right click does (the menu acts on them)</summary>
+        private static void SelectRecords(G8005P_SearchOnly search, params string[] names)
+        {
+            var spread = Find<DmsSpread>(search, "Spd_SearchOnly");
+            spread.ActiveSheet.ClearSelection();
+            string[] all = ResultNames(search);
+            foreach (string name in names) spread.ActiveSheet.AddSelection(Array.IndexOf(all, name), 1, 1, 1);
+            typeof(G8005P_SearchOnly).GetMethod("getSelectedRecordIds", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
+                .Invoke(search, new object[] { true });
+        }
+
+        private static ToolStripItem MenuItem(G8005P_SearchOnly search, string labelId) =>
+            Find<DmsSpread>(search, "Spd_SearchOnly").ContextMenuStrip.Items.Cast<ToolStripItem>()
+                .Single(i => i.Text == DrawingManagementCommon.Lang.DmsLanguage.GetText(labelId));
+
+        [Test]
+        public void SearchRules_NoCondition_DateRange_ProhibitCancelOfAFreeRecord()
+        {
+            G0002P_Main main = ShowMain("user1", "User1Pass01");
+            using (var user = new UserActions(w => { }))
+            {
+                try
+                {
+                    MenuSearch(main);
+                    var search = Application.OpenForms.OfType<G8005P_SearchOnly>().Single();
+
+                    // no condition: refused with the screen's own message (E0001 検索結果を入力してください。), no sheet is made
+                    Find<DmsButton>(search, "Btn_Search").PerformClick();
+                    Assert.That(user.Messages.Last(), Does.Contain("(E0001)"));
+                    Assert.That(Find<DmsSpread>(search, "Spd_SearchOnly").Sheets.Count, Is.EqualTo(0));
+
+                    // 登録日 from 2026/11/03: KB-1001 (11/02) drops out
+                    Find<DmsTextBox>(search, "Txt_Item1").Text = "KB;RS";
+                    Find<DmsDate>(search, "Dtp_From4").Value = new DateTime(2026, 11, 3);
+                    Find<DmsButton>(search, "Btn_Search").PerformClick();
+                    Assert.That(ResultNames(search), Is.EqualTo(new[] { "RS-2001" }));
+
+                    // 出図禁止解除 of a record that is not prohibited: the status check refuses it (E0041, 出図禁止でないデータ)
+                    SelectRecords(search, "RS-2001");
+                    MenuItem(search, "Cmn_752").PerformClick();
+                    for (int i = 0; i < 5; i++) Application.DoEvents();
+                    Assert.That(user.Messages.Last(), Does.Contain("(E0041)").And.Contain("L0576"));
+                }
+                finally
+                {
+                    CloseAll();
+                }
+            }
+        }
+
+        [Test]
+        public void Delete_RefusedWhileAnotherUserHasItCheckedOut_ThenDeletedAndGoneFromTheList()
+        {
+            // user1 checks RM-3001 out
+            G0002P_Main first = ShowMain("user1", "User1Pass01");
+            DmsCommand.GetInstance().ProcCheckout(first, new[] { "S9000003" }, false);
+            first.Close();
+            G0002P_Main main = ShowMain("admin", "Admin12345");
+            using (var user = new UserActions(w => { }))
+            {
+                try
+                {
+                    MenuSearch(main);
+                    var search = Application.OpenForms.OfType<G8005P_SearchOnly>().Single();
+                    Find<DmsTextBox>(search, "Txt_Item1").Text = "RM";
+                    Find<DmsButton>(search, "Btn_Search").PerformClick();
+                    Assert.That(ResultNames(search), Is.EqualTo(new[] { "RM-3001" }));
+
+                    SelectRecords(search, "RM-3001");
+                    MenuItem(search, "Cmn_156").PerformClick();
+                    Assert.That(user.Messages.Last(), Does.Contain("RM-3001").And.Contain("E0151"));
+
+                    // user1 gives it back; admin deletes it and the refreshed list no longer holds it
+                    UserInfo.SetInstance(new UserInfoParking());
+                    Assert.That(UserInfo.GetInstance().Authenticate("user1", "User1Pass01", "JPN", "Program"), Is.True);
+                    Assert.That(DmsCommand.GetInstance().ProcCheckoutCancel(search, new[] { "S9000003" }, false), Is.True);
+                    UserInfo.SetInstance(new UserInfoParking());
+                    Assert.That(UserInfo.GetInstance().Authenticate("admin", "Admin12345", "JPN", "Program"), Is.True);
+                    SelectRecords(search, "RM-3001");
+                    MenuItem(search, "Cmn_156").PerformClick();
+                    Assert.That(ResultNames(search), Is.Empty);
+                }
+                finally
+                {
+                    CloseAll();
+                }
+            }
+        }
+
+        [Test]
+        public void RecordKind_PicksItsScreen_FromTheServersDataKbn()
+        {
+            G0002P_Main main = ShowMain("user1", "User1Pass01");
+            try
+            {
+                var cmd = (DmsCommandParking)DmsCommand.GetInstance();
+                DmsCommonConstValue.FormId id;
+                Assert.That(cmd.checkDataKbn(main, "S9000002", "2"), Is.EqualTo("R"));
+                Assert.That(CommonAction.GetCheckSrc("2", cmd.checkDataKbn(main, "S9000002", "2"), out id) && id == DmsCommonConstValue.FormId.GP0002R_SHIJISHO_EDIT_R, Is.True);
+                Assert.That(CommonAction.GetCheckSrc("1", cmd.checkDataKbn(main, "S9000001", "1"), out id) && id == DmsCommonConstValue.FormId.GP0001A_BUHINHYO_EDIT, Is.True);
+            }
+            finally
+            {
+                CloseAll();
+            }
+        }
     }
 }
