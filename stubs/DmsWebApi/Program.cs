@@ -35,6 +35,7 @@ namespace DmsWebApi {
         new MokurokuApi(store),
         new FileUploadedListApi(store),
         new ExcelAddinApi(store),
+        new SearchApi(store),
       };
       foreach (var family in families) family.Register(router);
 

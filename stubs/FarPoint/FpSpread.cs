@@ -511,6 +511,9 @@ namespace FarPoint.Win.Spread
             }
         }
 
+        /// <summary>画像の無いセルに描く透明の画像</summary>
+        private static readonly Image EmptyImage = new Bitmap(1, 1);
+
         /// <summary>アクティブシートを表に描き直す（値は CellValueNeeded、書式は CellFormatting で求めに応じて渡す）。</summary>
         private void RefreshView()
         {
@@ -691,7 +694,8 @@ namespace FarPoint.Win.Spread
                     e.Value = !string.IsNullOrEmpty(link.Text) ? link.Text : cell.Text;
                     break;
                 case GridKind.Image:
-                    e.Value = type is HyperLinkCellType h ? h.BackgroundImage.Image : sheet.RawValue(cell) as Image;
+                    // 画像の無いセルは透明の画像（null では表が×印を描く）
+                    e.Value = (type is HyperLinkCellType h ? h.BackgroundImage.Image : sheet.RawValue(cell) as Image) ?? EmptyImage;
                     break;
                 default:
                     e.Value = cell.Text;
