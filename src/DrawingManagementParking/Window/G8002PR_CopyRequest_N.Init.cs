@@ -113,50 +113,30 @@ namespace DrawingManagementParking.Window
         }
 
         /// <summary>
-        /// コピー依頼（新規は初期値）とマスタをサーバーから読む。G8002PA と同じ要求・応答で DataKbn=R。
+        /// コピー依頼（新規は初期値）とマスタをサーバーから読む（CopyRequestCommonFunc.loadCopyRequest）。
         /// </summary>
         private bool loadCopyRequest()
         {
-            using (DmsWebRequest req = new DmsWebRequest(this))
-            {
-                req.WebAPI = WebAPIDefine.PARKING_COPYREQUEST;
-                req.ProcName = DmsLanguage.GetText(LabelId.CopyRequestLabel);
-                req.ProcId = ProcDefine.INIT;
-                req.SetParams(CopyRequestCommonFunc.JSON_REQ.ProcType.ToString(), ProcDefine.INIT.ToString());
-                req.SetParams(CopyRequestCommonFunc.JSON_REQ.RecordId_CopyRequest.ToString(), _recordId_CopyRequest);
-                req.SetParams(CopyRequestCommonFunc.JSON_REQ.RecordId.ToString(), _recordID_Shijisho);
-                req.SetParams(CopyRequestCommonFunc.JSON_REQ.Sagyo.ToString(), _sagyo);
-                req.SetParams(CopyRequestCommonFunc.JSON_REQ.DataKbn.ToString(), "R");
-
-                Task<bool> res = req.DoPostAsync(true, "");
-                if (!res.Result || !string.IsNullOrWhiteSpace(req.ResMessageId)) return false;
-
-                header = req.DeserializeObject<CopyRequestHeaderInfo>(CopyRequestCommonFunc.JSON_RES.CopyRequestHeaderInfo.ToString()) ?? new CopyRequestHeaderInfo();
-                List<CopyRequestMeisaiInfo> list = req.DeserializeObject<List<CopyRequestMeisaiInfo>>(CopyRequestCommonFunc.JSON_REQ.CopyRequestMeisaiList.ToString());
-                meisai = new BindingList<CopyRequestMeisaiInfo>(list ?? new List<CopyRequestMeisaiInfo>());
-                fnc.addIndentZubanAllRow(meisai);
-
-                _kaiteiNo = req.DeserializeObject<string>("KaiteiNo") ?? string.Empty;
-                productKbnList = req.DeserializeObject<DataTable>("ProductKbnList");
-                statusKbnList = req.DeserializeObject<DataTable>("StatusKbnList");
-                futanCodeList = req.DeserializeObject<DataTable>("FutanCodeList");
-                settingList = req.DeserializeObject<DataTable>(CopyRequestCommonFunc.JSON_RES.SettingList.ToString());
-                mainId = req.DeserializeObject<string>(CopyRequestCommonFunc.JSON_RES.MainId.ToString()) ?? string.Empty;
-                int pages;
-                warningPageNum = int.TryParse(req.DeserializeObject<string>("WarningPageNum"), out pages) ? pages : -1;
-                isGenzukoUser = "1" == req.DeserializeObject<string>("GenzukoUser");
-                isTalrabexPC = "1" == req.DeserializeObject<string>("TalrabexPC");
-                isReadOnlyMode = "1" == req.DeserializeObject<string>("ReadOnlyMode");
-                coUserId = req.DeserializeObject<string>("CoUserId") ?? string.Empty;
-                zenkaitiKbn = req.DeserializeObject<string>("ZenkaitiKbn") ?? string.Empty;
-                zenkaitiHaifu = req.DeserializeObject<string>("ZenkaitiHaifu") ?? string.Empty;
-                zenkaitiHaitatsu = req.DeserializeObject<string>("ZenkaitiHaitatsu") ?? string.Empty;
-                string noki = req.DeserializeObject<string>("KiboNoki");
-                if (!string.IsNullOrWhiteSpace(noki)) kiboNoki = noki;
-                fnc.groupIdList = req.DeserializeObject<List<string>>(CopyRequestCommonFunc.JSON_REQ.GroupIdList.ToString()) ?? new List<string>();
-                fnc.komokuIdList = req.DeserializeObject<List<string>>(CopyRequestCommonFunc.JSON_REQ.KomokuIdList.ToString()) ?? new List<string>();
-                return true;
-            }
+            CopyRequestCommonFunc.InitData data = fnc.loadCopyRequest(this, _recordId_CopyRequest, _recordID_Shijisho, _sagyo);
+            if (data == null) return false;
+            header = data.Header;
+            meisai = data.Meisai;
+            _kaiteiNo = data.KaiteiNo;
+            productKbnList = data.ProductKbnList;
+            statusKbnList = data.StatusKbnList;
+            futanCodeList = data.FutanCodeList;
+            settingList = data.SettingList;
+            mainId = data.MainId;
+            warningPageNum = data.WarningPageNum;
+            isGenzukoUser = data.GenzukoUser;
+            isTalrabexPC = data.TalrabexPC;
+            isReadOnlyMode = data.ReadOnlyMode;
+            coUserId = data.CoUserId;
+            zenkaitiKbn = data.ZenkaitiKbn;
+            zenkaitiHaifu = data.ZenkaitiHaifu;
+            zenkaitiHaitatsu = data.ZenkaitiHaitatsu;
+            if (!string.IsNullOrWhiteSpace(data.KiboNoki)) kiboNoki = data.KiboNoki;
+            return true;
         }
 
         /// <summary>
