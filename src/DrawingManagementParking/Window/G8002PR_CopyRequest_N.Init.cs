@@ -81,6 +81,7 @@ namespace DrawingManagementParking.Window
                 this.meisai = new BindingList<CopyRequestMeisaiInfo>();
                 this.kiboNoki = DateTime.Today.ToString("yyyy/MM/dd");
                 this._recordId_CopyRequest = this._recordId_CopyRequest ?? string.Empty;
+                initEvents();
 
                 if (!loadCopyRequest()) return;
 

@@ -41,6 +41,8 @@ namespace DrawingManagementParking.Window
             this.Btn_Output1 = new DrawingManagementCommon.FormControl.DmsButton();
             this.Btn_Output2 = new DrawingManagementCommon.FormControl.DmsButton();
             this.Btn_CompBookBinding = new DrawingManagementCommon.FormControl.DmsButton();
+            this.Spr_Detail = new DrawingManagementCommon.FormControl.DmsSpread();
+            this.Spr_Detail_Sheet1 = new FarPoint.Win.Spread.SheetView();
             this.panel.SuspendLayout();
             this.Lay_Input.SuspendLayout();
             this.Lay_Buttons.SuspendLayout();
@@ -132,7 +134,7 @@ namespace DrawingManagementParking.Window
             this.Lay_Buttons.Controls.Add(this.Btn_Output1);
             this.Lay_Buttons.Controls.Add(this.Btn_Output2);
             this.Lay_Buttons.Controls.Add(this.Btn_CompBookBinding);
-            this.Lay_Buttons.Location = new System.Drawing.Point(12, 150);
+            this.Lay_Buttons.Location = new System.Drawing.Point(12, 400);
             this.Lay_Buttons.Name = "Lay_Buttons";
             this.Lay_Buttons.TabIndex = 5;
             // 
@@ -167,9 +169,20 @@ namespace DrawingManagementParking.Window
             this.Btn_CompBookBinding.TabIndex = 9;
             this.Btn_CompBookBinding.Text = "完了・製本依頼";
             // 
+            // Spr_Detail（明細：図番・作業・変更サイズを入力する）
+            // 
+            this.Spr_Detail.Location = new System.Drawing.Point(12, 150);
+            this.Spr_Detail.Name = "Spr_Detail";
+            this.Spr_Detail.Size = new System.Drawing.Size(760, 240);
+            this.Spr_Detail.TabIndex = 5;
+            this.Spr_Detail.Sheets.AddRange(new FarPoint.Win.Spread.SheetView[] { this.Spr_Detail_Sheet1 });
+            this.Spr_Detail_Sheet1.SheetName = "Sheet1";
+            this.Spr_Detail_Sheet1.AutoGenerateColumns = false;
+            this.panel.Controls.Add(this.Spr_Detail);
+            // 
             // GP0003_CopyRequest
             // 
-            this.ClientSize = new System.Drawing.Size(560, 240);
+            this.ClientSize = new System.Drawing.Size(800, 460);
             this.Name = "GP0003_CopyRequest";
             this.Text = "GP0003_CopyRequest";
             this.Lay_Input.ResumeLayout(false);
@@ -197,5 +210,7 @@ namespace DrawingManagementParking.Window
         private DrawingManagementCommon.FormControl.DmsButton Btn_Output1;
         private DrawingManagementCommon.FormControl.DmsButton Btn_Output2;
         private DrawingManagementCommon.FormControl.DmsButton Btn_CompBookBinding;
+        private DrawingManagementCommon.FormControl.DmsSpread Spr_Detail;
+        private FarPoint.Win.Spread.SheetView Spr_Detail_Sheet1;
     }
 }

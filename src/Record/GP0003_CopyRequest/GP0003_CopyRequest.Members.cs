@@ -7,6 +7,7 @@ using DrawingManagementCommon;
 using DrawingManagementCommon.Const;
 using DrawingManagementCommon.FormControl;
 using DrawingManagementCommon.Lang;
+using DrawingManagementCommon.Trans;
 using DrawingManagementCommon.Validation;
 using DrawingManagementParking.Common;
 using DrawingManagementParking.Data;
@@ -61,7 +62,9 @@ namespace DrawingManagementParking.Window
         private enum TYPE_SEARCH
         {
             /// <summary>出力先（ブレインテック）情報</summary>
-            PRINT
+            PRINT,
+            /// <summary>コピー依頼の読込（ヘッダー・明細・製品区分）</summary>
+            RECORD
         }
 
         /// <summary>ダウンロードの種類（DownloadType）</summary>
@@ -123,6 +126,99 @@ namespace DrawingManagementParking.Window
             InitializeComponent();
             this.GamenId = DmsCommonConstValue.FormId.GP0003_COPYREQUEST_EDIT;
             this._recordId_CopyRequest = recordId ?? string.Empty;
+            this.Load += this.onLoad;
+            this.Spr_Detail.Change += this.onDetailChange;
+        }
+
+        /// <summary>
+        /// 初期表示：コピー依頼（新規は初期値）と製品区分をサーバーから読み、入力欄と明細に出す。読めなければ閉じる。
+        /// 要求：PostRecord（PRO0004）SearchType=RECORD、RecordId_CopyRequest。
+        /// 応答：CopyRequestHeaderInfo、CopyRequestMeisaiList、ProductKbnList（CD, LIST_VALUE）、KaiteiNo。
+        /// </summary>
+        private void onLoad(object sender, EventArgs e)
+        {
+            try
+            {
+                using (DmsWebRequest webRequest = new DmsWebRequest(this))
+                {
+                    webRequest.WebAPI = WebAPIDefine.PostRecord;
+                    webRequest.ProcName = DmsLanguage.GetText(LabelId.PG0003_COPYREQUEST);
+                    webRequest.ProcId = ProcDefine.PRO0004;
+                    webRequest.SetParams(CopyRequestCommonFunc.JSON_REQ.SearchType.ToString(), TYPE_SEARCH.RECORD.ToString());
+                    webRequest.SetParams(CopyRequestCommonFunc.JSON_REQ.RecordId_CopyRequest.ToString(), this._recordId_CopyRequest);
+                    if (!webRequest.DoPostAsync(true, "").Result || !string.IsNullOrWhiteSpace(webRequest.ResMessageId))
+                    {
+                        this.Close();
+                        return;
+                    }
+                    this.header = webRequest.DeserializeObject<CopyRequestHeaderInfo>(CopyRequestCommonFunc.JSON_RES.CopyRequestHeaderInfo.ToString()) ?? new CopyRequestHeaderInfo();
+                    this.meisai = webRequest.DeserializeObject<List<CopyRequestMeisaiInfo>>(CopyRequestCommonFunc.JSON_REQ.CopyRequestMeisaiList.ToString()) ?? new List<CopyRequestMeisaiInfo>();
+                    this._kaiteiNo = webRequest.DeserializeObject<string>("KaiteiNo") ?? "0";
+                    DataTable productKbnList = webRequest.DeserializeObject<DataTable>("ProductKbnList");
+                    if (productKbnList != null && productKbnList.Rows.Count > 0)
+                    {
+                        this.Cmb_ProductKbn.setDataTable(productKbnList, "LIST_VALUE", "CD");
+                        this.Cmb_ProductKbn.SelectedValue = this.header.PRODUCT_KBN_ID ?? string.Empty;
+                    }
+                }
+
+                this.Txt_Sakuban.Text = this.header.SAKUBAN;
+                this.Txt_Tel.Text = this.header.HAIFUSAKI;
+                DateTime noki;
+                this.Txt_DeliveryTime.Text = DateTime.TryParseExact(this.header.KIBO_NOKI, "yyyyMMddhhmmss", null, System.Globalization.DateTimeStyles.None, out noki)
+                    ? noki.ToString("yyyy/MM/dd") : this.header.KIBO_NOKI;
+                // 登録済みの依頼は 作番・配布先・希望納期 を変えない（regist は新規のときだけ写す）
+                bool isNew = this.header.IRAI_STATUS == "0";
+                this.Txt_Sakuban.ReadOnly = !isNew;
+                this.Txt_Tel.ReadOnly = !isNew;
+                this.Txt_DeliveryTime.ReadOnly = !isNew;
+
+                this.initDetail();
+            }
+            catch (Exception ex)
+            {
+                this.ShowException(ex);
+            }
+        }
+
+        /// <summary>
+        /// 明細スプレッド：図番・作業・変更サイズを入力し、部品チェックの結果（処理区分・帳票種類・ページ数）を表示する。末尾は常に空の 1 行。
+        /// </summary>
+        private void initDetail()
+        {
+            FarPoint.Win.Spread.SheetView sheet = this.Spr_Detail.ActiveSheet;
+            string[] fields = { "ZUBAN", "SAGYO", "PAPER_SIZE", "SHORI_KBN", "DOCUMENT_TYPE", "PAGECOUNT_TOTAL" };
+            string[] titles = { DmsLanguage.GetText(LabelId.LBL_ZUBAN), DmsLanguage.GetText(LabelId.LBL_SAGYO), "変更サイズ", "処理区分", "帳票種類", "ページ数" };
+            sheet.ColumnCount = fields.Length;
+            for (int i = 0; i < fields.Length; i++)
+            {
+                sheet.Columns[i].DataField = fields[i];
+                sheet.Columns[i].CellType = new FarPoint.Win.Spread.CellType.TextCellType();
+                sheet.Columns[i].Locked = i > 2;
+                sheet.Columns[i].Width = i == 0 ? 200 : 100;
+                sheet.ColumnHeader.Cells[0, i].Text = titles[i];
+            }
+            this.bindDetail();
+        }
+
+        /// <summary>明細を表示し直す（末尾に空行が無ければ足す）</summary>
+        private void bindDetail()
+        {
+            if (this.meisai.Count == 0 || !string.IsNullOrWhiteSpace(this.meisai[this.meisai.Count - 1].ZUBAN))
+            {
+                this.meisai.Add(new CopyRequestMeisaiInfo());
+            }
+            this.Spr_Detail.ActiveSheet.DataSource = null;
+            this.Spr_Detail.ActiveSheet.DataSource = this.meisai;
+        }
+
+        /// <summary>末尾の行に図番を入れたら、次の入力用の空行を足す</summary>
+        private void onDetailChange(object sender, FarPoint.Win.Spread.ChangeEventArgs e)
+        {
+            if (e.Row == this.meisai.Count - 1 && !string.IsNullOrWhiteSpace(this.meisai[e.Row].ZUBAN))
+            {
+                this.bindDetail();
+            }
         }
 
         /// <summary>
@@ -152,6 +248,14 @@ namespace DrawingManagementParking.Window
             catch (Exception ex)
             {
                 this.ShowException(ex);
+            }
+            finally
+            {
+                // 登録・部品チェックで変わった明細を表示し直す
+                if (!this.IsDisposed)
+                {
+                    this.bindDetail();
+                }
             }
         }
 

@@ -19,7 +19,7 @@ namespace DmsWebApi.Apis {
   /// ページ数・サイズはその版のメインの PDF（TBW_FILE、データフォルダ/files/FILE_ID）の各ページの MediaBox から求める。
   /// 展開は TBW_SAGYO_LINK（RECORD_ID, SAGYO 親の記録と作業 → CRECORD_ID, CSAGYO 子, SORT_KEY, SHORYAKU_FLG 1 = 省略展開対象）、
   /// TableFlg=1 のときは TBW_LINK（PRECORD_ID → CRECORD_ID, SORT_KEY）。
-  /// マスタ: TBM_KUBUN の PRODUCT_KBN（製品区分）, COPY_IRAI_STATUS（依頼状態）, FUTAN_CODE（負担コード）, GENZUKO_USER（原図庫ユーザー、KOMOKU_CD = ユーザーID）、
+  /// マスタ: TBM_KUBUN の PRODUCT_KBN（製品区分）, COPY_IRAI_STATUS（依頼状態）, FUTAN_CODE（負担コード、ほかに作番マスタ TBM_SAKUBAN の作番）, GENZUKO_USER（原図庫ユーザー、KOMOKU_CD = ユーザーID）、
   /// TBM_OPTION の COPY_WARNING_PAGE（登録確認を出す枚数）, COPY_NOKI_DAYS（希望納期の初期値 = 今日 + 日数）, BRAINTECH_SETTING（ブレインテックの共通設定）。
   /// </summary>
   public sealed class CopyRequestApi : IApiFamily {
@@ -84,6 +84,12 @@ namespace DmsWebApi.Apis {
     private JArray ProductKbnList() => new JArray(Kubun("PRODUCT_KBN").Select(r => new JObject {
       ["CD"] = DataStore.Get(r, "KOMOKU_CD"), ["LIST_VALUE"] = DataStore.Get(r, "KOMOKU_NAME") }));
 
+    /// <summary>負担コード：TBM_KUBUN の FUTAN_CODE と、作番マスタ（TBM_SAKUBAN）の作番（作番がそのまま負担コードになる）</summary>
+    private JArray FutanCodeList() => new JArray(
+      Kubun("FUTAN_CODE").Select(r => new JObject { ["CD"] = DataStore.Get(r, "KOMOKU_CD"), ["NAME"] = DataStore.Get(r, "KOMOKU_NAME") })
+        .Concat(store.Rows("TBM_SAKUBAN").GroupBy(r => DataStore.Get(r, "SAKUBAN"))
+          .Select(g => new JObject { ["CD"] = g.Key, ["NAME"] = DataStore.Get(g.First(), "BKNAME") })));
+
     private string UserName(string userId) => DataStore.Get(Users.Find(store, userId), "USERNAME");
 
     // ---------- 依頼の読込（INIT） ----------
@@ -136,8 +142,7 @@ namespace DmsWebApi.Apis {
         .Set("ProductKbnList", ProductKbnList())
         .Set("StatusKbnList", new JArray(Kubun("COPY_IRAI_STATUS").Select(r => new JObject {
           ["KOMOKU_ID"] = DataStore.Get(r, "KOMOKU_CD"), ["KOMOKU_NAME"] = DataStore.Get(r, "KOMOKU_NAME") })))
-        .Set("FutanCodeList", new JArray(Kubun("FUTAN_CODE").Select(r => new JObject {
-          ["CD"] = DataStore.Get(r, "KOMOKU_CD"), ["NAME"] = DataStore.Get(r, "KOMOKU_NAME") })))
+        .Set("FutanCodeList", FutanCodeList())
         .Set("SettingList", SettingList(user, kbn))
         .Set("MainId", MainId(user, kbn))
         .Set("WarningPageNum", Option("COPY_WARNING_PAGE", "-1"))
@@ -201,7 +206,12 @@ namespace DmsWebApi.Apis {
       ["DOCUMENT_KBN"] = DataStore.Get(rec, "DOCUMENT_KBN"),
       ["TECH_KBN"] = DataStore.Get(rec, "TECH_KBN"),
       ["HYOJUN"] = DataStore.Get(rec, "HYOJUN"),
+      ["SORT_KEY_DOCTYPE"] = DocTypeSortKey(DataStore.Get(rec, "DOC_TYPE")),
     };
+
+    /// <summary>帳票種類の並び順（指示書、部品表、購入仕様書、その他、なし）</summary>
+    private static string DocTypeSortKey(string docType) =>
+      docType == "" ? "99" : docType.Contains("指示書") ? "01" : docType.Contains("部品表") ? "02" : docType.Contains("購入仕様書") ? "03" : "10";
 
     /// <summary>
     /// ZUBAN_CHECK: ZubanList → ZubanInfo（1 行 = 図番、SAGYO_TO = ALL）: ZUBAN, SAGYO_TO, RECORD_ID, KAITEI_NO, STATUS, HINMEI, DOCUMENT_TYPE,
