@@ -249,6 +249,47 @@ namespace DrawingManagementParking.Tests
             }
         }
 
+        /// <summary>A drawing's PDF of two pages, A3 landscape and A4 portrait.</summary>
+        private const string TwoPagePdf = "%PDF-1.4\n1 0 obj\n<< /Type /Catalog /Pages 2 0 R >>\nendobj\n2 0 obj\n<< /Type /Pages /Kids [3 0 R 4 0 R] /Count 2 >>\nendobj\n"
+            + "3 0 obj\n<< /Type /Page /Parent 2 0 R /MediaBox [0 0 1191 842] >>\nendobj\n4 0 obj\n<< /Type /Page /Parent 2 0 R /MediaBox [0 0 595 842] >>\nendobj\ntrailer\n<< /Root 1 0 R >>\n%%EOF\n";
+
+        [Test]
+        public void OldCopyRequest_OutputToBrainTech_ChecksPagesDownloadsTheDrawing_AndCompletes()
+        {
+            using (var user = new UserActions(f => { }))
+            {
+                var frm = Show(new GP0003_CopyRequest(string.Empty));
+                string local = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName() + ".pdf");
+                File.WriteAllText(local, TwoPagePdf);
+                using (var req = new DrawingManagementCommon.Trans.DmsWebRequest(frm) { WebAPI = DrawingManagementCommon.Const.WebAPIDefine.DmsFile })
+                {
+                    req.SetParams("ProcType", "UPLOAD");
+                    var item = new DrawingManagementCommon.Files.DmsFileUploadItem { RECORD_ID = "CPR-ZU-201", FILE_NAME = "CP-ZU-201", DOC_KIND_KBN = ".pdf", MAIN_FILE_FLG = "1", LocalPath = local };
+                    Assert.That(req.FileuploadAsync(new List<DrawingManagementCommon.Files.DmsFileUploadItem> { item }, false).Result, Is.True);
+                }
+
+                ((DmsComboBox)frm.Controls.Find("Cmb_ProductKbn", true)[0]).SelectedValue = "01";
+                frm.Controls.Find("Txt_Sakuban", true)[0].Text = "S24-0101";
+                frm.Controls.Find("Txt_DeliveryTime", true)[0].Text = "2027/02/01";
+                SheetView sheet = ((DmsSpread)frm.Controls.Find("Spr_Detail", true)[0]).ActiveSheet;
+                TypeCell(frm, sheet, 0, 0, "CP-ZU-201");
+                TypeCell(frm, sheet, 0, 1, "A");
+                TypeCell(frm, sheet, 1, 0, "CP-ZU-201");
+                TypeCell(frm, sheet, 1, 1, "A");
+
+                // output to machine 1: parts check (pages from the PDF), the drawing downloaded, then "register?" answered yes
+                Press(frm, "Btn_Output1");
+                Assert.That(user.Messages, Has.Some.StartWith("印刷をコピー依頼します。よろしいですか？"));
+                Assert.That(user.Messages.Last(), Does.StartWith("コピー依頼が完了しました。"));
+                JObject stored = Stored(frm.PARAM_ID);
+                Assert.That((string)stored["HEADER"]["IRAI_STATUS"], Is.EqualTo("4"));
+                Assert.That(stored["MEISAI"].Select(m => (string)m["SHORI_KBN"]), Is.EqualTo(new[] { "出力する", "同一図面未出力" }));
+                Assert.That((int)stored["MEISAI"][0]["PAGECOUNT_TOTAL"], Is.EqualTo(2));
+                Assert.That((string)stored["MEISAI"][0]["PAPER_SIZE_DEF"], Is.EqualTo("M"), "A3 and A4 pages: mixed sizes");
+                Assert.That((string)stored["MEISAI"][0]["PAPER_SIZE"], Is.EqualTo("原寸"));
+            }
+        }
+
         // ---------- the rules and error paths the jobs rest on ----------
 
         [Test]
