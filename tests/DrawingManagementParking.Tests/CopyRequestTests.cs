@@ -156,6 +156,7 @@ namespace DrawingManagementParking.Tests
                 var combo = (DmsComboBox)frm.Controls.Find("Cmb_CallSetting", true)[0];
                 var auto = (CheckBox)frm.Controls.Find("Chk_AutomaticallyCall", true)[0];
                 Get<CopyRequestHeaderInfo>(frm, "header").BIKOU = "製本は別途";
+                combo.SelectedIndex = -1; // a new name typed into the box selects no choice
                 combo.Text = "T-J14 製本";
                 auto.Checked = true;
                 Press(frm, "Btn_SaveSetting");
@@ -177,7 +178,8 @@ namespace DrawingManagementParking.Tests
                 // delete it: the list keeps only its empty line, no template is called any more
                 Press(next, "Btn_DeleteSetting");
                 Assert.That(user.Messages.Last(), Does.Contain("削除が完了しました"));
-                Assert.That(Get<System.Data.DataTable>(next, "settingList").Rows.Cast<System.Data.DataRow>().Select(r => r["Name"].ToString()), Is.EqualTo(new[] { "" }));
+                Assert.That(Get<System.Data.DataTable>(next, "settingList").Rows.Count, Is.EqualTo(0));
+                Assert.That(nextCombo.Items.Count, Is.EqualTo(1), "only the combo's own empty choice");
                 Assert.That(Get<string>(next, "mainId"), Is.Empty);
                 next.Close();
             }
@@ -330,7 +332,7 @@ namespace DrawingManagementParking.Tests
 
                 // the old form: a delivery date that is not a date
                 var old = Show(new GP0003_CopyRequest(string.Empty));
-                ((DmsComboBox)old.Controls.Find("Cmb_ProductKbn", true)[0]).SelectedIndex = 0;
+                ((DmsComboBox)old.Controls.Find("Cmb_ProductKbn", true)[0]).SelectedValue = "01";
                 TypeCell(old, ((DmsSpread)old.Controls.Find("Spr_Detail", true)[0]).ActiveSheet, 0, 0, "CP-ZU-101");
                 old.Controls.Find("Txt_DeliveryTime", true)[0].Text = "来週";
                 Press(old, "Btn_Regist");

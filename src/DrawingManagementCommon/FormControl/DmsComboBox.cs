@@ -19,6 +19,15 @@ namespace DrawingManagementCommon.FormControl
             this.FlatStyle = GlobalFlatStyle;
         }
 
+        /// <summary>
+        /// 選んだ選択肢の値。選択肢があるのに選ばれていない（選択肢に無い文字を入力した）ときは空文字列（画面は SelectedValue.ToString() で読む）。
+        /// </summary>
+        public new object SelectedValue
+        {
+            get { return base.SelectedValue ?? (this.DataSource != null ? string.Empty : null); }
+            set { base.SelectedValue = value; }
+        }
+
         /// <summary>先頭に空の選択肢を置くか</summary>
         public bool FirstBlank { get; set; } = true;
 

@@ -128,6 +128,7 @@ namespace DrawingManagementParking.Window
             if (DMSMessageBox.ShowMessage("Q0002", Cmb_CallSetting.Text, DmsLanguage.GetText(labelId)) != DialogResult.Yes) return;
             string name = Cmb_CallSetting.Text;
             int index = Cmb_CallSetting.FindStringExact(name);
+            if (index > 0) Cmb_CallSetting.SelectedIndex = index;
             using (DmsWebRequest req = new DmsWebRequest(this))
             {
                 req.WebAPI = WebAPIDefine.SinseiTourokuParking;
@@ -135,7 +136,7 @@ namespace DrawingManagementParking.Window
                 req.ProcId = ProcDefine.FORM_OPEN_UPDATE;
                 req.SetParams(JSON_REQ.ProcType, REQUEST_PROC_TYPE.TEMPLATE.ToString());
                 req.SetParams(JSON_REQ.CopyRequestHeaderInfo, header);
-                req.SetParams(JSON_REQ.Id, index > 0 ? settingList.Rows[index]["Id"].ToString() : string.Empty);
+                req.SetParams(JSON_REQ.Id, index > 0 ? Cmb_CallSetting.SelectedValue.ToString() : string.Empty);
                 req.SetParams(JSON_REQ.Name, name);
                 req.SetParams(JSON_REQ.MainFlg, Chk_AutomaticallyCall.Checked ? "1" : "0");
                 req.SetParams(JSON_REQ.DataKbn, "R");
@@ -177,11 +178,8 @@ namespace DrawingManagementParking.Window
                     header.SAKUBAN = Txt_Sakuban.Text;
                 }
                 fnc.checkInput(Spr_Detail.ActiveSheet, colIdxList, meisai, futanCodeList, header);
-                if (Cmb_ProductKbn.SelectedValue != null)
-                {
-                    header.PRODUCT_KBN_ID = Cmb_ProductKbn.SelectedValue.ToString();
-                    header.PRODUCT_KBN_VALUE = Cmb_ProductKbn.Text;
-                }
+                header.PRODUCT_KBN_ID = Cmb_ProductKbn.SelectedValue.ToString();
+                header.PRODUCT_KBN_VALUE = Cmb_ProductKbn.Text;
 
                 using (DmsWebRequest req = new DmsWebRequest(this))
                 {

@@ -282,7 +282,7 @@ namespace DrawingManagementParking.Window
                 //図番が入力されていない行があります。
                 throw new LogicException("ES0007");
             }
-            if (this.Cmb_ProductKbn.SelectedValue == null)
+            if (string.IsNullOrEmpty(this.Cmb_ProductKbn.SelectedValue?.ToString()))
             {
                 this.Cmb_ProductKbn.SetErrorColor();
                 this.Cmb_ProductKbn.Focus();

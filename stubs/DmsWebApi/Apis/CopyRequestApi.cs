@@ -386,9 +386,9 @@ namespace DmsWebApi.Apis {
       store.Rows(SettingTable).Where(s => DataStore.Get(s, "USER_ID") == user && DataStore.Get(s, "DATA_KBN") == kbn)
         .OrderBy(s => DataStore.Get(s, "NAME"), StringComparer.Ordinal).ToList();
 
-    /// <summary>雛形の一覧（先頭は空の行）: Name, Id</summary>
+    /// <summary>雛形の一覧: Name, Id（名前順。空の選択肢は画面のコンボボックスが先頭に置く）</summary>
     private JArray SettingList(string user, string kbn) {
-      var list = new JArray(new JObject { ["Name"] = "", ["Id"] = "" });
+      var list = new JArray();
       foreach (var s in Settings(user, kbn)) list.Add(new JObject { ["Name"] = DataStore.Get(s, "NAME"), ["Id"] = DataStore.Get(s, "ID") });
       return list;
     }
