@@ -90,21 +90,37 @@ namespace DrawingManagementParking.Tests
         }
 
         [Test]
-        public void CopyRequestA_FromInstructionSheet_ExpandsSortsChecksAndRegisters()
+        public void CopyRequestA_FromInstructionSheet_Registers_ThenReopenedExpandsSortsChecksAndUpdates()
         {
             using (var user = new UserActions(f => { }))
             {
                 // the instruction sheet A's copy request button: sheet record, work A, job number, product kind, copies
                 var frm = Show(new G8002PA_CopyRequest_N("CPR-SHIJI-1", "A", "S24-0101", "立体駐車場", 2));
                 var meisai = Get<BindingList<CopyRequestMeisaiInfo>>(frm, "meisai");
-                SheetView sheet = ((DmsSpread)frm.Controls.Find("Spr_Detail", true)[0]).ActiveSheet;
                 Assert.That(Zubans(meisai), Is.EqualTo(new[] { "CP-SHIJI-001" }));
                 Assert.That(meisai[0].DOCUMENT_TYPE, Is.EqualTo("指示書"));
+                Press(frm, "Btn_Check");
+                Press(frm, "Btn_Regist");
+                Assert.That(user.Messages.Last(), Does.StartWith("登録が完了しました"));
+                Assert.That(frm.IsDisposed, Is.True, "the form closes after registering");
+                string recordId = frm.PARAM_ID;
+                JObject stored = Stored(recordId);
+                Assert.That((string)stored["DATA_KBN"], Is.EqualTo("K"));
+                Assert.That((string)stored["HEADER"]["SAKUBAN"], Is.EqualTo("S24-0101"));
+                Assert.That((string)stored["HEADER"]["COPY_REQUEST_NO"], Does.StartWith("K" + DateTime.Today.Year + "-"));
+
+                // the record opens in this screen (kind 3, data kbn K), in update mode: the lines' menu (expand, add, delete) is offered there
+                Assert.That(CommonAction.GetCheckSrc("3", new DmsCommandParking().checkDataKbn(frm, recordId, "3"), out var formId), Is.True);
+                Assert.That(formId, Is.EqualTo(DrawingManagementCommon.Const.DmsCommonConstValue.FormId.G8002PA_COPYREQUEST_N_E));
+                frm = Show(new G8002PA_CopyRequest_N(recordId));
+                Assert.That(Get<CopyRequestCommonFunc.MODE>(frm, "gamenMode"), Is.EqualTo(CopyRequestCommonFunc.MODE.UPDATE));
+                meisai = Get<BindingList<CopyRequestMeisaiInfo>>(frm, "meisai");
+                SheetView sheet = ((DmsSpread)frm.Controls.Find("Spr_Detail", true)[0]).ActiveSheet;
+                Assert.That(Zubans(meisai), Is.EqualTo(new[] { "CP-SHIJI-001" }));
 
                 // expand the instruction sheet, then the parts list it holds (one level: the omitted drawing stays out)
                 sheet.SetActiveCell(0, 4);
                 Click(frm, "menuTenkaiShiji_Click");
-                meisai = Get<BindingList<CopyRequestMeisaiInfo>>(frm, "meisai");
                 Assert.That(Zubans(meisai), Is.EqualTo(new[] { "CP-SHIJI-001", "CP-BUHIN-100", "CP-ZU-101" }));
                 Assert.That(meisai[1].LV, Is.EqualTo(2));
                 sheet.SetActiveCell(1, 4);
@@ -120,30 +136,22 @@ namespace DrawingManagementParking.Tests
                 Click(frm, "Btn_DelLastRow_Click");
                 Assert.That(meisai.Count, Is.EqualTo(count));
 
-                // sort by document type: instruction sheet, parts list, drawings
+                // sort by document type: instruction sheet, parts list, drawings; then back in the order of the forms (parts list order)
                 Click(frm, "menuSortDocumentType_Click");
                 meisai = Get<BindingList<CopyRequestMeisaiInfo>>(frm, "meisai");
                 Assert.That(meisai.Select(m => m.DOCUMENT_TYPE).Take(3), Is.EqualTo(new[] { "指示書", "部品表", "図面" }));
+                Click(frm, "menuSortBuhyo_Click");
+                meisai = Get<BindingList<CopyRequestMeisaiInfo>>(frm, "meisai");
+                Assert.That(Zubans(meisai).Count, Is.EqualTo(5));
 
-                // parts check (confirmed), then register: drawings without a file are to be registered, the second CP-ZU-101 is a duplicate
+                // parts check (confirmed), then update: drawings without a file are to be registered (that comes before the duplicate rule)
                 Press(frm, "Btn_Check");
-                Assert.That(meisai.Select(m => m.SHORI_KBN).Distinct(), Is.SubsetOf(new[] { "登録依頼する", "同一図面未出力" }));
+                Assert.That(meisai.Select(m => m.SHORI_KBN).Distinct(), Is.EqualTo(new[] { "登録依頼する" }));
                 Press(frm, "Btn_Regist");
-                Assert.That(user.Messages.Last(), Does.Contain("登録が完了しました"));
-                Assert.That(frm.IsDisposed, Is.True, "the form closes after registering");
-
-                JObject stored = Stored(frm.PARAM_ID);
-                Assert.That((string)stored["DATA_KBN"], Is.EqualTo("K"));
-                Assert.That((string)stored["HEADER"]["SAKUBAN"], Is.EqualTo("S24-0101"));
-                Assert.That((string)stored["HEADER"]["COPY_REQUEST_NO"], Does.StartWith("K" + DateTime.Today.Year + "-"));
-                Assert.That(stored["MEISAI"].Select(m => (string)m["ZUBAN"]).Take(2), Is.EqualTo(new[] { "CP-SHIJI-001", "CP-BUHIN-100" }));
-
-                // reopened as a record of kind 3 (copy request) with data kbn K: the same lines come back
-                var reopened = Show(new G8002PA_CopyRequest_N(frm.PARAM_ID));
-                Assert.That(Zubans(Get<BindingList<CopyRequestMeisaiInfo>>(reopened, "meisai")).Count, Is.EqualTo(stored["MEISAI"].Count()));
-                reopened.Close();
-                Assert.That(CommonAction.GetCheckSrc("3", new DmsCommandParking().checkDataKbn(reopened, frm.PARAM_ID, "3"), out var formId), Is.True);
-                Assert.That(formId, Is.EqualTo(DrawingManagementCommon.Const.DmsCommonConstValue.FormId.G8002PA_COPYREQUEST_N_E));
+                Assert.That(user.Messages.Last(), Does.StartWith("登録が完了しました"));
+                stored = Stored(recordId);
+                Assert.That(stored["MEISAI"].Select(m => (string)m["ZUBAN"]).OrderBy(z => z),
+                    Is.EqualTo(new[] { "CP-BUHIN-100", "CP-SHIJI-001", "CP-ZU-101", "CP-ZU-101", "CP-ZU-102" }));
             }
         }
 
