@@ -122,6 +122,8 @@ namespace DrawingManagementParking.Tests
                 sheet.SetActiveCell(0, 4);
                 Click(frm, "menuTenkaiShiji_Click");
                 Assert.That(Zubans(meisai), Is.EqualTo(new[] { "CP-SHIJI-001", "CP-BUHIN-100", "CP-ZU-101" }));
+                Application.DoEvents();
+                Assert.That(sheet.RowCount, Is.EqualTo(meisai.Count), "the spread shows the expanded lines");
                 Assert.That(meisai[1].LV, Is.EqualTo(2));
                 sheet.SetActiveCell(1, 4);
                 Click(frm, "menuTenkaiBuhin_Click");
@@ -297,6 +299,28 @@ namespace DrawingManagementParking.Tests
                 Assert.That((int)stored["MEISAI"][0]["PAGECOUNT_TOTAL"], Is.EqualTo(2));
                 Assert.That((string)stored["MEISAI"][0]["PAPER_SIZE_DEF"], Is.EqualTo("M"), "A3 and A4 pages: mixed sizes");
                 Assert.That((string)stored["MEISAI"][0]["PAPER_SIZE"], Is.EqualTo("原寸"));
+            }
+        }
+
+        [Test]
+        public void Expansion_ReadsTheLinesTheInstructionSheetAndPartsListScreensSaved()
+        {
+            using (var user = new UserActions(f => { }))
+            {
+                // a sheet as GP0002A saves it (DOC_TYPE SHIJISHO, lines in TBW_SHIJISHO_MEISAI) holding a parts list as GP0001A numbers it (GAMEN_KBN 1, lines in TBW_E_BOM_MEISAI)
+                var frm = Show(new G8002PA_CopyRequest_N("CPR-SHIJI-3", "A", "S24-0101", "立体駐車場", 1));
+                var meisai = Get<BindingList<CopyRequestMeisaiInfo>>(frm, "meisai");
+                SheetView sheet = ((DmsSpread)frm.Controls.Find("Spr_Detail", true)[0]).ActiveSheet;
+                Assert.That(meisai[0].DOCUMENT_TYPE, Is.EqualTo("指示書"));
+                sheet.SetActiveCell(0, 4);
+                Click(frm, "menuTenkaiShiji_Click");
+                Assert.That(meisai.Skip(1).Take(2).Select(m => m.ZUBAN.Trim() + "/" + m.SAGYO + "/" + m.DOCUMENT_TYPE),
+                    Is.EqualTo(new[] { "CP-BUHIN-300/A/部品表", "CP-ZU-102/B/図面" }));
+                sheet.SetActiveCell(1, 4);
+                Click(frm, "menuTenkaiBuhin_Click");
+                Assert.That(meisai.Skip(2).Take(2).Select(m => m.ZUBAN.Trim() + "/" + m.SAGYO + "/" + m.LV),
+                    Is.EqualTo(new[] { "CP-ZU-101/A/3", "CP-ZU-111/C/3" }));
+                frm.Close();
             }
         }
 

@@ -17,7 +17,9 @@ namespace DmsWebApi.Apis {
   /// 雛形（印刷設定のテンプレート）は TBW_COPY_SETTING（ID, NAME, DATA_KBN, USER_ID, MAIN_FLG: 1 = 新規のとき自動で呼び出す, HEADER）。
   /// 図番の図面は TBW_RECORD の RECORD_NAME（DOC_TYPE 帳票種類, HINMEI, DOCUMENT_KBN, TECH_KBN, HYOJUN, STATUS 2 = 承認済）、
   /// ページ数・サイズはその版のメインの PDF（TBW_FILE、データフォルダ/files/FILE_ID）の各ページの MediaBox から求める。
-  /// 展開は TBW_SAGYO_LINK（RECORD_ID, SAGYO 親の記録と作業 → CRECORD_ID, CSAGYO 子, SORT_KEY, SHORYAKU_FLG 1 = 省略展開対象）、
+  /// 展開は TBW_SAGYO_LINK（RECORD_ID, SAGYO 親の記録と作業 → CRECORD_ID, CSAGYO 子, SORT_KEY, SHORYAKU_FLG 1 = 省略展開対象）と、
+  /// 指示書の画面が保存した明細 TBW_SHIJISHO_MEISAI（RECORD_ID, SHIJISHO_KAITEI_NO, ZUBAN, SAGYO）、部品表の画面が保存した明細
+  /// TBW_E_BOM_MEISAI（BOM_RECORD_ID, BOM_KAITEI_NO, RECORD_ID, ZUBAN, SAGYOU）、
   /// TableFlg=1 のときは TBW_LINK（PRECORD_ID → CRECORD_ID, SORT_KEY）。
   /// マスタ: TBM_KUBUN の PRODUCT_KBN（製品区分）, COPY_IRAI_STATUS（依頼状態）, FUTAN_CODE（負担コード、ほかに作番マスタ TBM_SAKUBAN の作番）, GENZUKO_USER（原図庫ユーザー、KOMOKU_CD = ユーザーID）、
   /// TBM_OPTION の COPY_WARNING_PAGE（登録確認を出す枚数）, COPY_NOKI_DAYS（希望納期の初期値 = 今日 + 日数）, BRAINTECH_SETTING（ブレインテックの共通設定）。
@@ -202,12 +204,20 @@ namespace DmsWebApi.Apis {
       ["SAGYO"] = sagyo,
       ["STATUS"] = StatusName(rec),
       ["HINMEI"] = DataStore.Get(rec, "HINMEI"),
-      ["DOCUMENT_TYPE"] = DataStore.Get(rec, "DOC_TYPE"),
+      ["DOCUMENT_TYPE"] = DocTypeName(rec),
       ["DOCUMENT_KBN"] = DataStore.Get(rec, "DOCUMENT_KBN"),
       ["TECH_KBN"] = DataStore.Get(rec, "TECH_KBN"),
       ["HYOJUN"] = DataStore.Get(rec, "HYOJUN"),
-      ["SORT_KEY_DOCTYPE"] = DocTypeSortKey(DataStore.Get(rec, "DOC_TYPE")),
+      ["SORT_KEY_DOCTYPE"] = DocTypeSortKey(DocTypeName(rec)),
     };
+
+    /// <summary>帳票種類の表示名：指示書の画面が保存した記録（DOC_TYPE = SHIJISHO）は 指示書、部品表の画面が採番した記録（GAMEN_KBN = 1、種類なし）は 部品表</summary>
+    private static string DocTypeName(JObject rec) {
+      string docType = DataStore.Get(rec, "DOC_TYPE");
+      if (docType == "SHIJISHO") return "指示書";
+      if (docType == "" && DataStore.Get(rec, "GAMEN_KBN") == "1") return "部品表";
+      return docType;
+    }
 
     /// <summary>帳票種類の並び順（指示書、部品表、購入仕様書、その他、なし）</summary>
     private static string DocTypeSortKey(string docType) =>
@@ -227,7 +237,7 @@ namespace DmsWebApi.Apis {
         result.Add(new JObject {
           ["ZUBAN"] = zuban, ["SAGYO_TO"] = "ALL", ["RECORD_ID"] = id, ["KAITEI_NO"] = kaitei,
           ["STATUS"] = rec == null ? "未登録" : StatusName(rec),
-          ["HINMEI"] = DataStore.Get(rec, "HINMEI"), ["DOCUMENT_TYPE"] = DataStore.Get(rec, "DOC_TYPE"),
+          ["HINMEI"] = DataStore.Get(rec, "HINMEI"), ["DOCUMENT_TYPE"] = rec == null ? "" : DocTypeName(rec),
           ["DOCUMENT_KBN"] = DataStore.Get(rec, "DOCUMENT_KBN"), ["TECH_KBN"] = DataStore.Get(rec, "TECH_KBN"),
           ["SONAE"] = "", ["HYOJUN"] = DataStore.Get(rec, "HYOJUN"),
           ["PAGECOUNT_A1"] = "0", ["PAGECOUNT_A2"] = "0", ["PAGECOUNT_A3"] = "0", ["PAGECOUNT_A4"] = "0", ["PAGECOUNT_TOTAL"] = "0",
@@ -308,6 +318,7 @@ namespace DmsWebApi.Apis {
         : store.Rows(SagyoLinkTable).Where(l => DataStore.Get(l, "RECORD_ID") == recordId && DataStore.Get(l, "SAGYO") == sagyo)
             .OrderBy(l => int.TryParse(DataStore.Get(l, "SORT_KEY"), out int n) ? n : 0)
             .Select(l => (DataStore.Get(l, "CRECORD_ID"), DataStore.Get(l, "CSAGYO") != "" ? DataStore.Get(l, "CSAGYO") : sagyo, DataStore.Get(l, "SHORYAKU_FLG") == "1"));
+      if (!link) children = children.Concat(SheetLines(recordId, sagyo)).Concat(PartsLines(recordId, sagyo));
       foreach (var child in children.ToList()) {
         if (child.Omit && !all) continue;
         JObject rec = Latest(child.Id);
@@ -319,6 +330,29 @@ namespace DmsWebApi.Apis {
           Expand(child.Id, child.Sagyo, level + 1, all, link, result, visited);
         }
       }
+    }
+
+    private static int Kaitei(JObject row, string column) => int.TryParse(DataStore.Get(row, column), out int n) ? n : 0;
+
+    /// <summary>指示書の画面が保存した明細（TBW_SHIJISHO_MEISAI の最新の改訂、削除行を除く）の図番の記録</summary>
+    private IEnumerable<(string Id, string Sagyo, bool Omit)> SheetLines(string recordId, string sagyo) {
+      var rows = store.FindRows("TBW_SHIJISHO_MEISAI", "RECORD_ID", recordId).Where(m => DataStore.Get(m, "ROW_DEL_FLG") != "1").ToList();
+      if (rows.Count == 0) return Enumerable.Empty<(string, string, bool)>();
+      int latest = rows.Max(m => Kaitei(m, "SHIJISHO_KAITEI_NO"));
+      return rows.Where(m => Kaitei(m, "SHIJISHO_KAITEI_NO") == latest)
+        .Select(m => (DataStore.Get(ByZuban(DataStore.Get(m, "ZUBAN").Trim()), "RECORD_ID"), DataStore.Get(m, "SAGYO") != "" ? DataStore.Get(m, "SAGYO") : sagyo, false))
+        .Where(c => c.Item1 != "").ToList();
+    }
+
+    /// <summary>部品表の画面が保存した明細（TBW_E_BOM_MEISAI の最新の改訂）の図面（行の RECORD_ID、無ければ図番の記録）</summary>
+    private IEnumerable<(string Id, string Sagyo, bool Omit)> PartsLines(string recordId, string sagyo) {
+      var rows = store.FindRows("TBW_E_BOM_MEISAI", "BOM_RECORD_ID", recordId);
+      if (rows.Count == 0) return Enumerable.Empty<(string, string, bool)>();
+      int latest = rows.Max(m => Kaitei(m, "BOM_KAITEI_NO"));
+      return rows.Where(m => Kaitei(m, "BOM_KAITEI_NO") == latest)
+        .Select(m => (DataStore.Get(m, "RECORD_ID") != "" ? DataStore.Get(m, "RECORD_ID") : DataStore.Get(ByZuban(DataStore.Get(m, "ZUBAN").Trim()), "RECORD_ID"),
+          DataStore.Get(m, "SAGYOU") != "" ? DataStore.Get(m, "SAGYOU") : sagyo, false))
+        .Where(c => c.Item1 != "" && c.Item1 != recordId).ToList();
     }
 
     // ---------- 登録 ----------
