@@ -254,6 +254,9 @@ namespace DrawingManagementParking.Tests
                 Assert.That((string)stored["HEADER"]["PRODUCT_KBN_VALUE"], Is.EqualTo("機械式駐車場"));
                 Assert.That(stored["MEISAI"].Select(m => (string)m["ZUBAN"] + "/" + (string)m["SAGYO"]), Is.EqualTo(new[] { "CP-ZU-101/A", "CP-ZU-102/B" }));
 
+                // the record (kind 3, data kbn OLD) opens in the old form
+                Assert.That(CommonAction.GetCheckSrc("3", new DmsCommandParking().checkDataKbn(frm, frm.PARAM_ID, "3"), out var formId), Is.True);
+                Assert.That(formId, Is.EqualTo(DrawingManagementCommon.Const.DmsCommonConstValue.FormId.GP0003_COPYREQUEST_EDIT));
                 var reopened = Show(new GP0003_CopyRequest(frm.PARAM_ID));
                 Assert.That(reopened.Controls.Find("Txt_Sakuban", true)[0].Text, Is.EqualTo("SK-OLD1"));
                 Assert.That(((DmsSpread)reopened.Controls.Find("Spr_Detail", true)[0]).ActiveSheet.Cells[1, 0].Text, Is.EqualTo("CP-ZU-102"));
