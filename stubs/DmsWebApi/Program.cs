@@ -36,6 +36,7 @@ namespace DmsWebApi {
         new FileUploadedListApi(store),
         new ExcelAddinApi(store),
         new SearchApi(store),
+        new CopyRequestApi(store),
       };
       foreach (var family in families) family.Register(router);
 
