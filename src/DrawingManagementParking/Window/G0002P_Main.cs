@@ -98,6 +98,8 @@ namespace DrawingManagementParking.Window
             this.Mnu_NewShijishoA.Click += (s, e) => this.OpenNewRecord(() => new GP0002A_Shijisho(string.Empty));
             this.Mnu_NewShijishoR.Click += (s, e) => this.OpenNewRecord(() => new GP0002R_Shijisho(string.Empty));
             this.Mnu_NewMokuroku.Click += (s, e) => this.OpenNewRecord(() => new G8008P_Mokuroku(string.Empty));
+            this.Mnu_New.DropDownItems.Add(new ToolStripMenuItem("コピー依頼書（変更）(&6)", null, (s, e) => this.OpenNewRecord(() => new G8002PA_CopyRequest_N(string.Empty))));
+            this.Mnu_New.DropDownItems.Add(new ToolStripMenuItem("コピー依頼書（発生）(&7)", null, (s, e) => this.OpenNewRecord(() => new G8002PR_CopyRequest_N(string.Empty))));
             this.Mnu_SendPublish.Click += new EventHandler(this.Mnu_SendPublish_Click);
             this.Mnu_ZumenMerge.Click += new EventHandler(this.Mnu_ZumenMerge_Click);
             this.Mnu_MikanryoCadUpload.Click += new EventHandler(this.Mnu_MikanryoCadUpload_Click);
