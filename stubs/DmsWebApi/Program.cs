@@ -34,6 +34,8 @@ namespace DmsWebApi {
         new BaseInfoApi(store),
         new MokurokuApi(store),
         new FileUploadedListApi(store),
+        new PartsListApi(store),
+        new CadPdfApi(store),
       };
       foreach (var family in families) family.Register(router);
 

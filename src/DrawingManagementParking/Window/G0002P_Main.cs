@@ -124,6 +124,12 @@ namespace DrawingManagementParking.Window
             this.Mnu_Saiban.Enabled = DrawingManagement.Common.DmsCommand.GetInstance().HasSaibanAuth(this);
             this.StatusMessage = string.Format("ログインユーザー: {0}（{1}）{2}", user.UserName, user.UserId,
                 DrawingManagementParking.Data.SystemVariable.IsExternalUser ? "　外部ユーザー" : string.Empty);
+            // CAD→PDF 変換（チェックイン時）のスクリプトと印刷設定ファイルを用意する（AutoCAD が無ければ何もしない）
+            var cadToPdf = new DrawingManagementParking.Common.CadToPdf();
+            if (cadToPdf.GetPdfConvertScript())
+            {
+                cadToPdf.GetInitFile();
+            }
         }
 
         /// <summary>

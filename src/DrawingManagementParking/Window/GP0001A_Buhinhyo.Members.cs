@@ -251,7 +251,8 @@ namespace DrawingManagementParking.Window
         public GP0001A_Buhinhyo(string recordId)
         {
             InitializeComponent();
-            this.receiveRecordId = recordId;
+            // 新規（メニューの新規作成は空文字）は null
+            this.receiveRecordId = string.IsNullOrEmpty(recordId) ? null : recordId;
         }
 
         /// <summary>

@@ -223,12 +223,12 @@ namespace DrawingManagementParking.Common
         {
             //設定ファイルからAutoCADのインストールフォルダを取得
             var acInstallVersions = ConfigurationManager.AppSettings.GetValues("ProgramAccoreconsolePath")[0]
-                                    .Split('\\');
+                                    .Split('\\', '/');
             var installVersion = acInstallVersions[3]; //20**部分
 
             //設定ファイルからAutoCADLTのインストールフォルダを取得
             var acInstallVersionLts = ConfigurationManager.AppSettings.GetValues("ProgramAccoreconsolePathLt")[0]
-                                      .Split('\\');
+                                      .Split('\\', '/');
             var installVersionLt = acInstallVersionLts[3]; //20**部分
 
             StaticVariable.AutoCadType = DrawingManagementParking.Const.Enums.AutoCadType.NONE;
@@ -617,7 +617,7 @@ namespace DrawingManagementParking.Common
             var dirPath = strProfilePath.Split(Path.DirectorySeparatorChar);
 
             //ユーザーIDを取得
-            var userId = dirPath[2];
+            var userId = dirPath[Math.Min(2, dirPath.Length - 1)];
 
             //AutoCADの印刷設定情報取得※パスにユーザーIDが入っているため、それをもとにパスを置換
             var autoCadPath = cadSetFilePathTable.Select("KOMOKU_ID = '" + StaticVariable.AutoCadType.ToString() + "'");
