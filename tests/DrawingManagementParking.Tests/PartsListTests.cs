@@ -77,6 +77,63 @@ namespace DrawingManagementParking.Tests
         private static bool ServerHas(WebAPIDefine api) =>
             Post(api, ProcDefine.Common, ("RECORD_ID_LIST", new string[0]))["MessageId"]?.ToString() != "E0999";
 
+        /// <summary>Answers the open/save file dialog (Mono's FileDialog form) with the path, as the user types it and presses the button.</summary>
+        private static bool AnswerFileDialog(Form f, string path)
+        {
+            var owner = f.GetType().GetField("owner", BindingFlags.NonPublic | BindingFlags.Instance)?.GetValue(f) as FileDialog;
+            if (owner == null) return false;
+            var name = (ComboBox)typeof(FileDialog).GetField("fileNameComboBox", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(owner);
+            var button = (Button)typeof(FileDialog).GetField("openSaveButton", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(owner);
+            name.Text = path;
+            button.PerformClick();
+            return true;
+        }
+
+        private static string TempPath(string name)
+        {
+            string dir = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
+            Directory.CreateDirectory(dir);
+            return Path.Combine(dir, name);
+        }
+
+        /// <summary>A parking-equipment specification workbook as GP0001R imports it: sheets 表紙 (cover) and 明細 (lines).</summary>
+        private static string SpecificationWorkbook(params string[][] lines)
+        {
+            string path = TempPath("機器仕様書.xlsx");
+            var book = new NPOI.XSSF.UserModel.XSSFWorkbook();
+            void Rows(NPOI.SS.UserModel.ISheet sheet, IEnumerable<string[]> rows, int width)
+            {
+                int r = 0;
+                foreach (string[] cells in rows)
+                {
+                    var row = sheet.CreateRow(r++);
+                    for (int c = 0; c < width; c++) row.CreateCell(c).SetCellValue(c < cells.Length ? cells[c] : "");
+                }
+            }
+            Rows(book.CreateSheet("表紙"), new[] {
+                new[] { "品名", "立体駐車装置 機器仕様", "", "", "", "", "作成者", "山田" },
+                new[] { "型式", "TW-3000", "", "", "", "", "作成日", "2024/05/01" },
+                new[] { "改訂履歴" }, new[] { "記号", "来歴" }, new[] { "01-A", "初版", "SJ-240101", "", "2024/05/01", "山田", "" },
+                new[] { "改訂履歴終" }, new[] { "作業内容" }, new[] { "作業", "内容" }, new[] { "A", "据付" }, new[] { "B", "保守" },
+                new[] { "記事" }, new[] { "塗装は現場で行う" },
+            }, 8);
+            var rows = new List<string[]> { new[] { "明細" }, new[] { "項" } };
+            rows.AddRange(lines);
+            rows.Add(new[] { "明細終" });
+            Rows(book.CreateSheet("明細"), rows, 41);
+            using (var stream = File.Create(path)) book.Write(stream, false);
+            return path;
+        }
+
+        /// <summary>A line of the 明細 sheet: item no., drawing, work, name, material, size and the quantity for work A.</summary>
+        private static string[] SpecLine(string koban, string zuban, string sagyo, string hinmei, string zaishitsu, string sunpou, string suryoA)
+        {
+            var cells = Enumerable.Repeat("", 41).ToArray();
+            cells[0] = koban; cells[27] = suryoA; cells[29] = zuban; cells[31] = sagyo; cells[32] = hinmei; cells[33] = zaishitsu; cells[34] = sunpou;
+            cells[36] = "1";
+            return cells;
+        }
+
         /// <summary>The parts lines the sheet shows (zuban / name), in order.</summary>
         private static List<string> Lines(DmsSpread spread)
         {
@@ -172,6 +229,105 @@ namespace DrawingManagementParking.Tests
                 Assert.That(main.DowonloadSaveTo(form, false), Is.True);
             }
             Assert.That(File.ReadAllBytes(Path.Combine(main.Hidden_FilePath, main.Hidden_FileName)).Take(4), Is.EqualTo(new byte[] { 0x25, 0x50, 0x44, 0x46 }));
+        }
+
+        [Test]
+        public void PartsListR_NumberImportExcelSaveCheckIn_ThenEditRevisionNoAndOpenTheViewer()
+        {
+            string workbook = SpecificationWorkbook(
+                SpecLine("1", "pk-900001", "A", "パレット受け金具", "SS400", "t9x120x200", "4"),
+                SpecLine("2", "", "A", "チェーン", "SCM440", "RS80", "2"));
+            var frm = new GP0001R_Buhinhyo(string.Empty);   // 登録→新規作成→資材補給依頼書（発生）
+            string recordId;
+            using (var user = new UserActions(f =>
+            {
+                if (AnswerFileDialog(f, workbook)) return;
+                if (f.AcceptButton is Button ok && f != frm) ok.PerformClick();   // the sheet selection (all sheets checked), the revision-change list
+            }))
+            {
+                frm.Show();
+                Application.DoEvents();
+                Find<DmsComboBox>(frm, "Cmb_Seihin").SelectedValue = "TW";
+                Find<TextBox>(frm, "Txt_Hinmei").Text = "機器仕様書";
+                Click(frm, "Btn_Saiban");
+                Assert.That(user.Messages.Last(), Does.Contain("文書を選択してください"), "the document kind is required to number");
+                Assert.That(Find<Label>(frm, "Lbl_Zuban").Text, Is.Empty);
+
+                Find<DmsComboBox>(frm, "Cmb_Bunsho").SelectedValue = "02";
+                Click(frm, "Btn_Saiban");
+                Assert.That(Find<Label>(frm, "Lbl_Zuban").Text, Does.Match(@"^BRTW-\d{5}$"));
+                recordId = frm.PARAM_ID;
+
+                Click(frm, "Btn_ImportExcel");
+                Assert.That(Find<TextBox>(frm, "Txt_Katashiki").Text, Is.EqualTo("TW-3000"));
+                var spread = Find<DmsSpread>(frm, "Spr_Result");
+                Assert.That(Lines(spread), Is.EqualTo(new[] { "PK-900001/パレット受け金具", "/チェーン" }));
+                SheetView sheet = spread.ActiveSheet;
+                Assert.That(sheet.Cells[0, Col(spread, "RECORD_ID")].Text, Is.EqualTo("R90000001"), "the drawing of the line was looked up");
+
+                Click(frm, "Btn_SaveTemp");
+                Assert.That(user.Messages.Last(), Does.Contain("完了"));
+                Click(frm, "Btn_CheckIn");
+                Assert.That(frm.IsDisposed, Is.True, string.Join(" / ", user.Messages));
+            }
+
+            // checked in: the workbook is the main file, the PDF of its sheets sits beside it, the lines are stored
+            JObject load = Post(WebAPIDefine.WPI_D_GP0001R, ProcDefine.PROCID_GP0001R, ("ProcType", "UPDATE"), ("RECORD_ID", recordId), ("DataKbn", "R"));
+            Assert.That(load["Record"]["STATUS"].ToString(), Is.EqualTo("2"));
+            Assert.That(load["DocType"].ToString(), Is.EqualTo("02"));
+            Assert.That(load["Meisai"].Select(m => m["HINMEI"].ToString()), Is.EqualTo(new[] { "パレット受け金具", "チェーン" }));
+            JObject files = Post(WebAPIDefine.DmsFile, ProcDefine.Common, ("ProcType", "LIST"), ("RECORD_ID_LIST", new[] { recordId }));
+            Assert.That(files["Files"].Select(f => f["FILE_NAME"] + f["DOC_KIND_KBN"].ToString() + ":" + f["MAIN_FILE_FLG"]).OrderBy(x => x),
+                Is.EqualTo(new[] { "機器仕様書.pdf:0", "機器仕様書.xlsx:1" }));
+
+            // the drawing of the first line has a PDF to view
+            string pdf = TempPath("PK-900001.pdf");
+            var doc = new PdfSharp.Pdf.PdfDocument();
+            doc.AddPage();
+            doc.Save(pdf);
+            using (var form = new DmsBaseForm())
+            using (var req = new DmsWebRequest(form) { WebAPI = WebAPIDefine.DmsFile })
+            {
+                req.SetParams("ProcType", "UPLOAD");
+                var item = new DrawingManagementCommon.Files.DmsFileUploadItem { RECORD_ID = "R90000001", FILE_NAME = "PK-900001", DOC_KIND_KBN = ".pdf", MAIN_FILE_FLG = "1", LocalPath = pdf };
+                Assert.That(req.FileuploadAsync(new List<DrawingManagementCommon.Files.DmsFileUploadItem> { item }, false).Result, Is.True);
+            }
+
+            // opened again (read only): the user changes the revision number of the drawing on the first line and views the drawing
+            var again = new GP0001R_Buhinhyo(recordId);
+            using (var user = new UserActions(f =>
+            {
+                if (f is G8012P_EditKaiteiNo edit)
+                {
+                    var list = Find<DmsSpread>(edit, "Spd_Kaitei").ActiveSheet;
+                    if (list.RowCount == 0)
+                    {
+                        edit.Close();   // nothing to change (the test's assertion below reports it)
+                        return;
+                    }
+                    list.Cells[0, list.ColumnCount - 1].Text = "3";
+                    Click(edit, "Btn_OK");
+                }
+            }))
+            {
+                again.Show();
+                Application.DoEvents();
+                var spread = Find<DmsSpread>(again, "Spr_Result");
+                spread.ActiveSheet.SetActiveCell(0, Col(spread, "ZUBAN"));
+                spread.ActiveSheet.AddSelection(0, 0, 1, 1);
+                spread.ContextMenuStrip.Items[1].PerformClick();   // 改訂情報変更
+                Assert.That(spread.ActiveSheet.Cells[0, Col(spread, "DELTA_NO")].Text, Is.EqualTo("3"));
+
+                spread.ContextMenuStrip.Items[2].PerformClick();   // ドローイングビュワー
+                var viewer = StaticVariable.MultiPreviewList.LastOrDefault();
+                Assert.That(viewer, Is.Not.Null, string.Join(" / ", user.Messages));
+                Assert.That(viewer.Visible, Is.True);
+                viewer.Close();
+                StaticVariable.MultiPreviewList.Remove(viewer);
+                again.Close();
+            }
+            JObject kaitei = Post(WebAPIDefine.G8012P_EditKaiteiNo, ProcDefine.Search, ("RecordIdList", new[] { "R90000001" }));
+            Assert.That(kaitei["Records"][0]["REVISION_NO"].ToString(), Is.EqualTo("3"));
         }
     }
 }

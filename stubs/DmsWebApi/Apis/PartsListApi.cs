@@ -12,7 +12,7 @@ namespace DmsWebApi.Apis {
   /// 部品表（データ区分 K = A / R）の API。
   /// 部品表の図面は TBW_RECORD（RECORD_ID, RECORD_NAME = 採番した図番, KAITEI_NO, DATA_KBN, DOC_TYPE, GAMEN_KBN "1", STATUS "0"）、
   /// 改訂ごとの内容は TBW_E_BOM_HEADER（RECORD_ID, KAITEI_NO, DISPLAY_KAITEI_NO, CHECKIN_FLG と画面のヘッダー列）、
-  /// TBW_E_BOM_KAITEI・TBW_E_BOM_MEISAI（RECORD_ID, KAITEI_NO と画面の列）。採番した人がチェックアウトし（TBT_CHECKOUT）、
+  /// TBW_E_BOM_KAITEI・TBW_E_BOM_MEISAI（BOM_RECORD_ID, BOM_KAITEI_NO と画面の列: 明細の RECORD_ID・KAITEI_NO はその行の図面のもの）。採番した人がチェックアウトし（TBT_CHECKOUT）、
   /// チェックインで解除する。改訂（API_COMMON_110 で KAITEI_NO が上がる）を開くと、前の改訂の内容を表示改訂番号 + 1 で引き継ぐ。
   /// 製品・技術区分・文書の選択肢は TBM_KUBUN（KBN_CD = SEIHIN / TECH_KBN / BUHINHYO_DOCTYPE / SHIJISHO_DOCCAT）。
   /// 指示書は TBW_SHIJISHO_HEADER（RECORD_ID, KAITEI_NO, SHIJISHONO, SAKUBAN, MAGOBAN, SEIHIN_KBN, BUNSHO_CODE, KATASHIKI）と
@@ -74,7 +74,7 @@ namespace DmsWebApi.Apis {
       router.Add("C_03_E040", req => Save(req, "R"));
       router.Add("P0060_SELECT", MainFileId);
       router.Add("P0020_FILE_UPLOAD", files.Upload);
-      router.Add("P0030_UPLOAD", files.Upload);
+      router.Add("P0030_UPLOAD", IndexPdfUpload);
 
       var shijisho = new Dictionary<string, ApiHandler> {
         ["P0001 SHIJISHO"] = ShijishoInit, ["P0004 SHIJISHO"] = ShijishoSearch, ["P0004 SHIJISHO_SELECT"] = ShijishoSelect,
@@ -106,6 +106,18 @@ namespace DmsWebApi.Apis {
 
     private List<JObject> Rows(string table, string recordId, string kaitei) =>
       store.FindRows(table, "RECORD_ID", recordId).Where(r => DataStore.Get(r, "KAITEI_NO") == kaitei).ToList();
+
+    /// <summary>部品表の改訂の改訂行・明細行（BOM_RECORD_ID, BOM_KAITEI_NO で引く）</summary>
+    private List<JObject> Lines(string table, string recordId, string kaitei) =>
+      store.FindRows(table, "BOM_RECORD_ID", recordId).Where(r => DataStore.Get(r, "BOM_KAITEI_NO") == kaitei).ToList();
+
+    /// <summary>改訂行・明細行から部品表のキーを除いた写し</summary>
+    private static JObject StripLine(JObject row) {
+      var copy = (JObject)row.DeepClone();
+      copy.Remove("BOM_RECORD_ID");
+      copy.Remove("BOM_KAITEI_NO");
+      return copy;
+    }
 
     /// <summary>行から保存用の列（RECORD_ID, KAITEI_NO）を除いた写し</summary>
     private static JObject Strip(JObject row) {
@@ -155,8 +167,8 @@ namespace DmsWebApi.Apis {
         })
         .Set("ZokuseiKaiteiNo", content.Display)
         .Set("Header", new JArray(header))
-        .Set("Kaitei", new JArray(content.Kaitei.Select(Strip)))
-        .Set("Meisai", new JArray(content.Meisai.Select(Strip)))
+        .Set("Kaitei", new JArray(content.Kaitei.Select(StripLine)))
+        .Set("Meisai", new JArray(content.Meisai.Select(StripLine)))
         .Set("DocType", DataStore.Get(rec, "DOC_TYPE"))
         .Set("MigrationHeaderFlg", "0")
         .Set("MigrationHeaderFileId", "");
@@ -177,7 +189,7 @@ namespace DmsWebApi.Apis {
       var own = Rows(HeaderTable, recordId, kaitei).FirstOrDefault();
       if (own != null) {
         return new BomContent {
-          Header = own, Kaitei = Rows(KaiteiTable, recordId, kaitei), Meisai = Rows(MeisaiTable, recordId, kaitei),
+          Header = own, Kaitei = Lines(KaiteiTable, recordId, kaitei), Meisai = Lines(MeisaiTable, recordId, kaitei),
           Display = DataStore.Get(own, "DISPLAY_KAITEI_NO"),
         };
       }
@@ -191,8 +203,8 @@ namespace DmsWebApi.Apis {
       header["CHECKIN_FLG"] = "0";
       return new BomContent {
         Header = header,
-        Kaitei = Rows(KaiteiTable, recordId, prev),
-        Meisai = Rows(MeisaiTable, recordId, prev).Where(m => !checkedIn || DataStore.Get(m, "MEISAI_STATUS") != MeisaiDeleted).ToList(),
+        Kaitei = Lines(KaiteiTable, recordId, prev),
+        Meisai = Lines(MeisaiTable, recordId, prev).Where(m => !checkedIn || DataStore.Get(m, "MEISAI_STATUS") != MeisaiDeleted).ToList(),
         Display = checkedIn ? (Int(DataStore.Get(before, "DISPLAY_KAITEI_NO")) + 1).ToString() : DataStore.Get(before, "DISPLAY_KAITEI_NO"),
       };
     }
@@ -262,16 +274,18 @@ namespace DmsWebApi.Apis {
       }
 
       string kaitei = DataStore.Get(rec, "KAITEI_NO");
-      foreach (var table in new[] { HeaderTable, KaiteiTable, MeisaiTable }) {
-        store.RemoveRows(table, r => DataStore.Get(r, "RECORD_ID") == recordId && DataStore.Get(r, "KAITEI_NO") == kaitei);
+      store.RemoveRows(HeaderTable, r => DataStore.Get(r, "RECORD_ID") == recordId && DataStore.Get(r, "KAITEI_NO") == kaitei);
+      foreach (var table in new[] { KaiteiTable, MeisaiTable }) {
+        store.RemoveRows(table, r => DataStore.Get(r, "BOM_RECORD_ID") == recordId && DataStore.Get(r, "BOM_KAITEI_NO") == kaitei);
       }
       JObject Keyed(JObject row) {
-        var copy = Strip(row);
-        var keyed = new JObject { ["RECORD_ID"] = recordId, ["KAITEI_NO"] = kaitei };
-        foreach (var p in copy.Properties()) keyed[p.Name] = p.Value;
+        var keyed = new JObject { ["BOM_RECORD_ID"] = recordId, ["BOM_KAITEI_NO"] = kaitei };
+        foreach (var p in StripLine(row).Properties()) keyed[p.Name] = p.Value.DeepClone();
         return keyed;
       }
-      var h = Keyed(header);
+      var h = Strip(header);
+      h.AddFirst(new JProperty("KAITEI_NO", kaitei));
+      h.AddFirst(new JProperty("RECORD_ID", recordId));
       h["DISPLAY_KAITEI_NO"] = req.Param("DisplayKaiteiNo") != "" ? req.Param("DisplayKaiteiNo") : "0";
       h["CHECKIN_FLG"] = checkIn ? "1" : "0";
       h["DATA_KBN"] = dataKbn;
@@ -289,15 +303,30 @@ namespace DmsWebApi.Apis {
       return new ApiResponse().SetMessage(Done, req.ProcName).Set("ErrorRecords", new JArray());
     }
 
-    /// <summary>MaxFileSequence / P0060_SELECT: RECORD_ID → FileId（最新の改訂のメインファイルの FILE_ID、無ければ空の表）</summary>
+    /// <summary>
+    /// MaxFileSequence（FILE_SYU_KB）/ P0060_SELECT（DOC_KIND_KBN）: RECORD_ID, 種別 "1" = メインファイル / "2" = PDF
+    /// → FileId（最新の改訂のそのファイルの FILE_ID、無ければ空の表: 新しいファイルになる）
+    /// </summary>
     private ApiResponse MainFileId(ApiRequest req) {
       string recordId = req.Param("RECORD_ID");
       var rec = Record(recordId);
       if (rec == null) return ApiResponse.Message(NoData);
       string kaitei = DataStore.Get(rec, "KAITEI_NO");
-      var main = store.FindRows(FilesApi.FileTable, "RECORD_ID", recordId)
-        .Where(f => DataStore.Get(f, "KAITEI_NO") == kaitei && DataStore.Get(f, "DEL_FLG") != "1" && DataStore.Get(f, "MAIN_FILE_FLG") == "1");
-      return new ApiResponse().Set("FileId", DataStore.ToTable(main, "FILE_ID"));
+      bool pdf = (req.HasParam("FILE_SYU_KB") ? req.Param("FILE_SYU_KB") : req.Param("DOC_KIND_KBN")) == "2";
+      var found = store.FindRows(FilesApi.FileTable, "RECORD_ID", recordId)
+        .Where(f => DataStore.Get(f, "KAITEI_NO") == kaitei && DataStore.Get(f, "DEL_FLG") != "1")
+        .Where(f => pdf ? DataStore.Get(f, "DOC_KIND_KBN").Equals(".pdf", StringComparison.OrdinalIgnoreCase) && DataStore.Get(f, "MAIN_FILE_FLG") != "1"
+                        : DataStore.Get(f, "MAIN_FILE_FLG") == "1")
+        .Take(1);
+      return new ApiResponse().Set("FileId", DataStore.ToTable(found, "FILE_ID"));
+    }
+
+    /// <summary>
+    /// P0030_UPLOAD（部材図索引作成）: 主ファイル（Excel）の選んだシートから作った PDF を同じ改訂に置く。主ファイルは Excel のまま（PDF はメインにしない）。
+    /// </summary>
+    private ApiResponse IndexPdfUpload(ApiRequest req) {
+      foreach (var item in (req.Params["UploadFiles"] as JArray ?? new JArray()).OfType<JObject>()) item["MAIN_FILE_FLG"] = "0";
+      return files.Upload(req);
     }
 
     // ---------- 図番の参照 ----------
