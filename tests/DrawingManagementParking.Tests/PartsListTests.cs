@@ -329,5 +329,84 @@ namespace DrawingManagementParking.Tests
             JObject kaitei = Post(WebAPIDefine.G8012P_EditKaiteiNo, ProcDefine.Search, ("RecordIdList", new[] { "R90000001" }));
             Assert.That(kaitei["Records"][0]["REVISION_NO"].ToString(), Is.EqualTo("3"));
         }
+
+        /// <summary>Numbers a new parts list A and returns the open form.</summary>
+        private static GP0001A_Buhinhyo NewPartsListA(string hinmei)
+        {
+            var frm = new GP0001A_Buhinhyo(string.Empty);
+            frm.Show();
+            Application.DoEvents();
+            Find<DmsComboBox>(frm, "Cmb_Seihin").SelectedValue = "MP";
+            Find<TextBox>(frm, "Txt_Hinmei").Text = hinmei;
+            Find<TextBox>(frm, "Txt_Katashiki").Text = "MP-100";
+            Click(frm, "Btn_Saiban");
+            return frm;
+        }
+
+        [Test]
+        public void PartsListA_LineCopyPasteDeleteSwap_CsvOutputImportsBack_PreviewCombinesThePdf()
+        {
+            string csv = TempPath("parts.csv");
+            using (var user = new UserActions(f => AnswerFileDialog(f, csv)))
+            {
+                var frm = NewPartsListA("多段式部品表");
+                var spread = Find<DmsSpread>(frm, "Spr_Result");
+                SheetView sheet = spread.ActiveSheet;
+                int zuban = Col(spread, "ZUBAN"), hinmei = Col(spread, "HINMEI"), kumizu = Col(spread, "KUMIZU"), kigo = Col(spread, "KAITEI_KIGO");
+                int[] parts = Enumerable.Range(0, sheet.RowCount).Where(r => sheet.Cells[r, kumizu].Text == "0").ToArray();
+                sheet.Cells[parts[0], hinmei].Text = "ガイドレール";
+                sheet.Cells[parts[1], hinmei].Text = "ストッパー";
+                sheet.Cells[parts[2], hinmei].Text = "スペーサー";
+                var menu = spread.ContextMenuStrip;
+
+                sheet.SetActiveCell(parts[0], hinmei);
+                menu.Items[3].PerformClick();                   // コピー
+                sheet.SetActiveCell(parts[3], hinmei);
+                menu.Items[4].PerformClick();                   // 貼付
+                Assert.That(Lines(spread), Is.EqualTo(new[] { "/ガイドレール", "/ストッパー", "/スペーサー", "/ガイドレール" }));
+
+                int row = Enumerable.Range(0, sheet.RowCount).First(r => sheet.Cells[r, hinmei].Text == "スペーサー");
+                sheet.SetActiveCell(row, hinmei);
+                menu.Items[6].PerformClick();                   // 明細削除（未登録の行）
+                Assert.That(Lines(spread), Is.EqualTo(new[] { "/ガイドレール", "/ストッパー", "/ガイドレール" }));
+
+                Click(frm, "Btn_SaveTemp");
+                // a saved line is replaced (入替): the old one is struck out, the new copy carries the revision symbol
+                row = Enumerable.Range(0, sheet.RowCount).First(r => sheet.Cells[r, hinmei].Text == "ストッパー");
+                sheet.SetActiveCell(row, hinmei);
+                menu.Items[8].PerformClick();                   // 入替
+                int added = Enumerable.Range(0, sheet.RowCount).Last(r => sheet.Cells[r, hinmei].Text == "ストッパー");
+                Assert.That(added, Is.Not.EqualTo(row));
+                Assert.That(sheet.Cells[row, Col(spread, "MEISAI_STATUS")].Text, Is.Not.EqualTo("0"));
+                Assert.That(sheet.Cells[added, kigo].Text, Is.Not.Empty);
+
+                menu.Items[0].PerformClick();                   // 組図行追加
+                Assert.That(Enumerable.Range(0, sheet.RowCount).Count(r => sheet.Cells[r, kumizu].Text == "1"), Is.EqualTo(6));
+
+                Find<TextBox>(frm, "Txt_WorkA").Text = "組立";
+                List<string> exported = Lines(spread);
+                Assert.That(exported.OrderBy(l => l), Is.EqualTo(new[] { "/ガイドレール", "/ガイドレール", "/ストッパー" }));
+                Click(frm, "Btn_OutputCSV");
+                Assert.That(File.ReadAllText(csv), Does.StartWith("\"部品表データ\"").And.Contains("\"ガイドレール\"").And.Contains("\"【A】\""));
+
+                // the preview: the server's parts-list sheet joined into one PDF under the user's folder
+                Click(frm, "Btn_PDFPreview");
+                string folder = Path.Combine(DrawingManagementCommon.Data.SystemVariable.PrivateDataFileFolder, "user1", Find<Label>(frm, "Lbl_Zuban").Text);
+                string preview = Directory.GetFiles(folder, "*_preview*.pdf").Single();
+                using (var doc = PdfSharp.Pdf.IO.PdfReader.Open(preview, PdfSharp.Pdf.IO.PdfDocumentOpenMode.Import))
+                {
+                    Assert.That(doc.PageCount, Is.GreaterThanOrEqualTo(1));
+                }
+                frm.Close();
+
+                // another parts list takes the lines back from the CSV
+                var other = NewPartsListA("多段式部品表（写）");
+                Click(other, "Btn_ImportCSV");
+                Assert.That(user.Messages.Last(), Does.Contain("CSV取込が完了しました"));
+                Assert.That(Lines(Find<DmsSpread>(other, "Spr_Result")), Is.EqualTo(exported));
+                Assert.That(Find<TextBox>(other, "Txt_WorkA").Text, Is.EqualTo("組立"));
+                other.Close();
+            }
+        }
     }
 }
