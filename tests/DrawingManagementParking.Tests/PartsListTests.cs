@@ -408,5 +408,56 @@ namespace DrawingManagementParking.Tests
                 other.Close();
             }
         }
+
+        [Test]
+        public void CadToPdf_DownloadsScriptsAndPlotSettings_TheConsoleWritesThePdfOfTheDrawing_AMissingDrawingIsAnError()
+        {
+            // the program runs in its own folder: the console's path (App.config) and the plot folder (server) are relative to it
+            string root = TestContext.CurrentContext.TestDirectory;
+            while (!File.Exists(Path.Combine(root, "DrawingManagementParking.slnx"))) root = Path.GetDirectoryName(root);
+            string saved = System.Environment.CurrentDirectory;
+            System.Environment.CurrentDirectory = Path.Combine(root, "src", "bin", "Debug", "net48");
+            try
+            {
+                StaticVariable.CADToPDFScript.Clear();
+                StaticVariable.AutoCadPlotFilePath.Clear();
+                var cad = new CadToPdf();
+                Assert.That(cad.GetPdfConvertScript(), Is.True);
+                cad.GetInitFile();
+                Assert.That(StaticVariable.CADToPDFScript.Select(Path.GetFileName), Is.EqualTo(new[] { "A1.scr", "A2.scr", "A3.scr", "A4.scr" }));
+                Assert.That(StaticVariable.AutoCadPlotFilePath.Select(Path.GetFileName), Is.EqualTo(new[] { "DWG To PDF.pc3", "Synchro.ctb" }));
+                Assert.That(File.ReadAllLines(StaticVariable.CADToPDFScript[2], System.Text.Encoding.GetEncoding("Shift_JIS"))[4], Is.EqualTo("ISO 全紙 A3 (420.00 x 297.00 MM)"));
+                Assert.That(cad.CheckConsoleExists(), Is.True);
+
+                string drawing = TempPath("KIKAI-01.dwg");
+                File.WriteAllBytes(drawing, new byte[] { 1, 2, 3 });
+                string missing = Path.Combine(Path.GetDirectoryName(TempPath("x")), "NAI-01.dwg");
+                var targets = new DataTable();
+                foreach (var c in new[] { "RECORD_ID", "FILE_ID", "FILE_NAME" }) targets.Columns.Add(c);
+                targets.Rows.Add("R-CAD-1", "F-CAD-1", "KIKAI-01");
+                targets.Rows.Add("R-CAD-2", "F-CAD-2", "NAI-01");
+                var info = new DataTable();
+                foreach (var c in new[] { "RECORD_ID", "KANRI_NO", "DOC_TYPE" }) info.Columns.Add(c);
+                info.Rows.Add("R-CAD-1", "K-001", "A3図面");
+                info.Rows.Add("R-CAD-2", "K-002", "A4図面");
+                var paths = new Dictionary<string, string> { ["F-CAD-1"] = drawing, ["F-CAD-2"] = missing };
+                var errors = new Dictionary<string, string>();
+                var converted = new List<DrawingManagementCommon.Files.DmsFileUploadItem>();
+                var toDelete = new List<DrawingManagementCommon.Files.DmsFileUploadItem>();
+                cad.ConvertCadToPdf(paths, targets, info, ref errors, ref converted, ref toDelete);
+
+                Assert.That(converted.Select(f => f.RECORD_ID + ":" + f.FILE_ID + ":" + f.DOC_KIND_KBN), Is.EqualTo(new[] { "R-CAD-1:F-CAD-1:.pdf" }));
+                using (var doc = PdfSharp.Pdf.IO.PdfReader.Open(converted[0].LocalPath, PdfSharp.Pdf.IO.PdfDocumentOpenMode.Import))
+                {
+                    Assert.That(doc.Pages[0].Width.Millimeter, Is.EqualTo(420).Within(1), "A3 landscape, as the A3 script says");
+                }
+                Assert.That(errors.Keys, Is.EqualTo(new[] { "R-CAD-2" }));
+                Assert.That(errors["R-CAD-2"], Does.Contain("K-002"));
+            }
+            finally
+            {
+                System.Environment.CurrentDirectory = saved;
+            }
+        }
     }
 }
