@@ -168,7 +168,9 @@ namespace DrawingManagementParking.Tests
                 var seihin = Find<DmsComboBox>(frm, "Cmb_Seihin");
                 Assert.That(Find<Label>(frm, "Lbl_Status").Text, Is.EqualTo("【未採番】"));
 
-                // numbering without a product is refused with the code's message
+                // numbering without a product is refused with the code's message (the user empties the product the screen proposes)
+                seihin.SelectedIndex = -1;
+                seihin.Text = "";
                 Click(frm, "Btn_Saiban");
                 Assert.That(user.Messages.Last(), Does.Contain("製品を選択してください"));
                 Assert.That(Find<Label>(frm, "Lbl_Zuban").Text, Is.Empty);
@@ -189,10 +191,10 @@ namespace DrawingManagementParking.Tests
                 // the user types two parts lines, then imports the instruction sheet's lines into the empty parts rows
                 int zubanCol = Col(spread, "ZUBAN"), hinmeiCol = Col(spread, "HINMEI"), kumizuCol = Col(spread, "KUMIZU");
                 int first = Enumerable.Range(0, sheet.RowCount).First(r => sheet.Cells[r, kumizuCol].Text == "1");
-                sheet.Cells[first, zubanCol].Text = "PK-900001";
+                sheet.Cells[first, zubanCol].Text = "HN-900001";
                 sheet.Cells[first, hinmeiCol].Text = "パレット受け金具";
                 Click(frm, "Btn_ImportShijisho");
-                Assert.That(Lines(spread), Is.EqualTo(new[] { "PK-900001/パレット受け金具", "PK-900001/パレット受け金具", "/アンカーボルト", "/ボルト・ナット" }));
+                Assert.That(Lines(spread), Is.EqualTo(new[] { "HN-900001/パレット受け金具", "HN-900001/パレット受け金具", "/アンカーボルト", "/ボルト・ナット" }));
 
                 Find<TextBox>(frm, "Txt_WorkA").Text = "据付";
                 Click(frm, "Btn_SaveTemp");
@@ -235,7 +237,7 @@ namespace DrawingManagementParking.Tests
         public void PartsListR_NumberImportExcelSaveCheckIn_ThenEditRevisionNoAndOpenTheViewer()
         {
             string workbook = SpecificationWorkbook(
-                SpecLine("1", "pk-900001", "A", "パレット受け金具", "SS400", "t9x120x200", "4"),
+                SpecLine("1", "hn-900001", "A", "パレット受け金具", "SS400", "t9x120x200", "4"),
                 SpecLine("2", "", "A", "チェーン", "SCM440", "RS80", "2"));
             var frm = new GP0001R_Buhinhyo(string.Empty);   // 登録→新規作成→資材補給依頼書（発生）
             string recordId;
@@ -261,7 +263,7 @@ namespace DrawingManagementParking.Tests
                 Click(frm, "Btn_ImportExcel");
                 Assert.That(Find<TextBox>(frm, "Txt_Katashiki").Text, Is.EqualTo("TW-3000"));
                 var spread = Find<DmsSpread>(frm, "Spr_Result");
-                Assert.That(Lines(spread), Is.EqualTo(new[] { "PK-900001/パレット受け金具", "/チェーン" }));
+                Assert.That(Lines(spread), Is.EqualTo(new[] { "HN-900001/パレット受け金具", "/チェーン" }));
                 SheetView sheet = spread.ActiveSheet;
                 Assert.That(sheet.Cells[0, Col(spread, "RECORD_ID")].Text, Is.EqualTo("R90000001"), "the drawing of the line was looked up");
 
@@ -281,7 +283,7 @@ namespace DrawingManagementParking.Tests
                 Is.EqualTo(new[] { "機器仕様書.pdf:0", "機器仕様書.xlsx:1" }));
 
             // the drawing of the first line has a PDF to view
-            string pdf = TempPath("PK-900001.pdf");
+            string pdf = TempPath("HN-900001.pdf");
             var doc = new PdfSharp.Pdf.PdfDocument();
             doc.AddPage();
             doc.Save(pdf);
@@ -289,7 +291,7 @@ namespace DrawingManagementParking.Tests
             using (var req = new DmsWebRequest(form) { WebAPI = WebAPIDefine.DmsFile })
             {
                 req.SetParams("ProcType", "UPLOAD");
-                var item = new DrawingManagementCommon.Files.DmsFileUploadItem { RECORD_ID = "R90000001", FILE_NAME = "PK-900001", DOC_KIND_KBN = ".pdf", MAIN_FILE_FLG = "1", LocalPath = pdf };
+                var item = new DrawingManagementCommon.Files.DmsFileUploadItem { RECORD_ID = "R90000001", FILE_NAME = "HN-900001", DOC_KIND_KBN = ".pdf", MAIN_FILE_FLG = "1", LocalPath = pdf };
                 Assert.That(req.FileuploadAsync(new List<DrawingManagementCommon.Files.DmsFileUploadItem> { item }, false).Result, Is.True);
             }
 
