@@ -14,9 +14,10 @@ namespace DmsWebApi.Apis {
   /// 改訂ごとの内容は TBW_E_BOM_HEADER（RECORD_ID, KAITEI_NO, DISPLAY_KAITEI_NO, CHECKIN_FLG と画面のヘッダー列）、
   /// TBW_E_BOM_KAITEI・TBW_E_BOM_MEISAI（BOM_RECORD_ID, BOM_KAITEI_NO と画面の列: 明細の RECORD_ID・KAITEI_NO はその行の図面のもの）。採番した人がチェックアウトし（TBT_CHECKOUT）、
   /// チェックインで解除する。改訂（API_COMMON_110 で KAITEI_NO が上がる）を開くと、前の改訂の内容を表示改訂番号 + 1 で引き継ぐ。
-  /// 製品・技術区分・文書の選択肢は TBM_KUBUN（KBN_CD = SEIHIN / TECH_KBN / BUHINHYO_DOCTYPE / SHIJISHO_DOCCAT）。
-  /// 指示書は TBW_SHIJISHO_HEADER（RECORD_ID, KAITEI_NO, SHIJISHONO, SAKUBAN, MAGOBAN, SEIHIN_KBN, BUNSHO_CODE, KATASHIKI）と
-  /// TBW_SHIJISHO_MEISAI（RECORD_ID, KAITEI_NO, MEISAI_NO, ZUBAN, SAGYO, HINMEI, ZAISHITSU, KATASHIKI, SOZAI, SIAGE, BIKO, A..D）。
+  /// 製品・技術区分・文書の選択肢は TBM_KUBUN（KBN_CD = SEIHIN / TECH_KBN / BUHINHYO_DOCTYPE）。
+  /// 指示書（指示書の画面が保存するもの）は TBW_SHIJISHO_HEADER（RECORD_ID, KAITEI_NO, SHIJISHONO, SAKUBAN, MAGOBAN, SEIHIN_KBN, BUNSHO_CODE, KATASHIKI）と
+  /// TBW_SHIJISHO_MEISAI（RECORD_ID, SHIJISHO_KAITEI_NO, MEISAI_NO, ZUBAN, SAGYO, HINMEI, ZAISHITSU, KATASHIKI, SOZAI, SIAGE, BIKO, A..D）、
+  /// その製品区分・文書種別の選択肢は TBM_SHIJISHO_SELECT（KBN = SEIHIN / BUNSHO, CODE, NAME）。
   /// </summary>
   public sealed class PartsListApi : IApiFamily {
     public const string HeaderTable = "TBW_E_BOM_HEADER";
@@ -24,6 +25,7 @@ namespace DmsWebApi.Apis {
     public const string MeisaiTable = "TBW_E_BOM_MEISAI";
     public const string ShijishoHeaderTable = "TBW_SHIJISHO_HEADER";
     public const string ShijishoMeisaiTable = "TBW_SHIJISHO_MEISAI";
+    public const string ShijishoSelectTable = "TBM_SHIJISHO_SELECT";
 
     /// <summary>対象のデータがありません。</summary>
     public const string NoData = "E0010";
@@ -101,8 +103,9 @@ namespace DmsWebApi.Apis {
       new JArray(store.FindRows(Users.KubunTable, "KBN_CD", kbn)
         .Select(r => new JObject { [display] = DataStore.Get(r, "KOMOKU_NAME"), [value] = DataStore.Get(r, "KOMOKU_CD") }));
 
-    private string ChoiceName(string kbn, string code) =>
-      DataStore.Get(store.FindRows(Users.KubunTable, "KBN_CD", kbn).FirstOrDefault(r => DataStore.Get(r, "KOMOKU_CD") == code), "KOMOKU_NAME");
+    /// <summary>指示書の選択肢（TBM_SHIJISHO_SELECT）の名前</summary>
+    private string ShijishoChoiceName(string kbn, string code) =>
+      DataStore.Get(store.FindRows(ShijishoSelectTable, "KBN", kbn).FirstOrDefault(r => DataStore.Get(r, "CODE") == code), "NAME");
 
     private List<JObject> Rows(string table, string recordId, string kaitei) =>
       store.FindRows(table, "RECORD_ID", recordId).Where(r => DataStore.Get(r, "KAITEI_NO") == kaitei).ToList();
@@ -394,9 +397,11 @@ namespace DmsWebApi.Apis {
 
     // ---------- 指示書の検索（GP0001_Dialog） ----------
 
-    /// <summary>P0001 SHIJISHO: SeihinList（NAME / CODE）, DocCatList（NAME / CODE）</summary>
+    /// <summary>P0001 SHIJISHO: SeihinList（NAME / CODE）, DocCatList（NAME / CODE）: 指示書の製品区分・文書種別</summary>
     private ApiResponse ShijishoInit(ApiRequest req) =>
-      new ApiResponse().Set("SeihinList", Choices("SEIHIN", "NAME", "CODE")).Set("DocCatList", Choices("SHIJISHO_DOCCAT", "NAME", "CODE"));
+      new ApiResponse()
+        .Set("SeihinList", DataStore.ToTable(store.FindRows(ShijishoSelectTable, "KBN", "SEIHIN"), "NAME", "CODE"))
+        .Set("DocCatList", DataStore.ToTable(store.FindRows(ShijishoSelectTable, "KBN", "BUNSHO"), "NAME", "CODE"));
 
     private static bool Prefix(string value, string prefix) => value.StartsWith(prefix.Trim(), StringComparison.OrdinalIgnoreCase);
 
@@ -411,8 +416,8 @@ namespace DmsWebApi.Apis {
       var found = latest.Where(h =>
           Prefix(DataStore.Get(h, "SHIJISHONO"), req.Param("Shijisho")) && Prefix(DataStore.Get(h, "SAKUBAN"), req.Param("Sakuban"))
           && Prefix(DataStore.Get(h, "MAGOBAN"), req.Param("Magoban"))
-          && (seihin == "" || DataStore.Get(h, "SEIHIN_KBN") == seihin || ChoiceName("SEIHIN", DataStore.Get(h, "SEIHIN_KBN")) == seihin)
-          && (docCat == "" || DataStore.Get(h, "BUNSHO_CODE") == docCat || ChoiceName("SHIJISHO_DOCCAT", DataStore.Get(h, "BUNSHO_CODE")) == docCat)
+          && (seihin == "" || DataStore.Get(h, "SEIHIN_KBN") == seihin || ShijishoChoiceName("SEIHIN", DataStore.Get(h, "SEIHIN_KBN")) == seihin)
+          && (docCat == "" || DataStore.Get(h, "BUNSHO_CODE") == docCat || ShijishoChoiceName("BUNSHO", DataStore.Get(h, "BUNSHO_CODE")) == docCat)
           && (koban == "" || ShijishoMeisai(DataStore.Get(h, "RECORD_ID"), DataStore.Get(h, "KAITEI_NO")).Any(m => DataStore.Get(m, "MEISAI_NO") == koban)))
         .OrderBy(h => DataStore.Get(h, "SHIJISHONO"), StringComparer.Ordinal)
         .Select(h => {
@@ -429,7 +434,8 @@ namespace DmsWebApi.Apis {
     }
 
     private List<JObject> ShijishoMeisai(string recordId, string kaitei) =>
-      Rows(ShijishoMeisaiTable, recordId, kaitei).Where(m => DataStore.Get(m, "ROW_DEL_FLG") != "1").ToList();
+      store.FindRows(ShijishoMeisaiTable, "RECORD_ID", recordId)
+        .Where(m => DataStore.Get(m, "SHIJISHO_KAITEI_NO") == kaitei && DataStore.Get(m, "ROW_DEL_FLG") != "1").ToList();
 
     /// <summary>
     /// P0004 SHIJISHO_SELECT: RecordId, KaiteiNo → 明細があれば ShijishoMeisaiFlg "1" と ShijishoMeisaiList、
