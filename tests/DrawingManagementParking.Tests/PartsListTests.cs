@@ -78,10 +78,11 @@ namespace DrawingManagementParking.Tests
             Post(api, ProcDefine.Common, ("RECORD_ID_LIST", new string[0]))["MessageId"]?.ToString() != "E0999";
 
         /// <summary>Answers the open/save file dialog (Mono's FileDialog form) with the path, as the user types it and presses the button.</summary>
-        private static bool AnswerFileDialog(Form f, string path)
+        private static bool AnswerFileDialog(Form f, string path, string savePath = null)
         {
             var owner = f.GetType().GetField("owner", BindingFlags.NonPublic | BindingFlags.Instance)?.GetValue(f) as FileDialog;
             if (owner == null) return false;
+            if (owner is SaveFileDialog && savePath != null) path = savePath;
             var name = (ComboBox)typeof(FileDialog).GetField("fileNameComboBox", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(owner);
             var button = (Button)typeof(FileDialog).GetField("openSaveButton", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(owner);
             name.Text = path;
@@ -94,6 +95,33 @@ namespace DrawingManagementParking.Tests
             string dir = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
             Directory.CreateDirectory(dir);
             return Path.Combine(dir, name);
+        }
+
+        /// <summary>A parts-list workbook as GP0001A imports it (title cell Z1, 作業内容 and 記事 blocks, lines under 項番).</summary>
+        private static string PartsListWorkbook(params (string Zuban, string Hinmei, string Zaishitsu, string Suryo)[] lines)
+        {
+            string path = TempPath("部品表.xlsx");
+            var book = new NPOI.XSSF.UserModel.XSSFWorkbook();
+            var sheet = book.CreateSheet("部品表");
+            var cells = new Dictionary<(int, int), string> {
+                [(0, 25)] = "M-BOM", [(1, 1)] = "記号", [(4, 1)] = "作業内容", [(4, 3)] = "溶接", [(5, 3)] = "塗装",
+                [(8, 18)] = "記事", [(8, 19)] = "溶接後に塗装", [(12, 1)] = "項番",
+            };
+            for (int i = 0; i < lines.Length; i++)
+            {
+                cells[(14 + i, 1)] = (i + 1).ToString();
+                cells[(14 + i, 6)] = lines[i].Suryo;
+                cells[(14 + i, 9)] = lines[i].Zuban;
+                cells[(14 + i, 16)] = lines[i].Hinmei;
+                cells[(14 + i, 22)] = lines[i].Zaishitsu;
+            }
+            for (int r = 0; r < 14 + lines.Length; r++)
+            {
+                var row = sheet.CreateRow(r);
+                for (int c = 0; c < 32; c++) row.CreateCell(c).SetCellValue(cells.TryGetValue((r, c), out string v) ? v : "");
+            }
+            using (var stream = File.Create(path)) book.Write(stream, false);
+            return path;
         }
 
         /// <summary>A parking-equipment specification workbook as GP0001R imports it: sheets 表紙 (cover) and 明細 (lines).</summary>
@@ -239,11 +267,12 @@ namespace DrawingManagementParking.Tests
             string workbook = SpecificationWorkbook(
                 SpecLine("1", "hn-900001", "A", "パレット受け金具", "SS400", "t9x120x200", "4"),
                 SpecLine("2", "", "A", "チェーン", "SCM440", "RS80", "2"));
+            string csv = TempPath("spec.csv");
             var frm = new GP0001R_Buhinhyo(string.Empty);   // 登録→新規作成→資材補給依頼書（発生）
             string recordId;
             using (var user = new UserActions(f =>
             {
-                if (AnswerFileDialog(f, workbook)) return;
+                if (AnswerFileDialog(f, workbook, csv)) return;
                 if (f.AcceptButton is Button ok && f != frm) ok.PerformClick();   // the sheet selection (all sheets checked), the revision-change list
             }))
             {
@@ -269,6 +298,9 @@ namespace DrawingManagementParking.Tests
 
                 Click(frm, "Btn_SaveTemp");
                 Assert.That(user.Messages.Last(), Does.Contain("完了"));
+                Click(frm, "Btn_OutputCSV");
+                Assert.That(File.ReadAllText(csv), Does.Contain("\"機器仕様書\"").And.Contains("\"チェーン\""));
+
                 Click(frm, "Btn_CheckIn");
                 Assert.That(frm.IsDisposed, Is.True, string.Join(" / ", user.Messages));
             }
@@ -349,7 +381,9 @@ namespace DrawingManagementParking.Tests
         public void PartsListA_LineCopyPasteDeleteSwap_CsvOutputImportsBack_PreviewCombinesThePdf()
         {
             string csv = TempPath("parts.csv");
-            using (var user = new UserActions(f => AnswerFileDialog(f, csv)))
+            string workbook = PartsListWorkbook(("HN-900001", "パレット受け金具", "SS400", "2"), ("", "ワイヤーロープ", "SWRH", "4"));
+            string open = csv;
+            using (var user = new UserActions(f => AnswerFileDialog(f, open)))
             {
                 var frm = NewPartsListA("多段式部品表");
                 var spread = Find<DmsSpread>(frm, "Spr_Result");
@@ -407,6 +441,13 @@ namespace DrawingManagementParking.Tests
                 Assert.That(user.Messages.Last(), Does.Contain("CSV取込が完了しました"));
                 Assert.That(Lines(Find<DmsSpread>(other, "Spr_Result")), Is.EqualTo(exported));
                 Assert.That(Find<TextBox>(other, "Txt_WorkA").Text, Is.EqualTo("組立"));
+
+                // an Excel parts list replaces the lines and takes the work names and notes
+                open = workbook;
+                Click(other, "Btn_ImportExcel");
+                Assert.That(user.Messages.Last(), Does.Contain("Excel取込が完了しました"));
+                Assert.That(Lines(Find<DmsSpread>(other, "Spr_Result")), Is.EqualTo(new[] { "HN-900001/パレット受け金具", "/ワイヤーロープ" }));
+                Assert.That(Find<TextBox>(other, "Txt_WorkB").Text, Is.EqualTo("塗装"));
                 other.Close();
             }
         }
