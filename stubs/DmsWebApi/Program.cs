@@ -37,6 +37,8 @@ namespace DmsWebApi {
         new ExcelAddinApi(store),
         new SearchApi(store),
         new CopyRequestApi(store),
+        new PartsListApi(store),
+        new CadPdfApi(store),
       };
       foreach (var family in families) family.Register(router);
 
