@@ -34,6 +34,8 @@ namespace DmsWebApi {
         new BaseInfoApi(store),
         new MokurokuApi(store),
         new FileUploadedListApi(store),
+        new DirectSearchApi(store),
+        new PublishFolderApi(store),
       };
       foreach (var family in families) family.Register(router);
 

@@ -75,7 +75,7 @@ namespace DrawingManagementParking.Window
             // 
             // Btn_OK
             // 
-            this.Btn_OK.LabelTypeId = (DrawingManagementCommon.Lang.LabelId)176;
+            this.Btn_OK.LabelTypeId = DrawingManagementCommon.Lang.LabelId.JK10014;
             this.Btn_OK.Location = new System.Drawing.Point(4, 4);
             this.Btn_OK.Margin = new System.Windows.Forms.Padding(4);
             this.Btn_OK.Name = "Btn_OK";
@@ -85,7 +85,7 @@ namespace DrawingManagementParking.Window
             // 
             // Btn_Cancel
             // 
-            this.Btn_Cancel.LabelTypeId = (DrawingManagementCommon.Lang.LabelId)65;
+            this.Btn_Cancel.LabelTypeId = DrawingManagementCommon.Lang.LabelId.Label65;
             this.Btn_Cancel.Location = new System.Drawing.Point(4, 40);
             this.Btn_Cancel.Margin = new System.Windows.Forms.Padding(4);
             this.Btn_Cancel.Name = "Btn_Cancel";
@@ -97,7 +97,7 @@ namespace DrawingManagementParking.Window
             // 
             this.Lbl_SelectFolder.AutoSize = true;
             this.Pnl_Display.SetColumnSpan(this.Lbl_SelectFolder, 2);
-            this.Lbl_SelectFolder.LabelTypeId = (DrawingManagementCommon.Lang.LabelId)949;
+            this.Lbl_SelectFolder.LabelTypeId = DrawingManagementCommon.Lang.LabelId.HF10031;
             this.Lbl_SelectFolder.Location = new System.Drawing.Point(3, 3);
             this.Lbl_SelectFolder.Margin = new System.Windows.Forms.Padding(3);
             this.Lbl_SelectFolder.MinimumSize = new System.Drawing.Size(30, 20);

@@ -156,7 +156,7 @@ namespace DrawingManagementParking.Window
                             string recordId = SearchResult.Rows[0]["RECORD_ID"].ToString();
                             int kaiteiNo = int.Parse(SearchResult.Rows[0]["KAITEI_NO"].ToString());
                             var idList = new List<string>() { recordId };
-                            CommonAction.OpenProperty(idList.ToArray()).Wait();
+                            CommonAction.OpenProperty(idList.ToArray(), false).Wait();
 
                             // カスタム：画面を閉じる
                             if (CustomSettingsFunc.IsCustomClose())

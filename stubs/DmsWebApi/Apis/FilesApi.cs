@@ -300,6 +300,8 @@ namespace DmsWebApi.Apis {
     /// <summary>PUBLISH: RECORD_ID_LIST, FOLDER_ID, SEND_TYPE → 公開フォルダへ送付（最新の改訂）。ErrorRecords（無いレコード）</summary>
     private ApiResponse Publish(ApiRequest req) {
       if (req.Param("FOLDER_ID") == "") return ApiResponse.Message(NoData);
+      // 送付先は公開フォルダ（D0164 の一覧）に限る: 無ければ E0106（{0}が登録されていません。）
+      if (!PublishFolderApi.IsPublishFolder(store, req.Param("FOLDER_ID"))) return ApiResponse.Message("E0106", "送付先フォルダ " + req.Param("FOLDER_ID"));
       var errors = new JArray();
       int count = 0;
       foreach (var id in Ids(req)) {
