@@ -80,6 +80,9 @@ namespace DmsWebApi.Apis {
     private List<JObject> Komokus(string groupId) =>
       store.FindRows(ZokuseiKomokuTable, "ZOKUSEI_GROUP_ID", groupId).OrderBy(k => ToInt(DataStore.Get(k, "SORT_NO"))).ToList();
 
+    /// <summary>必須の属性項目か（HISSU_FLG、採番画面と同じ MUST_INPUT_FLG）</summary>
+    private static bool IsRequired(JObject komoku) => DataStore.Get(komoku, "HISSU_FLG") == "1" || DataStore.Get(komoku, "MUST_INPUT_FLG") == "1";
+
     private string GroupName(string groupId) {
       var g = store.FindRow(ZokuseiGroupTable, "ZOKUSEI_GROUP_ID", groupId);
       return g == null ? groupId : DataStore.Get(g, "ZOKUSEI_GROUP_NAME");
@@ -101,7 +104,7 @@ namespace DmsWebApi.Apis {
             ["ZOKUSEI_KOMOKU_ID"] = komokuId,
             ["ZOKUSEI_KOMOKU_NAME"] = DataStore.Get(k, "ZOKUSEI_KOMOKU_NAME"),
             ["ZOKUSEI_VALUE"] = v == null ? "" : DataStore.Get(v, "ZOKUSEI_VALUE"),
-            ["HISSU_FLG"] = DataStore.Get(k, "HISSU_FLG") == "1" ? "1" : "0",
+            ["HISSU_FLG"] = IsRequired(k) ? "1" : "0",
             ["UPDATE_DISABLED_FLG"] = DataStore.Get(k, "UPDATE_DISABLED_FLG") == "1" ? "1" : "0",
           });
         }
@@ -319,7 +322,7 @@ namespace DmsWebApi.Apis {
         var master = store.FindRows(ZokuseiKomokuTable, "ZOKUSEI_KOMOKU_ID", komoku).FirstOrDefault();
         if (master == null) continue;
         string value = DataStore.Get(a, "ZOKUSEI_VALUE");
-        if (DataStore.Get(master, "HISSU_FLG") == "1" && value.Trim() == "") return Required;
+        if (IsRequired(master) && value.Trim() == "") return Required;
         var old = current.FirstOrDefault(c => DataStore.Get(c, "ZOKUSEI_KOMOKU_ID") == komoku);
         string oldValue = old == null ? "" : DataStore.Get(old, "ZOKUSEI_VALUE");
         // 更新不可の属性は値が入った後は変えられない（管理者は図面名称を変えられる：画面と同じ）
