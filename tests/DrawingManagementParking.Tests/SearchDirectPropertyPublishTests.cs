@@ -30,7 +30,7 @@ namespace DrawingManagementParking.Tests
     /// DS-0901 (R000000901), DS-0902 (R000000902) and DS-0903 (R000000903).
     /// </summary>
     [TestFixture, Apartment(System.Threading.ApartmentState.STA)]
-    public class SearchJobTests
+    public class SearchDirectPropertyPublishTests
     {
         private static G0002P_Main ShowMain(string userId, string password)
         {
@@ -104,7 +104,7 @@ namespace DrawingManagementParking.Tests
             Directory.CreateDirectory(dir);
             string path = Path.Combine(dir, name);
             File.WriteAllBytes(path, bytes);
-            using (var req = new DmsWebRequest(UserInfo.GetInstance(), "SearchJobTests") { WebAPI = WebAPIDefine.DmsFile })
+            using (var req = new DmsWebRequest(UserInfo.GetInstance(), "SearchDirectPropertyPublishTests") { WebAPI = WebAPIDefine.DmsFile })
             {
                 req.SetParams("ProcType", "UPLOAD");
                 var item = new DmsFileUploadItem { RECORD_ID = recordId, FILE_NAME = Path.GetFileNameWithoutExtension(path), DOC_KIND_KBN = Path.GetExtension(path), MAIN_FILE_FLG = "1", LocalPath = path };
