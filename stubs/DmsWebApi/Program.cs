@@ -39,6 +39,8 @@ namespace DmsWebApi {
         new CopyRequestApi(store),
         new PartsListApi(store),
         new CadPdfApi(store),
+        new DirectSearchApi(store),
+        new PublishFolderApi(store),
       };
       foreach (var family in families) family.Register(router);
 
