@@ -1437,7 +1437,8 @@ namespace FarPoint.Win.Spread
             protected override void OnCellMouseDown(DataGridViewCellMouseEventArgs e)
             {
                 // 見出しのクリックは ColumnHeaderMouseClick / RowHeaderMouseClick で知らせる
-                if (e.RowIndex >= 0 && e.ColumnIndex >= 0 && owner.RaiseCellClick(e))
+                // 右ボタンは選択も編集も変えない（コンテキストメニューは選んである行に働く）
+                if (e.RowIndex >= 0 && e.ColumnIndex >= 0 && (owner.RaiseCellClick(e) || e.Button == MouseButtons.Right))
                 {
                     return;
                 }
