@@ -31,6 +31,7 @@ namespace DmsWebApi {
         new SearchItemApi(store),
         new DispCustomApi(store),
         new TenkaiApi(store),
+        new SagyoLinkApi(store),
         new BaseInfoApi(store),
         new MokurokuApi(store),
         new FileUploadedListApi(store),

@@ -1013,6 +1013,11 @@ namespace FarPoint.Win.Spread
                 var control = new Button { Text = button.Text ?? cell.Text };
                 ButtonClicked?.Invoke(this, new EditorNotifyEventArgs(rootView, control, e.RowIndex, e.ColumnIndex));
             }
+            else if (cell.CellType is HyperLinkCellType && !cell.Locked)
+            {
+                // ハイパーリンクセルを押しても ButtonClicked が上がる
+                ButtonClicked?.Invoke(this, new EditorNotifyEventArgs(rootView, new LinkLabel { Text = cell.Text }, e.RowIndex, e.ColumnIndex));
+            }
         }
 
         /// <summary>画面の現在セルと選択をシートに写す。</summary>

@@ -177,20 +177,20 @@ namespace DrawingManagement.Window
 
                 this.isShow = true;
                 this.initSpread(this.ColumnsInfo);
-                this.Spr_Result.ActiveSheet.AddRows(0, 1);
                 this.setListData(rootData.Rows[0], this.ColumnsInfo, 0, 0, 0);
                 return true;
             }
         }
 
         /// <summary>
-        /// スプレッドを初期化する：属性項目の列（0 列目 参照PDF、1 列目 展開）と非表示の列を作り、行を空にする
+        /// スプレッドを初期化する：属性項目の列（0 列目 参照PDF、1 列目 展開）と非表示の列を作り、起点の記録を書く 1 行だけにする
         /// </summary>
         /// <param name="ColumnsInfo">列情報</param>
         protected virtual void initSpread(List<ZokuseiKomoku> ColumnsInfo)
         {
             var sheet = this.Spr_Result.ActiveSheet;
             sheet.RowCount = 0;
+            sheet.RowCount = 1;
             sheet.ColumnCount = 0;
             sheet.OperationMode = OperationMode.ExtendedSelect;
 

@@ -9,8 +9,9 @@ namespace DmsWebApi.Apis {
   /// 展開（記録のリンクの親子をたどる）の API。
   /// リンクは TBW_LINK（PRECORD_ID 親, CRECORD_ID 子, SORT_KEY）。記録は TBW_RECORD の行（在れば: RECORD_ID, KAITEI_NO, RECORD_NAME,
   /// STATUS "0" 未承認 / "1" 承認中 / "2" 承認済, SECURITY 機密区分の表示名）か TBW_FILE の行がある記録。
-  /// 行のデータ: RECORD_ID, KAITEI_NO, RECORD_NAME, STATUS, STATUS_NAME, CO_USER_NAME（チェックアウト中のユーザー名）, SECURITY,
-  /// CRECORD_COUNT（子の数）, PRECORD_COUNT（親の数）。
+  /// 行のデータ: RECORD_ID, KAITEI_NO, RECORD_NAME, STATUS, STATUS_NAME, CO_USER_NAME（チェックアウト中のユーザー名）,
+  /// SECURITY（機密区分の値 DmsCommonConstValue.SECURITY: 既定 10 通常）, SECURITY_NAME（その表示名）, CRECORD_COUNT（子の数）, PRECORD_COUNT（親の数）。
+  /// （逆展開の画面は SECURITY が表示名「通常」の行を改訂作成の対象にしないので、SECURITY は値で送る）
   /// - 正展開の読み込み API_COMMON_108（ProcId P00_INIT, RecordId）→ ColumnsInfo, RootData
   /// - 正展開の子 API_CUSTOM_61（RecordId）→ ChildData
   /// - 逆展開の読み込み API_CUSTOM_60 / GP0010_P01_GyakuTenkaiLoad（P00_INIT, RecordId → ColumnsInfo, RootData;
@@ -35,8 +36,11 @@ namespace DmsWebApi.Apis {
       ["0"] = "未承認", ["1"] = "承認中", ["2"] = "承認済",
     };
 
-    /// <summary>機密区分の既定（DmsCommonConstValue.SECURITY.SEC_NORMAL の表示名）</summary>
-    private const string DefaultSecurity = "通常";
+    /// <summary>機密区分（DmsCommonConstValue.SECURITY の値）の表示名。既定は SEC_NORMAL</summary>
+    private static readonly Dictionary<string, string> SecurityNames = new Dictionary<string, string> {
+      ["10"] = "通常", ["11"] = "公開", ["12"] = "構造秘", ["13"] = "会社秘",
+    };
+    private const string DefaultSecurity = "10";
 
     private readonly DataStore store;
 
@@ -100,6 +104,7 @@ namespace DmsWebApi.Apis {
         ["STATUS_NAME"] = StatusNames.TryGetValue(status, out var statusName) ? statusName : status,
         ["CO_USER_NAME"] = user == null ? (checkout == null ? "" : DataStore.Get(checkout, "USER_ID")) : DataStore.Get(user, "USER_NAME"),
         ["SECURITY"] = security != "" ? security : DefaultSecurity,
+        ["SECURITY_NAME"] = SecurityNames.TryGetValue(security != "" ? security : DefaultSecurity, out var securityName) ? securityName : security,
         ["CRECORD_COUNT"] = ChildIds(id).Count,
         ["PRECORD_COUNT"] = ParentIds(id).Count,
       };
@@ -115,7 +120,7 @@ namespace DmsWebApi.Apis {
         Col("KAITEI_NO", "改訂", 50),
         Col("STATUS_NAME", "状態", 80),
         Col("CO_USER_NAME", "チェックアウト", 110),
-        Col("SECURITY", "機密区分", 80),
+        Col("SECURITY_NAME", "機密区分", 80),
       };
     }
 

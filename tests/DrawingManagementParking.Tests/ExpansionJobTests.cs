@@ -1,0 +1,320 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Text;
+using System.Windows.Forms;
+using DrawingManagement.Common;
+using DrawingManagement.Window;
+using DrawingManagementCommon.Const;
+using DrawingManagementCommon.Data;
+using DrawingManagementCommon.Files;
+using DrawingManagementCommon.FormControl;
+using DrawingManagementCommon.Lang;
+using DrawingManagementCommon.Trans;
+using DrawingManagementParking.Common;
+using DrawingManagementParking.Data;
+using DrawingManagementParking.Window;
+using FarPoint.Win.Spread;
+using Newtonsoft.Json.Linq;
+using NUnit.Framework;
+
+namespace DrawingManagementParking.Tests
+{
+    /// <summary>
+    /// J7 forward expansion (G0009P_SeiTenkai), J8 reverse expansion (G0010P_GyakuTenkai), J18 work links (GP0008_SagyoLink,
+    /// GP0008_SagyoExpand), opened as the program opens them under the main window, on records linked through G0011_Link.
+    /// </summary>
+    [TestFixture, Apartment(System.Threading.ApartmentState.STA)]
+    public class ExpansionJobTests
+    {
+        private G0002P_Main main;
+
+        [SetUp]
+        public void ShowMain()
+        {
+            // as Program.InitializeApplicationAsync maps them
+            CustomWebAPI.G0009_SeiTenkai = WebAPIDefine.API_COMMON_108;
+            CustomWebAPI.SeiTenkai = WebAPIDefine.API_CUSTOM_61;
+            CustomWebAPI.G0010_GyakuTenkai = WebAPIDefine.API_CUSTOM_60;
+            CustomWebAPI.GyakuTenkai = WebAPIDefine.API_CUSTOM_62;
+            CustomWebAPI.G0017_CheckCountUp = WebAPIDefine.API_COMMON_110;
+            CustomWebAPI.GetCurrentRecordInfoAPI = WebAPIDefine.API_CUSTOM_68;
+            DmsCommand.SetInstance(new DmsCommandParking());
+            UserInfo.SetInstance(new UserInfoParking());
+            Assert.That(UserInfo.GetInstance().Authenticate("user1", "User1Pass01", "JPN", "Program"), Is.True);
+            this.main = new G0002P_Main();
+            this.main.Show();
+            Application.DoEvents();
+        }
+
+        [TearDown]
+        public void CloseAll()
+        {
+            foreach (Form f in Application.OpenForms.Cast<Form>().ToList()) f.Close();
+            Application.DoEvents();
+        }
+
+        /// <summary>Lets the windows work (their loads post asynchronously) until the condition holds.</summary>
+        private static void WaitFor(Func<bool> condition, string what, UserActions user = null)
+        {
+            var watch = Stopwatch.StartNew();
+            while (!condition())
+            {
+                Assert.That(watch.ElapsedMilliseconds, Is.LessThan(15000), "waiting for " + what + (user == null ? "" : ": " + string.Join(" / ", user.Messages))
+                    + " open: " + string.Join(",", Application.OpenForms.Cast<Form>().Select(f => f.GetType().Name + (f.Visible ? "" : "(hidden)"))));
+                Application.DoEvents();
+                System.Threading.Thread.Sleep(20);
+            }
+            Application.DoEvents();
+        }
+
+        private static T Open<T>(Func<T, bool> match = null) where T : Form =>
+            Application.OpenForms.OfType<T>().LastOrDefault(f => !f.IsDisposed && f.Visible && (match == null || match(f)));
+
+        /// <summary>Makes a record exist on the server by uploading one PDF to it.</summary>
+        private static void CreateRecord(string recordId)
+        {
+            string local = Path.Combine(Path.GetTempPath(), recordId + "_" + Path.GetRandomFileName() + ".pdf");
+            File.WriteAllBytes(local, Encoding.ASCII.GetBytes("%PDF-1.4\n%%EOF\n"));
+            using (var form = new DmsBaseForm())
+            using (var req = new DmsWebRequest(form) { WebAPI = WebAPIDefine.DmsFile })
+            {
+                req.SetParams("ProcType", "UPLOAD");
+                var item = new DmsFileUploadItem
+                {
+                    RECORD_ID = recordId, FILE_NAME = Path.GetFileNameWithoutExtension(local), DOC_KIND_KBN = ".pdf", MAIN_FILE_FLG = "1", LocalPath = local,
+                };
+                Assert.That(req.FileuploadAsync(new List<DmsFileUploadItem> { item }, false).Result, Is.True);
+            }
+        }
+
+        /// <summary>Links the children below the parent through the link window (G0011_Link), as a user types them.</summary>
+        private static void Link(string parent, params string[] children)
+        {
+            using (var window = new G0011_Link { pRecordId = parent })
+            {
+                window.Show();
+                foreach (var child in children)
+                {
+                    window.Controls.Find("Txt_ChildId", true)[0].Text = child;
+                    ((Button)window.Controls.Find("Btn_Add", true)[0]).PerformClick();
+                }
+            }
+        }
+
+        /// <summary>Makes the records of a test: TOP has MID1 and MID2 below it, MID1 has LOW below it.</summary>
+        private static void CreateTree(string prefix)
+        {
+            foreach (var s in new[] { "TOP", "MID1", "MID2", "LOW" }) CreateRecord(prefix + s);
+            Link(prefix + "TOP", prefix + "MID1", prefix + "MID2");
+            Link(prefix + "MID1", prefix + "LOW");
+        }
+
+        /// <summary>Record ids of the rows of an expansion screen (the hidden id column follows the display columns).</summary>
+        private static List<string> RowIds(TenkaiBaseForm form)
+        {
+            SheetView sheet = Spread(form).ActiveSheet;
+            int idColumn = sheet.ColumnCount - 5;
+            return Enumerable.Range(0, sheet.RowCount).Select(r => sheet.Cells[r, idColumn].Text).ToList();
+        }
+
+        private static DmsSpread Spread(Form form) => (DmsSpread)form.Controls.Find("Spr_Result", true)[0];
+
+        /// <summary>The user presses the left mouse button on a cell.</summary>
+        private static void MouseDown(DmsSpread spread, int row, int column)
+        {
+            Application.DoEvents();
+            DataGridView grid = spread.Controls.OfType<DataGridView>().First();
+            var e = new DataGridViewCellMouseEventArgs(column, row, 2, 2, new MouseEventArgs(MouseButtons.Left, 1, 0, 0, 0));
+            typeof(DataGridView).GetMethod("OnCellMouseDown", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(grid, new object[] { e });
+        }
+
+        /// <summary>The user clicks a button / link cell.</summary>
+        private static void ClickCell(DmsSpread spread, int row, int column)
+        {
+            Application.DoEvents();
+            spread.ActiveSheet.SetActiveCell(row, column);
+            DataGridView grid = spread.Controls.OfType<DataGridView>().First();
+            typeof(FpSpread).GetMethod("Grid_CellContentClick", BindingFlags.NonPublic | BindingFlags.Instance)
+                .Invoke(spread, new object[] { grid, new DataGridViewCellEventArgs(column, row) });
+        }
+
+        /// <summary>The user ticks a check box cell (the spread raises ButtonClicked).</summary>
+        private static void Check(DmsSpread spread, int row, int column)
+        {
+            Application.DoEvents();
+            spread.ActiveSheet.SetActiveCell(row, column);
+            DataGridView grid = spread.Controls.OfType<DataGridView>().First();
+            typeof(FpSpread).GetMethod("Grid_CellValuePushed", BindingFlags.NonPublic | BindingFlags.Instance)
+                .Invoke(spread, new object[] { grid, new DataGridViewCellValueEventArgs(column, row) { Value = true } });
+        }
+
+        /// <summary>Selects one row and picks a context-menu item by its text (in the menu or in a submenu).</summary>
+        private static void ContextMenu(Form form, int row, LabelId label)
+        {
+            DmsSpread spread = Spread(form);
+            spread.ActiveSheet.ClearSelection();
+            spread.ActiveSheet.SetActiveCell(row, 2);
+            spread.ActiveSheet.AddSelection(row, 0, 1, 1);
+            ToolStripItem item = spread.ContextMenuStrip.Items.OfType<ToolStripMenuItem>()
+                .SelectMany(i => new[] { i }.Concat(i.DropDownItems.OfType<ToolStripMenuItem>())).First(i => i.Text == DmsLanguage.GetText(label));
+            item.PerformClick();
+        }
+
+        private static JObject Post(string api, string procId, params (string key, object value)[] pars)
+        {
+            using (var form = new DmsBaseForm())
+            using (var req = new DmsWebRequest(form) { WebAPI = (WebAPIDefine)Enum.Parse(typeof(WebAPIDefine), api) })
+            {
+                if (procId != null) req.ProcId = (ProcDefine)Enum.Parse(typeof(ProcDefine), procId);
+                foreach (var p in pars) req.SetParams(p.key, p.value);
+                req.DoPostAsync(false).Wait();
+                return req.ResJson;
+            }
+        }
+
+        [Test]
+        public void J7_SeiTenkai_ListsTheRecordsBelow_OpensARowOnClick_AndRowActionsOpenTheirScreens()
+        {
+            CreateTree("J7-");
+            Link("J7-MID2", "T14-MOKU-01");
+            // the windows the program opens, also one that closes itself again while it loads (its server API missing)
+            var seen = new List<Form>();
+            using (var watcher = new Timer { Interval = 50 })
+            using (var user = new UserActions(f => { }))
+            {
+                watcher.Tick += (s, e) => seen.AddRange(Application.OpenForms.OfType<DmsBaseForm>().SelectMany(f => f.ChildWindows)
+                    .Where(f => !seen.Contains(f)).ToList());
+                watcher.Start();
+                CommonAction.OpenG0009("J7-TOP", false).Wait();
+                var tenkai = Open<G0009P_SeiTenkai>();
+                Assert.That(tenkai, Is.Not.Null);
+                WaitFor(() => RowIds(tenkai).Count == 3, "the children of the record");
+                Assert.That(RowIds(tenkai), Is.EqualTo(new[] { "J7-TOP", "J7-MID1", "J7-MID2" }));
+                Assert.That(this.main.ChildWindows, Does.Contain(tenkai));
+
+                // the user opens MID1 (its expansion check box) and closes it again
+                MouseDown(Spread(tenkai), 1, 1);
+                WaitFor(() => RowIds(tenkai).Count == 4, "the child of MID1");
+                Assert.That(RowIds(tenkai), Is.EqualTo(new[] { "J7-TOP", "J7-MID1", "J7-LOW", "J7-MID2" }));
+                MouseDown(Spread(tenkai), 1, 1);
+                Assert.That(RowIds(tenkai), Is.EqualTo(new[] { "J7-TOP", "J7-MID1", "J7-MID2" }));
+
+                // the update screen of a catalogue below MID2, and the properties of that row
+                MouseDown(Spread(tenkai), 2, 1);
+                WaitFor(() => RowIds(tenkai).Count == 4, "the child of MID2");
+                Assert.That(RowIds(tenkai)[3], Is.EqualTo("T14-MOKU-01"));
+                ContextMenu(tenkai, 3, LabelId.GO_TO_DRAWING_LIST_UPDATE);
+                WaitFor(() => seen.OfType<G8008P_Mokuroku>().Any(), "the catalogue screen", user);
+                Assert.That(seen.OfType<G8008P_Mokuroku>().First().PARAM_ID, Is.EqualTo("T14-MOKU-01"));
+                ContextMenu(tenkai, 3, LabelId.TENKAI_PROPERTIES);
+                WaitFor(() => Open<G0004P_Property>() != null, "the property window", user);
+                Assert.That(Open<G0004P_Property>()._recordIdList, Is.EqualTo(new[] { "T14-MOKU-01" }));
+
+                // the work link window of a row, and the reverse expansion
+                ContextMenu(tenkai, 1, LabelId.GO_TO_WORK_LINK);
+                WaitFor(() => Open<GP0008_SagyoLink>() != null, "the work link window");
+                Assert.That(((TextBox)Open<GP0008_SagyoLink>().Controls.Find("Txt_Zuban", true)[0]).Text, Is.EqualTo("J7-MID1"));
+                ContextMenu(tenkai, 1, LabelId.ID349);
+                WaitFor(() => Open<G0010P_GyakuTenkai>() != null, "the reverse expansion of MID1");
+                Assert.That(Open<G0010P_GyakuTenkai>().pRecordId, Is.EqualTo("J7-MID1"));
+            }
+        }
+
+        [Test]
+        public void J8_GyakuTenkai_OpensAllRowsUpToTheTop_AndChecksOutARow()
+        {
+            CreateTree("J8-");
+            Link("J8-MID2", "J8-LOW"); // LOW is used in two places
+            using (var user = new UserActions(f =>
+            {
+                if (f is G0017P_CheckCountUp check) ((Button)check.Controls.Find("Btn_Ok", true)[0]).PerformClick();
+            }))
+            {
+                CommonAction.OpenG0010("J8-LOW", false).Wait();
+                var tenkai = Open<G0010P_GyakuTenkai>();
+                Assert.That(tenkai, Is.Not.Null);
+                Assert.That(RowIds(tenkai), Is.EqualTo(new[] { "J8-LOW" }), string.Join(" / ", user.Messages));
+
+                ContextMenu(tenkai, 0, LabelId.TENKAI_EXPAND_ALL);
+                WaitFor(() => RowIds(tenkai).Count == 5, "all rows up to the top");
+                Assert.That(RowIds(tenkai), Is.EqualTo(new[] { "J8-LOW", "J8-MID1", "J8-TOP", "J8-MID2", "J8-TOP" }));
+
+                // check out the second row (MID1): the count-up dialog, then the server holds the check-out
+                ContextMenu(tenkai, 1, LabelId.LABEL0352);
+                WaitFor(() => Open<G0017P_CheckCountUp>() == null && user.Messages.Count > 0 || CheckedOut("J8-MID1"), "the check-out");
+                Assert.That(CheckedOut("J8-MID1"), Is.True, string.Join(" / ", user.Messages));
+                Assert.That(CheckedOut("J8-TOP"), Is.False);
+            }
+        }
+
+        private static bool CheckedOut(string recordId)
+        {
+            var res = Post("DmsFile", null, ("ProcType", "INFO"), ("RECORD_ID_LIST", new[] { recordId }));
+            return ((JArray)res["Records"]).OfType<JObject>().Any(r => (string)r["CHECK_OUT_USER_ID"] == "user1");
+        }
+
+        [Test]
+        public void J18_SagyoLink_SearchesRecordsByWork_UpdatesMakerData_AndTheWorkExpansionOpensTheLinkedRecords()
+        {
+            CreateTree("J18-");
+            Link("J18-MID2", "T14-SHIJI-01");
+            using (var user = new UserActions(f => { }))
+            {
+                var link = new GP0008_SagyoLink("J18-TOP");
+                link.ShowForm(this.main, false);
+                WaitFor(() => link.Visible, "the work link window");
+                var zuban = (TextBox)link.Controls.Find("Txt_Zuban", true)[0];
+                Assert.That(zuban.Text, Is.EqualTo("J18-TOP"));
+
+                zuban.Text = "j18-";
+                var sagyo = (ComboBox)link.Controls.Find("Cmb_Sagyo", true)[0];
+                sagyo.SelectedIndex = sagyo.Items.Cast<object>().Select(sagyo.GetItemText).ToList().IndexOf("A");
+                ((Button)link.Controls.Find("Btn_Search", true)[0]).PerformClick();
+                DmsSpread spread = Spread(link);
+                WaitFor(() => spread.ActiveSheet.RowCount == 4, "the found records");
+                var table = (DataTable)spread.DataSource;
+                Assert.That(table.Rows.Cast<DataRow>().Select(r => r["ZUBAN"] + " " + r["SAGYO"]),
+                    Is.EqualTo(new[] { "J18-LOW A", "J18-MID1 A", "J18-MID2 A", "J18-TOP A" }));
+
+                // the user types the maker of MID1's work A and updates
+                int makerA = Enumerable.Range(0, spread.ActiveSheet.ColumnCount).First(c => spread.ActiveSheet.ColumnHeader.Cells[0, c].Text == "メーカーA");
+                spread.ActiveSheet.Cells[1, makerA].Text = "東洋パーキング";
+                table.Rows[1]["EDIT_FLG"] = "1";
+                var update = (Button)link.Controls.Find("Btn_Update", true)[0];
+                update.Enabled = true;
+                update.PerformClick();
+                WaitFor(() => !update.Enabled, "the update");
+
+                // searching by maker finds only that record's work
+                ((TextBox)link.Controls.Find("Txt_Zaishitsu", true)[0]).Text = "東洋";
+                ((Button)link.Controls.Find("Btn_Search", true)[0]).PerformClick();
+                WaitFor(() => spread.ActiveSheet.RowCount == 1, "the record with that maker");
+                Assert.That(((DataTable)spread.DataSource).Rows[0]["RECORD_ID"], Is.EqualTo("J18-MID1"));
+                ((TextBox)link.Controls.Find("Txt_Zaishitsu", true)[0]).Text = "";
+
+                // the forward work expansion of TOP: TOP, then MID1 (with its maker) and MID2 when the user opens TOP
+                zuban.Text = "J18-TOP";
+                ((Button)link.Controls.Find("Btn_Search", true)[0]).PerformClick();
+                WaitFor(() => spread.ActiveSheet.RowCount == 1, "TOP");
+                int seiTenkai = Enumerable.Range(0, spread.ActiveSheet.ColumnCount).First(c => spread.ActiveSheet.ColumnHeader.Cells[0, c].Text == " ");
+                ClickCell(spread, 0, seiTenkai);
+                WaitFor(() => Open<GP0008_SagyoExpand>() != null, "the work expansion");
+                var expand = Open<GP0008_SagyoExpand>();
+                Assert.That(new[] { expand.PARAM_ID, expand.PARAM_SAGYO, expand.PARAM_SEIGYAKU }, Is.EqualTo(new[] { "J18-TOP", "A", "1" }));
+                DmsSpread tree = Spread(expand);
+                WaitFor(() => tree.ActiveSheet.RowCount == 1, "the root row");
+                var rows = (DataTable)tree.DataSource;
+                int zubanColumn = Enumerable.Range(0, tree.ActiveSheet.ColumnCount).First(c => tree.ActiveSheet.ColumnHeader.Cells[0, c].Text == "図番");
+                Check(tree, 0, zubanColumn);
+                WaitFor(() => rows.Rows.Count == 3, "the records below TOP");
+                Assert.That(rows.Rows.Cast<DataRow>().Select(r => r["RECORD_ID"] + " " + r["MAKER_NAME_A"]),
+                    Is.EqualTo(new[] { "J18-TOP ", "J18-MID1 東洋パーキング", "J18-MID2 " }));
+            }
+        }
+    }
+}
