@@ -6,6 +6,7 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Text;
+using System.Threading;
 using System.Windows.Forms;
 using DrawingManagement.Common;
 using DrawingManagement.Window;
@@ -32,6 +33,25 @@ namespace DrawingManagementParking.Tests
     public class ExpansionJobTests
     {
         private G0002P_Main main;
+        private SynchronizationContext savedContext;
+
+        /// <summary>
+        /// Posts the screens' continuations (after an await) to this test thread's main window, as the program's one UI thread does.
+        /// Mono's WindowsFormsSynchronizationContext posts through one control made on the first thread that made one, which in a
+        /// test run may be another test's thread.
+        /// </summary>
+        private sealed class MainWindowContext : SynchronizationContext
+        {
+            private readonly Control control;
+
+            public MainWindowContext(Control control) { this.control = control; }
+
+            public override void Post(SendOrPostCallback d, object state) => this.control.BeginInvoke(d, state);
+
+            public override void Send(SendOrPostCallback d, object state) => this.control.Invoke(d, state);
+
+            public override SynchronizationContext CreateCopy() => this;
+        }
 
         [SetUp]
         public void ShowMain()
@@ -49,6 +69,9 @@ namespace DrawingManagementParking.Tests
             this.main = new G0002P_Main();
             this.main.Show();
             Application.DoEvents();
+            this.savedContext = SynchronizationContext.Current;
+            WindowsFormsSynchronizationContext.AutoInstall = false;
+            SynchronizationContext.SetSynchronizationContext(new MainWindowContext(this.main));
         }
 
         [TearDown]
@@ -56,6 +79,8 @@ namespace DrawingManagementParking.Tests
         {
             foreach (Form f in Application.OpenForms.Cast<Form>().ToList()) f.Close();
             Application.DoEvents();
+            SynchronizationContext.SetSynchronizationContext(this.savedContext);
+            WindowsFormsSynchronizationContext.AutoInstall = true;
         }
 
         /// <summary>Lets the windows work (their loads post asynchronously) until the condition holds.</summary>
@@ -67,7 +92,7 @@ namespace DrawingManagementParking.Tests
                 Assert.That(watch.ElapsedMilliseconds, Is.LessThan(15000), "waiting for " + what + (user == null ? "" : ": " + string.Join(" / ", user.Messages))
                     + " open: " + string.Join(",", Application.OpenForms.Cast<Form>().Select(f => f.GetType().Name + (f.Visible ? "" : "(hidden)"))));
                 Application.DoEvents();
-                System.Threading.Thread.Sleep(20);
+                Thread.Sleep(20);
             }
             Application.DoEvents();
         }
@@ -181,15 +206,9 @@ namespace DrawingManagementParking.Tests
         public void J7_SeiTenkai_ListsTheRecordsBelow_OpensARowOnClick_AndRowActionsOpenTheirScreens()
         {
             CreateTree("J7-");
-            Link("J7-MID2", "T14-MOKU-01");
-            // the windows the program opens, also one that closes itself again while it loads (its server API missing)
-            var seen = new List<Form>();
-            using (var watcher = new Timer { Interval = 50 })
+            Link("J7-MID2", "T14-SHIJI-01");
             using (var user = new UserActions(f => { }))
             {
-                watcher.Tick += (s, e) => seen.AddRange(Application.OpenForms.OfType<DmsBaseForm>().SelectMany(f => f.ChildWindows)
-                    .Where(f => !seen.Contains(f)).ToList());
-                watcher.Start();
                 CommonAction.OpenG0009("J7-TOP", false).Wait();
                 var tenkai = Open<G0009P_SeiTenkai>();
                 Assert.That(tenkai, Is.Not.Null);
@@ -204,16 +223,15 @@ namespace DrawingManagementParking.Tests
                 MouseDown(Spread(tenkai), 1, 1);
                 Assert.That(RowIds(tenkai), Is.EqualTo(new[] { "J7-TOP", "J7-MID1", "J7-MID2" }));
 
-                // the update screen of a catalogue below MID2, and the properties of that row
+                // the update screen of an instruction sheet below MID2, and the properties of that row
                 MouseDown(Spread(tenkai), 2, 1);
                 WaitFor(() => RowIds(tenkai).Count == 4, "the child of MID2");
-                Assert.That(RowIds(tenkai)[3], Is.EqualTo("T14-MOKU-01"));
-                ContextMenu(tenkai, 3, LabelId.GO_TO_DRAWING_LIST_UPDATE);
-                WaitFor(() => seen.OfType<G8008P_Mokuroku>().Any(), "the catalogue screen", user);
-                Assert.That(seen.OfType<G8008P_Mokuroku>().First().PARAM_ID, Is.EqualTo("T14-MOKU-01"));
+                Assert.That(RowIds(tenkai)[3], Is.EqualTo("T14-SHIJI-01"));
+                ContextMenu(tenkai, 3, LabelId.GO_TO_ORDER_SHEET_UPDATE);
+                WaitFor(() => Open<GP0002A_Shijisho>(f => f.PARAM_ID == "T14-SHIJI-01") != null, "the instruction sheet screen", user);
                 ContextMenu(tenkai, 3, LabelId.TENKAI_PROPERTIES);
                 WaitFor(() => Open<G0004P_Property>() != null, "the property window", user);
-                Assert.That(Open<G0004P_Property>()._recordIdList, Is.EqualTo(new[] { "T14-MOKU-01" }));
+                Assert.That(Open<G0004P_Property>()._recordIdList, Is.EqualTo(new[] { "T14-SHIJI-01" }));
 
                 // the work link window of a row, and the reverse expansion
                 ContextMenu(tenkai, 1, LabelId.GO_TO_WORK_LINK);
@@ -314,6 +332,84 @@ namespace DrawingManagementParking.Tests
                 WaitFor(() => rows.Rows.Count == 3, "the records below TOP");
                 Assert.That(rows.Rows.Cast<DataRow>().Select(r => r["RECORD_ID"] + " " + r["MAKER_NAME_A"]),
                     Is.EqualTo(new[] { "J18-TOP ", "J18-MID1 東洋パーキング", "J18-MID2 " }));
+
+                // MID2 holds an instruction sheet: its 表示 link opens the instruction sheet screen with that record
+                Check(tree, 2, zubanColumn);
+                WaitFor(() => rows.Rows.Count == 4, "the instruction sheet below MID2");
+                Assert.That(rows.Rows[3]["BUNSHO_KUBUN"], Is.EqualTo("指示書"));
+                int open = Enumerable.Range(0, tree.ActiveSheet.ColumnCount).First(c => tree.ActiveSheet.ColumnHeader.Cells[0, c].Text == "表示");
+                ClickCell(tree, 3, open);
+                WaitFor(() => Open<GP0002A_Shijisho>() != null, "the instruction sheet", user);
+                Assert.That(Open<GP0002A_Shijisho>().PARAM_ID, Is.EqualTo("T14-SHIJI-01"));
+            }
+        }
+
+        /// <summary>Opens the work link window of a record and searches its work A; returns the spread.</summary>
+        private GP0008_SagyoLink SearchWorkA(string recordId)
+        {
+            var link = new GP0008_SagyoLink(recordId);
+            link.ShowForm(this.main, false);
+            WaitFor(() => link.Visible, "the work link window");
+            var sagyo = (ComboBox)link.Controls.Find("Cmb_Sagyo", true)[0];
+            sagyo.SelectedIndex = sagyo.Items.Cast<object>().Select(sagyo.GetItemText).ToList().IndexOf("A");
+            ((Button)link.Controls.Find("Btn_Search", true)[0]).PerformClick();
+            WaitFor(() => Spread(link).ActiveSheet.RowCount == 1, "the record's work A");
+            return link;
+        }
+
+        /// <summary>Types a maker into the first row's メーカーA, marks the row edited (as the spread's Change does) and presses 更新.</summary>
+        private static void UpdateMaker(GP0008_SagyoLink link, string maker)
+        {
+            DmsSpread spread = Spread(link);
+            int makerA = Enumerable.Range(0, spread.ActiveSheet.ColumnCount).First(c => spread.ActiveSheet.ColumnHeader.Cells[0, c].Text == "メーカーA");
+            spread.ActiveSheet.Cells[0, makerA].Text = maker;
+            ((DataTable)spread.DataSource).Rows[0]["EDIT_FLG"] = "1";
+            var update = (Button)link.Controls.Find("Btn_Update", true)[0];
+            update.Enabled = true;
+            update.PerformClick();
+            Application.DoEvents();
+        }
+
+        private static string HasWorkLink(string recordId)
+        {
+            var res = Post("DmsFile", null, ("ProcType", "INFO"), ("RECORD_ID_LIST", new[] { recordId }));
+            return (string)((JArray)res["Records"])[0]["HAS_LINK"];
+        }
+
+        [Test]
+        public void SagyoLink_MakerLongerThanItsBytes_IsRefused_AClearedMakerRemovesTheWorkLink()
+        {
+            CreateRecord("R18-ONE");
+            using (var user = new UserActions(f => { }))
+            {
+                var link = SearchWorkA("R18-ONE");
+
+                // 31 full-width characters are 62 bytes: the maker A allows 60
+                UpdateMaker(link, new string('駐', 31));
+                WaitFor(() => user.Messages.Any(m => m.Contains("(E0004)")), "the length message", user);
+                Assert.That(user.Messages.Last(), Does.Contain("60").And.Contain("62"));
+                Assert.That(HasWorkLink("R18-ONE"), Is.EqualTo("0"));
+
+                UpdateMaker(link, new string('駐', 30));
+                WaitFor(() => HasWorkLink("R18-ONE") == "1", "the stored work link", user);
+
+                UpdateMaker(link, "");
+                WaitFor(() => HasWorkLink("R18-ONE") == "0", "the removed work link", user);
+            }
+        }
+
+        [Test]
+        public void Expansions_OfARecordThatDoesNotExist_SayNoDataAndDoNotStayOpen()
+        {
+            using (var user = new UserActions(f => { }))
+            {
+                CommonAction.OpenG0009("R-NONE-14", false).Wait();
+                WaitFor(() => user.Messages.Count == 1 && Open<G0009P_SeiTenkai>() == null, "the forward expansion to close", user);
+                CommonAction.OpenG0010("R-NONE-14", false).Wait();
+                WaitFor(() => user.Messages.Count == 2 && Open<G0010P_GyakuTenkai>() == null, "the reverse expansion to close", user);
+                new GP0008_SagyoLink("R-NONE-14").ShowForm(this.main, false);
+                WaitFor(() => user.Messages.Count == 3 && Open<GP0008_SagyoLink>() == null, "the work link window to close", user);
+                Assert.That(user.Messages, Has.All.Contain("(E0010)"));
             }
         }
     }
