@@ -5,7 +5,6 @@ using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Reflection;
-using System.Text;
 using System.Threading;
 using System.Windows.Forms;
 using DrawingManagement.Common;
@@ -104,7 +103,11 @@ namespace DrawingManagementParking.Tests
         private static void CreateRecord(string recordId)
         {
             string local = Path.Combine(Path.GetTempPath(), recordId + "_" + Path.GetRandomFileName() + ".pdf");
-            File.WriteAllBytes(local, Encoding.ASCII.GetBytes("%PDF-1.4\n%%EOF\n"));
+            using (var document = new PdfSharp.Pdf.PdfDocument())
+            {
+                document.AddPage();
+                document.Save(local);
+            }
             using (var form = new DmsBaseForm())
             using (var req = new DmsWebRequest(form) { WebAPI = WebAPIDefine.DmsFile })
             {
@@ -229,9 +232,17 @@ namespace DrawingManagementParking.Tests
                 Assert.That(RowIds(tenkai)[3], Is.EqualTo("T14-SHIJI-01"));
                 ContextMenu(tenkai, 3, LabelId.GO_TO_ORDER_SHEET_UPDATE);
                 WaitFor(() => Open<GP0002A_Shijisho>(f => f.PARAM_ID == "T14-SHIJI-01") != null, "the instruction sheet screen", user);
+                Open<GP0002A_Shijisho>().Close();
                 ContextMenu(tenkai, 3, LabelId.TENKAI_PROPERTIES);
                 WaitFor(() => Open<G0004P_Property>() != null, "the property window", user);
                 Assert.That(Open<G0004P_Property>()._recordIdList, Is.EqualTo(new[] { "T14-SHIJI-01" }));
+
+                // the link window of a row (to link more records below it), and the drawing viewer of a row's PDF
+                ContextMenu(tenkai, 1, LabelId.TENKAI_LINK);
+                WaitFor(() => Open<G0011_Link>() != null, "the link window", user);
+                Assert.That(Open<G0011_Link>().pRecordId, Is.EqualTo("J7-MID1"));
+                ContextMenu(tenkai, 2, LabelId.DRAWING_VIEWER);
+                WaitFor(() => Open<G8001P_MultiZumenPreview>() != null, "the drawing viewer", user);
 
                 // the work link window of a row, and the reverse expansion
                 ContextMenu(tenkai, 1, LabelId.GO_TO_WORK_LINK);
