@@ -287,84 +287,100 @@ namespace DrawingManagementParking.Tests
             return ((JArray)res["Records"]).OfType<JObject>().Any(r => (string)r["CHECK_OUT_USER_ID"] == "user1");
         }
 
+        /// <summary>Column of a spread by its header text.</summary>
+        private static int Column(DmsSpread spread, string header) =>
+            Enumerable.Range(0, spread.ActiveSheet.ColumnCount).First(c => spread.ActiveSheet.ColumnHeader.Cells[0, c].Text == header);
+
+        /// <summary>The button columns of the work link window (▼展開, ▲展開: the button shows the name, the header is blank).</summary>
+        private static List<int> ButtonColumns(DmsSpread spread) =>
+            Enumerable.Range(0, spread.ActiveSheet.ColumnCount).Where(c => spread.ActiveSheet.ColumnHeader.Cells[0, c].Text == " ").ToList();
+
+        /// <summary>
+        /// The seed's work links: instruction sheet T14-SHIJI-01 (TK2001) work A → parts list T14-BUHIN-01 (TK1001) work A →
+        /// drawings T14-ZU-01 (TK5001) and T14-ZU-02 (TK5002) work A; T14-BUHIN-01 work B → T14-ZU-02 work B.
+        /// </summary>
         [Test]
-        public void J18_SagyoLink_SearchesRecordsByWork_UpdatesMakerData_AndTheWorkExpansionOpensTheLinkedRecords()
+        public void J18_SagyoLink_SearchesTheWorksOfRecords_UpdatesMakerData_AndTheWorkExpansionsOpenTheLinkedRecords()
         {
-            CreateTree("J18-");
-            Link("J18-MID2", "T14-SHIJI-01");
             using (var user = new UserActions(f => { }))
             {
-                var link = new GP0008_SagyoLink("J18-TOP");
+                var link = new GP0008_SagyoLink("T14-BUHIN-01");
                 link.ShowForm(this.main, false);
                 WaitFor(() => link.Visible, "the work link window");
                 var zuban = (TextBox)link.Controls.Find("Txt_Zuban", true)[0];
-                Assert.That(zuban.Text, Is.EqualTo("J18-TOP"));
+                Assert.That(zuban.Text, Is.EqualTo("TK1001"));
 
-                zuban.Text = "j18-";
+                // every work of the records whose drawing number starts with tk (upper-cased), then work A only
+                zuban.Text = "tk";
+                var search = (Button)link.Controls.Find("Btn_Search", true)[0];
+                search.PerformClick();
+                DmsSpread spread = Spread(link);
+                WaitFor(() => spread.ActiveSheet.RowCount > 0, "the found works", user);
+                Func<List<string>> found = () => ((DataTable)spread.DataSource).Rows.Cast<DataRow>()
+                    .Where(r => r["RECORD_ID"].ToString().StartsWith("T14-")).Select(r => r["ZUBAN"] + " " + r["SAGYO"]).ToList();
+                Assert.That(found(), Is.EqualTo(new[] { "TK1001 A", "TK1001 B", "TK2001 A", "TK5001 A", "TK5002 A", "TK5002 B" }));
                 var sagyo = (ComboBox)link.Controls.Find("Cmb_Sagyo", true)[0];
                 sagyo.SelectedIndex = sagyo.Items.Cast<object>().Select(sagyo.GetItemText).ToList().IndexOf("A");
-                ((Button)link.Controls.Find("Btn_Search", true)[0]).PerformClick();
-                DmsSpread spread = Spread(link);
-                WaitFor(() => spread.ActiveSheet.RowCount == 4, "the found records");
-                var table = (DataTable)spread.DataSource;
-                Assert.That(table.Rows.Cast<DataRow>().Select(r => r["ZUBAN"] + " " + r["SAGYO"]),
-                    Is.EqualTo(new[] { "J18-LOW A", "J18-MID1 A", "J18-MID2 A", "J18-TOP A" }));
+                search.PerformClick();
+                WaitFor(() => found().Count == 4, "the works A", user);
+                Assert.That(found(), Is.EqualTo(new[] { "TK1001 A", "TK2001 A", "TK5001 A", "TK5002 A" }));
 
-                // the user types the maker of MID1's work A and updates
-                int makerA = Enumerable.Range(0, spread.ActiveSheet.ColumnCount).First(c => spread.ActiveSheet.ColumnHeader.Cells[0, c].Text == "メーカーA");
-                spread.ActiveSheet.Cells[1, makerA].Text = "東洋パーキング";
-                table.Rows[1]["EDIT_FLG"] = "1";
+                // the user types the maker of TK5001's work A and updates; searching by maker finds only that work
+                var table = (DataTable)spread.DataSource;
+                int row = table.Rows.IndexOf(table.Rows.Cast<DataRow>().First(r => r["RECORD_ID"].ToString() == "T14-ZU-01"));
+                spread.ActiveSheet.Cells[row, Column(spread, "メーカーA")].Text = "東洋パーキング";
+                table.Rows[row]["EDIT_FLG"] = "1";
                 var update = (Button)link.Controls.Find("Btn_Update", true)[0];
                 update.Enabled = true;
                 update.PerformClick();
-                WaitFor(() => !update.Enabled, "the update");
-
-                // searching by maker finds only that record's work
+                WaitFor(() => !update.Enabled, "the update", user);
                 ((TextBox)link.Controls.Find("Txt_Zaishitsu", true)[0]).Text = "東洋";
-                ((Button)link.Controls.Find("Btn_Search", true)[0]).PerformClick();
-                WaitFor(() => spread.ActiveSheet.RowCount == 1, "the record with that maker");
-                Assert.That(((DataTable)spread.DataSource).Rows[0]["RECORD_ID"], Is.EqualTo("J18-MID1"));
+                search.PerformClick();
+                WaitFor(() => spread.ActiveSheet.RowCount == 1, "the work with that maker", user);
+                Assert.That(((DataTable)spread.DataSource).Rows[0]["RECORD_ID"], Is.EqualTo("T14-ZU-01"));
                 ((TextBox)link.Controls.Find("Txt_Zaishitsu", true)[0]).Text = "";
 
-                // the forward work expansion of TOP: TOP, then MID1 (with its maker) and MID2 when the user opens TOP
-                zuban.Text = "J18-TOP";
-                ((Button)link.Controls.Find("Btn_Search", true)[0]).PerformClick();
-                WaitFor(() => spread.ActiveSheet.RowCount == 1, "TOP");
-                int seiTenkai = Enumerable.Range(0, spread.ActiveSheet.ColumnCount).First(c => spread.ActiveSheet.ColumnHeader.Cells[0, c].Text == " ");
-                ClickCell(spread, 0, seiTenkai);
-                WaitFor(() => Open<GP0008_SagyoExpand>() != null, "the work expansion");
-                var expand = Open<GP0008_SagyoExpand>();
-                Assert.That(new[] { expand.PARAM_ID, expand.PARAM_SAGYO, expand.PARAM_SEIGYAKU }, Is.EqualTo(new[] { "J18-TOP", "A", "1" }));
-                DmsSpread tree = Spread(expand);
-                WaitFor(() => tree.ActiveSheet.RowCount == 1, "the root row");
+                // ▼展開 of the parts list's work A: the parts list, then its drawings (with the maker) when the user opens it
+                zuban.Text = "TK1001";
+                search.PerformClick();
+                WaitFor(() => spread.ActiveSheet.RowCount == 1, "TK1001 A", user);
+                ClickCell(spread, 0, ButtonColumns(spread)[0]); // ▼展開
+                WaitFor(() => Open<GP0008_SagyoExpand>() != null, "the forward work expansion", user);
+                var down = Open<GP0008_SagyoExpand>();
+                Assert.That(new[] { down.PARAM_ID, down.PARAM_SAGYO, down.PARAM_SEIGYAKU }, Is.EqualTo(new[] { "T14-BUHIN-01", "A", "1" }));
+                DmsSpread tree = Spread(down);
+                WaitFor(() => tree.ActiveSheet.RowCount == 1, "the root row", user);
+                Check(tree, 0, Column(tree, "図番"));
                 var rows = (DataTable)tree.DataSource;
-                int zubanColumn = Enumerable.Range(0, tree.ActiveSheet.ColumnCount).First(c => tree.ActiveSheet.ColumnHeader.Cells[0, c].Text == "図番");
-                Check(tree, 0, zubanColumn);
-                WaitFor(() => rows.Rows.Count == 3, "the records below TOP");
-                Assert.That(rows.Rows.Cast<DataRow>().Select(r => r["RECORD_ID"] + " " + r["MAKER_NAME_A"]),
-                    Is.EqualTo(new[] { "J18-TOP ", "J18-MID1 東洋パーキング", "J18-MID2 " }));
+                WaitFor(() => rows.Rows.Count == 3, "the drawings of the parts list", user);
+                Assert.That(rows.Rows.Cast<DataRow>().Select(r => r["RECORD_ID"] + " " + r["SAGYO"] + " " + r["MAKER_NAME_A"]),
+                    Is.EqualTo(new[] { "T14-BUHIN-01 A ", "T14-ZU-01 A 東洋パーキング", "T14-ZU-02 A " }));
 
-                // MID2 holds an instruction sheet: its 表示 link opens the instruction sheet screen with that record
-                Check(tree, 2, zubanColumn);
-                WaitFor(() => rows.Rows.Count == 4, "the instruction sheet below MID2");
-                Assert.That(rows.Rows[3]["BUNSHO_KUBUN"], Is.EqualTo("指示書"));
-                int open = Enumerable.Range(0, tree.ActiveSheet.ColumnCount).First(c => tree.ActiveSheet.ColumnHeader.Cells[0, c].Text == "表示");
-                ClickCell(tree, 3, open);
-                WaitFor(() => Open<GP0002A_Shijisho>() != null, "the instruction sheet", user);
-                Assert.That(Open<GP0002A_Shijisho>().PARAM_ID, Is.EqualTo("T14-SHIJI-01"));
+                // ▲展開 of the parts list's work A: the instruction sheet above it, whose 表示 link opens the instruction sheet screen
+                ClickCell(spread, 0, ButtonColumns(spread)[1]); // ▲展開
+                WaitFor(() => Open<GP0008_SagyoExpand>(f => f.PARAM_SEIGYAKU == "0") != null, "the reverse work expansion", user);
+                tree = Spread(Open<GP0008_SagyoExpand>(f => f.PARAM_SEIGYAKU == "0"));
+                WaitFor(() => tree.ActiveSheet.RowCount == 1, "the root row", user);
+                Check(tree, 0, Column(tree, "図番"));
+                rows = (DataTable)tree.DataSource;
+                WaitFor(() => rows.Rows.Count == 2, "the instruction sheet above", user);
+                Assert.That(rows.Rows[1]["RECORD_ID"], Is.EqualTo("T14-SHIJI-01"));
+                Assert.That(rows.Rows[1]["BUNSHO_KUBUN"], Is.EqualTo("指示書"));
+                ClickCell(tree, 1, Column(tree, "表示"));
+                WaitFor(() => Open<GP0002A_Shijisho>(f => f.PARAM_ID == "T14-SHIJI-01") != null, "the instruction sheet", user);
             }
         }
 
-        /// <summary>Opens the work link window of a record and searches its work A; returns the spread.</summary>
-        private GP0008_SagyoLink SearchWorkA(string recordId)
+        /// <summary>Opens the work link window of a record and searches its work B; returns the window.</summary>
+        private GP0008_SagyoLink SearchWorkB(string recordId)
         {
             var link = new GP0008_SagyoLink(recordId);
             link.ShowForm(this.main, false);
             WaitFor(() => link.Visible, "the work link window");
             var sagyo = (ComboBox)link.Controls.Find("Cmb_Sagyo", true)[0];
-            sagyo.SelectedIndex = sagyo.Items.Cast<object>().Select(sagyo.GetItemText).ToList().IndexOf("A");
+            sagyo.SelectedIndex = sagyo.Items.Cast<object>().Select(sagyo.GetItemText).ToList().IndexOf("B");
             ((Button)link.Controls.Find("Btn_Search", true)[0]).PerformClick();
-            WaitFor(() => Spread(link).ActiveSheet.RowCount == 1, "the record's work A");
+            WaitFor(() => Spread(link).ActiveSheet.RowCount == 1, "the record's work B");
             return link;
         }
 
@@ -372,8 +388,7 @@ namespace DrawingManagementParking.Tests
         private static void UpdateMaker(GP0008_SagyoLink link, string maker)
         {
             DmsSpread spread = Spread(link);
-            int makerA = Enumerable.Range(0, spread.ActiveSheet.ColumnCount).First(c => spread.ActiveSheet.ColumnHeader.Cells[0, c].Text == "メーカーA");
-            spread.ActiveSheet.Cells[0, makerA].Text = maker;
+            spread.ActiveSheet.Cells[0, Column(spread, "メーカーA")].Text = maker;
             ((DataTable)spread.DataSource).Rows[0]["EDIT_FLG"] = "1";
             var update = (Button)link.Controls.Find("Btn_Update", true)[0];
             update.Enabled = true;
@@ -381,31 +396,32 @@ namespace DrawingManagementParking.Tests
             Application.DoEvents();
         }
 
-        private static string HasWorkLink(string recordId)
+        /// <summary>The stored maker A of a record's work (what a new search of the window shows).</summary>
+        private static string StoredMaker(string recordId, string sagyo)
         {
-            var res = Post("DmsFile", null, ("ProcType", "INFO"), ("RECORD_ID_LIST", new[] { recordId }));
-            return (string)((JArray)res["Records"])[0]["HAS_LINK"];
+            var res = Post("APIC105", "ProcId_SL030", ("ProcType", "SEARCH"), ("ZUBAN", ""), ("SAGYO", sagyo), ("HINMEI", ""),
+                ("MAKER_NAME", ""), ("MODEL_NUMBER", ""), ("DATA_KBN", "A"));
+            return (string)((JArray)res["SearchResult"]).OfType<JObject>().Single(r => (string)r["RECORD_ID"] == recordId)["MAKER_NAME_A"];
         }
 
         [Test]
-        public void SagyoLink_MakerLongerThanItsBytes_IsRefused_AClearedMakerRemovesTheWorkLink()
+        public void SagyoLink_MakerLongerThanItsBytes_IsRefused_AClearedMakerIsRemoved()
         {
-            CreateRecord("R18-ONE");
             using (var user = new UserActions(f => { }))
             {
-                var link = SearchWorkA("R18-ONE");
+                var link = SearchWorkB("T14-ZU-02");
 
                 // 31 full-width characters are 62 bytes: the maker A allows 60
                 UpdateMaker(link, new string('駐', 31));
                 WaitFor(() => user.Messages.Any(m => m.Contains("(E0004)")), "the length message", user);
                 Assert.That(user.Messages.Last(), Does.Contain("60").And.Contain("62"));
-                Assert.That(HasWorkLink("R18-ONE"), Is.EqualTo("0"));
+                Assert.That(StoredMaker("T14-ZU-02", "B"), Is.Empty);
 
                 UpdateMaker(link, new string('駐', 30));
-                WaitFor(() => HasWorkLink("R18-ONE") == "1", "the stored work link", user);
+                WaitFor(() => StoredMaker("T14-ZU-02", "B") == new string('駐', 30), "the stored maker", user);
 
                 UpdateMaker(link, "");
-                WaitFor(() => HasWorkLink("R18-ONE") == "0", "the removed work link", user);
+                WaitFor(() => StoredMaker("T14-ZU-02", "B") == "", "the removed maker", user);
             }
         }
 

@@ -1,6 +1,6 @@
-// 図面管理サーバー（WebAPI）の代替: the work links (作業リンク) of GP0008_SagyoLink (APIC105: search records by drawing number,
-// work, part name and maker, update the maker data of a record's work) and GP0008_SagyoExpand (TEKIYO_EXPAND: expand a record's
-// work along the record links, forward or reverse).
+// 図面管理サーバー（WebAPI）の代替: the work links (作業リンク) of GP0008_SagyoLink (APIC105: search the works of records by drawing
+// number, work, part name and maker, update the maker data of a record's work) and GP0008_SagyoExpand (TEKIYO_EXPAND: expand a
+// record's work along the work links, forward or reverse).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -8,20 +8,22 @@ using Newtonsoft.Json.Linq;
 
 namespace DmsWebApi.Apis {
   /// <summary>
-  /// 作業リンク。記録の作業（SAGYO: TBM_KUBUN の KBN_CD = SAGYO の KOMOKU_CD）ごとの物配データを TBW_SAGYO_LINK
-  /// （RECORD_ID, SAGYO, KONYUHIN_NAME_A, MAKER_NAME_A, MODEL_NUMBER_A, KONYUHIN_NAME_R, MAKER_NAME_R, MODEL_NUMBER_R, UPDATE_USER, UPDATE_DATE）に持つ。
-  /// 行がある記録は「作業リンクあり」（DmsFile INFO の HAS_LINK）。物配データをすべて空にして更新すると行は消える。
+  /// 作業リンク。記録の作業（SAGYO: TBM_KUBUN の KBN_CD = SAGYO の KOMOKU_CD）から子の記録の作業へのリンクは TBW_SAGYO_LINK
+  /// （RECORD_ID, SAGYO 親 → CRECORD_ID, CSAGYO 子, SORT_KEY, SHORYAKU_FLG。コピー依頼の展開と同じ表。親の行がある記録は DmsFile INFO の HAS_LINK "1"）。
+  /// 記録の作業ごとの物配データは TBW_MAKER_INFO（RECORD_ID, SAGYO, KONYUHIN_NAME_A, MAKER_NAME_A, MODEL_NUMBER_A, KONYUHIN_NAME_R,
+  /// MAKER_NAME_R, MODEL_NUMBER_R, UPDATE_USER, UPDATE_DATE。すべて空にして更新すると行は消える）。
   /// 利用者ごとの最後の検索のデータ区分は TBW_SAGYO_LINK_PREV（USER_ID, DATA_KBN）。
   /// - APIC105 ProcId_SL010（RECORD_ID）→ Zuban（記録名）, SagyoList（SAGYO、先頭は空＝すべて）, ColumnsList, PreviousValue
   /// - APIC105 ProcId_SL030（ZUBAN 前方一致, SAGYO, HINMEI 部分一致, MAKER_NAME / MODEL_NUMBER 部分一致（DATA_KBN K は A 列、R は R 列、A は両方））
-  ///   → S0005, SearchResult（記録 × 作業の行）
-  /// - APIC105 ProcId_SL020 / MAKER_UPDATE（MAKER_INFO: 編集した行）→ I0001。無い記録・作業は E0112。
+  ///   → S0005, SearchResult（作業リンクにある記録の作業ごとの行）
+  /// - APIC105 ProcId_SL020 / MAKER_UPDATE（MAKER_INFO: 編集した行）→ I0001。無い記録、記録の作業リンクに無い作業は E0112。
   /// - TEKIYO_EXPAND READ_FROM_DB（RECORD_ID, SAGYO, SEIGYAKU "1" 正展開 / "0" 逆展開）→ DocType, DocCat, ColumnsList, RootData
-  /// - TEKIYO_EXPAND READ_SYSTEM_SERVICE EXPAND（LEVEL: 返す行の階層）→ ExpandData（記録リンク TBW_LINK の子 / 親 1 階層）、
+  /// - TEKIYO_EXPAND READ_SYSTEM_SERVICE EXPAND（LEVEL: 返す行の階層）→ ExpandData（作業リンクの子 / 親 1 階層、行の SAGYO はその記録の作業）、
   ///   EXPANDALL → ExpandData（一番下 / 上まで。PRECORD_ID は木の上の行の記録）
   /// </summary>
   public sealed class SagyoLinkApi : IApiFamily {
     public const string SagyoLinkTable = FilesApi.LinkTable;
+    public const string MakerTable = "TBW_MAKER_INFO";
     private const string PrevTable = "TBW_SAGYO_LINK_PREV";
     private const string SagyoKbn = "SAGYO";
 
@@ -80,16 +82,26 @@ namespace DmsWebApi.Apis {
     private List<string> Works => store.Rows(SaibanApi.KubunTable).Where(k => DataStore.Get(k, "KBN_CD") == SagyoKbn)
       .Select(k => DataStore.Get(k, "KOMOKU_CD")).ToList();
 
-    private JObject Link(string id, string sagyo) =>
-      store.Rows(SagyoLinkTable).FirstOrDefault(l => DataStore.Get(l, "RECORD_ID") == id && DataStore.Get(l, "SAGYO") == sagyo);
+    /// <summary>記録の作業の物配データ（無ければ null）</summary>
+    private JObject Maker(string id, string sagyo) =>
+      store.Rows(MakerTable).FirstOrDefault(l => DataStore.Get(l, "RECORD_ID") == id && DataStore.Get(l, "SAGYO") == sagyo);
 
-    private List<string> Children(string id) =>
-      store.Rows(TenkaiApi.LinkTable).Where(l => DataStore.Get(l, "PRECORD_ID") == id)
-        .OrderBy(l => int.TryParse(DataStore.Get(l, "SORT_KEY"), out int n) ? n : 0).Select(l => DataStore.Get(l, "CRECORD_ID")).ToList();
+    /// <summary>記録の作業の子（作業リンクの並び順）: (記録, 作業)</summary>
+    private List<(string id, string sagyo)> Children(string id, string sagyo) =>
+      store.Rows(SagyoLinkTable).Where(l => DataStore.Get(l, "RECORD_ID") == id && DataStore.Get(l, "SAGYO") == sagyo)
+        .OrderBy(l => int.TryParse(DataStore.Get(l, "SORT_KEY"), out int n) ? n : 0)
+        .Select(l => (DataStore.Get(l, "CRECORD_ID"), DataStore.Get(l, "CSAGYO"))).ToList();
 
-    private List<string> Parents(string id) =>
-      store.Rows(TenkaiApi.LinkTable).Where(l => DataStore.Get(l, "CRECORD_ID") == id).Select(l => DataStore.Get(l, "PRECORD_ID"))
-        .OrderBy(Zuban, StringComparer.Ordinal).ToList();
+    /// <summary>記録の作業の親（図番の順）: (記録, 作業)</summary>
+    private List<(string id, string sagyo)> Parents(string id, string sagyo) =>
+      store.Rows(SagyoLinkTable).Where(l => DataStore.Get(l, "CRECORD_ID") == id && DataStore.Get(l, "CSAGYO") == sagyo)
+        .Select(l => (DataStore.Get(l, "RECORD_ID"), DataStore.Get(l, "SAGYO"))).OrderBy(p => Zuban(p.Item1), StringComparer.Ordinal).ToList();
+
+    /// <summary>記録が作業リンクに出る作業（親・子どちらの側でも）</summary>
+    private List<string> WorksOf(string id) =>
+      store.Rows(SagyoLinkTable).Where(l => DataStore.Get(l, "RECORD_ID") == id).Select(l => DataStore.Get(l, "SAGYO"))
+        .Concat(store.Rows(SagyoLinkTable).Where(l => DataStore.Get(l, "CRECORD_ID") == id).Select(l => DataStore.Get(l, "CSAGYO")))
+        .Where(w => w != "").Distinct().OrderBy(w => w, StringComparer.Ordinal).ToList();
 
     private static JObject Col(string id, string name, int width, string inputType = "1", int sortNo = 0) =>
       new JObject { ["ZOKUSEI_KOMOKU_ID"] = id, ["ZOKUSEI_KOMOKU_NAME"] = name, ["WIDTH"] = width, ["INPUT_TYPE"] = inputType,
@@ -101,8 +113,8 @@ namespace DmsWebApi.Apis {
     };
 
     private void SetMaker(JObject row, string id, string sagyo) {
-      var link = Link(id, sagyo);
-      foreach (var c in MakerColumns) row[c] = DataStore.Get(link, c);
+      var maker = Maker(id, sagyo);
+      foreach (var c in MakerColumns) row[c] = DataStore.Get(maker, c);
     }
 
     // ---------- APIC105 ----------
@@ -126,7 +138,7 @@ namespace DmsWebApi.Apis {
 
     private static bool Contains(string value, string part) => part == "" || value.IndexOf(part, StringComparison.OrdinalIgnoreCase) >= 0;
 
-    /// <summary>検索: 条件に合う記録 × 作業の行（作業を選べばその作業だけ）。メーカー・型番はデータ区分の列で探す。</summary>
+    /// <summary>検索: 条件に合う記録の、作業リンクにある作業ごとの行（作業を選べばその作業だけ）。メーカー・型番はデータ区分の列で探す。</summary>
     private ApiResponse Search(ApiRequest req) {
       string zuban = req.Param("ZUBAN"), sagyo = req.Param("SAGYO"), hinmei = req.Param("HINMEI");
       string maker = req.Param("MAKER_NAME"), model = req.Param("MODEL_NUMBER"), kbn = req.Param("DATA_KBN");
@@ -137,17 +149,16 @@ namespace DmsWebApi.Apis {
       store.Save();
 
       var sides = kbn == "K" ? new[] { "_A" } : kbn == "R" ? new[] { "_R" } : new[] { "_A", "_R" };
-      var works = sagyo != "" ? new List<string> { sagyo } : Works;
       var rows = new JArray();
       foreach (var id in RecordIds.OrderBy(Zuban, StringComparer.Ordinal)) {
         string name = Zuban(id);
         if (!name.StartsWith(zuban, StringComparison.OrdinalIgnoreCase)) continue;
         string hin = Zokusei(id, "HINMEI");
         if (!Contains(hin, hinmei)) continue;
-        foreach (var w in works) {
-          var link = Link(id, w);
+        foreach (var w in WorksOf(id).Where(w => sagyo == "" || w == sagyo)) {
+          var data = Maker(id, w);
           if ((maker != "" || model != "") &&
-              !sides.Any(s => Contains(DataStore.Get(link, "MAKER_NAME" + s), maker) && Contains(DataStore.Get(link, "MODEL_NUMBER" + s), model))) continue;
+              !sides.Any(s => Contains(DataStore.Get(data, "MAKER_NAME" + s), maker) && Contains(DataStore.Get(data, "MODEL_NUMBER" + s), model))) continue;
           var row = new JObject { ["SEI_TENKAI"] = "", ["GYAKU_TENKAI"] = "", ["ZUBAN"] = name, ["SAGYO"] = w, ["HINMEI"] = hin };
           SetMaker(row, id, w);
           row["RECORD_ID"] = id;
@@ -158,26 +169,25 @@ namespace DmsWebApi.Apis {
       return new ApiResponse().SetMessage(SearchDone).Set("SearchResult", rows);
     }
 
-    /// <summary>更新: MAKER_INFO の行ごとに記録の作業の物配データを書く（すべて空なら作業リンクを消す）</summary>
+    /// <summary>更新: MAKER_INFO の行ごとに記録の作業の物配データを書く（すべて空なら物配データの行を消す）</summary>
     private ApiResponse Update(ApiRequest req) {
       if (req.Param("ProcType") != "MAKER_UPDATE") return ApiResponse.Message(ApiRouter.NotSupported, req.Api + " " + req.Param("ProcType"));
       var rows = (req.Params["MAKER_INFO"] as JArray ?? new JArray()).OfType<JObject>().ToList();
       if (rows.Count == 0) return ApiResponse.Message(TenkaiApi.NoData);
-      var works = Works;
       foreach (var row in rows) {
         string id = DataStore.Get(row, "RECORD_ID"), sagyo = DataStore.Get(row, "SAGYO");
         if (!Exists(id)) return ApiResponse.Message(TenkaiApi.NotExists, "記録ID", id);
-        if (!works.Contains(sagyo)) return ApiResponse.Message(TenkaiApi.NotExists, "作業", sagyo);
+        if (!WorksOf(id).Contains(sagyo)) return ApiResponse.Message(TenkaiApi.NotExists, "作業", sagyo);
       }
       foreach (var row in rows) {
         string id = DataStore.Get(row, "RECORD_ID"), sagyo = DataStore.Get(row, "SAGYO");
-        store.RemoveRows(SagyoLinkTable, l => DataStore.Get(l, "RECORD_ID") == id && DataStore.Get(l, "SAGYO") == sagyo);
+        store.RemoveRows(MakerTable, l => DataStore.Get(l, "RECORD_ID") == id && DataStore.Get(l, "SAGYO") == sagyo);
         if (MakerColumns.All(c => DataStore.Get(row, c).Trim() == "")) continue;
         var link = new JObject { ["RECORD_ID"] = id, ["SAGYO"] = sagyo };
         foreach (var c in MakerColumns) link[c] = DataStore.Get(row, c);
         link["UPDATE_USER"] = req.Session?.UserId ?? "";
         link["UPDATE_DATE"] = DateTime.Now.ToString("yyyy/MM/dd HH:mm:ss");
-        store.AddRow(SagyoLinkTable, link);
+        store.AddRow(MakerTable, link);
       }
       store.Save();
       return ApiResponse.Message(Done, req.ProcName);
@@ -192,7 +202,7 @@ namespace DmsWebApi.Apis {
     private JObject ExpandRow(string id, string sagyo, string precordId, int level, bool forward) {
       var rec = Record(id);
       string docType = DataStore.Get(rec, "DOC_TYPE");
-      int next = forward ? Children(id).Count : Parents(id).Count;
+      int next = forward ? Children(id, sagyo).Count : Parents(id, sagyo).Count;
       var row = new JObject {
         ["BTN_SEI_TENKAI"] = "", ["BTN_GYAKU_TENKAI"] = "",
         ["ZUBAN_TENKAI"] = Zuban(id),
@@ -248,15 +258,16 @@ namespace DmsWebApi.Apis {
       if (!all && req.Param("ProcType") != "EXPAND") return ApiResponse.Message(ApiRouter.NotSupported, req.Api + " " + req.Param("ProcType"));
       int level = int.TryParse(req.Param("LEVEL"), out int l) ? l : 1;
       var rows = new JArray();
-      AddExpandRows(id, sagyo, level, forward, all, new List<string> { id }, rows);
+      AddExpandRows(id, sagyo, level, forward, all, new List<string> { id + "/" + sagyo }, rows);
       return new ApiResponse().Set("ExpandData", rows);
     }
 
     private void AddExpandRows(string id, string sagyo, int level, bool forward, bool all, List<string> path, JArray rows) {
-      foreach (var next in forward ? Children(id) : Parents(id)) {
-        if (path.Contains(next)) continue; // リンクの輪はそこで止める
-        rows.Add(ExpandRow(next, sagyo, id, level, forward));
-        if (all) AddExpandRows(next, sagyo, level + 1, forward, true, new List<string>(path) { next }, rows);
+      foreach (var next in forward ? Children(id, sagyo) : Parents(id, sagyo)) {
+        string key = next.id + "/" + next.sagyo;
+        if (path.Contains(key)) continue; // リンクの輪はそこで止める
+        rows.Add(ExpandRow(next.id, next.sagyo, id, level, forward));
+        if (all) AddExpandRows(next.id, next.sagyo, level + 1, forward, true, new List<string>(path) { key }, rows);
       }
     }
   }
