@@ -559,6 +559,7 @@ namespace FarPoint.Win.Spread
                     var gc = new DataGridViewColumn(MakeGridCell(type))
                     {
                         HeaderText = HeaderText(sheet, c),
+                        MinimumWidth = 2, // 幅 0 の列（非表示の項目）も作れるように（既定の最小幅は 5）
                         Width = Math.Max(2, (int)column.Width),
                         Visible = column.Visible,
                         SortMode = DataGridViewColumnSortMode.Programmatic,
