@@ -562,6 +562,7 @@ namespace FarPoint.Win.Spread
                     var gc = new DataGridViewColumn(MakeGridCell(type))
                     {
                         HeaderText = HeaderText(sheet, c),
+                        MinimumWidth = 2, // 幅 0 の列（非表示の項目）も作れるように（既定の最小幅は 5）
                         Width = Math.Max(2, (int)column.Width),
                         Visible = column.Visible,
                         SortMode = DataGridViewColumnSortMode.Programmatic,
@@ -1016,6 +1017,11 @@ namespace FarPoint.Win.Spread
             {
                 var control = new Button { Text = button.Text ?? cell.Text };
                 ButtonClicked?.Invoke(this, new EditorNotifyEventArgs(rootView, control, e.RowIndex, e.ColumnIndex));
+            }
+            else if (cell.CellType is HyperLinkCellType && !cell.Locked)
+            {
+                // ハイパーリンクセルを押しても ButtonClicked が上がる
+                ButtonClicked?.Invoke(this, new EditorNotifyEventArgs(rootView, new LinkLabel { Text = cell.Text }, e.RowIndex, e.ColumnIndex));
             }
         }
 
