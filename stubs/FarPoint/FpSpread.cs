@@ -702,6 +702,11 @@ namespace FarPoint.Win.Spread
                     e.Value = cell.Text;
                     break;
             }
+            // 行が足されて描き直す前（編集中など）は、画面のセルの種類がシートのセル型と食い違うことがある
+            if (!(e.Value is Image) && grid.Rows.SharedRow(e.RowIndex).Cells[e.ColumnIndex] is DataGridViewImageCell)
+            {
+                e.Value = EmptyImage;
+            }
         }
 
         /// <summary>画面のセル (r, c) の書式（背景・文字色はセル → 行 → ロック時の色、横位置、字下げ）。</summary>
