@@ -1445,11 +1445,23 @@ namespace FarPoint.Win.Spread
                 base.OnKeyPress(e);
             }
 
+            /// <summary>右ボタンはセルの CellClick だけ上げ、選択も編集も変えない（Mono の DataGridView はここで選択を変える）。</summary>
+            protected override void OnMouseDown(MouseEventArgs e)
+            {
+                HitTestInfo hit = HitTest(e.X, e.Y);
+                if (e.Button == MouseButtons.Right && hit.Type == DataGridViewHitTestType.Cell)
+                {
+                    Rectangle bounds = GetCellDisplayRectangle(hit.ColumnIndex, hit.RowIndex, false);
+                    owner.RaiseCellClick(new DataGridViewCellMouseEventArgs(hit.ColumnIndex, hit.RowIndex, e.X - bounds.X, e.Y - bounds.Y, e));
+                    return;
+                }
+                base.OnMouseDown(e);
+            }
+
             protected override void OnCellMouseDown(DataGridViewCellMouseEventArgs e)
             {
                 // 見出しのクリックは ColumnHeaderMouseClick / RowHeaderMouseClick で知らせる
-                // 右ボタンは選択も編集も変えない（コンテキストメニューは選んである行に働く）
-                if (e.RowIndex >= 0 && e.ColumnIndex >= 0 && (owner.RaiseCellClick(e) || e.Button == MouseButtons.Right))
+                if (e.RowIndex >= 0 && e.ColumnIndex >= 0 && owner.RaiseCellClick(e))
                 {
                     return;
                 }
