@@ -34,6 +34,7 @@ namespace DmsWebApi {
         new BaseInfoApi(store),
         new MokurokuApi(store),
         new FileUploadedListApi(store),
+        new CheckInApi(store),
       };
       foreach (var family in families) family.Register(router);
 

@@ -54,6 +54,7 @@ namespace DmsWebApi.Apis {
 
     public void Register(ApiRouter router) {
       var saiban = new Dictionary<string, ApiHandler> { ["INIT"] = Init, ["SAIBAN"] = Saiban, ["SEARCH_FILE"] = SearchFile };
+      foreach (var p in new SaibanParkingApi(store).Procs()) saiban[p.Key] = p.Value;
       router.Add("API_COMMON_107", req => saiban.TryGetValue(req.Param("PROC_TYPE"), out var h) ? h(req)
         : ApiResponse.Message(ApiRouter.NotSupported, req.Api + " " + req.Param("PROC_TYPE")));
       var countUp = new Dictionary<string, ApiHandler> { ["INFO"] = CountUpInfo, ["COUNTUP"] = CountUp };
