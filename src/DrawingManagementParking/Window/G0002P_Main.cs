@@ -97,7 +97,7 @@ namespace DrawingManagementParking.Window
             this.Mnu_NewBuhinhyoR.Click += (s, e) => this.OpenNewRecord(() => new GP0001R_Buhinhyo(string.Empty));
             this.Mnu_NewShijishoA.Click += (s, e) => this.OpenNewRecord(() => new GP0002A_Shijisho(string.Empty));
             this.Mnu_NewShijishoR.Click += (s, e) => this.OpenNewRecord(() => new GP0002R_Shijisho(string.Empty));
-            this.Mnu_NewMokuroku.Click += (s, e) => this.OpenNewRecord(() => new G8008P_Mokuroku(string.Empty));
+            this.Mnu_NewMokuroku.Click += (s, e) => this.OpenNewRecord(() => new G8008P_Mokuroku(null)); // 新規の目録は null（採番ボタンを出す）
             this.Mnu_SendPublish.Click += new EventHandler(this.Mnu_SendPublish_Click);
             this.Mnu_ZumenMerge.Click += new EventHandler(this.Mnu_ZumenMerge_Click);
             this.Mnu_MikanryoCadUpload.Click += new EventHandler(this.Mnu_MikanryoCadUpload_Click);
