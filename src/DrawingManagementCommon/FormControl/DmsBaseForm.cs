@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Net.Sockets;
 using System.Windows.Forms;
 using DrawingManagementCommon.Const;
@@ -242,6 +243,19 @@ namespace DrawingManagementCommon.FormControl
                     setEnabled(c, isEnabled, isReadOnly);
                 }
             }
+        }
+
+        /// <summary>埋め込んだ部品（DmsUserControl）の Load を画面の Load より先に起こす（Windows の順。Mono は画面の Load が先）</summary>
+        protected override void OnLoad(EventArgs e)
+        {
+            var pending = new Stack<Control>(this.Controls.Cast<Control>());
+            while (pending.Count > 0)
+            {
+                Control c = pending.Pop();
+                (c as DmsUserControl)?.RaiseLoadOnce();
+                foreach (Control child in c.Controls) pending.Push(child);
+            }
+            base.OnLoad(e);
         }
 
         protected override void OnShown(EventArgs e)

@@ -19,6 +19,7 @@ namespace DmsWebApi.Apis {
   /// 図番の属性（入力タイプ 7）が目録番号。目録番号（管理番号）は共通の属性グループ（SORT_NO 最小）の先頭の属性項目（図番）でも返す。
   /// 指示書は TBW_SHIJISHO_HEADER（RECORD_ID, KAITEI_NO, SHIJISHONO, SAKUBAN, HAKKO_DATE, HAKKO_RIYU, ASSY_NAME, BAD_CODE, HAKKO_NAME）。
   /// RecordId が空なら新規の目録: 目録情報は空の 1 行、ヘッダーは作成者 = ログインユーザー・作成日 = 今日、明細・改訂は空、書込可。
+  /// 採番しただけで登録していない目録は、目録番号と採番した属性、採番した人と日で読み込む。
   /// 書込可（WritableFlg "0"）は新規か、ログインユーザーがチェックアウトしている目録。それ以外は "1"（参照のみ）。
   /// </summary>
   public sealed class MokurokuApi : IApiFamily {
@@ -133,9 +134,20 @@ namespace DmsWebApi.Apis {
       } else {
         var infoRows = store.FindRows(InfoTable, "RECORD_ID", recordId);
         var rec = Record(recordId);
-        if (infoRows.Count == 0 || rec == null) return ApiResponse.Message(NoData);
-        info = DataStore.ToTable(infoRows, InfoColumns);
-        header = DataStore.ToTable(store.FindRows(HeaderTable, "RECORD_ID", recordId), HeaderColumns);
+        if (rec == null || (infoRows.Count == 0 && DataStore.Get(rec, "DOC_TYPE") != DocType)) return ApiResponse.Message(NoData);
+        if (infoRows.Count == 0) {
+          // 採番しただけの目録: 目録情報は目録番号・改訂と採番した属性、ヘッダーは採番した人と日
+          var row = new JObject { ["KANRINO"] = DataStore.Get(rec, "RECORD_NAME"), ["KAITEINO"] = DataStore.Get(rec, "KAITEI_NO") };
+          foreach (var c in InfoColumns.Skip(2)) {
+            row[c] = DataStore.Get(store.FindRows(SaibanApi.ZokuseiTable, "RECORD_ID", recordId).FirstOrDefault(z => DataStore.Get(z, "ZOKUSEI_KOMOKU_ID") == c), "ZOKUSEI_VALUE");
+          }
+          info = new JArray { row };
+          var created = DateTime.TryParse(DataStore.Get(rec, "CREATE_DATE"), out var d) ? d : DateTime.Now;
+          header = new JArray { NewHeader(DataStore.Get(rec, "CREATE_USER"), created) };
+        } else {
+          info = DataStore.ToTable(infoRows, InfoColumns);
+          header = DataStore.ToTable(store.FindRows(HeaderTable, "RECORD_ID", recordId), HeaderColumns);
+        }
         meisai = DataStore.ToTable(store.FindRows(MeisaiTable, "RECORD_ID", recordId).OrderBy(r => Int(r, "MEISAI_NO")), MeisaiColumns);
         kaitei = DataStore.ToTable(store.FindRows(KaiteiTable, "RECORD_ID", recordId), KaiteiColumns);
         kaiteiNo = DataStore.Get(rec, "KAITEI_NO");
