@@ -12,7 +12,8 @@ using StandIn.Fonts;
 
 namespace DmsWebApi.Apis {
   /// <summary>
-  /// 図面目録。目録は TBW_RECORD の行（DOC_TYPE = MOKUROKU、RECORD_NAME = 目録番号、ZOKUSEI_GROUP_ID = 目録の属性グループ）と、
+  /// 図面目録。目録は TBW_RECORD の行（DOC_TYPE = MOKUROKU、RECORD_NAME = 目録番号、ZOKUSEI_GROUP_ID = 目録の属性グループ、
+  /// 画面区分 GAMEN_KBN 4・データ区分 DATA_KBN R: CommonAction.GetCheckSrc が目録画面を選ぶ）と、
   /// TBW_MOKUROKU_INFO（RECORD_ID と MokurokuInfo の列）、TBW_MOKUROKU_HEADER、TBW_MOKUROKU_MEISAI、TBW_MOKUROKU_KAITEI
   /// （いずれも RECORD_ID で記録に紐づく）。目録の属性グループは TBM_ZOKUSEI_GROUP の MOKUROKU_FLG = "1" の行、
   /// その属性項目（TBM_ZOKUSEI_KOMOKU）の ZOKUSEI_KOMOKU_ID は画面の項目の区分 ID（KANRIBANGOU, JOB_NO, BUKKEN_NAME, MODEL, ...）、
@@ -279,6 +280,7 @@ namespace DmsWebApi.Apis {
           DataStore.Get(group, "SAIBAN_PREFIX"), Int(group, "SAIBAN_DIGITS"));
         store.AddRow(FilesApi.RecordTable, new JObject {
           ["RECORD_ID"] = recordId, ["RECORD_NAME"] = recordName, ["KAITEI_NO"] = "0", ["ZOKUSEI_GROUP_ID"] = groupId, ["DOC_TYPE"] = DocType,
+          ["DATA_KBN"] = "R", ["GAMEN_KBN"] = "4",
           ["STATUS"] = SaibanApi.StatusNew, ["CREATE_USER"] = user, ["CREATE_DATE"] = Now(),
         });
         var stored = new JArray();
