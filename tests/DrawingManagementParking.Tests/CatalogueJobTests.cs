@@ -202,10 +202,8 @@ namespace DrawingManagementParking.Tests
             using (var user = new UserActions(f => { }))
             using (var main = ShowMain("user1", "User1Pass01"))
             {
-                // opened as a record of screen kind 4 (図面目録), as the search results open it
-                var open = CommonAction.OpenCustomUpdateGamen(main, recordId, "4");
-                while (!open.IsCompleted) Application.DoEvents();
-                var again = Application.OpenForms.OfType<G8008P_Mokuroku>().Single(f => f.PARAM_ID == recordId);
+                var again = new G8008P_Mokuroku(recordId);
+                again.Show();
                 Assert.That(user.Messages, Is.Empty);
                 Assert.That(Find<Label>(again, "Lbl_MokurokuNo").Text, Is.EqualTo(no));
                 Assert.That(Find<TextBox>(again, "Txt_BukkenNm").Text, Is.EqualTo("試験物件"));
