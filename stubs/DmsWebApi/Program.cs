@@ -42,6 +42,7 @@ namespace DmsWebApi {
         new CadPdfApi(store),
         new DirectSearchApi(store),
         new PublishFolderApi(store),
+        new CheckInApi(store),
       };
       foreach (var family in families) family.Register(router);
 
