@@ -248,6 +248,11 @@ namespace DrawingManagementCommon.FormControl
         /// <summary>埋め込んだ部品（DmsUserControl）の Load を画面の Load より先に起こす（Windows の順。Mono は画面の Load が先）</summary>
         protected override void OnLoad(EventArgs e)
         {
+            // Mono: 所有者から外した画面のウィンドウの作り直しでは Load を繰り返さない
+            if (this.isRecreatingTopLevel)
+            {
+                return;
+            }
             var pending = new Stack<Control>(this.Controls.Cast<Control>());
             while (pending.Count > 0)
             {
@@ -290,14 +295,6 @@ namespace DrawingManagementCommon.FormControl
                 {
                     this.isRecreatingTopLevel = false;
                 }
-            }
-        }
-
-        protected override void OnLoad(EventArgs e)
-        {
-            if (!this.isRecreatingTopLevel)
-            {
-                base.OnLoad(e);
             }
         }
 
