@@ -25,6 +25,7 @@ namespace DmsWebApi {
         new FilesApi(store),
         new UserMasterApi(store),
         new ShijishoDialogApi(store),
+        new ShijishoApi(store),
         new PropertyApi(store),
         new SaibanApi(store),
         new RecordStatusApi(store),

@@ -127,7 +127,7 @@ namespace DmsWebApi.Apis {
     /// KAITEI_NO（空: レコードの最新の改訂）。他のユーザーが排他・チェックアウトしているレコードのファイルは受け取らない（ErrorFiles）。
     /// → UploadedFiles, ErrorFiles（どちらも常に送る）
     /// </summary>
-    private ApiResponse Upload(ApiRequest req) {
+    internal ApiResponse Upload(ApiRequest req) {
       var items = req.Params["UploadFiles"] as JArray ?? new JArray();
       var uploaded = new JArray();
       var errors = new JArray();

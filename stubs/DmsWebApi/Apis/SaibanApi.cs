@@ -122,7 +122,10 @@ namespace DmsWebApi.Apis {
       return prefix + (max + 1).ToString("D" + Math.Max(1, digits));
     }
 
-    private string NewRecordId() {
+    private string NewRecordId() => NewRecordIdOf(store);
+
+    /// <summary>次のレコードID（R + 8桁: TBW_RECORD の最大 + 1）。指示書の採番（ShijishoApi）も使う。</summary>
+    public static string NewRecordIdOf(DataStore store) {
       int max = store.Rows(FilesApi.RecordTable).Select(r => DataStore.Get(r, "RECORD_ID"))
         .Select(id => id.StartsWith("R") && int.TryParse(id.Substring(1), out int n) ? n : 0).DefaultIfEmpty(0).Max();
       return "R" + (max + 1).ToString("D8");
