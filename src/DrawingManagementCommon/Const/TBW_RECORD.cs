@@ -46,7 +46,8 @@ namespace DrawingManagementCommon.Const
         public static readonly Column RYAKUBAN = Column.RYAKUBAN;
         public static readonly Column SCR_KAITEI_NO = Column.SCR_KAITEI_NO;
         public static readonly Column SHONIN_DATE = Column.SHONIN_DATE;
-        public static readonly Column SHONIN_KBN = Column.SHONIN_KBN;
+        /// <summary>承認区分: レコードの状態 STATUS そのもの（指示書画面が GetRecordInfo の STATUS をこの名前で読む）</summary>
+        public static readonly Column SHONIN_KBN = Column.STATUS;
         public static readonly Column STATUS = Column.STATUS;
         public static readonly Column STATUS_CD = Column.STATUS_CD;
         public static readonly Column UPDATE_DATETIME_TBW = Column.UPDATE_DATETIME_TBW;
