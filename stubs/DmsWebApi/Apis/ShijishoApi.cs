@@ -350,12 +350,23 @@ namespace DmsWebApi.Apis {
     /// 指示書は登録者がチェックアウトして作る（改訂 1、登録状態 0 新規）。
     /// </summary>
     private ApiResponse Saiban(ApiRequest req) {
-      string kbn = DataKbn(req), sakuban = req.Param("Sakuban").Trim(), magoban = req.Param("Magoban").Trim();
-      var ledger = store.Rows(ShijishoDialogApi.SakubanTable)
-        .FirstOrDefault(r => DataStore.Get(r, "SAKUBAN") == sakuban && DataStore.Get(r, "MAGOBAN") == magoban);
+      var ledger = Ledger(req.Param("Sakuban"), req.Param("Magoban"));
       if (ledger == null) return ApiResponse.Message(NoData);
+      var header = CreateSheet(req, ledger, req.Param("SeihinKbnId"), req.Param("SeihinKbnName"), req.Param("BunshoShuruiId"), req.Param("BunshoShuruiName"));
+      store.Save();
+      return new ApiResponse()
+        .Set("Sakuban", new JObject { ["KATASHIKI"] = DataStore.Get(ledger, "KATASHIKI"), ["NONYU_SAKI"] = DataStore.Get(ledger, "NONYU_SAKI") })
+        .Set("RecordId", header["RECORD_ID"]).Set("ShijishoNo", header["SHIJISHONO"]);
+    }
 
-      string prefix = kbn + req.Param("BunshoShuruiId") + "-" + sakuban + "-" + magoban + "-";
+    /// <summary>作番台帳の行（作番・孫番が一致。無ければ null）</summary>
+    private JObject Ledger(string sakuban, string magoban) => store.Rows(ShijishoDialogApi.SakubanTable)
+      .FirstOrDefault(r => DataStore.Get(r, "SAKUBAN") == sakuban.Trim() && DataStore.Get(r, "MAGOBAN") == magoban.Trim());
+
+    /// <summary>指示書を採番して作る（TBW_RECORD、ヘッダ、登録者のチェックアウト）。作ったヘッダの行を返す。</summary>
+    private JObject CreateSheet(ApiRequest req, JObject ledger, string seihinId, string seihinName, string bunshoId, string bunshoName) {
+      string kbn = DataKbn(req), sakuban = DataStore.Get(ledger, "SAKUBAN"), magoban = DataStore.Get(ledger, "MAGOBAN");
+      string prefix = kbn + bunshoId + "-" + sakuban + "-" + magoban + "-";
       int max = store.Rows(HeaderTable).Select(h => DataStore.Get(h, "SHIJISHONO"))
         .Where(n => n.StartsWith(prefix, StringComparison.Ordinal))
         .Select(n => int.TryParse(n.Substring(prefix.Length), out int s) ? s : 0).DefaultIfEmpty(0).Max();
@@ -367,21 +378,18 @@ namespace DmsWebApi.Apis {
         ["RECORD_ID"] = recordId, ["RECORD_NAME"] = shijishoNo, ["KAITEI_NO"] = "1", ["DATA_KBN"] = kbn, ["DOC_TYPE"] = DocType,
         ["STATUS"] = "0", ["CREATE_USER"] = user, ["CREATE_DATE"] = Now(),
       });
-      store.AddRow(HeaderTable, new JObject {
+      var header = new JObject {
         ["RECORD_ID"] = recordId, ["KAITEI_NO"] = "1", ["DATA_KBN"] = kbn, ["SHIJISHONO"] = shijishoNo, ["TOUROKU_KBN"] = "0",
-        ["SEIHIN_KBN"] = req.Param("SeihinKbnId"), ["SEIHIN_KBN_NAME"] = req.Param("SeihinKbnName"),
-        ["BUNSHO_CODE"] = req.Param("BunshoShuruiId"), ["BUNSHO_SHURUI_NAME"] = req.Param("BunshoShuruiName"),
+        ["SEIHIN_KBN"] = seihinId, ["SEIHIN_KBN_NAME"] = seihinName, ["BUNSHO_CODE"] = bunshoId, ["BUNSHO_SHURUI_NAME"] = bunshoName,
         ["SAKUBAN"] = sakuban, ["MAGOBAN"] = magoban, ["KATASHIKI"] = DataStore.Get(ledger, "KATASHIKI"),
         ["NONYUSAKI"] = DataStore.Get(ledger, "NONYU_SAKI"),
         ["HAKKO_NAME"] = DataStore.Get(store.FindRow(Users.UserTable, "USERID", user), "USERNAME"),
         ["CREATE_USER"] = user, ["CREATE_DATE"] = Now(),
-      });
+      };
+      store.AddRow(HeaderTable, header);
       store.AddRow(FilesApi.CheckoutTable, new JObject { ["RECORD_ID"] = recordId, ["USER_ID"] = user, ["CHECKOUT_DATE"] = Now() });
-      RememberValue(user, "Cmb_SeihinKbn", kbn, req.Param("SeihinKbnName"));
-      store.Save();
-      return new ApiResponse()
-        .Set("Sakuban", new JObject { ["KATASHIKI"] = DataStore.Get(ledger, "KATASHIKI"), ["NONYU_SAKI"] = DataStore.Get(ledger, "NONYU_SAKI") })
-        .Set("RecordId", recordId).Set("ShijishoNo", shijishoNo);
+      RememberValue(user, "Cmb_SeihinKbn", kbn, seihinName);
+      return header;
     }
 
     public static readonly string[] OrderColumns = { "A", "B", "C", "D", "CODE", "ZUBAN", "SAGYO", "HINMEI", "ZAISHITSU", "KATASHIKI", "BIKO", "uchisu_flg" };
@@ -410,12 +418,21 @@ namespace DmsWebApi.Apis {
     /// <summary>
     /// SAVE（登録）/ SAVETEMP（一時保存）: ShijishoHeader, ShijishoMeisai, ShijishoAddedFiles, DATA_KBN（ファイルがあれば multipart: Excel を変換した PDF）。
     /// 指示書は採番済みで、保存する人がチェックアウトしていること（他のユーザー: E0014、無い指示書: E0010）。
+    /// RECORD_ID の無いヘッダ（採番の手順の無い指示書 R）はヘッダの作番・孫番で採番してから保存する（作番台帳に無ければ E0010）。
+    /// ヘッダの空の型式・納入先は作番台帳から採番で入れた値を残す。
     /// ヘッダは送られた項目そのまま、明細はその改訂の行を置き換える。SAVE は登録済（2）にしてチェックインする、SAVETEMP は一時保存（1）。
     /// → ErrorRecords（アップロードできなかったファイル）
     /// </summary>
     private ApiResponse Save(ApiRequest req) {
       var sent = req.Params["ShijishoHeader"] as JObject ?? new JObject();
       string recordId = DataStore.Get(sent, "RECORD_ID");
+      if (recordId == "") {
+        // 採番の手順を持たない画面（指示書 R）: 保存するときに作番・孫番で採番する
+        var ledger = Ledger(DataStore.Get(sent, "SAKUBAN"), DataStore.Get(sent, "MAGOBAN"));
+        if (ledger == null) return ApiResponse.Message(NoData);
+        recordId = DataStore.Get(CreateSheet(req, ledger, DataStore.Get(sent, "SEIHIN_KBN"), DataStore.Get(sent, "SEIHIN_KBN_NAME"),
+          DataStore.Get(sent, "BUNSHO_CODE"), DataStore.Get(sent, "BUNSHO_SHURUI_NAME")), "RECORD_ID");
+      }
       var header = Header(recordId);
       var rec = Record(recordId);
       if (header == null || rec == null) return ApiResponse.Message(NoData);
@@ -425,7 +442,7 @@ namespace DmsWebApi.Apis {
       bool register = req.Param("ProcType") == "SAVE";
       string kbn = DataKbn(req), kaitei = DataStore.Get(rec, "KAITEI_NO");
       foreach (var p in sent.Properties()) {
-        if (p.Name == "RECORD_ID" || p.Name == "SHIJISHONO") continue;
+        if (p.Name == "RECORD_ID" || p.Name == "SHIJISHONO" || p.Name == "KATASHIKI" && ApiRequest.Text(p.Value) == "" || p.Name == "NONYUSAKI" && ApiRequest.Text(p.Value) == "") continue;
         header[p.Name] = ApiRequest.Text(p.Value);
       }
       header["KAITEI_NO"] = kaitei;
