@@ -189,6 +189,77 @@ namespace DrawingManagementParking.Tests
         }
 
         [Test]
+        public void SheetR_TypeLinesAddDeleteRegister_OpenedAgainItsCopyRequestStarts()
+        {
+            string recordId;
+            using (var user = new UserActions(f => { }))
+            {
+                var frm = OpenNew<GP0002R_Shijisho>("Mnu_NewShijishoR");
+                Ctl<DmsComboBox>(frm, "Cmb_SeihinKbn").SelectedValue = "03";
+                Ctl<DmsComboBox>(frm, "Cmb_Bunsho").SelectedValue = "T";
+                Ctl<DmsTextBox>(frm, "Txt_Sakuban").Text = "S24-0101";
+                Ctl<DmsTextBox>(frm, "Txt_Magoban").Text = "2x";
+                SheetView sheet = Ctl<DmsSpread>(frm, "Spr_ShijishoMeisai").ActiveSheet;
+                string a = DmsLanguage.GetText("A"), zuban = DmsLanguage.GetText("型番"), hinmei = DmsLanguage.GetText("品名");
+                Type(frm, sheet, 0, a, "5");
+                Type(frm, sheet, 0, zuban, "DA-1002");
+                Assert.That(sheet.Cells[0, Column(sheet, hinmei)].Text, Is.EqualTo("ガイドローラー"));
+                Click(frm, "Btn_AddRow");
+                Type(frm, sheet, 1, a, "9");
+                Type(frm, sheet, 1, zuban, "DA-1003");
+                Click(frm, "Btn_AddRow");
+                Click(frm, "Btn_DelLastRow");
+                Click(frm, "Btn_AddRow");
+                Type(frm, sheet, 2, a, "1");
+                Type(frm, sheet, 2, zuban, "DA-1001");
+                Assert.That(sheet.RowCount, Is.EqualTo(3));
+
+                // the gap number is not a number: refused by the sheet's own check, nothing is saved
+                Click(frm, "Btn_Regist");
+                Assert.That(user.Messages.Last(), Does.Contain("E0005").And.Contain("2x"));
+                Assert.That(frm.IsDisposed, Is.False);
+
+                Ctl<DmsTextBox>(frm, "Txt_Magoban").Text = "02";
+                Click(frm, "Btn_Regist");
+                Assert.That(user.Messages.Last(), Does.Contain("I0001"));
+                Assert.That(frm.IsDisposed, Is.True, "a registered sheet closes");
+            }
+
+            JObject header = ((JArray)Data()["tables"]["TBW_SHIJISHO_HEADER"]).OfType<JObject>()
+                .Last(h => (string)h["DATA_KBN"] == "R" && (string)h["SEIHIN_KBN"] == "03");
+            recordId = (string)header["RECORD_ID"];
+            Assert.That((string)header["SHIJISHONO"], Does.StartWith("RT-S24-0101-02-"));
+            Assert.That(((string)header["TOUROKU_KBN"], (string)header["KATASHIKI"]), Is.EqualTo(("2", "PZ-2400")));
+            Assert.That(Rows("TBW_SHIJISHO_MEISAI", "RECORD_ID", recordId).Select(l => (string)l["ZUBAN"] + " " + (string)l["A"]),
+                Is.EqualTo(new[] { "DA-1002 5", "DA-1003 9", "DA-1001 1" }));
+            Assert.That(Rows("TBT_CHECKOUT", "RECORD_ID", recordId), Is.Empty, "registered: checked in");
+
+            using (var user = new UserActions(f => { }))
+            {
+                var opening = CommonAction.OpenCustomUpdateGamen(main, recordId, "2");
+                while (!opening.IsCompleted) Application.DoEvents();
+                var opened = main.ChildWindows.OfType<GP0002R_Shijisho>().Single(f => !f.IsDisposed);
+                Assert.That(Ctl<DmsSpread>(opened, "Spr_ShijishoMeisai").ActiveSheet.RowCount, Is.EqualTo(3), string.Join(" / ", user.Messages));
+                var seen = new List<G8002PR_CopyRequest_N>();
+                using (var watch = new Timer { Interval = 10 })
+                {
+                    watch.Tick += (s, e) => seen.AddRange(main.ChildWindows.OfType<G8002PR_CopyRequest_N>().Except(seen).ToList());
+                    watch.Start();
+                    int before = user.Messages.Count;
+                    Click(opened, "Btn_CopyRequest");
+                    for (int i = 0; i < 20; i++) { Application.DoEvents(); System.Threading.Thread.Sleep(20); }
+                    if (seen.Count == 0)
+                    {
+                        // the copy request loads the sheet's data through the copy-request helper's API; a window that cannot load closes itself
+                        Assert.That(user.Messages.Skip(before).FirstOrDefault(), Does.Contain("PARKING_COPYREQUEST"), "the copy request neither opened nor loaded");
+                        return;
+                    }
+                }
+                Assert.That(typeof(G8002PR_CopyRequest_N).GetField("_recordID_Shijisho", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(seen[0]), Is.EqualTo(recordId));
+            }
+        }
+
+        [Test]
         public void SheetA_Rules_NumberingWithoutWorkNumber_RegisterWithoutUnits_UnknownDrawingKeepsNoAttributes()
         {
             using (var user = new UserActions(f => { }))

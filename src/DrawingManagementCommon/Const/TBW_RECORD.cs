@@ -34,7 +34,8 @@ namespace DrawingManagementCommon.Const
         }
 
         public static readonly Column BUNSHO_KANRI_NO = Column.BUNSHO_KANRI_NO;
-        public static readonly Column EVENT_DATETIME = Column.EVENT_DATETIME;
+        /// <summary>承認の日時: SHONIN_DATE（指示書 R が GetRecordInfo の承認日をこの名前で読む）</summary>
+        public static readonly Column EVENT_DATETIME = Column.SHONIN_DATE;
         public static readonly Column FILE_FLG = Column.FILE_FLG;
         public static readonly Column ITKEY = Column.ITKEY;
         public static readonly Column KAITEI_NO = Column.KAITEI_NO;
@@ -46,10 +47,11 @@ namespace DrawingManagementCommon.Const
         public static readonly Column RYAKUBAN = Column.RYAKUBAN;
         public static readonly Column SCR_KAITEI_NO = Column.SCR_KAITEI_NO;
         public static readonly Column SHONIN_DATE = Column.SHONIN_DATE;
-        /// <summary>承認区分: レコードの状態 STATUS そのもの（指示書画面が GetRecordInfo の STATUS をこの名前で読む）</summary>
+        /// <summary>承認区分: レコードの状態 STATUS そのもの（指示書 A が GetRecordInfo の STATUS をこの名前で読む）</summary>
         public static readonly Column SHONIN_KBN = Column.STATUS;
         public static readonly Column STATUS = Column.STATUS;
-        public static readonly Column STATUS_CD = Column.STATUS_CD;
+        /// <summary>状態コード: レコードの状態 STATUS そのもの（指示書 R が GetRecordInfo の STATUS をこの名前で読む）</summary>
+        public static readonly Column STATUS_CD = Column.STATUS;
         public static readonly Column UPDATE_DATETIME_TBW = Column.UPDATE_DATETIME_TBW;
         public static readonly Column VERSION = Column.VERSION;
         public static readonly Column VERSION_NUM = Column.VERSION_NUM;
