@@ -33,6 +33,8 @@ namespace DrawingManagementParking.Tests
         [SetUp]
         public void ShowMain()
         {
+            // CommonAction.OpenCustomUpdateGamen yields to the window's message loop (as in the program, whatever a test before left)
+            System.Threading.SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
             DmsCommand.SetInstance(new DmsCommandParking());
             UserInfo.SetInstance(new UserInfoParking());
             Assert.That(UserInfo.GetInstance().Authenticate("user1", "User1Pass01", "JPN", "Program"), Is.True);
@@ -92,7 +94,7 @@ namespace DrawingManagementParking.Tests
             Ctl<DmsTextBox>(frm, "Txt_Sakuban").Text = "S24-0215";
             Ctl<DmsTextBox>(frm, "Txt_Magoban").Text = "01";
             Click(frm, "Btn_Saiban");
-            Assert.That(Ctl<Label>(frm, "Lbl_ShijishoNo").Text, Does.StartWith("KH-S24-0215-01-"), string.Join(" / ", user.Messages));
+            Assert.That(Ctl<Label>(frm, "Lbl_ShijishoNo").Text, Does.Match(@"^KH\d{4}-\d{4}$"), string.Join(" / ", user.Messages));
             Assert.That(Ctl<DmsTextBox>(frm, "Txt_Nonyusaki").Text, Is.EqualTo("港湾開発株式会社"));
             return frm;
         }
@@ -228,7 +230,7 @@ namespace DrawingManagementParking.Tests
             JObject header = ((JArray)Data()["tables"]["TBW_SHIJISHO_HEADER"]).OfType<JObject>()
                 .Last(h => (string)h["DATA_KBN"] == "R" && (string)h["SEIHIN_KBN"] == "03");
             recordId = (string)header["RECORD_ID"];
-            Assert.That((string)header["SHIJISHONO"], Does.StartWith("RT-S24-0101-02-"));
+            Assert.That((string)header["SHIJISHONO"], Does.Match(@"^RT\d{4}-\d{4}$"));
             Assert.That(((string)header["TOUROKU_KBN"], (string)header["KATASHIKI"]), Is.EqualTo(("2", "PZ-2400")));
             Assert.That(Rows("TBW_SHIJISHO_MEISAI", "RECORD_ID", recordId).Select(l => (string)l["ZUBAN"] + " " + (string)l["A"]),
                 Is.EqualTo(new[] { "DA-1002 5", "DA-1003 9", "DA-1001 1" }));
@@ -280,7 +282,7 @@ namespace DrawingManagementParking.Tests
 
                 Ctl<DmsTextBox>(frm, "Txt_Sakuban").Text = "S24-0215";
                 Click(frm, "Btn_Saiban");
-                Assert.That(Ctl<Label>(frm, "Lbl_ShijishoNo").Text, Does.StartWith("KT-S24-0215-01-"));
+                Assert.That(Ctl<Label>(frm, "Lbl_ShijishoNo").Text, Does.Match(@"^KT\d{4}-\d{4}$"));
                 SheetView sheet = Ctl<DmsSpread>(frm, "Spr_ShijishoMeisai").ActiveSheet;
                 Type(frm, sheet, 0, H_A, "1");
                 Type(frm, sheet, 0, H_ZUBAN, "NO-SUCH-1");

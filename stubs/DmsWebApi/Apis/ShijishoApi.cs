@@ -346,7 +346,7 @@ namespace DmsWebApi.Apis {
 
     /// <summary>
     /// SAIBAN: SeihinKbnId, BunshoShuruiId, Sakuban, Magoban, DATA_KBN → Sakuban（作番台帳の KATASHIKI, NONYU_SAKI）, RecordId, ShijishoNo。
-    /// 指示書番号 = DATA_KBN + 文書種類 + "-" + 作番 + "-" + 孫番 + "-" + 連番3桁（同じ頭の最大 + 1）。作番台帳に無い作番・孫番は E0010。
+    /// 指示書番号 = DATA_KBN + 文書種類 + 年月 yyMM + "-" + 連番4桁（同じ頭の最大 + 1。関連指示書No. の 15 バイトに収まる）。作番台帳に無い作番・孫番は E0010。
     /// 指示書は登録者がチェックアウトして作る（改訂 1、登録状態 0 新規）。
     /// </summary>
     private ApiResponse Saiban(ApiRequest req) {
@@ -366,11 +366,11 @@ namespace DmsWebApi.Apis {
     /// <summary>指示書を採番して作る（TBW_RECORD、ヘッダ、登録者のチェックアウト）。作ったヘッダの行を返す。</summary>
     private JObject CreateSheet(ApiRequest req, JObject ledger, string seihinId, string seihinName, string bunshoId, string bunshoName) {
       string kbn = DataKbn(req), sakuban = DataStore.Get(ledger, "SAKUBAN"), magoban = DataStore.Get(ledger, "MAGOBAN");
-      string prefix = kbn + bunshoId + "-" + sakuban + "-" + magoban + "-";
+      string prefix = kbn + bunshoId + DateTime.Now.ToString("yyMM") + "-";
       int max = store.Rows(HeaderTable).Select(h => DataStore.Get(h, "SHIJISHONO"))
         .Where(n => n.StartsWith(prefix, StringComparison.Ordinal))
         .Select(n => int.TryParse(n.Substring(prefix.Length), out int s) ? s : 0).DefaultIfEmpty(0).Max();
-      string shijishoNo = prefix + (max + 1).ToString("D3");
+      string shijishoNo = prefix + (max + 1).ToString("D4");
       string recordId = SaibanApi.NewRecordIdOf(store);
       string user = req.Session.UserId;
 
