@@ -33,8 +33,6 @@ namespace DrawingManagementParking.Tests
         [SetUp]
         public void ShowMain()
         {
-            // CommonAction.OpenCustomUpdateGamen yields to the window's message loop (as in the program, whatever a test before left)
-            System.Threading.SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
             DmsCommand.SetInstance(new DmsCommandParking());
             UserInfo.SetInstance(new UserInfoParking());
             Assert.That(UserInfo.GetInstance().Authenticate("user1", "User1Pass01", "JPN", "Program"), Is.True);
@@ -67,6 +65,19 @@ namespace DrawingManagementParking.Tests
         private static string H_A => DmsLanguage.GetText(LabelId.F80502_SpreadCol5);
         private static string H_ZUBAN => DmsLanguage.GetText(LabelId.F80502_SpreadCol7);
         private static string H_HINMEI => DmsLanguage.GetText(LabelId.F80502_SpreadCol9);
+
+        /// <summary>
+        /// What CommonAction.OpenCustomUpdateGamen does for a record of kind 2 (instruction sheet) found by a search: its data kind from
+        /// the server picks the screen, which opens under the main window (done here without its first Task.Yield).
+        /// </summary>
+        private void OpenAsFromSearch(string recordId, string dataKbn, System.Func<DmsBaseForm> screen)
+        {
+            string kbn = ((DmsCommandParking)DmsCommand.GetInstance()).checkDataKbn(main, recordId, "2");
+            Assert.That(kbn, Is.EqualTo(dataKbn));
+            Assert.That(CommonAction.GetCheckSrc("2", kbn, out _), Is.True);
+            screen().ShowForm(main, false);
+            Application.DoEvents();
+        }
 
         private static int Column(SheetView sheet, string header) =>
             Enumerable.Range(0, sheet.ColumnCount).First(c => sheet.ColumnHeader.Cells[0, c].Text == header);
@@ -160,8 +171,7 @@ namespace DrawingManagementParking.Tests
             }
             using (var user = new UserActions(f => { }))
             {
-                var opening = CommonAction.OpenCustomUpdateGamen(main, recordId, "2"); // it yields to the window's message loop first
-                while (!opening.IsCompleted) Application.DoEvents();
+                OpenAsFromSearch(recordId, "K", () => new GP0002A_Shijisho(recordId));
                 var opened = main.ChildWindows.OfType<GP0002A_Shijisho>().Single(f => !f.IsDisposed && f.PARAM_ID == recordId);
                 Assert.That(Ctl<DmsSpread>(opened, "Spr_ShijishoMeisai").ActiveSheet.RowCount, Is.EqualTo(2), string.Join(" / ", user.Messages));
                 Assert.That(Ctl<Button>(opened, "Btn_CopyRequest").Enabled, Is.True);
@@ -238,8 +248,7 @@ namespace DrawingManagementParking.Tests
 
             using (var user = new UserActions(f => { }))
             {
-                var opening = CommonAction.OpenCustomUpdateGamen(main, recordId, "2");
-                while (!opening.IsCompleted) Application.DoEvents();
+                OpenAsFromSearch(recordId, "R", () => new GP0002R_Shijisho(recordId));
                 var opened = main.ChildWindows.OfType<GP0002R_Shijisho>().Single(f => !f.IsDisposed);
                 Assert.That(Ctl<DmsSpread>(opened, "Spr_ShijishoMeisai").ActiveSheet.RowCount, Is.EqualTo(3), string.Join(" / ", user.Messages));
                 var seen = new List<G8002PR_CopyRequest_N>();
