@@ -825,7 +825,6 @@ namespace FarPoint.Win.Spread
 
         private void HookGrid()
         {
-            grid.CellMouseDoubleClick += Grid_CellMouseDoubleClick;
             grid.CellBeginEdit += Grid_CellBeginEdit;
             grid.CellEndEdit += (s, e) =>
             {
@@ -880,7 +879,7 @@ namespace FarPoint.Win.Spread
             return new Point(grid.Left + bounds.X + e.X, grid.Top + bounds.Y + e.Y);
         }
 
-        private void Grid_CellMouseDoubleClick(object sender, DataGridViewCellMouseEventArgs e)
+        internal void RaiseCellDoubleClick(DataGridViewCellMouseEventArgs e)
         {
             Point p = ToSpreadPoint(e);
             CellDoubleClick?.Invoke(this, new CellClickEventArgs(rootView, Math.Max(-1, e.RowIndex), Math.Max(-1, e.ColumnIndex), p.X, p.Y, e.Button,
@@ -1466,6 +1465,11 @@ namespace FarPoint.Win.Spread
                     return;
                 }
                 base.OnCellMouseDown(e);
+                // ダブルクリックは 2 度目の押下で知らせる（CellClick の受け手が始めたドラッグがボタンを離す知らせを取ると、Mono は離したときの DoubleClick を上げない）
+                if (e.Clicks == 2 && e.Button == MouseButtons.Left)
+                {
+                    owner.RaiseCellDoubleClick(e);
+                }
             }
 
             protected override void OnColumnHeaderMouseClick(DataGridViewCellMouseEventArgs e)
