@@ -1457,16 +1457,24 @@ namespace FarPoint.Win.Spread
                 base.OnMouseDown(e);
             }
 
+            private Point lastDown = new Point(-9, -9);
+            private int lastDownTick;
+
             protected override void OnCellMouseDown(DataGridViewCellMouseEventArgs e)
             {
+                // ダブルクリックは同じセルの 2 度目の押下で知らせる（CellClick の受け手が始めたドラッグがボタンを離す知らせを取ると、
+                // Mono は離したときの DoubleClick を上げず、押下の Clicks も当てにならない）
+                bool isDouble = e.Button == MouseButtons.Left && e.RowIndex == lastDown.Y && e.ColumnIndex == lastDown.X
+                    && unchecked(Environment.TickCount - lastDownTick) <= SystemInformation.DoubleClickTime;
+                lastDown = isDouble || e.Button != MouseButtons.Left ? new Point(-9, -9) : new Point(e.ColumnIndex, e.RowIndex);
+                lastDownTick = Environment.TickCount;
                 // 見出しのクリックは ColumnHeaderMouseClick / RowHeaderMouseClick で知らせる
                 if (e.RowIndex >= 0 && e.ColumnIndex >= 0 && owner.RaiseCellClick(e))
                 {
                     return;
                 }
                 base.OnCellMouseDown(e);
-                // ダブルクリックは 2 度目の押下で知らせる（CellClick の受け手が始めたドラッグがボタンを離す知らせを取ると、Mono は離したときの DoubleClick を上げない）
-                if (e.Clicks == 2 && e.Button == MouseButtons.Left)
+                if (isDouble)
                 {
                     owner.RaiseCellDoubleClick(e);
                 }
