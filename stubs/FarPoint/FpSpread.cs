@@ -825,7 +825,6 @@ namespace FarPoint.Win.Spread
 
         private void HookGrid()
         {
-            grid.CellMouseDoubleClick += Grid_CellMouseDoubleClick;
             grid.CellBeginEdit += Grid_CellBeginEdit;
             grid.CellEndEdit += (s, e) =>
             {
@@ -880,7 +879,7 @@ namespace FarPoint.Win.Spread
             return new Point(grid.Left + bounds.X + e.X, grid.Top + bounds.Y + e.Y);
         }
 
-        private void Grid_CellMouseDoubleClick(object sender, DataGridViewCellMouseEventArgs e)
+        internal void RaiseCellDoubleClick(DataGridViewCellMouseEventArgs e)
         {
             Point p = ToSpreadPoint(e);
             CellDoubleClick?.Invoke(this, new CellClickEventArgs(rootView, Math.Max(-1, e.RowIndex), Math.Max(-1, e.ColumnIndex), p.X, p.Y, e.Button,
@@ -1458,14 +1457,27 @@ namespace FarPoint.Win.Spread
                 base.OnMouseDown(e);
             }
 
+            private Point lastDown = new Point(-9, -9);
+            private int lastDownTick;
+
             protected override void OnCellMouseDown(DataGridViewCellMouseEventArgs e)
             {
+                // ダブルクリックは同じセルの 2 度目の押下で知らせる（CellClick の受け手が始めたドラッグがボタンを離す知らせを取ると、
+                // Mono は離したときの DoubleClick を上げず、押下の Clicks も当てにならない）
+                bool isDouble = e.Button == MouseButtons.Left && e.RowIndex == lastDown.Y && e.ColumnIndex == lastDown.X
+                    && unchecked(Environment.TickCount - lastDownTick) <= SystemInformation.DoubleClickTime;
+                lastDown = isDouble || e.Button != MouseButtons.Left ? new Point(-9, -9) : new Point(e.ColumnIndex, e.RowIndex);
+                lastDownTick = Environment.TickCount;
                 // 見出しのクリックは ColumnHeaderMouseClick / RowHeaderMouseClick で知らせる
                 if (e.RowIndex >= 0 && e.ColumnIndex >= 0 && owner.RaiseCellClick(e))
                 {
                     return;
                 }
                 base.OnCellMouseDown(e);
+                if (isDouble)
+                {
+                    owner.RaiseCellDoubleClick(e);
+                }
             }
 
             protected override void OnColumnHeaderMouseClick(DataGridViewCellMouseEventArgs e)
