@@ -141,7 +141,11 @@ namespace DrawingManagementParking.Window
         {
             try
             {
-                new G8010P_ExcelAddin().ShowForm(this);
+                // 隠れて Excel からの管理No を待つ窓（Txt_zuban に書かれると図面を開く）は一つだけ
+                if (!Application.OpenForms.OfType<G8010P_ExcelAddin>().Any())
+                {
+                    new G8010P_ExcelAddin().ShowForm(this);
+                }
             }
             catch (Exception ex)
             {
