@@ -489,6 +489,9 @@ namespace DrawingManagementParking.Window
             ucUploadAddedFiles.DispEditable(isEditable);
             ucUploadAddedFiles.DispRecordId(receiveRecordId);
             ucUploadAddedFiles.DispKaiteiNo(recordKaiteiNo);
+            // 添付できるファイル（Excel・PDF：プレビューで Excel は PDF に変換して結合する）と選択ダイアログの種類
+            ucUploadAddedFiles.filter(new[] { CON_EXCEL_EXTENTION_XLS, CON_EXCEL_EXTENTION_XLSX, CON_PDF_EXTENTION });
+            ucUploadAddedFiles.filterDialog(Common.ShijishoCommonFunc.FILE_FILTER.XLS_XLSX_PDF);
             ucUploadAddedFiles.SetRecordId();
         }
 
