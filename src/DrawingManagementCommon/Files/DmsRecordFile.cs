@@ -90,6 +90,7 @@ namespace DrawingManagementCommon.Files
             this.Hidden_EditFilePath = combine(userFolder, "Edit", this.RECORD_ID);
             this.Hidden_FilePath = isEdit ? this.Hidden_EditFilePath : combine(userFolder, "Files", this.RECORD_ID, kaitei);
             this.Hidden_PdfPath = combine(userFolder, "Pdf", this.RECORD_ID, kaitei);
+            Directory.CreateDirectory(this.Hidden_PdfPath);   // 画面はここへ PDF を移す・置く（部品表 R のプレビューなど）
             this.Hidden_FileName = this.fullFileName();
 
             string baseName = !string.IsNullOrEmpty(this.FILE_NAME) ? Path.GetFileNameWithoutExtension(this.Hidden_FileName)

@@ -396,6 +396,12 @@ namespace DrawingManagementParking.Window
             Spr_Result.ActiveSheet.OperationMode = readOnly ? OperationMode.ReadOnly : OperationMode.Normal;
             Btn_OutputCSV.Enabled = true;
             Btn_PDFPreview.Enabled = true;
+            // 主ファイル（取込んだ機器仕様書）があれば編集用フォルダに取得する：プレビュー・Excel取込・登録は mainFileName を使う
+            DmsRecordFile mainFile = new DmsRecordFile { RECORD_ID = receiveRecordId, RECORD_NAME = recordRecordName, KAITEI_NO = int.Parse(recordKaiteiNo) };
+            if (mainFile.DowonloadEditFile(this, false, true))
+            {
+                mainFileName = Path.Combine(mainFile.Hidden_EditFilePath, mainFile.Hidden_FileName);
+            }
             if (!displayKaiteiNo.Equals("0"))
             {
                 Txt_DraftingName.Enabled = false;
