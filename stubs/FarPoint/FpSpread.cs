@@ -429,6 +429,16 @@ namespace FarPoint.Win.Spread
             }
         }
 
+        /// <summary>畳んだ欄の中で描き直した表は、見えるようになったら描き直す（Mono の DataGridView は非表示の間に入れた行・列を描かない）</summary>
+        protected override void OnVisibleChanged(EventArgs e)
+        {
+            base.OnVisibleChanged(e);
+            if (Visible)
+            {
+                MarkStale();
+            }
+        }
+
         private void RefreshViewIfStale()
         {
             if (viewStale && !updating && initializing == 0 && !grid.IsCurrentCellInEditMode)
