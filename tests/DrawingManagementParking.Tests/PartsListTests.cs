@@ -502,5 +502,49 @@ namespace DrawingManagementParking.Tests
                 System.Environment.CurrentDirectory = saved;
             }
         }
+
+        [Test]
+        public void PartsListA_RelatedFiles_BrowseTakesExcelAndPdfOnly_UploadedOnSaveAndListedOnReopen()
+        {
+            string pdf = TempPath("関連図.pdf"), xlsx = TempPath("仕様.xlsx"), txt = TempPath("メモ.txt");
+            File.WriteAllBytes(pdf, new byte[] { 0x25, 0x50, 0x44, 0x46 });
+            File.WriteAllBytes(xlsx, new byte[] { 0x50, 0x4B });
+            File.WriteAllText(txt, "memo");
+            var answers = new Queue<string>(new[] { pdf, xlsx, txt });
+            List<string> Listed(Control form) => Find<DrawingManagement.Form.UcUploadAddedFiles>(form, "ucUploadAddedFiles").AllRows.Rows
+                .Cast<DataRow>().Select(r => r["FILE_NAME_DISP"].ToString()).ToList();
+
+            var frm = new GP0001A_Buhinhyo(string.Empty);
+            string recordId;
+            using (var user = new UserActions(f => { if (answers.Count > 0 && AnswerFileDialog(f, answers.Peek())) answers.Dequeue(); }))
+            {
+                frm.Show();
+                Application.DoEvents();
+                Find<DmsComboBox>(frm, "Cmb_Seihin").SelectedValue = "PZ";
+                Find<DmsComboBox>(frm, "Cmb_TechKbn").SelectedValue = "01";
+                Find<TextBox>(frm, "Txt_Hinmei").Text = "関連資料つき部品表";
+                Click(frm, "Btn_Saiban");
+                recordId = frm.PARAM_ID;
+
+                // 参照 three times: the PDF and the workbook are listed, the text file is not a file the parts list takes
+                for (int i = 0; i < 3; i++) Click(frm, "Btn_RefZyuketusyo");
+                Assert.That(answers, Is.Empty);
+                Assert.That(Listed(frm), Is.EqualTo(new[] { "関連図.pdf", "仕様.xlsx" }));
+
+                Click(frm, "Btn_SaveTemp");
+                Assert.That(user.Messages.Last(), Does.Contain("完了"));
+                frm.Close();
+            }
+
+            // uploaded with the temporary save (R0033): the reopened record lists them (R0032)
+            var again = new GP0001A_Buhinhyo(recordId);
+            using (new UserActions(f => { }))
+            {
+                again.Show();
+                Application.DoEvents();
+                Assert.That(Listed(again), Is.EqualTo(new[] { "関連図.pdf", "仕様.xlsx" }));
+                again.Close();
+            }
+        }
     }
 }
