@@ -546,5 +546,47 @@ namespace DrawingManagementParking.Tests
                 again.Close();
             }
         }
+
+        [Test]
+        public void PartsListR_ReopenedRecord_PreviewConvertsItsSavedWorkbook()
+        {
+            string workbook = SpecificationWorkbook(SpecLine("1", "", "A", "ガイドレール", "SS400", "L3000", "2"));
+            var frm = new GP0001R_Buhinhyo(string.Empty);
+            string recordId;
+            using (var user = new UserActions(f =>
+            {
+                if (AnswerFileDialog(f, workbook)) return;
+                if (f.AcceptButton is Button ok && f != frm) ok.PerformClick();
+            }))
+            {
+                frm.Show();
+                Application.DoEvents();
+                Find<DmsComboBox>(frm, "Cmb_Seihin").SelectedValue = "TW";
+                Find<DmsComboBox>(frm, "Cmb_Bunsho").SelectedValue = "02";
+                Find<TextBox>(frm, "Txt_Hinmei").Text = "プレビュー用仕様書";
+                Click(frm, "Btn_Saiban");
+                recordId = frm.PARAM_ID;
+                Assert.That(Find<Button>(frm, "Btn_PDFPreview").Enabled, Is.False, "the first commit disables the preview after numbering");
+                Click(frm, "Btn_ImportExcel");
+                Click(frm, "Btn_SaveTemp");
+                Assert.That(user.Messages.Last(), Does.Contain("完了"));
+                frm.Close();
+            }
+
+            // reopened (checked out): the load fetches the saved workbook, the preview converts the chosen sheets into the record's PDF folder
+            var pdfFolder = new DrawingManagementCommon.Files.DmsRecordFile { RECORD_ID = recordId, KAITEI_NO = 1 };
+            pdfFolder.SetHiddenPath(false);
+            foreach (string old in Directory.GetFiles(pdfFolder.Hidden_PdfPath)) File.Delete(old);
+            var again = new GP0001R_Buhinhyo(recordId);
+            using (var user = new UserActions(f => { if (f.AcceptButton is Button ok && f != again) ok.PerformClick(); }))
+            {
+                again.Show();
+                Application.DoEvents();
+                Click(again, "Btn_PDFPreview");   // ends in opening the PDF with the system's viewer (none on a test machine)
+                again.Close();
+            }
+            string pdf = Directory.GetFiles(pdfFolder.Hidden_PdfPath, "*.pdf").Single();
+            Assert.That(File.ReadAllBytes(pdf).Take(4), Is.EqualTo(new byte[] { 0x25, 0x50, 0x44, 0x46 }));
+        }
     }
 }
