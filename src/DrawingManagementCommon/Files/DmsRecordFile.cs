@@ -79,7 +79,7 @@ namespace DrawingManagementCommon.Files
 
         /// <summary>
         /// ダウンロード先（隠しフォルダ）を決める: 個人データ用フォルダ/ユーザーID/ の下の
-        /// Files/識別子/改訂（元ファイル）、Edit/識別子（編集用）、Pdf/識別子/改訂（参照 PDF）。
+        /// Files/識別子/改訂（元ファイル）、Edit/識別子（編集用）、Pdf/識別子/改訂/ファイルID（参照 PDF: チェックインで置き換えたファイルは新しい ID）。
         /// </summary>
         /// <param name="isEdit">true: 元ファイルも編集用フォルダに置く</param>
         public void SetHiddenPath(bool isEdit)
@@ -89,7 +89,7 @@ namespace DrawingManagementCommon.Files
 
             this.Hidden_EditFilePath = combine(userFolder, "Edit", this.RECORD_ID);
             this.Hidden_FilePath = isEdit ? this.Hidden_EditFilePath : combine(userFolder, "Files", this.RECORD_ID, kaitei);
-            this.Hidden_PdfPath = combine(userFolder, "Pdf", this.RECORD_ID, kaitei);
+            this.Hidden_PdfPath = combine(userFolder, "Pdf", this.RECORD_ID, kaitei, this.FILE_ID);
             this.Hidden_FileName = this.fullFileName();
 
             string baseName = !string.IsNullOrEmpty(this.FILE_NAME) ? Path.GetFileNameWithoutExtension(this.Hidden_FileName)

@@ -289,6 +289,9 @@ namespace DmsWebApi.Apis {
           if (main) {
             foreach (var other in store.FindRows(FilesApi.FileTable, "RECORD_ID", newId).Where(f => DataStore.Get(f, "KAITEI_NO") == kaitei)) other["MAIN_FILE_FLG"] = "0";
           }
+          // 置き換えたファイル（アップロードの FILE_ID: チェックアウトして編集したメインファイル）は削除済みにする
+          var replaced = DataStore.Get(item, "FILE_ID") == "" ? null : store.FindRow(FilesApi.FileTable, "FILE_ID", DataStore.Get(item, "FILE_ID"));
+          if (replaced != null && DataStore.Get(replaced, "RECORD_ID") == newId) replaced["DEL_FLG"] = "1";
           string fileId = NewFileId();
           var fileRow = new JObject {
             ["RECORD_ID"] = newId, ["KAITEI_NO"] = kaitei, ["FILE_ID"] = fileId,
