@@ -747,6 +747,28 @@ namespace FarPoint.Win.Spread
             {
                 e.CellStyle.Padding = new Padding(cell.CellPadding.Left, 0, 0, 0);
             }
+            if (cell.CellType is CheckBoxCellType check && !string.IsNullOrEmpty(check.Caption))
+            {
+                e.CellStyle.Alignment = DataGridViewContentAlignment.MiddleLeft;
+            }
+        }
+
+        /// <summary>チェックボックスのセルの Caption（展開ツリーの図番など）をチェックボックスの右に描く。</summary>
+        private void Grid_CellPainting(object sender, DataGridViewCellPaintingEventArgs e)
+        {
+            SheetView sheet = ActiveSheet;
+            if (sheet == null || e.RowIndex < 0 || e.ColumnIndex < 0 || e.RowIndex >= sheet.RowCount || e.ColumnIndex >= sheet.ColumnCount
+                || !(sheet.Cells[e.RowIndex, e.ColumnIndex].CellType is CheckBoxCellType check) || string.IsNullOrEmpty(check.Caption))
+            {
+                return;
+            }
+            e.Paint(e.ClipBounds, DataGridViewPaintParts.All);
+            int left = e.CellStyle.Padding.Left + 18;
+            var bounds = new Rectangle(e.CellBounds.X + left, e.CellBounds.Y, Math.Max(0, e.CellBounds.Width - left), e.CellBounds.Height);
+            bool selected = (e.State & DataGridViewElementStates.Selected) != 0;
+            TextRenderer.DrawText(e.Graphics, check.Caption, e.CellStyle.Font, bounds, selected ? e.CellStyle.SelectionForeColor : e.CellStyle.ForeColor,
+                TextFormatFlags.VerticalCenter | TextFormatFlags.Left | TextFormatFlags.EndEllipsis);
+            e.Handled = true;
         }
 
         private static DataGridViewContentAlignment ToAlignment(CellHorizontalAlignment alignment)
@@ -858,6 +880,8 @@ namespace FarPoint.Win.Spread
             };
             grid.MouseDown += Grid_MouseDown;
             grid.MouseUp += Grid_MouseUp;
+            grid.MouseMove += Grid_MouseMove;
+            grid.CellPainting += Grid_CellPainting;
         }
 
         /// <summary>マウスボタンを押したセルについて CellClick を上げる。Cancel なら選択を変えない。</summary>
@@ -1068,6 +1092,30 @@ namespace FarPoint.Win.Spread
             }
         }
 
+        /// <summary>セルのクリックで頼まれたドラッグ（データ、効果、押した位置）。押したまま動かしたときに始める。</summary>
+        private Tuple<object, DragDropEffects, Point> pendingDrag;
+
+        /// <summary>
+        /// ドラッグを頼む: 押したボタンのまま動かしたときに始める（Mono の DoDragDrop はボタンを離すまで戻らず、
+        /// そのクリックをセル（チェックボックスの展開など）に届けない）。
+        /// </summary>
+        public new DragDropEffects DoDragDrop(object data, DragDropEffects allowedEffects)
+        {
+            pendingDrag = Control.MouseButtons == MouseButtons.Left ? Tuple.Create(data, allowedEffects, Control.MousePosition) : null;
+            return DragDropEffects.None;
+        }
+
+        private void Grid_MouseMove(object sender, MouseEventArgs e)
+        {
+            var drag = pendingDrag;
+            if (drag != null && e.Button == MouseButtons.Left && (Math.Abs(Control.MousePosition.X - drag.Item3.X) > SystemInformation.DragSize.Width
+                || Math.Abs(Control.MousePosition.Y - drag.Item3.Y) > SystemInformation.DragSize.Height))
+            {
+                pendingDrag = null;
+                base.DoDragDrop(drag.Item1, drag.Item2);
+            }
+        }
+
         private void Grid_MouseDown(object sender, MouseEventArgs e)
         {
             DataGridView.HitTestInfo hit = grid.HitTest(e.X, e.Y);
@@ -1077,6 +1125,18 @@ namespace FarPoint.Win.Spread
         /// <summary>行見出しのドラッグで行を移す（連結シートではデータの並べ替えは RowDragMoveCompleted の受け手が行う）。</summary>
         private void Grid_MouseUp(object sender, MouseEventArgs e)
         {
+            pendingDrag = null;
+            // チェックボックスを押したら（Mono は押したときに値を確定しない）離した後で値を確定し、ButtonClicked を上げる
+            if (grid.CurrentCell is DataGridViewCheckBoxCell)
+            {
+                grid.BeginInvoke(new Action(() =>
+                {
+                    if (grid.IsCurrentCellInEditMode)
+                    {
+                        grid.EndEdit();
+                    }
+                }));
+            }
             int from = dragFromRow;
             dragFromRow = -1;
             SheetView sheet = ActiveSheet;

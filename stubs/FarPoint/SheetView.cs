@@ -286,6 +286,15 @@ namespace FarPoint.Win.Spread
             get => dataSource;
             set
             {
+                // 同じデータソースを付け直しても、行（セル個別の型・書式）はデータの行に付いたまま残す（展開で行を足すたびに付け直す画面がある）
+                if (value != null && ReferenceEquals(value, dataSource))
+                {
+                    rowsStale = true;
+                    EnsureRows();
+                    Models.Data.RaiseRowsChanged();
+                    NotifyFormatChanged();
+                    return;
+                }
                 binding?.Dispose();
                 binding = null;
                 boundRows.Clear();

@@ -353,6 +353,8 @@ namespace DrawingManagementParking.Tests
                 Check(tree, 0, Column(tree, "図番"));
                 var rows = (DataTable)tree.DataSource;
                 WaitFor(() => rows.Rows.Count == 3, "the drawings of the parts list", user);
+                // the rows added under it leave the parts list's own row as it was drawn (its 図番 beside the open tree's box)
+                Assert.That(((FarPoint.Win.Spread.CellType.CheckBoxCellType)tree.ActiveSheet.Cells[0, Column(tree, "図番")].CellType).Caption, Is.EqualTo("TK1001"));
                 Assert.That(rows.Rows.Cast<DataRow>().Select(r => r["RECORD_ID"] + " " + r["SAGYO"] + " " + r["MAKER_NAME_A"]),
                     Is.EqualTo(new[] { "T14-BUHIN-01 A ", "T14-ZU-01 A 東洋パーキング", "T14-ZU-02 A " }));
 
