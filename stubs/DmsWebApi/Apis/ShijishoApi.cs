@@ -159,7 +159,7 @@ namespace DmsWebApi.Apis {
       var headerOut = (JObject)header.DeepClone();
       headerOut["TOROKU_NAME"] = TourokuNames.TryGetValue(touroku, out var tn) ? tn : "";
 
-      var meisai = MeisaiRows(recordId, DataStore.Get(header, "KAITEI_NO")).ToList();
+      var meisai = MeisaiRows(recordId, DataStore.Get(header, "KAITEI_NO")).Select(WithUchisu).ToList();
       var res = SetChoices(new ApiResponse(), req)
         .Set("MainFileInfo", null)
         .Set("ShijishoHeader", headerOut)
@@ -175,6 +175,14 @@ namespace DmsWebApi.Apis {
         : store.FindRows(FilesApi.FileTable, "RECORD_ID", recordId).Where(f => DataStore.Get(f, "DEL_FLG") != "1").ToList();
       res.Set("ShijishoAddedFiles", DataStore.ToTable(added, "RECORD_ID", "KAITEI_NO", "FILE_ID", "FILE_NAME", "DOC_KIND_KBN"));
       return res;
+    }
+
+    /// <summary>内数フラグ（UCHISU_x_FLG = 1）の数は画面の書き方「(n)」で返す（保存時に画面が括弧を外してフラグにしたもの）</summary>
+    private static JObject WithUchisu(JObject m) {
+      var o = (JObject)m.DeepClone();
+      foreach (var c in new[] { "A", "B", "C", "D" })
+        if (DataStore.Get(o, "UCHISU_" + c + "_FLG") == "1" && DataStore.Get(o, c) != "") o[c] = "(" + DataStore.Get(o, c) + ")";
+      return o;
     }
 
     private IEnumerable<JObject> MeisaiRows(string recordId, string kaiteiNo) => store.Rows(MeisaiTable)
