@@ -116,9 +116,47 @@ namespace DrawingManagementParking.Window
                 req.SetParams(JSON_REQ.DataKbn, "R");
                 if (!req.DoPostAsync(true, "").Result || !string.IsNullOrWhiteSpace(req.ResMessageId)) return;
                 CopyRequestHeaderInfo template = req.DeserializeObject<CopyRequestHeaderInfo>(JSON_RES.CopyRequestHeaderInfo.ToString());
+                // 設定は印刷設定だけを変える：画面に入っている作番・負担コードは残す（setHeaderBasic がヘッダーから表示し直す）
+                header.SAKUBAN = Txt_Sakuban.Text;
+                header.FUTAN_CODE = Txt_HutanCode.Text;
                 setHeaderTemplate(template);
                 fnc.resetBuhinCheckInfo(header, meisai, false);
             }
+        }
+
+        /// <summary>画面で選んだ印刷設定をヘッダーに入れる（setSettings の逆。保存・登録の前に呼ぶ）</summary>
+        private void readSettings()
+        {
+            string pick(params (bool on, string value)[] items) => items.Where(i => i.on).Select(i => i.value).FirstOrDefault() ?? "";
+            string one(bool on) => on ? "1" : "0";
+            header.BIKOU = Txt_Bikou.Text;
+            header.ORI_KBN = Chk_OriFile.Checked ? "2" : Chk_OriNormal.Checked ? "4" : "1";
+            header.SHIAGE_FUYO = one(Chk_ShiageFuyo.Checked);
+            header.SHIAGE_HODOME = one(Chk_Hodome.Checked);
+            header.SHIAGE_ANAAKE = one(Chk_AnaAke.Checked);
+            header.DAISHI = Chk_Daishi.Checked ? "1" : Chk_Vinyl.Checked ? "2" : Chk_DaishiFile.Checked ? "3" : "0";
+            header.DAISHI_COLOR = Txt_DaishiColor.Text;
+            header.OUTPUT_TARGET_ALL = one(Chk_Unspecified.Checked);
+            header.OUTPUT_TARGET_HONTAI = one(Chk_Hontai.Checked);
+            header.OUTPUT_TARGET_KOJI = one(Chk_Koji.Checked);
+            header.OUTPUT_TARGET_HOSYU = one(Chk_Hosyu.Checked);
+            header.HYOJYUNZU = one(Chk_HyojunzuYo.Checked);
+            header.NYUSHUKKO = Chk_Nyuko.Checked ? "1" : Chk_Syukko.Checked ? "2" : "0";
+            header.HENKYAKU = one(Chk_HenkyakuYo.Checked);
+            header.SAME_ZUMEN_OUTPUT = Chk_NoPrintSameBOM.Checked ? "1" : Chk_DoPrintSame.Checked ? "2" : "0";
+            header.SUETSUKE = one(Chk_Suetsuke.Checked);
+            header.SEIHON = one(Chk_Seihon.Checked);
+            header.SEIHON_SHURUI = pick((Chk_CrossSeihon.Checked, "0"), (Chk_SebariSeihon.Checked, "1"), (Chk_Manual.Checked, "2"));
+            header.SEIHON_SIZE = pick((Chk_SeihonSizeA1.Checked, "1"), (Chk_SeihonSizeA2.Checked, "2"), (Chk_SeihonSizeA3.Checked, "3"));
+            header.IN_HIDUKE = one(Chk_StampDate.Checked);
+            header.IN_SONAE = one(Chk_StampSonae.Checked);
+            header.IN_TEIKOU = one(Chk_StampCorrection.Checked);
+            header.IN_SANKOU = one(Chk_StampReference.Checked);
+            header.IN_EIBUN = one(Chk_StampEibun.Checked);
+            header.SIZE_A1 = pick((Chk_PrintPaperSizeA1toA1.Checked, "1"), (Chk_PrintPaperSizeA1toA2.Checked, "2"), (Chk_PrintPaperSizeA1toA3.Checked, "3"), (Chk_PrintPaperSizeA1toA4.Checked, "4"));
+            header.SIZE_A2 = pick((Chk_PrintPaperSizeA2toA1.Checked, "1"), (Chk_PrintPaperSizeA2toA2.Checked, "2"), (Chk_PrintPaperSizeA2toA3.Checked, "3"), (Chk_PrintPaperSizeA2toA4.Checked, "4"));
+            header.SIZE_A3 = pick((Chk_PrintPaperSizeA3toA1.Checked, "1"), (Chk_PrintPaperSizeA3toA2.Checked, "2"), (Chk_PrintPaperSizeA3toA3.Checked, "3"), (Chk_PrintPaperSizeA3toA4.Checked, "4"));
+            header.SIZE_A4 = pick((Chk_PrintPaperSizeA4toA1.Checked, "1"), (Chk_PrintPaperSizeA4toA2.Checked, "2"), (Chk_PrintPaperSizeA4toA3.Checked, "3"), (Chk_PrintPaperSizeA4toA4.Checked, "4"));
         }
 
         /// <summary>今の印刷設定を設定（雛形）として保存する（同じ名前は上書き）。自動呼出のチェックで新規のときに呼び出す設定になる。</summary>
@@ -126,6 +164,7 @@ namespace DrawingManagementParking.Window
         {
             LabelId labelId = Cmb_CallSetting.FindStringExact(Cmb_CallSetting.Text) > 0 ? LabelId.Lbl_Koshin : LabelId.Lbl_Toroku;
             if (DMSMessageBox.ShowMessage("Q0002", Cmb_CallSetting.Text, DmsLanguage.GetText(labelId)) != DialogResult.Yes) return;
+            readSettings();
             string name = Cmb_CallSetting.Text;
             int index = Cmb_CallSetting.FindStringExact(name);
             if (index > 0) Cmb_CallSetting.SelectedIndex = index;
@@ -166,6 +205,7 @@ namespace DrawingManagementParking.Window
                 int pages = header.COPY_NUM_A1 + header.COPY_NUM_A2 + header.COPY_NUM_A3 + header.COPY_NUM_A4;
                 if (pages >= warningPageNum && DMSMessageBox.ShowMessage("QP0015", pages.ToString()) != DialogResult.Yes) return;
             }
+            readSettings();
             fnc.deleteBlankZubanRows(meisai);
             fnc.delIndentZubanAllRow(meisai);
             try
