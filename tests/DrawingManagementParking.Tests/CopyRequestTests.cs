@@ -208,15 +208,18 @@ namespace DrawingManagementParking.Tests
 
                 // save the settings under a name, change them, call the setting back
                 var combo = (DmsComboBox)frm.Controls.Find("Cmb_CallSetting", true)[0];
+                RadioButton ori(string name) => (RadioButton)frm.Controls.Find(name, true)[0];
                 Get<CopyRequestHeaderInfo>(frm, "header").HAITATSUSAKI = "第二工場";
+                ori("Chk_OriFile").Checked = true;
                 combo.Text = "T-J15 工場";
                 Press(frm, "Btn_SaveSetting");
                 Get<CopyRequestHeaderInfo>(frm, "header").HAITATSUSAKI = "";
+                ori("Chk_OriNormal").Checked = true;
                 Press(frm, "Btn_ReflectSetting");
                 Assert.That(Get<CopyRequestHeaderInfo>(frm, "header").HAITATSUSAKI, Is.EqualTo("第二工場"));
-                // the setting brings no job number: the user types it again
-                Assert.That(frm.Controls.Find("Txt_Sakuban", true)[0].Text, Is.Empty);
-                frm.Controls.Find("Txt_Sakuban", true)[0].Text = "S24-0215";
+                Assert.That(ori("Chk_OriFile").Checked, Is.True, "the fold the screen showed when the setting was saved");
+                // the setting changes the print settings only: the job number from the sheet stays
+                Assert.That(frm.Controls.Find("Txt_Sakuban", true)[0].Text, Is.EqualTo("S24-0215"));
 
                 // the data check: a drawing the server does not know is an error line, known drawings without a file are to be registered
                 Press(frm, "Btn_Check");

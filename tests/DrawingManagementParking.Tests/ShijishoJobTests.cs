@@ -158,17 +158,21 @@ namespace DrawingManagementParking.Tests
                 Assert.That(Ctl<DmsTextBox>(second, "Txt_HakkoRiyu").Text, Is.EqualTo("寸法変更"));
             }
 
-            // registered (what 登録 sends once the attached Excel files are converted), the sheet opens from its record
-            // (as from a search result) for reference, and its copy request opens with the sheet handed to it
-            using (var form = new DmsBaseForm())
-            using (var req = new DmsWebRequest(form) { WebAPI = WebAPIDefine.Shijisho })
+            // the temporarily saved sheet opens from its record (as from a search result) and the user registers it with 登録
+            // (the check-in: attached files converted, the sheet checked in); a registered sheet closes
+            using (var user = new UserActions(f => { }))
             {
-                req.SetParams("ProcType", "SAVE");
-                req.SetParams("DATA_KBN", "K");
-                req.SetParams("ShijishoHeader", new Dictionary<string, string> { ["RECORD_ID"] = recordId, ["HAIFU_2"] = "2", ["HAIFU_3"] = "1" });
-                req.SetParams("ShijishoMeisai", lines);
-                Assert.That(req.DoPostAsync(false).Result, Is.True, req.ResMessageId);
+                OpenAsFromSearch(recordId, "K", () => new GP0002A_Shijisho(recordId));
+                var saved = main.ChildWindows.OfType<GP0002A_Shijisho>().Single(f => !f.IsDisposed && f.PARAM_ID == recordId);
+                Ctl<DmsTextBox>(saved, "Txt_Haifu2").Text = "2";
+                Ctl<DmsTextBox>(saved, "Txt_Haifu3").Text = "1";
+                Click(saved, "Btn_Regist");
+                for (int i = 0; i < 200 && !saved.IsDisposed; i++) { Application.DoEvents(); System.Threading.Thread.Sleep(20); }
+                Assert.That(saved.IsDisposed, Is.True, string.Join(" / ", user.Messages));
+                Assert.That(user.Messages.Last(), Does.Contain("I0001"));
             }
+            Assert.That((string)Rows("TBW_SHIJISHO_HEADER", "RECORD_ID", recordId).Single()["TOUROKU_KBN"], Is.EqualTo("2"));
+            Assert.That(Rows("TBT_CHECKOUT", "RECORD_ID", recordId), Is.Empty, "registered: checked in");
             using (var user = new UserActions(f => { }))
             {
                 OpenAsFromSearch(recordId, "K", () => new GP0002A_Shijisho(recordId));
