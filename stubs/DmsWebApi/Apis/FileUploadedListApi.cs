@@ -52,6 +52,7 @@ namespace DmsWebApi.Apis {
         string oiNo = DataStore.Get(file, "OI_NO");
         return new JObject {
           ["RECORD_ID"] = recordId,
+          ["RECORD_NAME"] = DataStore.Get(store.FindRow(FilesApi.RecordTable, "RECORD_ID", recordId), "RECORD_NAME"),   // 指示書の添付 Excel を変換前に落とすとき（ShijishoCommonFunc.DownloadFile）
           ["KAITEI_NO"] = DataStore.Get(file, "KAITEI_NO"),
           ["VERSION_NUM"] = DataStore.Get(file, "KAITEI_NO"),
           ["FILE_ID"] = DataStore.Get(file, "FILE_ID"),

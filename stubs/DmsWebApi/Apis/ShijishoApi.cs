@@ -157,6 +157,9 @@ namespace DmsWebApi.Apis {
       string touroku = DataStore.Get(header, "TOUROKU_KBN");
       string status = DataStore.Get(rec, "STATUS") == "" ? "0" : DataStore.Get(rec, "STATUS");
       var headerOut = (JObject)header.DeepClone();
+      // 採番だけの指示書（保存前）には無い列も、表の列として空で返す（画面は列を読むだけで有無を見ない）
+      foreach (string column in store.Rows(HeaderTable).SelectMany(h => h.Properties()).Select(p => p.Name).Distinct())
+        if (headerOut[column] == null) headerOut[column] = "";
       headerOut["TOROKU_NAME"] = TourokuNames.TryGetValue(touroku, out var tn) ? tn : "";
 
       var meisai = MeisaiRows(recordId, DataStore.Get(header, "KAITEI_NO")).Select(WithUchisu).ToList();
