@@ -157,9 +157,12 @@ namespace DmsWebApi.Apis {
       string touroku = DataStore.Get(header, "TOUROKU_KBN");
       string status = DataStore.Get(rec, "STATUS") == "" ? "0" : DataStore.Get(rec, "STATUS");
       var headerOut = (JObject)header.DeepClone();
+      // 採番だけの指示書（保存前）には無い列も、表の列として空で返す（画面は列を読むだけで有無を見ない）
+      foreach (string column in store.Rows(HeaderTable).SelectMany(h => h.Properties()).Select(p => p.Name).Distinct())
+        if (headerOut[column] == null) headerOut[column] = "";
       headerOut["TOROKU_NAME"] = TourokuNames.TryGetValue(touroku, out var tn) ? tn : "";
 
-      var meisai = MeisaiRows(recordId, DataStore.Get(header, "KAITEI_NO")).ToList();
+      var meisai = MeisaiRows(recordId, DataStore.Get(header, "KAITEI_NO")).Select(WithUchisu).ToList();
       var res = SetChoices(new ApiResponse(), req)
         .Set("MainFileInfo", null)
         .Set("ShijishoHeader", headerOut)
@@ -175,6 +178,14 @@ namespace DmsWebApi.Apis {
         : store.FindRows(FilesApi.FileTable, "RECORD_ID", recordId).Where(f => DataStore.Get(f, "DEL_FLG") != "1").ToList();
       res.Set("ShijishoAddedFiles", DataStore.ToTable(added, "RECORD_ID", "KAITEI_NO", "FILE_ID", "FILE_NAME", "DOC_KIND_KBN"));
       return res;
+    }
+
+    /// <summary>内数フラグ（UCHISU_x_FLG = 1）の数は画面の書き方「(n)」で返す（保存時に画面が括弧を外してフラグにしたもの）</summary>
+    private static JObject WithUchisu(JObject m) {
+      var o = (JObject)m.DeepClone();
+      foreach (var c in new[] { "A", "B", "C", "D" })
+        if (DataStore.Get(o, "UCHISU_" + c + "_FLG") == "1" && DataStore.Get(o, c) != "") o[c] = "(" + DataStore.Get(o, c) + ")";
+      return o;
     }
 
     private IEnumerable<JObject> MeisaiRows(string recordId, string kaiteiNo) => store.Rows(MeisaiTable)
