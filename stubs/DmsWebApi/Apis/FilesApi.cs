@@ -247,7 +247,7 @@ namespace DmsWebApi.Apis {
           ["KAITEI_NO"] = kaitei,
           ["RECORD_NAME"] = RecordName(id),
           ["DATA_KBN"] = DataStore.Get(rec, "DATA_KBN"),
-          ["DOC_TYPE"] = DataStore.Get(rec, "DOC_TYPE"),
+          ["DOC_TYPE"] = ScreenKind(rec),
           ["HAS_LINK"] = store.Rows(LinkTable).Any(l => DataStore.Get(l, "RECORD_ID") == id) ? "1" : "0",
           ["CHECK_OUT_USER_ID"] = checkout == null ? "" : DataStore.Get(checkout, "USER_ID"),
           ["HAS_PDF"] = FindPdf(id, kaitei.ToString(), "") != null ? "1" : "0",
@@ -373,6 +373,22 @@ namespace DmsWebApi.Apis {
           return new ApiResponse();
         default:
           return ApiResponse.Message(ApiRouter.NotSupported, req.Api + " " + req.Param("ProcType"));
+      }
+    }
+
+    /// <summary>
+    /// 記録の種類（クライアントの GET_RECORDTYPE_PARKING.docType: 1 部品表, 2 指示書, 3 コピー依頼書, 4 目録。右クリックのメニューを選ぶ）:
+    /// 画面が作った記録は画面区分（GAMEN_KBN）か帳票の種類から、ほかは DOC_TYPE のまま
+    /// </summary>
+    private static string ScreenKind(JObject rec) {
+      string gamenKbn = DataStore.Get(rec, "GAMEN_KBN");
+      if (gamenKbn != "") return gamenKbn;
+      string docType = DataStore.Get(rec, "DOC_TYPE");
+      switch (docType) {
+        case ShijishoApi.DocType: return "2";
+        case CopyRequestApi.DocType: return "3";
+        case MokurokuApi.DocType: return "4";
+        default: return docType;
       }
     }
   }
