@@ -50,6 +50,9 @@ else
   echo "start.sh: server started on 127.0.0.1:$port (data: .run/data, log: .run/server.log)"
 fi
 
+# Mono's file dialogs start in the desktop folder and refuse every name while it is missing
+mkdir -p "$HOME/Desktop"
+
 # the program runs in its own folder: App.config's relative paths (the CAD console) are read from there
 cd "$(dirname "$exe")"
 if [ -z "${DISPLAY:-}" ]; then

@@ -28,6 +28,8 @@ namespace DrawingManagementParking.Tests
         [OneTimeSetUp]
         public void StartServer()
         {
+            // Mono's file dialogs start in the desktop folder (when no earlier folder is remembered) and refuse every name while it is missing
+            Directory.CreateDirectory(Environment.GetFolderPath(Environment.SpecialFolder.Desktop));
             string root = TestContext.CurrentContext.TestDirectory;
             while (!File.Exists(Path.Combine(root, "DrawingManagementParking.slnx")))
             {
