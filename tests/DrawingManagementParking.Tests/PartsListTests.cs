@@ -78,7 +78,7 @@ namespace DrawingManagementParking.Tests
             Post(api, ProcDefine.Common, ("RECORD_ID_LIST", new string[0]))["MessageId"]?.ToString() != "E0999";
 
         /// <summary>Answers the open/save file dialog (Mono's FileDialog form) with the path, as the user types it and presses the button.</summary>
-        private static bool AnswerFileDialog(Form f, string path, string savePath = null)
+        internal static bool AnswerFileDialog(Form f, string path, string savePath = null)
         {
             var owner = f.GetType().GetField("owner", BindingFlags.NonPublic | BindingFlags.Instance)?.GetValue(f) as FileDialog;
             if (owner == null) return false;
@@ -98,7 +98,7 @@ namespace DrawingManagementParking.Tests
         }
 
         /// <summary>A parts-list workbook as GP0001A imports it (title cell Z1, 作業内容 and 記事 blocks, lines under 項番).</summary>
-        private static string PartsListWorkbook(params (string Zuban, string Hinmei, string Zaishitsu, string Suryo)[] lines)
+        internal static string PartsListWorkbook(params (string Zuban, string Hinmei, string Zaishitsu, string Suryo)[] lines)
         {
             string path = TempPath("部品表.xlsx");
             var book = new NPOI.XSSF.UserModel.XSSFWorkbook();

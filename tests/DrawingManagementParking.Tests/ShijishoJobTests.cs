@@ -205,6 +205,29 @@ namespace DrawingManagementParking.Tests
         }
 
         [Test]
+        public void SheetA_AttachedWorkbook_RegisterRefusedUntilThePreviewWasMade()
+        {
+            string workbook = PartsListTests.PartsListWorkbook(("DA-1001", "昇降フレーム", "SS400", "1"));
+            using (var user = new UserActions(f => PartsListTests.AnswerFileDialog(f, workbook)))
+            {
+                var frm = NumberedSheetA(user);
+                TypeTwoLines(frm, Ctl<DmsSpread>(frm, "Spr_ShijishoMeisai"));
+                Ctl<DmsTextBox>(frm, "Txt_DaisuA").Text = "2";
+                Click(frm, "Btn_RefZyuketusyo");
+                Click(frm, "Btn_Regist");
+                Assert.That(user.Messages.Last(), Does.Contain(DMSMessageBox.GetMessageText("EP0032")), "an attached file is registered only after the preview");
+                Assert.That(frm.IsDisposed, Is.False);
+
+                // the preview saves the sheet with its file and makes the PDF (which the system's viewer then opens)
+                Click(frm, "Btn_PreviewPDF");
+                Click(frm, "Btn_Regist");
+                for (int i = 0; i < 200 && !frm.IsDisposed; i++) { Application.DoEvents(); System.Threading.Thread.Sleep(20); }
+                Assert.That(frm.IsDisposed, Is.True, string.Join(" / ", user.Messages));
+                Assert.That((string)Rows("TBW_SHIJISHO_HEADER", "RECORD_ID", frm.PARAM_ID).Single()["TOUROKU_KBN"], Is.EqualTo("2"));
+            }
+        }
+
+        [Test]
         public void SheetR_TypeLinesAddDeleteRegister_OpenedAgainItsCopyRequestStarts()
         {
             string recordId;

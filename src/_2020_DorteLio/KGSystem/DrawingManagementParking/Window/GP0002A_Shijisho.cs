@@ -402,8 +402,8 @@ namespace DrawingManagementParking.Window
                             return;
                         }
                         // PDFを開く
-                        System.Diagnostics.Process p = System.Diagnostics.Process.Start(filePath);
                         isPreview = true;
+                        System.Diagnostics.Process p = System.Diagnostics.Process.Start(filePath);
                     }
                 }
             }
