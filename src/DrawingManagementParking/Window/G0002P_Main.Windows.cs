@@ -157,7 +157,7 @@ namespace DrawingManagementParking.Window
         /// プロパティ画面（インスタンス）を開く（正展開・逆展開の画面から）
         /// </summary>
         /// <param name="frm">開くプロパティ画面</param>
-        public void OpenG0004(G0004_Property frm)
+        public void OpenG0004(G0004P_Property frm)
         {
             string[] recordIds = this.CheckPropertiesDuplications(frm._recordIdList ?? new string[0]);
             if (recordIds.Length == 0)
@@ -167,27 +167,7 @@ namespace DrawingManagementParking.Window
                 return;
             }
             frm._recordIdList = recordIds;
-
-            if (frm.IsErrorAdobeReader)
-            {
-                DMSMessageBox.ShowMessage("E0108");
-                frm.Dispose();
-                return;
-            }
-            if (frm.PreCheckFile())
-            {
-                frm.RequestLoadData();
-            }
-            if (frm.isShow)
-            {
-                frm.ShowForm(this, false);
-                return;
-            }
-            if (frm.PreErrorList != null && frm.PreErrorList.Count > 0)
-            {
-                DMSMessageBox.ShowProccessErrorBulk(DmsLanguage.GetText(LabelId.LBLPDF), frm.PreErrorList);
-            }
-            frm.Dispose();
+            CommonAction.OpenG0004(frm);
         }
 
         /// <summary>
