@@ -125,6 +125,7 @@ namespace DrawingManagementParking.Tests
             var prop = new G0004_Property(new[] { "TEMP-" + zuban }, "", "", false);
             Assert.That(prop.PreCheckFile(), Is.True);
             prop.RequestLoadData();
+            Assert.That(prop.isShow, Is.True);
             bool saved = false;
             using (var user = new UserActions(form =>
             {

@@ -25,41 +25,11 @@ namespace DrawingManagementParking.Tests
 
         private static void ClickLater(Form form, string button) => form.BeginInvoke(new Action(() => Find<Button>(form, button).PerformClick()));
 
-        /// <summary>Registers a record through the property window in register mode; returns its new record id.</summary>
-        private static string RegisterRecord(string zuban, string name)
-        {
-            var prop = new DrawingManagement.Window.G0004_Property(new[] { "TEMP-" + zuban }, "", "", false);
-            Assert.That(prop.PreCheckFile(), Is.True);
-            prop.RequestLoadData();
-            Assert.That(prop.isShow, Is.True);
-            bool saved = false;
-            using (var user = new UserActions(form =>
-            {
-                if (form != prop || saved) return;
-                saved = true;
-                SheetView sheet = Find<DmsSpread>(prop, "Spd_Common").ActiveSheet;
-                var table = (DataTable)sheet.DataSource;
-                for (int i = 0; i < table.Rows.Count; i++)
-                {
-                    string id = table.Rows[i]["ZOKUSEI_KOMOKU_ID"].ToString();
-                    if (id == "ZK0000000001") sheet.Cells[i, 1].Text = zuban;
-                    if (id == "ZK0000000002") sheet.Cells[i, 1].Text = name;
-                }
-                Find<Button>(prop, "Btn_Save").PerformClick();
-                ClickLater(prop, "Btn_Close");
-            }))
-            {
-                prop.ShowDialog();
-                Assert.That(user.Messages.Any(m => m.Contains("I0001")), Is.True, string.Join(" / ", user.Messages));
-            }
-            return prop._recordIdList.Single();
-        }
-
         [Test]
         public void RevisionNo_SixDigitsIsRefused_FiveDigitsIsStoredAndReturned()
         {
             Assert.That(Login("admin", "Admin12345"), Is.True);
-            string recordId = RegisterRecord("Z-1001", "架台図");
+            string recordId = PreviewData.RegisterRecord("Z-1001", "架台図");
             Assert.That(recordId, Does.StartWith("R"));
 
             DataTable result = null;
@@ -113,7 +83,7 @@ namespace DrawingManagementParking.Tests
         public void DrawingNumber_UpdateDisabledOnceSet_ChangeIsRefused()
         {
             Assert.That(Login("admin", "Admin12345"), Is.True);
-            string recordId = RegisterRecord("Z-2001", "基礎図");
+            string recordId = PreviewData.RegisterRecord("Z-2001", "基礎図");
             string messages = SaveDrawingNumber(recordId, "Z-2002");
             Assert.That(messages, Does.Contain("E0041").And.Not.Contain("I0001"));
         }
