@@ -653,7 +653,7 @@ namespace DrawingManagementParking {
         }
 
         // 同じプロセス名のプロセスを取得する
-        IEnumerable<Process> processes = System.Diagnostics.Process.GetProcesses().AsEnumerable().Where(p => p.ProcessName.Equals(strBaseProcessName[0]) && p.ProcessName.IndexOf("vshost") == -1);
+        IEnumerable<Process> processes = System.Diagnostics.Process.GetProcessesByName(strBaseProcessName[0]).AsEnumerable().Where(p => p.ProcessName.IndexOf("vshost") == -1);
 
         // プロセスの情報
         StecLogger.InfoFormat("starting process");
