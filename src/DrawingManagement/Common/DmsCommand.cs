@@ -161,7 +161,7 @@ namespace DrawingManagement.Common
             foreach (DmsRecordFile file in list)
             {
                 string reason = string.IsNullOrEmpty(file.MessageId) ? string.Empty
-                    : " : " + DMSMessageBox.GetMessageText(file.MessageId, GetRecordDispName(file));
+                    : " : " + DMSMessageBox.GetMessageText(file.MessageId, GetRecordDispName(file), string.Empty);
                 lines.Add(GetRecordDispName(file) + reason);
             }
             showBulk(messageId, args ?? new object[] { title }, lines);
