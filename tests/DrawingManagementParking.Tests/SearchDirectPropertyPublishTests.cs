@@ -319,7 +319,7 @@ namespace DrawingManagementParking.Tests
         }
 
         [Test]
-        public void J19_SendToPublish_NoFolderOrTheRootIsRefused_NoRecordIsRefused()
+        public void J19_SendToPublish_NoFolderOrTheRootIsRefused()
         {
             G0002P_Main main = ShowMain("user1", "User1Pass01");
             int step = 0;
@@ -336,13 +336,6 @@ namespace DrawingManagementParking.Tests
             Assert.That(messages[0], Does.Contain("E0002"));
             Assert.That(messages[1], Does.Contain("E0041"));
             Assert.That(Rows(ServerData(), "TBW_PUBLISH").Any(r => (string)r["RECORD_ID"] == "R000000901"), Is.False);
-
-            // メイン画面の「公開フォルダへ送付」: 選んだレコードが無い
-            using (var user = new UserActions(f => { }))
-            {
-                Item(main, "Mnu_SendPublish").PerformClick();
-                Assert.That(user.Messages.Single(), Does.Contain("E0010"));
-            }
         }
     }
 }

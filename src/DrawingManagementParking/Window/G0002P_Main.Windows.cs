@@ -90,21 +90,6 @@ namespace DrawingManagementParking.Window
         }
 
         /// <summary>
-        /// 公開フォルダへ送付：メイン画面には選択したレコードが無いため、送付画面が「選択したファイルなし」を知らせる
-        /// </summary>
-        private void Mnu_SendPublish_Click(object sender, EventArgs e)
-        {
-            try
-            {
-                ((DmsCommandParking)DmsCommand.GetInstance()).OpenSendToPublish(this, new string[0], null, "0");
-            }
-            catch (Exception ex)
-            {
-                this.ShowException(ex);
-            }
-        }
-
-        /// <summary>
         /// 図面マージ（フォルダ未選択・ファイル一覧は空で開く）
         /// </summary>
         private void Mnu_ZumenMerge_Click(object sender, EventArgs e)

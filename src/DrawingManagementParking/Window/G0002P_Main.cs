@@ -31,7 +31,6 @@ namespace DrawingManagementParking.Window
         private readonly ToolStripMenuItem Mnu_NewShijishoR;
         private readonly ToolStripMenuItem Mnu_NewMokuroku;
         private readonly ToolStripMenuItem Mnu_Tool;
-        private readonly ToolStripMenuItem Mnu_SendPublish;
         private readonly ToolStripMenuItem Mnu_ZumenMerge;
         private readonly ToolStripMenuItem Mnu_MikanryoCadUpload;
         private readonly ToolStripMenuItem Mnu_ExcelAddin;
@@ -74,11 +73,10 @@ namespace DrawingManagementParking.Window
             this.Mnu_Main.Items.Add(this.Mnu_Regist);
             // ツール
             this.Mnu_Tool = new ToolStripMenuItem { Name = "Mnu_Tool", Text = "ツール(&T)" };
-            this.Mnu_SendPublish = new ToolStripMenuItem { Name = "Mnu_SendPublish", Text = "公開フォルダへ送付(&P)" };
             this.Mnu_ZumenMerge = new ToolStripMenuItem { Name = "Mnu_ZumenMerge", Text = "図面マージ(&M)" };
             this.Mnu_MikanryoCadUpload = new ToolStripMenuItem { Name = "Mnu_MikanryoCadUpload", Text = "未完了CADアップロード(&U)" };
             this.Mnu_ExcelAddin = new ToolStripMenuItem { Name = "Mnu_ExcelAddin", Text = "Excelアドイン(&E)" };
-            this.Mnu_Tool.DropDownItems.AddRange(new ToolStripItem[] { this.Mnu_SendPublish, this.Mnu_ZumenMerge, this.Mnu_MikanryoCadUpload, this.Mnu_ExcelAddin });
+            this.Mnu_Tool.DropDownItems.AddRange(new ToolStripItem[] { this.Mnu_ZumenMerge, this.Mnu_MikanryoCadUpload, this.Mnu_ExcelAddin });
             this.Mnu_Main.Items.Add(this.Mnu_Tool);
             this.Mnu_Master = new ToolStripMenuItem { Name = "Mnu_Master", Text = "マスタ(&M)" };
             this.Mnu_UserMaster = new ToolStripMenuItem { Name = "Mnu_UserMaster", Text = "ユーザーマスタ(&U)" };
@@ -100,7 +98,6 @@ namespace DrawingManagementParking.Window
             this.Mnu_NewMokuroku.Click += (s, e) => this.OpenNewRecord(() => new G8008P_Mokuroku(null)); // 新規の目録は null（採番ボタンを出す）
             this.Mnu_New.DropDownItems.Add(new ToolStripMenuItem("コピー依頼書（変更）(&6)", null, (s, e) => this.OpenNewRecord(() => new G8002PA_CopyRequest_N(string.Empty))));
             this.Mnu_New.DropDownItems.Add(new ToolStripMenuItem("コピー依頼書（発生）(&7)", null, (s, e) => this.OpenNewRecord(() => new G8002PR_CopyRequest_N(string.Empty))));
-            this.Mnu_SendPublish.Click += new EventHandler(this.Mnu_SendPublish_Click);
             this.Mnu_ZumenMerge.Click += new EventHandler(this.Mnu_ZumenMerge_Click);
             this.Mnu_MikanryoCadUpload.Click += new EventHandler(this.Mnu_MikanryoCadUpload_Click);
             this.Mnu_ExcelAddin.Click += new EventHandler(this.Mnu_ExcelAddin_Click);
