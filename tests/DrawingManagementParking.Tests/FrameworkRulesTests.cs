@@ -1,11 +1,20 @@
 using System;
+using System.Linq;
+using System.Windows.Forms;
+using DrawingManagement.Common;
+using DrawingManagementCommon.Data;
+using DrawingManagementCommon.FormControl;
+using DrawingManagementCommon.Lang;
 using DrawingManagementCommon.Zokusei;
+using DrawingManagementParking.Common;
+using DrawingManagementParking.Data;
+using DrawingManagementParking.Window;
 using NUnit.Framework;
 using Stec.Common.Utility;
 
 namespace DrawingManagementParking.Tests
 {
-    /// <summary>The framework's conversion and check rules the screens rest on (J9-J12 input checks, J3/J6 columns).</summary>
+    /// <summary>The framework's conversion and check rules the screens rest on (J9-J12 input checks, J3/J6 columns), and how a screen reads the server's answer.</summary>
     [TestFixture]
     public class FrameworkRulesTests
     {
@@ -66,6 +75,44 @@ namespace DrawingManagementParking.Tests
             Assert.That(grouped.getType(), Is.EqualTo(DmsZokuseiType.CHECKBOX).And.EqualTo(DmsZokuseiType.Checkbox));
             Assert.That(plain.getType(), Is.EqualTo(DmsZokuseiType.STRING));
             Assert.That(new ZokuseiKomoku { INPUT_TYPE = "2" }.getType(), Is.EqualTo(DmsZokuseiType.DateRadio));
+        }
+
+        [Test, Apartment(System.Threading.ApartmentState.STA)]
+        public void DoPostAsync_AnErrorTheServerAnswers_IsReadByTheCallerInsideItsResult()
+        {
+            // sheet R's register (first commit: DoPostAsync(false), the server's message read inside if (retResult.Result)):
+            // a work number the ledger does not hold is refused by the server with E0010, which the sheet shows
+            DmsCommand.SetInstance(new DmsCommandParking());
+            UserInfo.SetInstance(new UserInfoParking());
+            Assert.That(UserInfo.GetInstance().Authenticate("user1", "User1Pass01", "JPN", "Program"), Is.True);
+            var main = new G0002P_Main();
+            try
+            {
+                main.Show();
+                using (var user = new UserActions(f => { }))
+                {
+                    main.MainMenuStrip.Items.OfType<ToolStripMenuItem>().SelectMany(m => m.DropDownItems.OfType<ToolStripMenuItem>())
+                        .SelectMany(m => m.DropDownItems.OfType<ToolStripMenuItem>()).Single(m => m.Name == "Mnu_NewShijishoR").PerformClick();
+                    Application.DoEvents();
+                    var frm = main.ChildWindows.OfType<GP0002R_Shijisho>().Single(f => !f.IsDisposed);
+                    ((DmsComboBox)frm.Controls.Find("Cmb_SeihinKbn", true)[0]).SelectedValue = "03";
+                    ((DmsComboBox)frm.Controls.Find("Cmb_Bunsho", true)[0]).SelectedValue = "T";
+                    frm.Controls.Find("Txt_Sakuban", true)[0].Text = "S99-9999";
+                    frm.Controls.Find("Txt_Magoban", true)[0].Text = "01";
+                    var sheet = ((DmsSpread)frm.Controls.Find("Spr_ShijishoMeisai", true)[0]).ActiveSheet;
+                    int zuban = Enumerable.Range(0, sheet.ColumnCount).First(c => sheet.ColumnHeader.Cells[0, c].Text == DmsLanguage.GetText("型番"));
+                    sheet.Cells[0, zuban].Text = "DA-1002";
+                    frm.ProcCellValueChange(0, zuban, false);
+                    ((Button)frm.Controls.Find("Btn_Regist", true)[0]).PerformClick();
+
+                    Assert.That(user.Messages, Has.Exactly(1).Contains("(E0010)"));
+                    Assert.That(frm.IsDisposed, Is.False);
+                }
+            }
+            finally
+            {
+                foreach (Form f in Application.OpenForms.Cast<Form>().ToList()) f.Close();
+            }
         }
     }
 }

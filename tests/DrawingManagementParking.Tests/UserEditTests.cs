@@ -66,7 +66,7 @@ namespace DrawingManagementParking.Tests
             var frm = new M0004P_Dialog { LoginUserEdit = true };
             UserActions user = EditPassword(frm, "User1Pass01");
 
-            Assert.That(user.Messages, Has.Some.Contains("(EP0025)"));
+            Assert.That(user.Messages, Has.Exactly(1).Contains("(EP0025)"), "shown once: the change is not sent after the check refused it");
             Assert.That(frm.DialogResult, Is.Not.EqualTo(DialogResult.OK));
             Assert.That(Login("user1", "User1Pass01"), Is.True);
         }

@@ -11,6 +11,7 @@ using DrawingManagementCommon.Files;
 using DrawingManagementCommon.FormControl;
 using DrawingManagementCommon.Lang;
 using DrawingManagementCommon.Trans;
+using DrawingManagementCommon.Message;
 
 namespace DrawingManagement.Common
 {
@@ -210,7 +211,7 @@ namespace DrawingManagement.Common
             using (DmsWebRequest req = NewFileRequest(form, PROC_INFO))
             {
                 req.SetParams("RECORD_ID_LIST", DelDupOrBlank(recordIds));
-                if (!req.DoPostAsync(isMessage).Result)
+                if (!req.DoPostAsync(isMessage).Result || !DmsMessage.IsCanContinu(req.ResMessageId))
                 {
                     return null;
                 }
@@ -230,7 +231,7 @@ namespace DrawingManagement.Common
                 req.SetParams("RECORD_ID", file.RECORD_ID ?? string.Empty);
                 req.SetParams("KAITEI_NO", file.KAITEI_NO.HasValue ? file.KAITEI_NO.Value.ToString() : string.Empty);
                 req.SetParams("FILE_ID", file.FILE_ID ?? string.Empty);
-                if (!req.DoPostAsync(isMessage).Result)
+                if (!req.DoPostAsync(isMessage).Result || !DmsMessage.IsCanContinu(req.ResMessageId))
                 {
                     file.MessageId = req.ResMessageId;
                     return null;
@@ -457,7 +458,7 @@ namespace DrawingManagement.Common
             using (DmsWebRequest req = NewFileRequest(form, PROC_LIST))
             {
                 req.SetParams("RECORD_ID_LIST", new[] { record.RECORD_ID });
-                if (!req.DoPostAsync(false).Result)
+                if (!req.DoPostAsync(false).Result || !DmsMessage.IsCanContinu(req.ResMessageId))
                 {
                     record.MessageId = req.ResMessageId;
                     return false;
@@ -481,7 +482,7 @@ namespace DrawingManagement.Common
             }).ToList();
             using (DmsWebRequest req = NewFileRequest(form, PROC_UPLOAD))
             {
-                if (!req.FileuploadAsync(items, false).Result)
+                if (!req.FileuploadAsync(items, false).Result || !DmsMessage.IsCanContinu(req.ResMessageId))
                 {
                     record.MessageId = req.ResMessageId;
                     return false;
@@ -530,7 +531,7 @@ namespace DrawingManagement.Common
             using (DmsWebRequest req = NewFileRequest(form, procType))
             {
                 req.SetParams("RECORD_ID_LIST", DelDupOrBlank(recordIds));
-                if (!req.DoPostAsync(true).Result)
+                if (!req.DoPostAsync(true).Result || !DmsMessage.IsCanContinu(req.ResMessageId))
                 {
                     return false;
                 }

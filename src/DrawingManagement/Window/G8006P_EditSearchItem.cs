@@ -10,6 +10,7 @@ using DrawingManagementCommon.Data;
 using DrawingManagementCommon.FormControl;
 using DrawingManagementCommon.Lang;
 using DrawingManagementCommon.Trans;
+using DrawingManagementCommon.Message;
 
 namespace DrawingManagement.Window
 {
@@ -102,7 +103,7 @@ namespace DrawingManagement.Window
                 DataTable komoku;
                 using (DmsWebRequest req = this.newRequest(ProcDefine.P0004, "GET_JOKEN"))
                 {
-                    if (!req.DoPostAsync(true).Result)
+                    if (!req.DoPostAsync(true).Result || !DmsMessage.IsCanContinu(req.ResMessageId))
                     {
                         this.BeginInvoke(new Action(this.Close));
                         return;
@@ -111,7 +112,7 @@ namespace DrawingManagement.Window
                 }
                 using (DmsWebRequest req = this.newRequest(ProcDefine.P0004, "GET_JOKEN_KOMOKU"))
                 {
-                    if (!req.DoPostAsync(true).Result)
+                    if (!req.DoPostAsync(true).Result || !DmsMessage.IsCanContinu(req.ResMessageId))
                     {
                         this.BeginInvoke(new Action(this.Close));
                         return;
@@ -204,7 +205,7 @@ namespace DrawingManagement.Window
                 using (DmsWebRequest req = this.newRequest(ProcDefine.P0003, "SAVE_JOKEN_ENTRY"))
                 {
                     req.SetParams("SearchEntryList", list);
-                    if (!req.DoPostAsync(true).Result)
+                    if (!req.DoPostAsync(true).Result || !DmsMessage.IsCanContinu(req.ResMessageId))
                     {
                         return;
                     }

@@ -7,6 +7,7 @@ using DrawingManagementCommon.Const;
 using DrawingManagementCommon.Files;
 using DrawingManagementCommon.FormControl;
 using DrawingManagementCommon.Trans;
+using DrawingManagementCommon.Message;
 
 namespace DrawingManagement.Window
 {
@@ -107,7 +108,7 @@ namespace DrawingManagement.Window
                 req.SetParams(REQ_PARAMS.ProcType, procType);
                 req.SetParams(REQ_PARAMS.RECORD_ID_LIST, this.targetList.Select(t => t.RECORD_ID).ToArray());
                 setParams(req);
-                if (!req.DoPostAsync(true).Result)
+                if (!req.DoPostAsync(true).Result || !DmsMessage.IsCanContinu(req.ResMessageId))
                 {
                     return null;
                 }

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using DrawingManagementCommon.Const;
 using DrawingManagementCommon.Trans;
+using DrawingManagementCommon.Message;
 
 namespace DrawingManagementCommon.FormControl
 {
@@ -36,7 +37,7 @@ namespace DrawingManagementCommon.FormControl
                 req.SetParams("ProcType", HAITA_LOCK);
                 req.SetParams("HAITA_KBN", haitaKbn.ToString());
                 req.SetParams("HAITA_KEYS", keys);
-                this.isHaitaEdit = req.DoPostAsync(isMessage).Result;
+                this.isHaitaEdit = req.DoPostAsync(isMessage).Result && DmsMessage.IsCanContinu(req.ResMessageId);
             }
             if (!this.isHaitaEdit)
             {
@@ -69,7 +70,7 @@ namespace DrawingManagementCommon.FormControl
                 req.SetParams("ProcType", HAITA_RELEASE);
                 req.SetParams("HAITA_KBN", haitaKbn.ToString());
                 req.SetParams("HAITA_KEYS", keys);
-                if (req.DoPostAsync(isMessage).Result)
+                if (req.DoPostAsync(isMessage).Result && DmsMessage.IsCanContinu(req.ResMessageId))
                 {
                     this.haitaKeys.RemoveAll(k => k.Key == haitaKbn.ToString() && keys.Contains(k.Value));
                 }

@@ -96,9 +96,10 @@ namespace DrawingManagementCommon.Trans
         /// <summary>
         /// 要求を送信する。
         /// </summary>
-        /// <param name="asynchro">true: 待機カーソルを出し、サーバーのメッセージ（確認以外）を表示する</param>
-        /// <param name="canContinuErrorExists">成功として扱うメッセージ ID</param>
-        /// <returns>メッセージ無し・I（情報）・S（状態）・Q（確認: 呼び出し元が聞いて送り直す）、または canContinuErrorExists のとき true</returns>
+        /// <param name="asynchro">true: 待機カーソルを出し、サーバーのメッセージ（確認以外）を表示する。false: 表示は呼び出し元</param>
+        /// <param name="canContinuErrorExists">表示しないメッセージ ID（呼び出し元が読んで続ける）</param>
+        /// <returns>サーバーが処理したとき true（業務のメッセージ I・S・Q・W・E も: 呼び出し元が ResMessageId で判定する）。
+        /// 通信できない、またはサーバーが処理できなかった（C: 致命的）とき false</returns>
         public Task<bool> DoPostAsync(bool asynchro = true, string canContinuErrorExists = "")
         {
             string body = this.makeBody().ToString(Formatting.None);
@@ -237,14 +238,12 @@ namespace DrawingManagementCommon.Trans
             JArray args = this.ResJson["MessageArgs"] as JArray;
             this.ResMessageArgs = args == null ? new string[0] : args.Select(a => a.Type == JTokenType.Null ? null : a.ToString()).ToArray();
 
-            if (asynchro && this.ResMessageId != string.Empty && !this.ResMessageId.StartsWith("Q"))
+            if (asynchro && this.ResMessageId != string.Empty && !this.ResMessageId.StartsWith("Q") && this.ResMessageId != canContinuErrorExists)
             {
                 DMSMessageBox.ShowMessage(this.ResMessageId, this.ResMessageArgs);
             }
 
-            return this.ResMessageId == string.Empty
-                || this.ResMessageId.StartsWith("I") || this.ResMessageId.StartsWith("S") || this.ResMessageId.StartsWith("Q")
-                || (canContinuErrorExists != string.Empty && this.ResMessageId == canContinuErrorExists);
+            return !this.ResMessageId.StartsWith("C");
         }
 
         /// <summary>送信する JSON</summary>

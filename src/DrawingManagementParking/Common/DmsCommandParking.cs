@@ -14,6 +14,7 @@ using DrawingManagementCommon.Trans;
 using DrawingManagementParking.Const;
 using DrawingManagementParking.Converter;
 using DrawingManagementParking.Window;
+using DrawingManagementCommon.Message;
 
 namespace DrawingManagementParking.Common
 {
@@ -52,7 +53,7 @@ namespace DrawingManagementParking.Common
             using (DmsWebRequest req = NewFileRequest(form, PROC_INFO))
             {
                 req.SetParams("RECORD_ID_LIST", DelDupOrBlank(recordIds));
-                if (!req.DoPostAsync(isMessage).Result)
+                if (!req.DoPostAsync(isMessage).Result || !DmsMessage.IsCanContinu(req.ResMessageId))
                 {
                     return null;
                 }
@@ -178,7 +179,7 @@ namespace DrawingManagementParking.Common
             extensions = null;
             using (DmsWebRequest req = NewFileRequest(form, PROC_CAD_EXT))
             {
-                if (!req.DoPostAsync(true).Result)
+                if (!req.DoPostAsync(true).Result || !DmsMessage.IsCanContinu(req.ResMessageId))
                 {
                     return false;
                 }
@@ -243,7 +244,7 @@ namespace DrawingManagementParking.Common
                 req.SetParams("RECORD_ID_LIST", DelDupOrBlank(recordIds));
                 req.SetParams("FOLDER_ID", folderId ?? string.Empty);
                 req.SetParams("SEND_TYPE", sendType ?? string.Empty);
-                if (!req.DoPostAsync(true).Result)
+                if (!req.DoPostAsync(true).Result || !DmsMessage.IsCanContinu(req.ResMessageId))
                 {
                     return Task.FromResult(false);
                 }

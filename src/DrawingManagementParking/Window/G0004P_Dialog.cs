@@ -8,6 +8,7 @@ using DrawingManagementCommon.Data;
 using DrawingManagementCommon.FormControl;
 using DrawingManagementCommon.Trans;
 using FarPoint.Win.Spread;
+using DrawingManagementCommon.Message;
 
 namespace DrawingManagementParking.Window
 {
@@ -131,7 +132,7 @@ namespace DrawingManagementParking.Window
                 req.SetParams(JSON.RecordId.ToString(), recordId);
                 req.SetParams(JSON.KaiteiNo.ToString(), kaiteiNo);
                 req.SetParams(JSON.RirekiNo.ToString(), this.rirekiNo);
-                if (!req.DoPostAsync(true, "").Result)
+                if (!req.DoPostAsync(true, "").Result || !DmsMessage.IsCanContinu(req.ResMessageId))
                 {
                     return false;
                 }

@@ -10,6 +10,7 @@ using DrawingManagementCommon.FormControl;
 using DrawingManagementCommon.Lang;
 using DrawingManagementCommon.Trans;
 using DrawingManagementCommon.Zokusei;
+using DrawingManagementCommon.Message;
 
 namespace DrawingManagementParking.Window
 {
@@ -103,7 +104,7 @@ namespace DrawingManagementParking.Window
                 List<ZokuseiKomoku> columns;
                 using (DmsWebRequest req = this.newRequest("GET"))
                 {
-                    if (!req.DoPostAsync(true).Result)
+                    if (!req.DoPostAsync(true).Result || !DmsMessage.IsCanContinu(req.ResMessageId))
                     {
                         this.BeginInvoke(new Action(this.Close));
                         return;
@@ -175,7 +176,7 @@ namespace DrawingManagementParking.Window
                 using (DmsWebRequest req = this.newRequest("SAVE"))
                 {
                     req.SetParams("ColumnList", list);
-                    if (!req.DoPostAsync(true).Result)
+                    if (!req.DoPostAsync(true).Result || !DmsMessage.IsCanContinu(req.ResMessageId))
                     {
                         return;
                     }

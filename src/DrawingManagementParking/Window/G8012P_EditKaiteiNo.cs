@@ -9,6 +9,7 @@ using DrawingManagementCommon.Data;
 using DrawingManagementCommon.FormControl;
 using DrawingManagementCommon.Trans;
 using FarPoint.Win.Spread;
+using DrawingManagementCommon.Message;
 
 namespace DrawingManagementParking.Window
 {
@@ -104,7 +105,7 @@ namespace DrawingManagementParking.Window
                 req.ProcId = ProcDefine.Search;
                 req.Language = SystemVariable.ApplicationLanguage;
                 req.SetParams(JSON.RecordIdList.ToString(), this.recordIds);
-                if (!req.DoPostAsync(true, "").Result)
+                if (!req.DoPostAsync(true, "").Result || !DmsMessage.IsCanContinu(req.ResMessageId))
                 {
                     return false;
                 }
@@ -201,7 +202,7 @@ namespace DrawingManagementParking.Window
                     req.ProcName = "改訂情報変更";
                     req.Language = SystemVariable.ApplicationLanguage;
                     req.SetParams(JSON.KaiteiList.ToString(), changes);
-                    if (!req.DoPostAsync(true, "").Result)
+                    if (!req.DoPostAsync(true, "").Result || !DmsMessage.IsCanContinu(req.ResMessageId))
                     {
                         return;
                     }

@@ -850,7 +850,7 @@ namespace DrawingManagementParking.Window
                 req.SetParams(SEARCH_REQ_PARAMS.ZubanList.ToString(), sendData);
                 req.SetParams(SEARCH_REQ_PARAMS.ProcType.ToString(), "ZUBAN_LIST");
                 req.SetParams(DATA_KBN_PARAMS.DataKbn.ToString(), "R");
-                if (!req.DoPostAsync(true).Result) return;
+                if (!req.DoPostAsync(true).Result || !DmsMessage.IsCanContinu(req.ResMessageId)) return;
                 if (!string.IsNullOrWhiteSpace(req.ResMessageId)) return;
 
                 DataTable metaDt = req.DeserializeObject<DataTable>(SEARCH_RES_PARAMS.ZokuseiList.ToString());

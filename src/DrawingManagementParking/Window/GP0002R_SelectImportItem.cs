@@ -7,6 +7,7 @@ using DrawingManagementCommon.Const;
 using DrawingManagementCommon.FormControl;
 using DrawingManagementCommon.Trans;
 using DrawingManagementParking.Const;
+using DrawingManagementCommon.Message;
 
 namespace DrawingManagementParking.Window
 {
@@ -88,7 +89,7 @@ namespace DrawingManagementParking.Window
                 req.WebAPI = WebAPIDefine.ShijishoDialogAPI;
                 req.ProcName = this.Text;
                 req.SetParams("ProcType", "IMPORT_TARGET");
-                if (!req.DoPostAsync(true).Result)
+                if (!req.DoPostAsync(true).Result || !DmsMessage.IsCanContinu(req.ResMessageId))
                 {
                     return false;
                 }

@@ -6,6 +6,7 @@ using DrawingManagementCommon.Const;
 using DrawingManagementCommon.FormControl;
 using DrawingManagementCommon.Trans;
 using FarPoint.Win.Spread;
+using DrawingManagementCommon.Message;
 
 namespace DrawingManagementParking.Window
 {
@@ -142,7 +143,7 @@ namespace DrawingManagementParking.Window
                 req.ProcName = this.Text;
                 req.SetParams("ProcType", this.procType);
                 this.SetSearchParams(req);
-                if (!req.DoPostAsync(true).Result)
+                if (!req.DoPostAsync(true).Result || !DmsMessage.IsCanContinu(req.ResMessageId))
                 {
                     return;
                 }

@@ -10,6 +10,7 @@ using DrawingManagementCommon.Lang;
 using DrawingManagementCommon.Saiban;
 using DrawingManagementCommon.Trans;
 using DrawingManagementCommon.Zokusei;
+using DrawingManagementCommon.Message;
 
 namespace DrawingManagementParking.Window
 {
@@ -206,7 +207,7 @@ namespace DrawingManagementParking.Window
                 req.WebAPI = WebAPIDefine.DmsFile;
                 req.SetParams("ProcType", DmsCommand.PROC_CHECKIN);
                 req.SetParams("RECORD_ID_LIST", DmsCommand.DelDupOrBlank(recordIds));
-                if (!req.DoPostAsync(true).Result)
+                if (!req.DoPostAsync(true).Result || !DmsMessage.IsCanContinu(req.ResMessageId))
                 {
                     return;
                 }

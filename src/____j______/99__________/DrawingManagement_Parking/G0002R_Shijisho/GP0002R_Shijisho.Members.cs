@@ -12,6 +12,7 @@ using DrawingManagementCommon.Validation;
 using DrawingManagementParking.Common;
 using FarPoint.Win.Spread;
 using Stec.Common.Exception;
+using DrawingManagementCommon.Message;
 
 namespace DrawingManagementParking.Window
 {
@@ -178,7 +179,7 @@ namespace DrawingManagementParking.Window
                     {
                         req.SetParams(Const.ConstValueParking.ReqParams.RecordId, this.recordIdShijishoHeader);
                     }
-                    if (!req.DoPostAsync(asynchro: true).Result)
+                    if (!req.DoPostAsync(asynchro: true).Result || !DmsMessage.IsCanContinu(req.ResMessageId))
                     {
                         return;
                     }
