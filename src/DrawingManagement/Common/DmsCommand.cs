@@ -370,7 +370,9 @@ namespace DrawingManagement.Common
         {
             using (var dialog = new FolderBrowserDialog())
             {
-                return dialog.ShowDialog() == DialogResult.OK ? dialog.SelectedPath : null;
+                // 一番上のフォルダを選んだまま（選び直さず）OK: 空の SelectedPath は一番上のフォルダ
+                return dialog.ShowDialog() != DialogResult.OK ? null
+                    : string.IsNullOrEmpty(dialog.SelectedPath) ? Environment.GetFolderPath(dialog.RootFolder) : dialog.SelectedPath;
             }
         }
 
