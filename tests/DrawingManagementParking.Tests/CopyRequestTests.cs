@@ -196,6 +196,29 @@ namespace DrawingManagementParking.Tests
         }
 
         [Test]
+        public void CopyRequestA_NewRequest_ShowsTheAutomaticSettingOverTheDefaults()
+        {
+            using (var user = new UserActions(f => { }))
+            {
+                var frm = Show(new G8002PA_CopyRequest_N(string.Empty));
+                ((RadioButton)frm.Controls.Find("Chk_OriNormal", true)[0]).PerformClick(); // 単折 instead of the default ファイル折
+                var combo = (DmsComboBox)frm.Controls.Find("Cmb_CallSetting", true)[0];
+                combo.SelectedIndex = -1;
+                combo.Text = "T-J14 単折";
+                ((CheckBox)frm.Controls.Find("Chk_AutomaticallyCall", true)[0]).Checked = true;
+                Press(frm, "Btn_SaveSetting");
+                var next = Show(new G8002PA_CopyRequest_N(string.Empty));
+                Press(frm, "Btn_DeleteSetting");
+                frm.Close();
+
+                Assert.That(((RadioButton)next.Controls.Find("Chk_OriNormal", true)[0]).Checked, Is.True);
+                Assert.That(next.Controls.Find("Cmb_CallSetting", true)[0].Text, Is.EqualTo("T-J14 単折"));
+                Assert.That(((CheckBox)next.Controls.Find("Chk_AutomaticallyCall", true)[0]).Checked, Is.True);
+                next.Close();
+            }
+        }
+
+        [Test]
         public void CopyRequestR_FromInstructionSheet_ChecksData_CallsSetting_AndRegisters()
         {
             using (var user = new UserActions(f => { }))

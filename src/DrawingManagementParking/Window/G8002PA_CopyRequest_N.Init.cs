@@ -161,14 +161,16 @@ namespace DrawingManagementParking.Window
                 initSpread();
                 initContext();
                 initTextBox();
-                if (string.IsNullOrWhiteSpace(this._recordId_CopyRequest) && !ryuyoFlg)
+                if (string.IsNullOrWhiteSpace(this._recordId_CopyRequest) && !ryuyoFlg && mainId == "")
                 {
-                    // 新規：印刷設定の初期値
+                    // 新規：印刷設定の初期値（自動呼出の設定があれば、読込がその設定を入れている）
                     initChkbox();
                 }
                 initControlStatus();
                 if (meisai.Count == 0) meisai.Add(new CopyRequestMeisaiInfo());
                 setData();
+                // 新規で自動呼出の設定を入れたときは、その設定を表示する（自動呼出のチェックは選択で付く）
+                if (string.IsNullOrWhiteSpace(this._recordId_CopyRequest) && !ryuyoFlg) Cmb_CallSetting.SelectedValue = mainId;
                 isShow = true;
             }
             catch (Exception ex)
