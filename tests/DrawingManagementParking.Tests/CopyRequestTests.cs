@@ -219,6 +219,26 @@ namespace DrawingManagementParking.Tests
         }
 
         [Test]
+        public void CopyRequestA_FullExpansion_StoresEachLinesOwnParent()
+        {
+            using (var user = new UserActions(f => { }))
+            {
+                var frm = Show(new G8002PA_CopyRequest_N("CPR-SHIJI-1", "A", "S24-0101", "立体駐車場", 1));
+                SheetView sheet = ((DmsSpread)frm.Controls.Find("Spr_Detail", true)[0]).ActiveSheet;
+                sheet.SetActiveCell(0, 4);
+                Click(frm, "menuTenkaiShiji_Click");
+                sheet.SetActiveCell(1, 4); // CP-BUHIN-100: CP-BUHIN-110 comes in below it, and CP-ZU-111 below that
+                Click(frm, "menuTenkaiBuhinAll_Click");
+                Press(frm, "Btn_Check");
+                Press(frm, "Btn_Regist");
+                JObject stored = Stored(frm.PARAM_ID);
+                string parent(string zuban) => (string)stored["MEISAI"].First(m => (string)m["ZUBAN"] == zuban)["P_ZUBAN"];
+                Assert.That(parent("CP-ZU-111"), Is.EqualTo("CP-BUHIN-110"));
+                Assert.That(parent("CP-BUHIN-110"), Is.EqualTo("CP-BUHIN-100"));
+            }
+        }
+
+        [Test]
         public void CopyRequestR_FromInstructionSheet_ChecksData_CallsSetting_AndRegisters()
         {
             using (var user = new UserActions(f => { }))

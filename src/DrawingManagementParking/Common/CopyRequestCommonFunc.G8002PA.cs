@@ -305,9 +305,10 @@ namespace DrawingManagementParking.Common
                 meisai[i].SORT_KEY = i + 1;
             }
             if (activeRow < 0 || activeRow >= meisai.Count) return;
-            CopyRequestMeisaiInfo parent = meisai[activeRow];
             for (int i = activeRow + 1; i <= activeRow + count && i < meisai.Count; i++)
             {
+                // 親は上の行のうちレベルが浅い最も近い行（全展開の下の階層は、展開で入った部品表の行）
+                CopyRequestMeisaiInfo parent = meisai.Take(i).Last(m => m.LV < meisai[i].LV || m == meisai[activeRow]);
                 meisai[i].P_ZUBAN = delIndent(parent.ZUBAN);
                 meisai[i].P_SORT_KEY = parent.SORT_KEY;
             }
