@@ -411,7 +411,9 @@ namespace DrawingManagementParking.Common
                 control.Text = originValue;
                 control.SetErrorColor();
                 control.Focus();
-                throw new LogicException("E0003", control.Name);
+                // 項目名は画面でテキストボックスに並ぶラベル（Txt_X → Lbl_X）
+                string label = control.FindForm().Controls.Find("Lbl" + control.Name.Substring(3), true)[0].Text;
+                throw new LogicException("E0003", label, DMSMessageBox.GetMessageText("E0053", label, 0));
             }
             control.ResetErrorColor();
             bool changed = value != originValue;
