@@ -298,7 +298,8 @@ namespace FarPoint.Win.Spread
 
         private void BindingList_ListChanged(object sender, ListChangedEventArgs e)
         {
-            if (e.ListChangedType == ListChangedType.ItemChanged)
+            // 項目の値の変化は再描画、項目の置き換え（list[i] = item、PropertyDescriptor なし）は行の並びの変化
+            if (e.ListChangedType == ListChangedType.ItemChanged && e.PropertyDescriptor != null)
             {
                 OnValuesChanged();
             }
