@@ -65,6 +65,11 @@ namespace DrawingManagementParking.Window
             });
             Cmb_CallSetting.SelectedIndexChanged += (s, e) =>
                 Chk_AutomaticallyCall.Checked = mainId != "" && mainId == (Cmb_CallSetting.SelectedValue ?? "").ToString();
+            // 印刷設定の表示はクリックした設定に合わせる（G8002PA の印刷設定のクリックと同じ）
+            foreach (Control c in Pnl_Settings.Controls.Cast<Control>().SelectMany(p => p.Controls.Cast<Control>().Append(p)))
+            {
+                c.Click += (s, e) => setSettingsDisp();
+            }
         }
 
         /// <summary>ボタンの処理を行い、誤りは画面に出す</summary>
@@ -116,9 +121,11 @@ namespace DrawingManagementParking.Window
                 req.SetParams(JSON_REQ.DataKbn, "R");
                 if (!req.DoPostAsync(true, "").Result || !string.IsNullOrWhiteSpace(req.ResMessageId)) return;
                 CopyRequestHeaderInfo template = req.DeserializeObject<CopyRequestHeaderInfo>(JSON_RES.CopyRequestHeaderInfo.ToString());
-                // 設定は印刷設定だけを変える：画面に入っている作番・負担コードは残す（setHeaderBasic がヘッダーから表示し直す）
+                // 設定は印刷設定だけを変える：画面に入っている作番・負担コード・製品区分・配付先は残す（setHeaderBasic がヘッダーから表示し直す）
                 header.SAKUBAN = Txt_Sakuban.Text;
                 header.FUTAN_CODE = Txt_HutanCode.Text;
+                header.PRODUCT_KBN_VALUE = Cmb_ProductKbn.Text;
+                template.HAIFUSAKI = Txt_Tel.Text;
                 setHeaderTemplate(template);
                 fnc.resetBuhinCheckInfo(header, meisai, false);
             }
