@@ -305,9 +305,10 @@ namespace DrawingManagementParking.Common
                 meisai[i].SORT_KEY = i + 1;
             }
             if (activeRow < 0 || activeRow >= meisai.Count) return;
-            CopyRequestMeisaiInfo parent = meisai[activeRow];
             for (int i = activeRow + 1; i <= activeRow + count && i < meisai.Count; i++)
             {
+                // 親は上の行のうちレベルが浅い最も近い行（全展開の下の階層は、展開で入った部品表の行）
+                CopyRequestMeisaiInfo parent = meisai.Take(i).Last(m => m.LV < meisai[i].LV || m == meisai[activeRow]);
                 meisai[i].P_ZUBAN = delIndent(parent.ZUBAN);
                 meisai[i].P_SORT_KEY = parent.SORT_KEY;
             }
@@ -410,7 +411,9 @@ namespace DrawingManagementParking.Common
                 control.Text = originValue;
                 control.SetErrorColor();
                 control.Focus();
-                throw new LogicException("E0003", control.Name);
+                // 項目名は画面でテキストボックスに並ぶラベル（Txt_X → Lbl_X）
+                string label = control.FindForm().Controls.Find("Lbl" + control.Name.Substring(3), true)[0].Text;
+                throw new LogicException("E0003", label, DMSMessageBox.GetMessageText("E0053", label, 0));
             }
             control.ResetErrorColor();
             bool changed = value != originValue;
