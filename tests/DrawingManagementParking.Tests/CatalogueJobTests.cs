@@ -186,6 +186,7 @@ namespace DrawingManagementParking.Tests
                 recordId = frm.PARAM_ID;
                 Assert.That(no, Does.StartWith("MK-"));
                 Find<TextBox>(frm, "Txt_Tokki").Text = "門扉図と一緒に納品";
+                Find<UcUploadAddedFiles>(frm, "ucUploadAddedFiles").addKanrenFile(new[] { LocalFile("工程表.xlsx", new byte[] { 2 }) });
 
                 Click(frm, "Btn_SearchSijisho");
                 SheetView sheet = Find<DmsSpread>(frm, "Spr_ShijisyoList").ActiveSheet;
@@ -209,6 +210,8 @@ namespace DrawingManagementParking.Tests
                 Assert.That(Find<TextBox>(again, "Txt_BukkenNm").Text, Is.EqualTo("試験物件"));
                 Assert.That(Find<TextBox>(again, "Txt_Tokki").Text, Is.EqualTo("門扉図と一緒に納品"));
                 Assert.That(Find<DmsSpread>(again, "Spr_ShijisyoList").ActiveSheet.RowCount, Is.EqualTo(2));
+                Assert.That(Find<UcUploadAddedFiles>(again, "ucUploadAddedFiles").AllRows.Rows.Cast<DataRow>().Select(r => r["FILE_NAME_DISP"].ToString()),
+                    Is.EqualTo(new[] { "工程表.xlsx" }), "the related file 登録 uploaded");
                 Assert.That(Find<Button>(again, "Btn_CheckIn").Enabled, Is.False);
                 again.Close();
             }

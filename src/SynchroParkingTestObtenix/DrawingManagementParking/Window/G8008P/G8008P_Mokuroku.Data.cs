@@ -142,7 +142,7 @@ namespace DrawingManagementParking.Window
         }
 
         /// <summary>
-        /// 目録を登録する
+        /// 目録を登録し、関連ファイルをアップロードする
         /// </summary>
         /// <param name="isCheckIn">true: 続けてチェックインする登録</param>
         /// <returns>登録できたとき true</returns>
@@ -163,7 +163,8 @@ namespace DrawingManagementParking.Window
                 {
                     receiveKaiteiNo = kaiteiNo;
                 }
-                return true;
+                // 関連ファイルのアップロード（呼び出し元は続けて一覧を読み直す）
+                return ucUploadAddedFiles.Upload();
             }
         }
 
