@@ -136,11 +136,16 @@ namespace DrawingManagementParking.Window
         }
 
         /// <summary>
-        /// 明細テーブルに明細スプレッドの列（listConfAry）のうち無い列を足す
+        /// 明細テーブルに明細スプレッドの列（listConfAry）のうち無い列を足す。
+        /// 内数フラグは数値の列（Excel取込は文字列の値の無い行を空の行とみて、そこで取込を終える）
         /// </summary>
         /// <param name="dataTable">明細テーブル</param>
         private void ComplementMeisaiTable(DataTable dataTable)
         {
+            foreach (string uchisu in new[] { "UCHISU_A_FLG", "UCHISU_B_FLG", "UCHISU_C_FLG", "UCHISU_D_FLG" })
+            {
+                if (!dataTable.Columns.Contains(uchisu)) dataTable.Columns.Add(uchisu, typeof(int));
+            }
             this.fnc.ComplementMeisaiTable(this.listConfAry, dataTable);
         }
     }

@@ -204,6 +204,37 @@ namespace DrawingManagementParking.Tests
             }
         }
 
+        /// <summary>A sheet-A workbook as its Excel import reads it: 34 rows, "No." in D9, lines from row 11 (A in column I, drawing in K).</summary>
+        private static string ShijishoWorkbook(params string[] zuban)
+        {
+            var book = new NPOI.XSSF.UserModel.XSSFWorkbook();
+            var sheet = book.CreateSheet("指示書");
+            for (int r = 0; r < 34; r++) for (int c = 0; c < 33; c++) (sheet.GetRow(r) ?? sheet.CreateRow(r)).CreateCell(c).SetCellValue("");
+            sheet.GetRow(8).GetCell(3).SetCellValue("No.");
+            for (int i = 0; i < zuban.Length; i++)
+            {
+                sheet.GetRow(10 + i).GetCell(8).SetCellValue((i + 1).ToString());
+                sheet.GetRow(10 + i).GetCell(10).SetCellValue(zuban[i]);
+            }
+            string path = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName() + ".xlsx");
+            using (var stream = File.Create(path)) book.Write(stream, false);
+            return path;
+        }
+
+        [Test]
+        public void SheetA_ExcelImport_StopsAtTheFirstEmptyRow()
+        {
+            string workbook = ShijishoWorkbook("DA-1001", "DA-1002", "DA-1003");
+            using (var user = new UserActions(f => PartsListTests.AnswerFileDialog(f, workbook)))
+            {
+                var frm = NumberedSheetA(user);
+                Click(frm, "Btn_ImportShijishoExcel");
+                Click(frm, "Btn_TempSave");
+                Assert.That(Rows("TBW_SHIJISHO_MEISAI", "RECORD_ID", frm.PARAM_ID).Select(l => (string)l["ZUBAN"] + " " + (string)l["A"]),
+                    Is.EqualTo(new[] { "DA-1001 1", "DA-1002 2", "DA-1003 3" }), string.Join(" / ", user.Messages));
+            }
+        }
+
         [Test]
         public void SheetA_AttachedWorkbook_RegisterRefusedUntilThePreviewWasMade()
         {
