@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
+using System.Linq;
 using System.Windows.Forms;
 using DrawingManagementCommon;
 using DrawingManagementCommon.Const;
@@ -11,6 +12,7 @@ using DrawingManagementCommon.Trans;
 using DrawingManagementCommon.Validation;
 using DrawingManagementParking.Common;
 using FarPoint.Win.Spread;
+using FarPoint.Win.Spread.CellType;
 using Stec.Common.Exception;
 
 namespace DrawingManagementParking.Window
@@ -189,6 +191,9 @@ namespace DrawingManagementParking.Window
                     }
 
                     this.kbnShijiKbnList = req.DeserializeObject<DataTable>(ShijishoCommonFunc.REQ_SHIJI.KbnShijiKbnList.ToString());
+                    // 指示区分の選択肢（値は区分：登録がそれを保存する値に置き換える）
+                    ComboBoxCellType shijiKbn = (ComboBoxCellType)this.Spr_ShijishoMeisai.ActiveSheet.Columns[this.meisaiColumnIndex.SHIJI_KBN].CellType;
+                    shijiKbn.Items = shijiKbn.ItemData = this.kbnShijiKbnList.Rows.Cast<DataRow>().Select(r => r[TBM_KUBUN.KUBUN.ToString()].ToString()).ToArray();
                     if (isNew)
                     {
                         this.fnc.SetInitComboBox(req);
