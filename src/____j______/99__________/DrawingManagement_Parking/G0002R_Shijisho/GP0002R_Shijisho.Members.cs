@@ -220,9 +220,12 @@ namespace DrawingManagementParking.Window
 
                         this.ChangeValue();
                         this.ChangeBackColorMaisaiSpread();
-                        this.EnabledShijishoMaisaiSpread(false);
                     }
                     this.EnableJudgeBtn_DelLastRow();
+                    if (!isNew)
+                    {
+                        this.SetEnabledGamen();
+                    }
                 }
             }
             catch (Exception ex)
@@ -255,6 +258,18 @@ namespace DrawingManagementParking.Window
                 default:
                     return isCheckedOut ? ShijishoCommonFunc.GAMEN_MODE.SAIBAN_ZUMI : ShijishoCommonFunc.GAMEN_MODE.TOUROKU_ZUMI;
             }
+        }
+
+        /// <summary>
+        /// 画面モードを画面に反映する：採番済（チェックアウト中）だけ編集でき、登録済・承認中・承認済・参照は見るだけ（CSV出力・コピー依頼は使える）
+        /// </summary>
+        private void SetEnabledGamen()
+        {
+            bool isEditable = this.gamenMode == ShijishoCommonFunc.GAMEN_MODE.SAIBAN_ZUMI;
+            this.Grp_ShijishoHeader.Enabled = this.Grp_Sagyo.Enabled = isEditable;
+            this.Txt_Tokki.ReadOnly = !isEditable;
+            this.Btn_AddRow.Enabled = this.Btn_DelLastRow.Enabled = this.Btn_ImportCSV.Enabled = this.Btn_Regist.Enabled = isEditable;
+            this.EnabledShijishoMaisaiSpread(!isEditable);
         }
 
         /// <summary>
