@@ -25,9 +25,9 @@ namespace DrawingManagementParking.Tests
                 Assert.That(frm.HasError, Is.False);
                 var list = (CheckedListBox)frm.Controls.Find("Lst_Item", true)[0];
                 List<string> names = list.Items.Cast<string>().ToList();
-                // the CSV has no model, delivery place or special notes: only the recall by number offers them
-                Assert.That(names, Has.Member("関連指示書番号").And.Member("明細").And.Member("希望納期"));
-                Assert.That(names, Has.No.Member("型式").And.No.Member("納入先").And.No.Member("特記事項"));
+                // the CSV has no model or delivery place: only the recall by number offers them
+                Assert.That(names, Has.Member("関連指示書番号").And.Member("明細").And.Member("希望納期").And.Member("特記事項"));
+                Assert.That(names, Has.No.Member("型式").And.No.Member("納入先"));
                 Assert.That(names.All(n => list.GetItemChecked(names.IndexOf(n))), Is.True);
 
                 DialogResult result = DialogResult.None;

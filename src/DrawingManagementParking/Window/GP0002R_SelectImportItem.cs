@@ -23,7 +23,6 @@ namespace DrawingManagementParking.Window
         {
             TBW_SHIJISHO_HEADER.KATASHIKI,
             TBW_SHIJISHO_HEADER.NONYUSAKI,
-            TBW_SHIJISHO_HEADER.TOKKIJIKO,
         };
 
         private readonly List<Enum> targetList = new List<Enum>();
@@ -38,7 +37,7 @@ namespace DrawingManagementParking.Window
         /// <summary>
         /// コンストラクタ：取込項目を読み込む
         /// </summary>
-        /// <param name="isYobidashi">true: 指示書番号呼出からの取込（型式・納入先・特記事項も選べる） / false: CSV からの取込</param>
+        /// <param name="isYobidashi">true: 指示書番号呼出からの取込（型式・納入先も選べる） / false: CSV からの取込</param>
         public GP0002R_SelectImportItem(bool isYobidashi)
         {
             this.InitializeComponent();
