@@ -88,6 +88,23 @@ namespace FarPoint.Win.Spread.CellType
         }
     }
 
+    /// <summary>リッチテキストセル：値は RTF のまま持ち、その文字だけを表示する（RTF でない値はそのまま）。</summary>
+    public class RichTextCellType : BaseCellType
+    {
+        private static readonly RichTextBox Rtf = new RichTextBox();
+
+        internal override string Format(object value)
+        {
+            string text = base.Format(value);
+            if (!text.StartsWith(@"{\rtf", StringComparison.Ordinal))
+            {
+                return text;
+            }
+            Rtf.Rtf = text;
+            return Rtf.Text.TrimEnd('\n');
+        }
+    }
+
     /// <summary>数値セル（値は double）。</summary>
     public class NumberCellType : BaseCellType
     {

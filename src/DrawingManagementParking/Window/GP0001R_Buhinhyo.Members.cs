@@ -469,6 +469,7 @@ namespace DrawingManagementParking.Window
             Spr_Result.ActiveSheet.Columns[colIdx_Zu].Locked = true;
             Spr_Result.ActiveSheet.Columns[colIdx_DELTA_NO].Locked = true;
             Spr_Result.ActiveSheet.Columns[colIdx_HYOJUN].Locked = true;
+            Spr_Result.ActiveSheet.Columns[colIdx_BIKOU].CellType = new RichTextCellType();   // Excel取込の備考は RTF
             Spr_Result.DataSource = emptyTable(listConfAry);
 
             // 改訂
