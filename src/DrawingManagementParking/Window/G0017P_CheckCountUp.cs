@@ -66,7 +66,7 @@ namespace DrawingManagementParking.Window
             this.Spd_Record.Sheets.Add(new SheetView());
             var buttons = new FlowLayoutPanel { Name = "Lay_Button", Dock = DockStyle.Bottom, Height = 36, FlowDirection = FlowDirection.RightToLeft };
             this.Btn_Cancel = new DmsButton { Name = "Btn_Cancel", Width = 100, Text = DmsLanguage.GetText("CANCEL") };
-            this.Btn_Ok = new DmsButton { Name = "Btn_Ok", Width = 100, Text = DmsLanguage.GetText(LabelId.S_LABEL_74) };
+            this.Btn_Ok = new DmsButton { Name = "Btn_Ok", Width = 100, Text = DmsLanguage.GetText(LabelId.LABEL0352) };
             buttons.Controls.Add(this.Btn_Cancel);
             buttons.Controls.Add(this.Btn_Ok);
             this.panel.Controls.Add(this.Spd_Record);

@@ -1044,7 +1044,7 @@ namespace DrawingManagementParking.Window
                 {
                     if (isRegist && list.CheckedItems.Count == 0)
                     {
-                        DMSMessageBox.ShowMessage("E0002", DmsLanguage.GetText(LabelId.L0433));
+                        DMSMessageBox.ShowMessage("E0002", DmsLanguage.GetText("シート"));
                         return;
                     }
                     dlg.DialogResult = DialogResult.OK;
