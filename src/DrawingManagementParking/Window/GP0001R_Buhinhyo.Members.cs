@@ -469,6 +469,7 @@ namespace DrawingManagementParking.Window
             Spr_Result.ActiveSheet.Columns[colIdx_Zu].Locked = true;
             Spr_Result.ActiveSheet.Columns[colIdx_DELTA_NO].Locked = true;
             Spr_Result.ActiveSheet.Columns[colIdx_HYOJUN].Locked = true;
+            Spr_Result.ActiveSheet.Columns[colIdx_BIKOU].CellType = new RichTextCellType();   // Excel取込の備考は RTF
             Spr_Result.DataSource = emptyTable(listConfAry);
 
             // 改訂
@@ -1043,7 +1044,7 @@ namespace DrawingManagementParking.Window
                 {
                     if (isRegist && list.CheckedItems.Count == 0)
                     {
-                        DMSMessageBox.ShowMessage("E0002", DmsLanguage.GetText(LabelId.L0433));
+                        DMSMessageBox.ShowMessage("E0002", DmsLanguage.GetText("シート"));
                         return;
                     }
                     dlg.DialogResult = DialogResult.OK;

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
+using System.Linq;
 using System.Windows.Forms;
 using DrawingManagementCommon;
 using DrawingManagementCommon.Const;
@@ -11,6 +12,7 @@ using DrawingManagementCommon.Trans;
 using DrawingManagementCommon.Validation;
 using DrawingManagementParking.Common;
 using FarPoint.Win.Spread;
+using FarPoint.Win.Spread.CellType;
 using Stec.Common.Exception;
 using DrawingManagementCommon.Message;
 
@@ -190,6 +192,9 @@ namespace DrawingManagementParking.Window
                     }
 
                     this.kbnShijiKbnList = req.DeserializeObject<DataTable>(ShijishoCommonFunc.REQ_SHIJI.KbnShijiKbnList.ToString());
+                    // 指示区分の選択肢（値は区分：登録がそれを保存する値に置き換える）
+                    ComboBoxCellType shijiKbn = (ComboBoxCellType)this.Spr_ShijishoMeisai.ActiveSheet.Columns[this.meisaiColumnIndex.SHIJI_KBN].CellType;
+                    shijiKbn.Items = shijiKbn.ItemData = this.kbnShijiKbnList.Rows.Cast<DataRow>().Select(r => r[TBM_KUBUN.KUBUN.ToString()].ToString()).ToArray();
                     if (isNew)
                     {
                         this.fnc.SetInitComboBox(req);
@@ -216,9 +221,12 @@ namespace DrawingManagementParking.Window
 
                         this.ChangeValue();
                         this.ChangeBackColorMaisaiSpread();
-                        this.EnabledShijishoMaisaiSpread(false);
                     }
                     this.EnableJudgeBtn_DelLastRow();
+                    if (!isNew)
+                    {
+                        this.SetEnabledGamen();
+                    }
                 }
             }
             catch (Exception ex)
@@ -251,6 +259,18 @@ namespace DrawingManagementParking.Window
                 default:
                     return isCheckedOut ? ShijishoCommonFunc.GAMEN_MODE.SAIBAN_ZUMI : ShijishoCommonFunc.GAMEN_MODE.TOUROKU_ZUMI;
             }
+        }
+
+        /// <summary>
+        /// 画面モードを画面に反映する：採番済（チェックアウト中）だけ編集でき、登録済・承認中・承認済・参照は見るだけ（CSV出力・コピー依頼は使える）
+        /// </summary>
+        private void SetEnabledGamen()
+        {
+            bool isEditable = this.gamenMode == ShijishoCommonFunc.GAMEN_MODE.SAIBAN_ZUMI;
+            this.Grp_ShijishoHeader.Enabled = this.Grp_Sagyo.Enabled = isEditable;
+            this.Txt_Tokki.ReadOnly = !isEditable;
+            this.Btn_AddRow.Enabled = this.Btn_DelLastRow.Enabled = this.Btn_ImportCSV.Enabled = this.Btn_Regist.Enabled = isEditable;
+            this.EnabledShijishoMaisaiSpread(!isEditable);
         }
 
         /// <summary>
