@@ -95,14 +95,14 @@ namespace DmsWebApi.Apis {
       if (status == "") status = "0";
       string security = DataStore.Get(rec, "SECURITY");
       var checkout = store.FindRow(FilesApi.CheckoutTable, "RECORD_ID", id);
-      var user = checkout == null ? null : store.FindRow("TBM_USER", "USER_ID", DataStore.Get(checkout, "USER_ID"));
+      var user = checkout == null ? null : Users.Find(store, DataStore.Get(checkout, "USER_ID"));
       return new JObject {
         ["RECORD_ID"] = id,
         ["KAITEI_NO"] = int.TryParse(DataStore.Get(rec, "KAITEI_NO"), out int k) ? k : 0,
         ["RECORD_NAME"] = RecordName(id),
         ["STATUS"] = status,
         ["STATUS_NAME"] = StatusNames.TryGetValue(status, out var statusName) ? statusName : status,
-        ["CO_USER_NAME"] = user == null ? (checkout == null ? "" : DataStore.Get(checkout, "USER_ID")) : DataStore.Get(user, "USER_NAME"),
+        ["CO_USER_NAME"] = user == null ? (checkout == null ? "" : DataStore.Get(checkout, "USER_ID")) : DataStore.Get(user, "USERNAME"),
         ["SECURITY"] = security != "" ? security : DefaultSecurity,
         ["SECURITY_NAME"] = SecurityNames.TryGetValue(security != "" ? security : DefaultSecurity, out var securityName) ? securityName : security,
         ["CRECORD_COUNT"] = ChildIds(id).Count,
