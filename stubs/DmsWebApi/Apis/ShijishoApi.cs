@@ -280,7 +280,8 @@ namespace DmsWebApi.Apis {
         list.Add(new JObject {
           ["Zuban"] = zuban, ["RecordId"] = z["RECORD_ID"], ["KaiteiNo"] = z["KAITEI_NO"], ["FileFlg"] = z["FILE_FLG"],
           ["Security"] = z["SECURITY"], ["ZokuseiKaiteiNo"] = z["ZOKUSEI_KAITEI_NO"], ["ShoninDate"] = DataStore.Get(drawing, "SHONIN_DATE"),
-          ["KatabanFlg"] = "0",
+          // 型番品（KATABANHIN_FLG 1、部品表 R の ZUBAN_CHECK と同じ）は "1": その図番の行に作業は要らない（HasEmptySagyoZuban）
+          ["KatabanFlg"] = DataStore.Get(drawing, "KATABANHIN_FLG") == "1" ? "1" : "0",
         });
       }
       return list;
