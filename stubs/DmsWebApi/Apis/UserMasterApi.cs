@@ -101,8 +101,9 @@ namespace DmsWebApi.Apis {
         row["INIT_PASSWORD"] = "";
         users.Add(row);
       }
+      // 画面の名前は画面IDのラベル（画面のタイトル SetFormTitle と同じ）
       var functions = store.Rows(Users.RollPgTable).Select(r => DataStore.Get(r, "DISP_ID")).Distinct()
-        .Select(id => new JObject { ["DISP_ID"] = id, ["DISP_NAME"] = id });
+        .Select(id => new JObject { ["DISP_ID"] = id, ["DISP_NAME"] = store.FindRow(CommonApi.LabelTable, "LABEL_ID", id)?["LABEL"] ?? id });
       var rollPgs = store.Rows(Users.RollPgTable).Select(r => new JObject {
         ["ROLL_ID"] = DataStore.Get(r, "ROLLID"), ["DISP_ID"] = DataStore.Get(r, "DISP_ID"), ["ACCESS_KBN"] = DataStore.Get(r, "ACCESS_KBN"),
       });
