@@ -221,7 +221,7 @@ namespace DrawingManagementParking.Window
                 string name = fields[i];
                 colIdxList[name] = i;
                 Column col = sheet.Columns[i];
-                sheet.ColumnHeader.Cells[0, i].Text = name;
+                sheet.ColumnHeader.Cells[0, i].Text = DmsLanguage.GetText(name);
                 col.Width = 90;
                 switch (name)
                 {
