@@ -228,8 +228,16 @@ namespace DmsWebApi.Apis {
       string name = SaibanApi.NextRecordName(store.Rows(FilesApi.RecordTable).Select(r => DataStore.Get(r, "RECORD_NAME")), prefix, SaibanDigits);
       string recordId = NewRecordId();
       string user = req.Session.UserId;
+      // 属性は採番登録（G0005P）の図番と同じく製品の属性のグループに: 図番、製品（画面の製品名）、ほかは同じ名前の要求の値（品名）
+      var seihinKomoku = store.Rows(SaibanApi.KomokuTable).FirstOrDefault(k => DataStore.Get(k, "ZOKUSEI_KOMOKU_NAME") == SaibanParkingApi.SeihinKomokuName);
+      string groupId = DataStore.Get(seihinKomoku, "ZOKUSEI_GROUP_ID");
+      foreach (var k in store.FindRows(SaibanApi.KomokuTable, "ZOKUSEI_GROUP_ID", groupId)) {
+        string komokuId = DataStore.Get(k, "ZOKUSEI_KOMOKU_ID");
+        store.AddRow(SaibanApi.ZokuseiTable, new JObject { ["RECORD_ID"] = recordId, ["ZOKUSEI_GROUP_ID"] = groupId, ["ZOKUSEI_KOMOKU_ID"] = komokuId,
+          ["ZOKUSEI_VALUE"] = DataStore.Get(k, "INPUT_TYPE") == "7" ? name : k == seihinKomoku ? req.Param("SEIHIN_TYPE") : req.Param(komokuId) });
+      }
       store.AddRow(FilesApi.RecordTable, new JObject {
-        ["RECORD_ID"] = recordId, ["RECORD_NAME"] = name, ["KAITEI_NO"] = "1", ["DATA_KBN"] = dataKbn, ["GAMEN_KBN"] = "1",
+        ["RECORD_ID"] = recordId, ["RECORD_NAME"] = name, ["KAITEI_NO"] = "1", ["DATA_KBN"] = dataKbn, ["GAMEN_KBN"] = "1", ["ZOKUSEI_GROUP_ID"] = groupId,
         ["DOC_TYPE"] = dataKbn == "R" ? req.Param("DOCTYPE_VALUE") : "", ["STATUS"] = SaibanApi.StatusNew,
         ["CREATE_USER"] = user, ["CREATE_DATE"] = Now(),
       });
