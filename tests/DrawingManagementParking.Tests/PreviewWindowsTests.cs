@@ -277,14 +277,14 @@ namespace DrawingManagementParking.Tests
             sheetNo.Text = "PV-K-001";
             PreviewData.DoEvents();
             G8001P_MultiZumenPreview preview = StaticVariable.MultiPreviewList.Single();
-            Assert.That(PreviewData.Listed(preview), Is.EqualTo(new[] { "操作盤 (0)" }));
+            Assert.That(PreviewData.Listed(preview), Is.EqualTo(new[] { "PV-K-001 (0)" }));
             Assert.That(PreviewData.Find<Label>(preview.MdiChildren.Single(), "Lbl_MaxPage").Text, Is.EqualTo("/ 2"));
 
             // the next sheet's drawing goes to the open preview (the default: always the open one)
             sheetNo.Text = "PV-K-002";
             PreviewData.DoEvents();
             Assert.That(StaticVariable.MultiPreviewList.Single(), Is.SameAs(preview));
-            Assert.That(PreviewData.Listed(preview), Is.EqualTo(new[] { "操作盤 (0)", "昇降装置 (0)" }));
+            Assert.That(PreviewData.Listed(preview), Is.EqualTo(new[] { "PV-K-001 (0)", "PV-K-002 (0)" }));
 
             // an unknown number: the server's message, nothing more opens
             using (var user = new UserActions(form => { }))
