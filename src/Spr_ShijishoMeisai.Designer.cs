@@ -267,6 +267,10 @@ namespace DrawingManagementParking.Window {
                 fnc.DispCheckOutZubanMessage(dtCheckOutZuban);
                 retValue = true;
             }
+            if (fnc.HasEmptySagyoZuban(kaiteiZubanList)) {
+                //作業が入力されていない行（型番品でない図番）
+                retValue = true;
+            }
             if (retValue) return false;
 
             //改訂情報の内、表示対象区分=0の物があったら、差異がないかを確認する

@@ -65,6 +65,7 @@ namespace DrawingManagementParking.Tests
         private static string H_A => DmsLanguage.GetText(LabelId.F80502_SpreadCol5);
         private static string H_ZUBAN => DmsLanguage.GetText(LabelId.F80502_SpreadCol7);
         private static string H_HINMEI => DmsLanguage.GetText(LabelId.F80502_SpreadCol9);
+        private static string H_SAGYO => DmsLanguage.GetText(LabelId.F80502_SpreadCol8);
 
         /// <summary>
         /// What CommonAction.OpenCustomUpdateGamen does for a record of kind 2 (instruction sheet) found by a search: its data kind from
@@ -115,9 +116,11 @@ namespace DrawingManagementParking.Tests
             SheetView sheet = spread.ActiveSheet;
             Type(frm, sheet, 0, H_A, "2");
             Type(frm, sheet, 0, H_ZUBAN, "DA-1001");
+            Type(frm, sheet, 0, H_SAGYO, "A");
             Click(frm, "Btn_AddRow");
             Type(frm, sheet, 1, H_A, "(1)");
             Type(frm, sheet, 1, H_ZUBAN, "DA-1003");
+            Type(frm, sheet, 1, H_SAGYO, "B");
         }
 
         [Test]
@@ -358,6 +361,17 @@ namespace DrawingManagementParking.Tests
                 int before = user.Messages.Count;
                 Click(frm, "Btn_Regist");
                 Assert.That(user.Messages.Skip(before).First(), Does.Contain("ES0019"), "no number of units");
+                Assert.That(frm.IsDisposed, Is.False);
+
+                // a drawing's line needs its work (EP0047), but not a line of an item bought by its model number (DA-1002)
+                Ctl<DmsTextBox>(frm, "Txt_DaisuA").Text = "1";
+                Type(frm, sheet, 0, H_ZUBAN, "DA-1001");
+                Click(frm, "Btn_AddRow");
+                Type(frm, sheet, 1, H_A, "1");
+                Type(frm, sheet, 1, H_ZUBAN, "DA-1002");
+                before = user.Messages.Count;
+                Click(frm, "Btn_Regist");
+                Assert.That(user.Messages.Skip(before).First(), Does.Contain("(EP0047)").And.Contain("DA-1001 : 1").And.Not.Contain("DA-1002"));
                 Assert.That(frm.IsDisposed, Is.False);
             }
         }
