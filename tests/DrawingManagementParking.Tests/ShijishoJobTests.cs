@@ -92,6 +92,28 @@ namespace DrawingManagementParking.Tests
             else ((GP0002R_Shijisho)sheetForm).ProcCellValueChange(row, col, false);
         }
 
+        /// <summary>
+        /// The user presses コピー依頼 on the sheet; returns the copy-request window it opened, or null when the window could not load:
+        /// it loads the sheet's copy request through PARKING_COPYREQUEST (the copy-request helper's API) and closes itself when it cannot.
+        /// </summary>
+        private T PressCopyRequest<T>(DmsBaseForm sheetForm, UserActions user) where T : DmsBaseForm
+        {
+            var seen = new List<T>();
+            using (var watch = new Timer { Interval = 10 })
+            {
+                watch.Tick += (s, e) => seen.AddRange(main.ChildWindows.OfType<T>().Except(seen).ToList());
+                watch.Start();
+                int before = user.Messages.Count;
+                Click(sheetForm, "Btn_CopyRequest");
+                for (int i = 0; i < 20; i++) { Application.DoEvents(); System.Threading.Thread.Sleep(20); }
+                if (seen.Count == 0)
+                {
+                    Assert.That(user.Messages.Skip(before).FirstOrDefault(), Does.Contain("PARKING_COPYREQUEST"), "the copy request neither opened nor loaded");
+                }
+                return seen.FirstOrDefault();
+            }
+        }
+
         private static JObject Data() => JObject.Parse(File.ReadAllText(Path.Combine(ServerFixture.DataFolder, "data.json")));
 
         private static List<JObject> Rows(string table, string column, string value) =>
@@ -183,23 +205,9 @@ namespace DrawingManagementParking.Tests
                 Assert.That(Ctl<DmsSpread>(opened, "Spr_ShijishoMeisai").ActiveSheet.RowCount, Is.EqualTo(2), string.Join(" / ", user.Messages));
                 Assert.That(Ctl<Button>(opened, "Btn_CopyRequest").Enabled, Is.True);
                 Assert.That(Ctl<Button>(opened, "Btn_Regist").Enabled, Is.False);
-                // the copy-request window opens for this sheet: it is created with the sheet's record id and work number and loads
-                // the sheet's copy request (PARKING_COPYREQUEST, the copy-request helper's API; a window that cannot load closes itself)
-                var seen = new List<G8002PA_CopyRequest_N>();
-                using (var watch = new Timer { Interval = 10 })
-                {
-                    watch.Tick += (s, e) => seen.AddRange(main.ChildWindows.OfType<G8002PA_CopyRequest_N>().Except(seen).ToList());
-                    watch.Start();
-                    int before = user.Messages.Count;
-                    Click(opened, "Btn_CopyRequest");
-                    for (int i = 0; i < 20; i++) { Application.DoEvents(); System.Threading.Thread.Sleep(20); }
-                    if (seen.Count == 0)
-                    {
-                        Assert.That(user.Messages.Skip(before).FirstOrDefault(), Does.Contain("PARKING_COPYREQUEST"), "the copy request neither opened nor loaded");
-                        return;
-                    }
-                }
-                var copy = seen[0];
+                // the copy-request window opens for this sheet: it is created with the sheet's record id and work number
+                var copy = PressCopyRequest<G8002PA_CopyRequest_N>(opened, user);
+                if (copy == null) return;
                 FieldInfo Field(string name) => typeof(G8002PA_CopyRequest_N).GetField(name, BindingFlags.NonPublic | BindingFlags.Instance);
                 Assert.That(Field("_recordID_Shijisho").GetValue(copy), Is.EqualTo(recordId));
                 Assert.That(Field("_sakuban").GetValue(copy), Is.EqualTo("S24-0215"));
@@ -312,22 +320,9 @@ namespace DrawingManagementParking.Tests
                 OpenAsFromSearch(recordId, "R", () => new GP0002R_Shijisho(recordId));
                 var opened = main.ChildWindows.OfType<GP0002R_Shijisho>().Single(f => !f.IsDisposed);
                 Assert.That(Ctl<DmsSpread>(opened, "Spr_ShijishoMeisai").ActiveSheet.RowCount, Is.EqualTo(3), string.Join(" / ", user.Messages));
-                var seen = new List<G8002PR_CopyRequest_N>();
-                using (var watch = new Timer { Interval = 10 })
-                {
-                    watch.Tick += (s, e) => seen.AddRange(main.ChildWindows.OfType<G8002PR_CopyRequest_N>().Except(seen).ToList());
-                    watch.Start();
-                    int before = user.Messages.Count;
-                    Click(opened, "Btn_CopyRequest");
-                    for (int i = 0; i < 20; i++) { Application.DoEvents(); System.Threading.Thread.Sleep(20); }
-                    if (seen.Count == 0)
-                    {
-                        // the copy request loads the sheet's data through the copy-request helper's API; a window that cannot load closes itself
-                        Assert.That(user.Messages.Skip(before).FirstOrDefault(), Does.Contain("PARKING_COPYREQUEST"), "the copy request neither opened nor loaded");
-                        return;
-                    }
-                }
-                Assert.That(typeof(G8002PR_CopyRequest_N).GetField("_recordID_Shijisho", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(seen[0]), Is.EqualTo(recordId));
+                var copy = PressCopyRequest<G8002PR_CopyRequest_N>(opened, user);
+                if (copy == null) return;
+                Assert.That(typeof(G8002PR_CopyRequest_N).GetField("_recordID_Shijisho", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(copy), Is.EqualTo(recordId));
             }
         }
 
