@@ -28,6 +28,8 @@ namespace DmsWebApi.Apis {
     public const string CommonGroupId = "ZG0000000000";
     /// <summary>レコード名にする属性（図番）</summary>
     public const string RecordNameKomokuId = "ZK0000000001";
+    /// <summary>図面名称の属性（管理者は値が入った後も変えられる）</summary>
+    public const string DrawingNameKomokuId = "ZK0000000002";
     /// <summary>更新日時の形（文字列の比較で前後が分かる）</summary>
     public const string DateFormat = "yyyy/MM/dd HH:mm:ss.fff";
 
@@ -329,7 +331,7 @@ namespace DmsWebApi.Apis {
         var old = current.FirstOrDefault(c => DataStore.Get(c, "ZOKUSEI_KOMOKU_ID") == komoku);
         string oldValue = old == null ? "" : DataStore.Get(old, "ZOKUSEI_VALUE");
         // 更新不可の属性は値が入った後は変えられない（管理者は図面名称を変えられる：画面と同じ）
-        bool adminEditable = komoku == "ZK0000000002" && DataStore.Get(Users.Find(store, user), "ADMIN_FLG") == "1";
+        bool adminEditable = komoku == DrawingNameKomokuId && DataStore.Get(Users.Find(store, user), "ADMIN_FLG") == "1";
         if (DataStore.Get(master, "UPDATE_DISABLED_FLG") == "1" && oldValue != "" && oldValue != value && !adminEditable) return CannotDo;
       }
       if (rec == null) return null;
