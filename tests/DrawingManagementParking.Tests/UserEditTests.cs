@@ -16,16 +16,16 @@ namespace DrawingManagementParking.Tests
             return UserInfo.GetInstance().Authenticate(userId, password, "JPN", "Program");
         }
 
-        /// <summary>Shows the dialog modally; the user types the password and registers, or cancels when it stays open.</summary>
-        private static UserActions EditPassword(M0004P_Dialog frm, string password)
+        /// <summary>Shows the dialog modally; the user types each password in turn and registers, and cancels when it stays open after the last.</summary>
+        private static UserActions EditPassword(M0004P_Dialog frm, params string[] passwords)
         {
             int actions = 0;
             using (var user = new UserActions(form =>
             {
                 if (form != frm) return;
-                if (actions++ == 0)
+                if (actions < passwords.Length)
                 {
-                    frm.Controls.Find("Txt_Password", true)[0].Text = password;
+                    frm.Controls.Find("Txt_Password", true)[0].Text = passwords[actions++];
                     ((Button)frm.Controls.Find("Btn_Regist", true)[0]).PerformClick();
                 }
                 else
@@ -62,12 +62,16 @@ namespace DrawingManagementParking.Tests
         {
             Assert.That(Login("user1", "User1Pass01"), Is.True);
 
-            // the current password again: the client's checks pass it, the server's policy refuses it
+            // the current password again: the client's checks pass it, the server's policy refuses it;
+            // the dialog stays open with the input, and a valid one typed next is saved
             var frm = new M0004P_Dialog { LoginUserEdit = true };
-            UserActions user = EditPassword(frm, "User1Pass01");
+            UserActions user = EditPassword(frm, "User1Pass01", "User1Pass02");
 
             Assert.That(user.Messages, Has.Exactly(1).Contains("(EP0025)"), "shown once: the change is not sent after the check refused it");
-            Assert.That(frm.DialogResult, Is.Not.EqualTo(DialogResult.OK));
+            Assert.That(Login("user1", "User1Pass02"), Is.True, "the refused password kept the dialog open for the next");
+
+            // user1's password back for the other tests
+            Assert.That(EditPassword(new M0004P_Dialog { LoginUserEdit = true }, "User1Pass01").Messages, Has.None.Contains("(E"));
             Assert.That(Login("user1", "User1Pass01"), Is.True);
         }
     }

@@ -211,7 +211,7 @@ namespace DrawingManagement.Common
             using (DmsWebRequest req = NewFileRequest(form, PROC_INFO))
             {
                 req.SetParams("RECORD_ID_LIST", DelDupOrBlank(recordIds));
-                if (!req.DoPostAsync(isMessage).Result || !DmsMessage.IsCanContinu(req.ResMessageId))
+                if (!req.DoPostAsync(isMessage).Result || !DmsMessage.IsCanContinuWithoutError(req.ResMessageId))
                 {
                     return null;
                 }
@@ -231,7 +231,7 @@ namespace DrawingManagement.Common
                 req.SetParams("RECORD_ID", file.RECORD_ID ?? string.Empty);
                 req.SetParams("KAITEI_NO", file.KAITEI_NO.HasValue ? file.KAITEI_NO.Value.ToString() : string.Empty);
                 req.SetParams("FILE_ID", file.FILE_ID ?? string.Empty);
-                if (!req.DoPostAsync(isMessage).Result || !DmsMessage.IsCanContinu(req.ResMessageId))
+                if (!req.DoPostAsync(isMessage).Result || !DmsMessage.IsCanContinuWithoutError(req.ResMessageId))
                 {
                     file.MessageId = req.ResMessageId;
                     return null;
@@ -460,7 +460,7 @@ namespace DrawingManagement.Common
             using (DmsWebRequest req = NewFileRequest(form, PROC_LIST))
             {
                 req.SetParams("RECORD_ID_LIST", new[] { record.RECORD_ID });
-                if (!req.DoPostAsync(false).Result || !DmsMessage.IsCanContinu(req.ResMessageId))
+                if (!req.DoPostAsync(false).Result || !DmsMessage.IsCanContinuWithoutError(req.ResMessageId))
                 {
                     record.MessageId = req.ResMessageId;
                     return false;
@@ -484,7 +484,7 @@ namespace DrawingManagement.Common
             }).ToList();
             using (DmsWebRequest req = NewFileRequest(form, PROC_UPLOAD))
             {
-                if (!req.FileuploadAsync(items, false).Result || !DmsMessage.IsCanContinu(req.ResMessageId))
+                if (!req.FileuploadAsync(items, false).Result || !DmsMessage.IsCanContinuWithoutError(req.ResMessageId))
                 {
                     record.MessageId = req.ResMessageId;
                     return false;
@@ -533,7 +533,7 @@ namespace DrawingManagement.Common
             using (DmsWebRequest req = NewFileRequest(form, procType))
             {
                 req.SetParams("RECORD_ID_LIST", DelDupOrBlank(recordIds));
-                if (!req.DoPostAsync(true).Result || !DmsMessage.IsCanContinu(req.ResMessageId))
+                if (!req.DoPostAsync(true).Result || !DmsMessage.IsCanContinuWithoutError(req.ResMessageId))
                 {
                     return false;
                 }

@@ -72,7 +72,7 @@ namespace DrawingManagement.Window
                 }
 
                 // 接続エラーは送信時に表示済み。確認・情報（二段階認証の取消など）は出さない。
-                if (!DmsMessage.IsCanContinu(user.LoginMessageId) && user.LoginMessageId != DmsWebRequest.CONNECT_ERROR)
+                if (!DmsMessage.IsCanContinuWithoutError(user.LoginMessageId) && user.LoginMessageId != DmsWebRequest.CONNECT_ERROR)
                 {
                     DMSMessageBox.ShowMessage(user.LoginMessageId, user.LoginMessageArgs);
                 }

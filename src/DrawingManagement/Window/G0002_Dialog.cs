@@ -95,7 +95,7 @@ namespace DrawingManagement.Window
                 req.WebAPI = WebAPIDefine.DmsFolder;
                 req.SetParams(REQ_PARAMS.ProcType, "LIST");
                 req.SetParams(REQ_PARAMS.FOLDER_TYPE, this.FolderType.ToString());
-                if (!req.DoPostAsync(true).Result || !DmsMessage.IsCanContinu(req.ResMessageId))
+                if (!req.DoPostAsync(true).Result || !DmsMessage.IsCanContinuWithoutError(req.ResMessageId))
                 {
                     return false;
                 }
@@ -124,7 +124,7 @@ namespace DrawingManagement.Window
                     req.SetParams(REQ_PARAMS.FOLDER_TYPE, this.FolderType.ToString());
                     req.SetParams(REQ_PARAMS.FOLDER_ID, folder.FOLDER_ID);
                     req.SetParams(REQ_PARAMS.RECORD_ID_LIST, this.recordIds.ToArray());
-                    if (!req.DoPostAsync(true).Result || !DmsMessage.IsCanContinu(req.ResMessageId))
+                    if (!req.DoPostAsync(true).Result || !DmsMessage.IsCanContinuWithoutError(req.ResMessageId))
                     {
                         return;
                     }

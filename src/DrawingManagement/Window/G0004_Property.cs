@@ -313,7 +313,7 @@ namespace DrawingManagement.Window
                 req.SetParams(KEYS.ZokuseiGroupId.ToString(), this.registerZokuseiGroupId ?? "");
                 req.SetParams(KEYS.FolderId.ToString(), this.registerFolderId ?? "");
                 req.SetParams(KEYS.TempRegisterFlg.ToString(), this.isTempRegister ? "1" : "0");
-                if (!req.DoPostAsync(true, "").Result || !DmsMessage.IsCanContinu(req.ResMessageId))
+                if (!req.DoPostAsync(true, "").Result || !DmsMessage.IsCanContinuWithoutError(req.ResMessageId))
                 {
                     return null;
                 }
@@ -976,7 +976,7 @@ namespace DrawingManagement.Window
                 req.SetParams(KEYS.SearchType.ToString(), "CHANGES");
                 req.SetParams(KEYS.RecordIdList.ToString(), this._recordIdList);
                 req.SetParams(KEYS.Sysdate.ToString(), this._sysdate);
-                if (!req.DoPostAsync(true, "").Result || !DmsMessage.IsCanContinu(req.ResMessageId))
+                if (!req.DoPostAsync(true, "").Result || !DmsMessage.IsCanContinuWithoutError(req.ResMessageId))
                 {
                     return false;
                 }
@@ -1205,7 +1205,7 @@ namespace DrawingManagement.Window
                 req.SetParams(KEYS.PropertiesList.ToString(), this.propertiesListUpdate);
                 req.SetParams("CheckInFlg", isCheckin ? "1" : "0");
                 req.SetParams(KEYS.Sysdate.ToString(), this._sysdate);
-                bool ok = (uploadFiles.Count > 0 ? req.FileuploadAsync(uploadFiles, true).Result : req.DoPostAsync(true, "").Result) && DmsMessage.IsCanContinu(req.ResMessageId);
+                bool ok = (uploadFiles.Count > 0 ? req.FileuploadAsync(uploadFiles, true).Result : req.DoPostAsync(true, "").Result) && DmsMessage.IsCanContinuWithoutError(req.ResMessageId);
                 if (!ok)
                 {
                     return;

@@ -993,7 +993,7 @@ namespace DrawingManagement.Window
                 req.SetParams(REQ_PARAMS.PROC_TYPE, "SAIBAN");
                 req.SetParams(REQ_PARAMS.ZOKUSEI_GROUP_ID, this.prmZokuseiGroupId ?? "");
                 req.SetParams(REQ_PARAMS.SAIBAN_LIST, items);
-                if (!req.DoPostAsync(true).Result || !DmsMessage.IsCanContinu(req.ResMessageId))
+                if (!req.DoPostAsync(true).Result || !DmsMessage.IsCanContinuWithoutError(req.ResMessageId))
                 {
                     return;
                 }
@@ -1090,7 +1090,7 @@ namespace DrawingManagement.Window
                 req.WebAPI = WebAPIDefine.DmsFile;
                 req.ProcName = procName;
                 req.SetParams("ProcType", "UPLOAD");
-                if (!req.FileuploadAsync(fileList, true).Result || !DmsMessage.IsCanContinu(req.ResMessageId))
+                if (!req.FileuploadAsync(fileList, true).Result || !DmsMessage.IsCanContinuWithoutError(req.ResMessageId))
                 {
                     return false;
                 }
@@ -1138,7 +1138,7 @@ namespace DrawingManagement.Window
                 req.ProcName = DmsLanguage.GetText(LabelId.Checkin);
                 req.SetParams("ProcType", "CHECKIN");
                 req.SetParams("RECORD_ID_LIST", ids);
-                if (!req.DoPostAsync(true).Result || !DmsMessage.IsCanContinu(req.ResMessageId))
+                if (!req.DoPostAsync(true).Result || !DmsMessage.IsCanContinuWithoutError(req.ResMessageId))
                 {
                     return false;
                 }

@@ -103,7 +103,7 @@ namespace DrawingManagement.Window
                 DataTable komoku;
                 using (DmsWebRequest req = this.newRequest(ProcDefine.P0004, "GET_JOKEN"))
                 {
-                    if (!req.DoPostAsync(true).Result || !DmsMessage.IsCanContinu(req.ResMessageId))
+                    if (!req.DoPostAsync(true).Result || !DmsMessage.IsCanContinuWithoutError(req.ResMessageId))
                     {
                         this.BeginInvoke(new Action(this.Close));
                         return;
@@ -112,7 +112,7 @@ namespace DrawingManagement.Window
                 }
                 using (DmsWebRequest req = this.newRequest(ProcDefine.P0004, "GET_JOKEN_KOMOKU"))
                 {
-                    if (!req.DoPostAsync(true).Result || !DmsMessage.IsCanContinu(req.ResMessageId))
+                    if (!req.DoPostAsync(true).Result || !DmsMessage.IsCanContinuWithoutError(req.ResMessageId))
                     {
                         this.BeginInvoke(new Action(this.Close));
                         return;
@@ -205,7 +205,7 @@ namespace DrawingManagement.Window
                 using (DmsWebRequest req = this.newRequest(ProcDefine.P0003, "SAVE_JOKEN_ENTRY"))
                 {
                     req.SetParams("SearchEntryList", list);
-                    if (!req.DoPostAsync(true).Result || !DmsMessage.IsCanContinu(req.ResMessageId))
+                    if (!req.DoPostAsync(true).Result || !DmsMessage.IsCanContinuWithoutError(req.ResMessageId))
                     {
                         return;
                     }

@@ -108,7 +108,7 @@ namespace DrawingManagement.Window
                 req.SetParams(REQ_PARAMS.ProcType, procType);
                 req.SetParams(REQ_PARAMS.RECORD_ID_LIST, this.targetList.Select(t => t.RECORD_ID).ToArray());
                 setParams(req);
-                if (!req.DoPostAsync(true).Result || !DmsMessage.IsCanContinu(req.ResMessageId))
+                if (!req.DoPostAsync(true).Result || !DmsMessage.IsCanContinuWithoutError(req.ResMessageId))
                 {
                     return null;
                 }

@@ -87,7 +87,7 @@ namespace DrawingManagementCommon.Files
                     req.WebAPI = WebAPIDefine.DmsFile;
                     req.ProcName = DmsLanguage.GetText(LabelId.L0111);
                     req.SetParams("ProcType", "UPLOAD");
-                    if (!req.FileuploadAsync(items, isMessage).Result || !DmsMessage.IsCanContinu(req.ResMessageId))
+                    if (!req.FileuploadAsync(items, isMessage).Result || !DmsMessage.IsCanContinuWithoutError(req.ResMessageId))
                     {
                         return false;
                     }
@@ -128,7 +128,7 @@ namespace DrawingManagementCommon.Files
                 req.ProcName = DmsLanguage.GetText(LabelId.Checkin);
                 req.SetParams("ProcType", "CHECKIN");
                 req.SetParams("RECORD_ID_LIST", this.uploadedIds.ToArray());
-                if (!req.DoPostAsync(isMessage).Result || !DmsMessage.IsCanContinu(req.ResMessageId))
+                if (!req.DoPostAsync(isMessage).Result || !DmsMessage.IsCanContinuWithoutError(req.ResMessageId))
                 {
                     return false;
                 }

@@ -37,7 +37,7 @@ namespace DrawingManagementCommon.FormControl
                 req.SetParams("ProcType", HAITA_LOCK);
                 req.SetParams("HAITA_KBN", haitaKbn.ToString());
                 req.SetParams("HAITA_KEYS", keys);
-                this.isHaitaEdit = req.DoPostAsync(isMessage).Result && DmsMessage.IsCanContinu(req.ResMessageId);
+                this.isHaitaEdit = req.DoPostAsync(isMessage).Result && DmsMessage.IsCanContinuWithoutError(req.ResMessageId);
             }
             if (!this.isHaitaEdit)
             {
@@ -70,7 +70,7 @@ namespace DrawingManagementCommon.FormControl
                 req.SetParams("ProcType", HAITA_RELEASE);
                 req.SetParams("HAITA_KBN", haitaKbn.ToString());
                 req.SetParams("HAITA_KEYS", keys);
-                if (req.DoPostAsync(isMessage).Result && DmsMessage.IsCanContinu(req.ResMessageId))
+                if (req.DoPostAsync(isMessage).Result && DmsMessage.IsCanContinuWithoutError(req.ResMessageId))
                 {
                     this.haitaKeys.RemoveAll(k => k.Key == haitaKbn.ToString() && keys.Contains(k.Value));
                 }

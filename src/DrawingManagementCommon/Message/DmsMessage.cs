@@ -16,8 +16,8 @@ namespace DrawingManagementCommon.Message
         }
 
         /// <summary>
-        /// 処理を続けられるか：メッセージ無し、I（情報）、S（状態）、Q（確認）、W（警告）は true、
-        /// E（エラー）、C（致命的）は false
+        /// 処理を続けられるか：メッセージ無し、I（情報）、S（状態）、Q（確認）、W（警告）、E（エラー）は true、
+        /// C（致命的）は false。E は呼び出し元が ResMessageId を読んで扱う
         /// </summary>
         public static bool IsCanContinu(string messageId)
         {
@@ -31,10 +31,19 @@ namespace DrawingManagementCommon.Message
                 case 'S':
                 case 'Q':
                 case 'W':
+                case 'E':
                     return true;
                 default:
                     return false;
             }
+        }
+
+        /// <summary>
+        /// 処理を続けられ、エラー（E）でもないか：メッセージを読まずに先へ進む呼び出し元の判定
+        /// </summary>
+        public static bool IsCanContinuWithoutError(string messageId)
+        {
+            return IsCanContinu(messageId) && (string.IsNullOrEmpty(messageId) || messageId[0] != 'E');
         }
     }
 }

@@ -53,7 +53,7 @@ namespace DrawingManagementParking.Common
             using (DmsWebRequest req = NewFileRequest(form, PROC_INFO))
             {
                 req.SetParams("RECORD_ID_LIST", DelDupOrBlank(recordIds));
-                if (!req.DoPostAsync(isMessage).Result || !DmsMessage.IsCanContinu(req.ResMessageId))
+                if (!req.DoPostAsync(isMessage).Result || !DmsMessage.IsCanContinuWithoutError(req.ResMessageId))
                 {
                     return null;
                 }
@@ -179,7 +179,7 @@ namespace DrawingManagementParking.Common
             extensions = null;
             using (DmsWebRequest req = NewFileRequest(form, PROC_CAD_EXT))
             {
-                if (!req.DoPostAsync(true).Result || !DmsMessage.IsCanContinu(req.ResMessageId))
+                if (!req.DoPostAsync(true).Result || !DmsMessage.IsCanContinuWithoutError(req.ResMessageId))
                 {
                     return false;
                 }
@@ -244,7 +244,7 @@ namespace DrawingManagementParking.Common
                 req.SetParams("RECORD_ID_LIST", DelDupOrBlank(recordIds));
                 req.SetParams("FOLDER_ID", folderId ?? string.Empty);
                 req.SetParams("SEND_TYPE", sendType ?? string.Empty);
-                if (!req.DoPostAsync(true).Result || !DmsMessage.IsCanContinu(req.ResMessageId))
+                if (!req.DoPostAsync(true).Result || !DmsMessage.IsCanContinuWithoutError(req.ResMessageId))
                 {
                     return Task.FromResult(false);
                 }

@@ -132,7 +132,7 @@ namespace DrawingManagementParking.Window
                 req.SetParams(JSON.RecordId.ToString(), recordId);
                 req.SetParams(JSON.KaiteiNo.ToString(), kaiteiNo);
                 req.SetParams(JSON.RirekiNo.ToString(), this.rirekiNo);
-                if (!req.DoPostAsync(true, "").Result || !DmsMessage.IsCanContinu(req.ResMessageId))
+                if (!req.DoPostAsync(true, "").Result || !DmsMessage.IsCanContinuWithoutError(req.ResMessageId))
                 {
                     return false;
                 }

@@ -104,7 +104,7 @@ namespace DrawingManagementParking.Window
                 List<ZokuseiKomoku> columns;
                 using (DmsWebRequest req = this.newRequest("GET"))
                 {
-                    if (!req.DoPostAsync(true).Result || !DmsMessage.IsCanContinu(req.ResMessageId))
+                    if (!req.DoPostAsync(true).Result || !DmsMessage.IsCanContinuWithoutError(req.ResMessageId))
                     {
                         this.BeginInvoke(new Action(this.Close));
                         return;
@@ -176,7 +176,7 @@ namespace DrawingManagementParking.Window
                 using (DmsWebRequest req = this.newRequest("SAVE"))
                 {
                     req.SetParams("ColumnList", list);
-                    if (!req.DoPostAsync(true).Result || !DmsMessage.IsCanContinu(req.ResMessageId))
+                    if (!req.DoPostAsync(true).Result || !DmsMessage.IsCanContinuWithoutError(req.ResMessageId))
                     {
                         return;
                     }

@@ -103,7 +103,7 @@ namespace DrawingManagementParking.Window
                 req.ProcName = DmsLanguage.GetText("G0017");
                 req.SetParams(REQ_PARAMS.ProcType, "INFO");
                 req.SetParams(REQ_PARAMS.RECORD_ID_LIST, this.recordIds);
-                if (!req.DoPostAsync(true).Result || !DmsMessage.IsCanContinu(req.ResMessageId))
+                if (!req.DoPostAsync(true).Result || !DmsMessage.IsCanContinuWithoutError(req.ResMessageId))
                 {
                     return false;
                 }
@@ -194,7 +194,7 @@ namespace DrawingManagementParking.Window
                     req.ProcName = DmsLanguage.GetText("G0017");
                     req.SetParams(REQ_PARAMS.ProcType, "COUNTUP");
                     req.SetParams(REQ_PARAMS.CountUpList, countUpList);
-                    if (!req.DoPostAsync(true).Result || !DmsMessage.IsCanContinu(req.ResMessageId))
+                    if (!req.DoPostAsync(true).Result || !DmsMessage.IsCanContinuWithoutError(req.ResMessageId))
                     {
                         return;
                     }

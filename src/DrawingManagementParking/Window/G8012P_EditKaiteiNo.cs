@@ -105,7 +105,7 @@ namespace DrawingManagementParking.Window
                 req.ProcId = ProcDefine.Search;
                 req.Language = SystemVariable.ApplicationLanguage;
                 req.SetParams(JSON.RecordIdList.ToString(), this.recordIds);
-                if (!req.DoPostAsync(true, "").Result || !DmsMessage.IsCanContinu(req.ResMessageId))
+                if (!req.DoPostAsync(true, "").Result || !DmsMessage.IsCanContinuWithoutError(req.ResMessageId))
                 {
                     return false;
                 }
@@ -202,7 +202,7 @@ namespace DrawingManagementParking.Window
                     req.ProcName = "改訂情報変更";
                     req.Language = SystemVariable.ApplicationLanguage;
                     req.SetParams(JSON.KaiteiList.ToString(), changes);
-                    if (!req.DoPostAsync(true, "").Result || !DmsMessage.IsCanContinu(req.ResMessageId))
+                    if (!req.DoPostAsync(true, "").Result || !DmsMessage.IsCanContinuWithoutError(req.ResMessageId))
                     {
                         return;
                     }

@@ -838,7 +838,7 @@ namespace DrawingManagementParking.Window
                 req.SetParams(SEARCH_REQ_PARAMS.Zuban.ToString(), wkSheet.Cells[rowIdx, colIdx_Zuban].Text);
                 req.SetParams(SEARCH_REQ_PARAMS.Sagyo.ToString(), wkSheet.Cells[rowIdx, colIdx_SAGYO].Text);
                 req.SetParams(DATA_KBN_PARAMS.DataKbn.ToString(), "K");
-                if (!req.DoPostAsync(true, "").Result || !DmsMessage.IsCanContinu(req.ResMessageId))
+                if (!req.DoPostAsync(true, "").Result || !DmsMessage.IsCanContinuWithoutError(req.ResMessageId))
                 {
                     return;
                 }

@@ -247,7 +247,7 @@ namespace DrawingManagementParking.Window
                     }
                     var res = req.DoPostAsync(true);
                     if (!res.Result) return;
-                    if (!DmsMessage.IsCanContinu(req.ResMessageId)) return;
+                    if (!DmsMessage.IsCanContinuWithoutError(req.ResMessageId)) return;
                     if (!string.IsNullOrEmpty(req.ResMessageId))
                     {
                         DMSMessageBox.ShowMessage(req.ResMessageId, req.ResMessageArgs);
@@ -851,7 +851,7 @@ namespace DrawingManagementParking.Window
                 req.SetParams(SEARCH_REQ_PARAMS.ZubanList.ToString(), sendData);
                 req.SetParams(SEARCH_REQ_PARAMS.ProcType.ToString(), "ZUBAN_LIST");
                 req.SetParams(DATA_KBN_PARAMS.DataKbn.ToString(), "R");
-                if (!req.DoPostAsync(true).Result || !DmsMessage.IsCanContinu(req.ResMessageId)) return;
+                if (!req.DoPostAsync(true).Result || !DmsMessage.IsCanContinuWithoutError(req.ResMessageId)) return;
                 if (!string.IsNullOrWhiteSpace(req.ResMessageId)) return;
 
                 DataTable metaDt = req.DeserializeObject<DataTable>(SEARCH_RES_PARAMS.ZokuseiList.ToString());

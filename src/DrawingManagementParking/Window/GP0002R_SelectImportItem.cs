@@ -88,7 +88,7 @@ namespace DrawingManagementParking.Window
                 req.WebAPI = WebAPIDefine.ShijishoDialogAPI;
                 req.ProcName = this.Text;
                 req.SetParams("ProcType", "IMPORT_TARGET");
-                if (!req.DoPostAsync(true).Result || !DmsMessage.IsCanContinu(req.ResMessageId))
+                if (!req.DoPostAsync(true).Result || !DmsMessage.IsCanContinuWithoutError(req.ResMessageId))
                 {
                     return false;
                 }

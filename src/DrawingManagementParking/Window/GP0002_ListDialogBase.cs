@@ -143,7 +143,7 @@ namespace DrawingManagementParking.Window
                 req.ProcName = this.Text;
                 req.SetParams("ProcType", this.procType);
                 this.SetSearchParams(req);
-                if (!req.DoPostAsync(true).Result || !DmsMessage.IsCanContinu(req.ResMessageId))
+                if (!req.DoPostAsync(true).Result || !DmsMessage.IsCanContinuWithoutError(req.ResMessageId))
                 {
                     return;
                 }

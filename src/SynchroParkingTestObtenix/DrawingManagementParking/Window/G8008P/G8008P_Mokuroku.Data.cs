@@ -208,7 +208,7 @@ namespace DrawingManagementParking.Window
                 req.WebAPI = WebAPIDefine.DmsFile;
                 req.SetParams("ProcType", DmsCommand.PROC_CHECKIN);
                 req.SetParams("RECORD_ID_LIST", DmsCommand.DelDupOrBlank(recordIds));
-                if (!req.DoPostAsync(true).Result || !DmsMessage.IsCanContinu(req.ResMessageId))
+                if (!req.DoPostAsync(true).Result || !DmsMessage.IsCanContinuWithoutError(req.ResMessageId))
                 {
                     return;
                 }

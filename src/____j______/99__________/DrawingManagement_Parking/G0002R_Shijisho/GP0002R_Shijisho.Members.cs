@@ -181,7 +181,7 @@ namespace DrawingManagementParking.Window
                     {
                         req.SetParams(Const.ConstValueParking.ReqParams.RecordId, this.recordIdShijishoHeader);
                     }
-                    if (!req.DoPostAsync(asynchro: true).Result || !DmsMessage.IsCanContinu(req.ResMessageId))
+                    if (!req.DoPostAsync(asynchro: true).Result || !DmsMessage.IsCanContinuWithoutError(req.ResMessageId))
                     {
                         return;
                     }
