@@ -284,6 +284,7 @@ namespace DrawingManagementParking.Tests
                 string a = DmsLanguage.GetText("A"), zuban = DmsLanguage.GetText("型番"), hinmei = DmsLanguage.GetText("品名");
                 Type(frm, sheet, 0, a, "5");
                 Type(frm, sheet, 0, zuban, "DA-1002");
+                Type(frm, sheet, 0, DmsLanguage.GetText("指示区分"), "変更");
                 Assert.That(sheet.Cells[0, Column(sheet, hinmei)].Text, Is.EqualTo("ガイドローラー"));
                 Click(frm, "Btn_AddRow");
                 Type(frm, sheet, 1, a, "9");
@@ -320,6 +321,8 @@ namespace DrawingManagementParking.Tests
                 OpenAsFromSearch(recordId, "R", () => new GP0002R_Shijisho(recordId));
                 var opened = main.ChildWindows.OfType<GP0002R_Shijisho>().Single(f => !f.IsDisposed);
                 Assert.That(Ctl<DmsSpread>(opened, "Spr_ShijishoMeisai").ActiveSheet.RowCount, Is.EqualTo(3), string.Join(" / ", user.Messages));
+                SheetView lines = Ctl<DmsSpread>(opened, "Spr_ShijishoMeisai").ActiveSheet;
+                Assert.That(lines.Cells[0, Column(lines, DmsLanguage.GetText("指示区分"))].Text, Is.EqualTo("変更"), "the stored code shows as its label");
                 var copy = PressCopyRequest<G8002PR_CopyRequest_N>(opened, user);
                 if (copy == null) return;
                 Assert.That(typeof(G8002PR_CopyRequest_N).GetField("_recordID_Shijisho", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(copy), Is.EqualTo(recordId));

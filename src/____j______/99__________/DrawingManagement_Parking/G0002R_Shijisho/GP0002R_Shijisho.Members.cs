@@ -192,9 +192,10 @@ namespace DrawingManagementParking.Window
                     }
 
                     this.kbnShijiKbnList = req.DeserializeObject<DataTable>(ShijishoCommonFunc.REQ_SHIJI.KbnShijiKbnList.ToString());
-                    // 指示区分の選択肢（値は区分：登録がそれを保存する値に置き換える）
+                    // 指示区分の選択肢（表示は区分、値は保存する値：読込・CSV取込・登録後の明細の値も区分で表示する）
                     ComboBoxCellType shijiKbn = (ComboBoxCellType)this.Spr_ShijishoMeisai.ActiveSheet.Columns[this.meisaiColumnIndex.SHIJI_KBN].CellType;
-                    shijiKbn.Items = shijiKbn.ItemData = this.kbnShijiKbnList.Rows.Cast<DataRow>().Select(r => r[TBM_KUBUN.KUBUN.ToString()].ToString()).ToArray();
+                    shijiKbn.Items = this.kbnShijiKbnList.Rows.Cast<DataRow>().Select(r => r[TBM_KUBUN.KUBUN.ToString()].ToString()).ToArray();
+                    shijiKbn.ItemData = this.kbnShijiKbnList.Rows.Cast<DataRow>().Select(r => r[TBM_KUBUN.KUBUN_VAL1.ToString()].ToString()).ToArray();
                     if (isNew)
                     {
                         this.fnc.SetInitComboBox(req);
