@@ -184,7 +184,7 @@ namespace DrawingManagementParking.Window
             // 
             this.ClientSize = new System.Drawing.Size(800, 460);
             this.Name = "GP0003_CopyRequest";
-            this.Text = "GP0003_CopyRequest";
+            this.Text = "コピー依頼";
             this.Lay_Input.ResumeLayout(false);
             this.Lay_Input.PerformLayout();
             this.Lay_Buttons.ResumeLayout(false);

@@ -1605,7 +1605,7 @@ namespace DrawingManagementParking.Window
             // 
             this.ClientSize = new System.Drawing.Size(1200, 800);
             this.Name = "GP0002R_Shijisho";
-            this.Text = "GP0002R_Shijisho";
+            this.Text = "指示書";
             this.Load += new System.EventHandler(this.GP0002R_Shijisho_Load);
             this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.GP0002_Shijisho_FormClosing);
             this.panel.ResumeLayout(false);
