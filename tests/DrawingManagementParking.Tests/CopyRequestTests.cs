@@ -269,10 +269,14 @@ namespace DrawingManagementParking.Tests
                 meisai = Get<BindingList<CopyRequestMeisaiInfo>>(frm, "meisai");
                 Assert.That(meisai.Single(m => m.ZUBAN.Trim() == "CP-NONE-9").SHORI_KBN, Is.EqualTo("エラー"));
                 Assert.That(meisai.Single(m => m.ZUBAN.Trim() == "CP-ZU-102").SHORI_KBN, Is.EqualTo("登録依頼する"));
+                // the kind of request: 作業依頼 asks no copies (no copy counts to enter) and is registered as such
+                ori("Rad_IraiSagyo").PerformClick();
+                Assert.That(frm.Controls.Find("Pnl_BusuInfo", true)[0].Enabled, Is.False);
                 Press(frm, "Btn_Regist");
                 Assert.That(frm.IsDisposed, Is.True, string.Join(" / ", user.Messages));
                 JObject stored = Stored(frm.PARAM_ID);
                 Assert.That((string)stored["DATA_KBN"], Is.EqualTo("R"));
+                Assert.That((string)stored["HEADER"]["REQUEST_KBN"], Is.EqualTo("作業依頼"));
                 Assert.That(stored["MEISAI"].Count(), Is.EqualTo(3));
             }
         }

@@ -65,6 +65,11 @@ namespace DrawingManagementParking.Window
             });
             Cmb_CallSetting.SelectedIndexChanged += (s, e) =>
                 Chk_AutomaticallyCall.Checked = mainId != "" && mainId == (Cmb_CallSetting.SelectedValue ?? "").ToString();
+            // 依頼区分・入出庫カード：選んだものをヘッダーに入れ、それを読む画面の制御をやり直す（G8002PA の依頼内容・入出庫カードのクリックと同じ）
+            foreach (DmsRadioButton rad in new[] { Rad_IraiCopy, Rad_IraiSagyo, Chk_NyushukkoFuyo, Chk_Nyuko, Chk_Syukko })
+            {
+                rad.Click += (s, e) => { readSettings(); setControls(); setSettingsDisp(); };
+            }
             // 印刷設定の表示はクリックした設定に合わせる（G8002PA の印刷設定のクリックと同じ）
             foreach (Control c in Pnl_Settings.Controls.Cast<Control>().SelectMany(p => p.Controls.Cast<Control>().Append(p)))
             {
@@ -136,6 +141,7 @@ namespace DrawingManagementParking.Window
         {
             string pick(params (bool on, string value)[] items) => items.Where(i => i.on).Select(i => i.value).FirstOrDefault() ?? "";
             string one(bool on) => on ? "1" : "0";
+            header.REQUEST_KBN = Rad_IraiSagyo.Checked ? "作業依頼" : "コピー依頼";
             header.BIKOU = Txt_Bikou.Text;
             header.ORI_KBN = Chk_OriFile.Checked ? "2" : Chk_OriNormal.Checked ? "4" : "1";
             header.SHIAGE_FUYO = one(Chk_ShiageFuyo.Checked);
