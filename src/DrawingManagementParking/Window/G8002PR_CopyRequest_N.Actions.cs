@@ -70,6 +70,17 @@ namespace DrawingManagementParking.Window
             {
                 rad.Click += (s, e) => { readSettings(); setControls(); setSettingsDisp(); };
             }
+            // 印刷用紙サイズは元のサイズごとに一つ：チェックしたものが同じ元のサイズのほかのチェックに代わる（G8002PA と同じ）
+            foreach (DmsCheckbox chk in Pnl_PrintPaperSize.Controls.OfType<DmsCheckbox>())
+            {
+                chk.Click += (s, e) =>
+                {
+                    foreach (DmsCheckbox other in Pnl_PrintPaperSize.Controls.OfType<DmsCheckbox>())
+                    {
+                        if (chk.Checked && other != chk && Pnl_PrintPaperSize.GetRow(other) == Pnl_PrintPaperSize.GetRow(chk)) other.Checked = false;
+                    }
+                };
+            }
             // 印刷設定の表示はクリックした設定に合わせる（G8002PA の印刷設定のクリックと同じ）
             foreach (Control c in Pnl_Settings.Controls.Cast<Control>().SelectMany(p => p.Controls.Cast<Control>().Append(p)))
             {
