@@ -211,11 +211,14 @@ namespace DmsWebApi.Apis {
       ["SORT_KEY_DOCTYPE"] = DocTypeSortKey(DocTypeName(rec)),
     };
 
-    /// <summary>帳票種類の表示名：指示書の画面が保存した記録（DOC_TYPE = SHIJISHO）は 指示書、部品表の画面が採番した記録（GAMEN_KBN = 1、種類なし）は 部品表</summary>
+    /// <summary>帳票種類の表示名：指示書の画面が保存した記録（DOC_TYPE = SHIJISHO）は 指示書、部品表の画面が採番した記録（GAMEN_KBN = 1、種類なし）は 部品表、
+    /// 記録の種類の番号（FilesApi.ScreenKind: 1 部品表, 2 指示書, 3 コピー依頼書, 4 目録）はその名前</summary>
     private static string DocTypeName(JObject rec) {
       string docType = DataStore.Get(rec, "DOC_TYPE");
-      if (docType == "SHIJISHO") return "指示書";
-      if (docType == "" && DataStore.Get(rec, "GAMEN_KBN") == "1") return "部品表";
+      if (docType == "SHIJISHO" || docType == "2") return "指示書";
+      if (docType == "" && DataStore.Get(rec, "GAMEN_KBN") == "1" || docType == "1") return "部品表";
+      if (docType == "3") return DocType;
+      if (docType == "4") return "図面目録";
       return docType;
     }
 
