@@ -79,7 +79,22 @@ namespace FarPoint.Win.Spread
 
         public float Width { get; set; } = 60F;
 
-        public bool Visible { get; set; } = true;
+        private bool visible = true;
+
+        /// <summary>列の表示。変えると表を描き直す（Spread は設定したときに列を出し入れする）。</summary>
+        public bool Visible
+        {
+            get => visible;
+            set
+            {
+                if (visible == value)
+                {
+                    return;
+                }
+                visible = value;
+                Sheet.NotifyFormatChanged();
+            }
+        }
 
         public bool Resizable { get; set; } = true;
 
