@@ -5,6 +5,7 @@ using System;
 using System.Drawing;
 using System.Globalization;
 using System.Linq;
+using System.Text.RegularExpressions;
 using System.Windows.Forms;
 
 namespace FarPoint.Win.Spread.CellType
@@ -100,7 +101,11 @@ namespace FarPoint.Win.Spread.CellType
             {
                 return text;
             }
-            Rtf.Rtf = text;
+            // Mono の RichTextBox は U+0100 以上の文字を \'5099 のように 16 進 3～4 桁で書くが、読むのは 2 桁だけ。
+            // その桁を \u の文字にして読ませる（4 桁: 2000～33FF・4E00～9FFF・F900～FAFF・FF00～FFFF、3 桁: 100～9FF。
+            // 2 桁の \'XX（Latin-1）やギリシャ・キリル文字に 16 進の文字が続く形とは重ならない）。
+            Rtf.Rtf = Regex.Replace(text, @"\\'((?!3[4-9A-F]|4[0-9A-D])[2-9][0-9A-F]{3}|F[9AF][0-9A-F]{2}|[1-9][0-9A-F]{2})",
+                m => @"\u" + (short)Convert.ToInt32(m.Groups[1].Value, 16) + "?");
             return Rtf.Text.TrimEnd('\n');
         }
     }

@@ -264,9 +264,9 @@ namespace DrawingManagementParking.Tests
         [Test]
         public void PartsListR_NumberImportExcelSaveCheckIn_ThenEditRevisionNoAndOpenTheViewer()
         {
-            string workbook = SpecificationWorkbook(
-                SpecLine("1", "hn-900001", "A", "パレット受け金具", "SS400", "t9x120x200", "4"),
-                SpecLine("2", "", "A", "チェーン", "SCM440", "RS80", "2"));
+            string[] first = SpecLine("1", "hn-900001", "A", "パレット受け金具", "SS400", "t9x120x200", "4");
+            first[35] = "備考 日本語テキスト φ12（ｱ①）";   // 備考 (the import keeps it as RTF)
+            string workbook = SpecificationWorkbook(first, SpecLine("2", "", "A", "チェーン", "SCM440", "RS80", "2"));
             string csv = TempPath("spec.csv");
             var frm = new GP0001R_Buhinhyo(string.Empty);   // 登録→新規作成→資材補給依頼書（発生）
             string recordId;
@@ -295,6 +295,7 @@ namespace DrawingManagementParking.Tests
                 Assert.That(Lines(spread), Is.EqualTo(new[] { "HN-900001/パレット受け金具", "/チェーン" }));
                 SheetView sheet = spread.ActiveSheet;
                 Assert.That(sheet.Cells[0, Col(spread, "RECORD_ID")].Text, Is.EqualTo("R90000001"), "the drawing of the line was looked up");
+                Assert.That(sheet.Cells[0, Col(spread, "BIKOU")].Text, Is.EqualTo("備考 日本語テキスト φ12（ｱ①）"));
 
                 Click(frm, "Btn_SaveTemp");
                 Assert.That(user.Messages.Last(), Does.Contain("完了"));
@@ -310,6 +311,7 @@ namespace DrawingManagementParking.Tests
             Assert.That(load["Record"]["STATUS"].ToString(), Is.EqualTo("2"));
             Assert.That(load["DocType"].ToString(), Is.EqualTo("02"));
             Assert.That(load["Meisai"].Select(m => m["HINMEI"].ToString()), Is.EqualTo(new[] { "パレット受け金具", "チェーン" }));
+            Assert.That(load["Meisai"][0]["BIKOU"].ToString(), Is.EqualTo("備考 日本語テキスト φ12（ｱ①）"), "the Japanese 備考 is stored as written");
             JObject files = Post(WebAPIDefine.DmsFile, ProcDefine.Common, ("ProcType", "LIST"), ("RECORD_ID_LIST", new[] { recordId }));
             Assert.That(files["Files"].Select(f => f["FILE_NAME"] + f["DOC_KIND_KBN"].ToString() + ":" + f["MAIN_FILE_FLG"]).OrderBy(x => x),
                 Is.EqualTo(new[] { "機器仕様書.pdf:0", "機器仕様書.xlsx:1" }));
