@@ -90,9 +90,10 @@ namespace DmsWebApi.Apis {
       return g == null ? groupId : DataStore.Get(g, "ZOKUSEI_GROUP_NAME");
     }
 
-    /// <summary>レコードの改訂の属性（共通グループとレコードのグループ）。値の無い項目は空で。</summary>
+    /// <summary>レコードの改訂の属性（共通グループとレコードのグループ）。改訂の値、無ければ改訂の無い値（採番が入れた値）。値の無い項目は空で。</summary>
     private JArray Attributes(string recordId, string kaitei, string groupId) {
-      var values = store.FindRows(ZokuseiTable, "RECORD_ID", recordId).Where(z => DataStore.Get(z, "KAITEI_NO") == kaitei).ToList();
+      var values = store.FindRows(ZokuseiTable, "RECORD_ID", recordId).Where(z => DataStore.Get(z, "KAITEI_NO") == kaitei || DataStore.Get(z, "KAITEI_NO") == "")
+        .OrderBy(z => DataStore.Get(z, "KAITEI_NO") == "").ToList();
       var list = new JArray();
       var groups = new List<string> { CommonGroupId };
       if (groupId != "" && groupId != CommonGroupId) groups.Add(groupId);
