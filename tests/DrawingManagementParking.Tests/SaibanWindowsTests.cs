@@ -123,6 +123,43 @@ namespace DrawingManagementParking.Tests
                 Assert.That(File.ReadAllBytes(Path.Combine(main.Hidden_FilePath, main.Hidden_FileName)), Is.EqualTo(new byte[] { 7, 7, 7 }));
                 Assert.That(DmsCommand.GetInstance().ProcCheckout(form, new[] { ids[0] }, false), Is.True, "checkout");
             }
+
+            // numbering in the group 共通: the empty 図面名称 is refused, the number is the record's 図番, which its property window shows and saves
+            var common = new G0005_SaibanToroku { prmZokuseiGroupId = "ZG0000000000" };
+            string commonId, commonZuban;
+            using (var user = new UserActions(f => { }))
+            {
+                common.Show();
+                var spread = (DmsSpread)common.Controls.Find("Spd_SaibanList", true)[0];
+                SheetView sheet = spread.ActiveSheet;
+                int name = Column(sheet, "*図面名称"), zuban = Column(sheet, "*図番"), saiban = Column(sheet, DmsLanguage.GetText(LabelId.S_LABEL_10));
+                ClickCell(spread, 0, saiban);
+                Assert.That(user.Messages, Has.Count.EqualTo(1), "the required 図面名称 is empty");
+                sheet.Cells[0, name].Text = "共通の図面";
+                ClickCell(spread, 0, saiban);
+                commonZuban = sheet.Cells[0, zuban].Text;
+                Assert.That(commonZuban, Does.Match(@"^ZU-\d{6}$"));
+                commonId = sheet.Cells[0, 0].Text;
+                common.Close();
+            }
+            var prop = new G0004_Property(new[] { commonId });
+            prop.RequestLoadData();
+            string shown = null;
+            using (var user = new UserActions(f =>
+            {
+                if (f != prop || shown != null) return;
+                SheetView sheet = ((DmsSpread)prop.Controls.Find("Spd_Common", true)[0]).ActiveSheet;
+                var rows = ((System.Data.DataTable)sheet.DataSource).Rows.Cast<System.Data.DataRow>().ToList();
+                shown = rows.First(r => r["ZOKUSEI_KOMOKU_ID"].ToString() == "ZK0000000001")["ZOKUSEI_VALUE"].ToString();
+                sheet.Cells[rows.FindIndex(r => r["ZOKUSEI_KOMOKU_ID"].ToString() == "ZK0000000003"), 1].Text = "備考を保存";
+                ((Button)prop.Controls.Find("Btn_Save", true)[0]).PerformClick();
+                prop.BeginInvoke(new System.Action(() => ((Button)prop.Controls.Find("Btn_Close", true)[0]).PerformClick()));
+            }))
+            {
+                prop.ShowDialog();
+                Assert.That(shown, Is.EqualTo(commonZuban), "the number taken in 共通 is stored as the record's 図番");
+                Assert.That(user.Messages, Has.Some.Contains("I0001"), string.Join(" / ", user.Messages));
+            }
         }
 
         [Test]
