@@ -47,8 +47,8 @@ namespace DrawingManagement.Window
             sheet.OperationMode = OperationMode.ExtendedSelect;
             sheet.ColumnCount = 2;
             sheet.RowCount = 0;
-            sheet.ColumnHeader.Cells[0, COL_RECORD_ID].Text = "RECORD_ID";
-            sheet.ColumnHeader.Cells[0, COL_RECORD_NAME].Text = "RECORD_NAME";
+            sheet.ColumnHeader.Cells[0, COL_RECORD_ID].Text = DmsLanguage.GetText("RECORD_ID");
+            sheet.ColumnHeader.Cells[0, COL_RECORD_NAME].Text = DmsLanguage.GetText("RECORD_NAME");
             sheet.Columns[COL_RECORD_ID].Width = 120;
             sheet.Columns[COL_RECORD_NAME].Width = 300;
             sheet.Columns[COL_RECORD_ID].Locked = true;
