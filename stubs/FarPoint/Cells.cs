@@ -81,7 +81,7 @@ namespace FarPoint.Win.Spread
 
         private bool visible = true;
 
-        /// <summary>列の表示。変えると表を描き直す（Spread は設定したときに列を出し入れする）。</summary>
+        /// <summary>列の表示。変えるとすぐ表の列を出し入れする（セルの編集中も。Spread は設定したときに列を出し入れする）。</summary>
         public bool Visible
         {
             get => visible;
@@ -92,7 +92,10 @@ namespace FarPoint.Win.Spread
                     return;
                 }
                 visible = value;
-                Sheet.NotifyFormatChanged();
+                if (IsRowHeaderColumn || Sheet.FpSpread == null || !Sheet.FpSpread.ShowColumn(Sheet, Index, value))
+                {
+                    Sheet.NotifyFormatChanged();
+                }
             }
         }
 

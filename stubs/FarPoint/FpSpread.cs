@@ -389,6 +389,17 @@ namespace FarPoint.Win.Spread
             }
         }
 
+        /// <summary>描いてある表の列の表示を変える。表が描き直し待ちなら false（描き直しが列の表示を読む）。</summary>
+        internal bool ShowColumn(SheetView sheet, int column, bool visible)
+        {
+            if (sheet != ActiveSheet || viewStale || updating || column < 0 || column >= grid.ColumnCount)
+            {
+                return false;
+            }
+            grid.Columns[column].Visible = visible;
+            return true;
+        }
+
         internal void OnActiveCellMoved(SheetView sheet)
         {
             if (sheet == ActiveSheet && !updating && !viewStale)
