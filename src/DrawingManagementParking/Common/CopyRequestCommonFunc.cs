@@ -12,7 +12,6 @@ using DrawingManagementCommon.Lang;
 using DrawingManagementCommon.Trans;
 using DrawingManagementParking.Data;
 using Stec.Common.Exception;
-using DrawingManagementCommon.Message;
 
 namespace DrawingManagementParking.Common
 {
@@ -414,8 +413,7 @@ namespace DrawingManagementParking.Common
                 request.SetParams(JSON_REQ.CopyRequestMeisaiList, meisai);
                 request.SetParams(JSON_REQ.DataKbn, this.DataKbn);
 
-                if (!request.DoPostAsync(true, "").Result || !DmsMessage.IsCanContinuWithoutError(request.ResMessageId)) return false;
-                if (!string.IsNullOrWhiteSpace(request.ResMessageId)) return false;
+                if (!request.DoPostAsync(true, "").Result || !string.IsNullOrWhiteSpace(request.ResMessageId)) return false;
 
                 result = request.DeserializeObject<DataTable>(JSON_RES.ZubanInfo) ?? new DataTable();
                 return true;
@@ -440,8 +438,7 @@ namespace DrawingManagementParking.Common
                 request.SetParams(JSON_REQ.DocumentType, documentType);
                 request.SetParams(JSON_REQ.DataKbn, this.DataKbn);
 
-                if (!request.DoPostAsync(true, "").Result || !DmsMessage.IsCanContinuWithoutError(request.ResMessageId)) return null;
-                if (!string.IsNullOrWhiteSpace(request.ResMessageId)) return null;
+                if (!request.DoPostAsync(true, "").Result || !string.IsNullOrWhiteSpace(request.ResMessageId)) return null;
 
                 return request.DeserializeObject<Dictionary<string, object>>(JSON_RES.FileInfo);
             }

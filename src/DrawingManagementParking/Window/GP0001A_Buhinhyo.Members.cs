@@ -9,7 +9,6 @@ using DrawingManagementCommon;
 using DrawingManagementCommon.Data;
 using DrawingManagementCommon.FormControl;
 using DrawingManagementCommon.Lang;
-using DrawingManagementCommon.Message;
 using DrawingManagementCommon.Trans;
 using DrawingManagementCommon.Validation;
 using DrawingManagementParking.Const;
@@ -838,11 +837,7 @@ namespace DrawingManagementParking.Window
                 req.SetParams(SEARCH_REQ_PARAMS.Zuban.ToString(), wkSheet.Cells[rowIdx, colIdx_Zuban].Text);
                 req.SetParams(SEARCH_REQ_PARAMS.Sagyo.ToString(), wkSheet.Cells[rowIdx, colIdx_SAGYO].Text);
                 req.SetParams(DATA_KBN_PARAMS.DataKbn.ToString(), "K");
-                if (!req.DoPostAsync(true, "").Result || !DmsMessage.IsCanContinuWithoutError(req.ResMessageId))
-                {
-                    return;
-                }
-                if (!DmsMessage.IsCanContinu(req.ResMessageId) || !string.IsNullOrEmpty(req.ResMessageId))
+                if (!req.DoPostAsync(true, "").Result || !string.IsNullOrEmpty(req.ResMessageId))
                 {
                     return;
                 }

@@ -851,8 +851,7 @@ namespace DrawingManagementParking.Window
                 req.SetParams(SEARCH_REQ_PARAMS.ZubanList.ToString(), sendData);
                 req.SetParams(SEARCH_REQ_PARAMS.ProcType.ToString(), "ZUBAN_LIST");
                 req.SetParams(DATA_KBN_PARAMS.DataKbn.ToString(), "R");
-                if (!req.DoPostAsync(true).Result || !DmsMessage.IsCanContinuWithoutError(req.ResMessageId)) return;
-                if (!string.IsNullOrWhiteSpace(req.ResMessageId)) return;
+                if (!req.DoPostAsync(true).Result || !string.IsNullOrWhiteSpace(req.ResMessageId)) return;
 
                 DataTable metaDt = req.DeserializeObject<DataTable>(SEARCH_RES_PARAMS.ZokuseiList.ToString());
                 if (metaDt == null) return;
