@@ -280,9 +280,9 @@ namespace DrawingManagementParking.Window
                 {
                     IWorkbook workbook = WorkbookFactory.Create(stream);
                     ISheet sheet1 = workbook.GetSheetAt(0);
-                    for (int i = koubanIdx; i < sheet1.LastRowNum; i++)
+                    for (int i = koubanIdx; i <= sheet1.LastRowNum; i++)
                     {
-                        ICell cst = sheet1.GetRow(i).GetCell(1);
+                        ICell cst = sheet1.GetRow(i)?.GetCell(1);
                         if (cst == null)
                         {
                             continue;
