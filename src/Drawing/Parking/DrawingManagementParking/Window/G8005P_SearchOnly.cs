@@ -508,6 +508,11 @@ namespace DrawingManagement.Window
         }
 
         /// <summary>
+        /// 条件名ラベルの元のフォント
+        /// </summary>
+        private readonly Dictionary<string, System.Drawing.Font> itemNameBaseFonts = new Dictionary<string, System.Drawing.Font>();
+
+        /// <summary>
         /// 文言を設定する
         /// </summary>
         private void setLabel() {
@@ -650,13 +655,27 @@ namespace DrawingManagement.Window
                 lbl_ItemName.Visible = true;
                 lbl_ItemName.Text = row["ZOKUSEI_KOMOKU_NAME"].ToString();
                 int labelLength = StringUtility.GetByteCount(lbl_ItemName.Text);
+                if (!itemNameBaseFonts.ContainsKey(sortKey))
+                {
+                    itemNameBaseFonts.Add(sortKey, lbl_ItemName.Font);
+                }
+                System.Drawing.Font baseFont = itemNameBaseFonts[sortKey];
+                System.Drawing.Font oldFont = lbl_ItemName.Font;
                 if (labelLength > 21 && labelLength <= 30) // (全角:大(20文字分)、小(22文字分))
                 {
-                    lbl_ItemName.Font = new System.Drawing.Font("メイリオ", lbl_ItemName.Font.Size - 1);
+                    lbl_ItemName.Font = new System.Drawing.Font("メイリオ", baseFont.Size - 1);
                 }
                 else if(labelLength > 30)
                 {
-                    lbl_ItemName.Font = new System.Drawing.Font("メイリオ", lbl_ItemName.Font.Size - 2);
+                    lbl_ItemName.Font = new System.Drawing.Font("メイリオ", baseFont.Size - 2);
+                }
+                else
+                {
+                    lbl_ItemName.Font = baseFont;
+                }
+                if (oldFont != baseFont && oldFont != lbl_ItemName.Font)
+                {
+                    oldFont.Dispose();
                 }
 
                 // 選択肢アリ判定
