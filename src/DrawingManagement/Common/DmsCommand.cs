@@ -444,8 +444,9 @@ namespace DrawingManagement.Common
                 }
             }
 
-            List<DmsRecordFile> done, releaseErrors;
+            List<DmsRecordFile> done, releaseErrors = new List<DmsRecordFile>();
             bool ok = uploaded.Count == 0 || this.postCheckout(form, PROC_CHECKIN, uploaded.ToArray(), out done, out releaseErrors) && releaseErrors.Count == 0;
+            errors.AddRange(releaseErrors);
             if (isMessage)
             {
                 ShowError(errors, recordIds.Length != 0, LabelId.Checkin);
