@@ -433,6 +433,7 @@ namespace DrawingManagement.Window
             this.isCurrent = true;
 
             this.fileListDisp = this.getDataTable(row, COL_FILE_LIST);
+            this.fileListDisp.AcceptChanges();
             foreach (string col in new[] { "DEL_FLG", "MAIN_FILE_FLG", "LOCAL_PATH", "SORT_KEY", "PDF_CHANGE_KBN", TBW_FILE.FILE_NAME.ToString(), TBW_FILE.DOC_KIND_KBN.ToString() })
             {
                 if (!this.fileListDisp.Columns.Contains(col))
