@@ -75,6 +75,40 @@ namespace DrawingManagementParking.Tests
         }
 
         [Test]
+        public void J27_GroupAddedAfterANewOneIsDeleted_IsStoredBesideTheOther()
+        {
+            Assert.That(Login("admin", "Admin12345"), Is.True);
+            var master = new M0004P_User();
+            bool done = false;
+            using (var user = new UserActions(form =>
+            {
+                if (form == master && UserList(master) != null && !done)
+                {
+                    done = true;
+                    var tree = Find<TreeView>(master, "Tree_Group");
+                    TreeNode root = tree.Nodes[0];
+                    Find<Button>(master, "Btn_AddGroup").PerformClick();   // 新しいグループ1
+                    TreeNode first = tree.SelectedNode;
+                    tree.SelectedNode = root;
+                    Find<Button>(master, "Btn_AddGroup").PerformClick();   // 新しいグループ2
+                    tree.SelectedNode = first;
+                    Find<Button>(master, "Btn_DelGroup").PerformClick();
+                    Find<Button>(master, "Btn_AddGroup").PerformClick();   // 新しいグループ3
+                    ClickLater(master, "Btn_Regist");
+                }
+            }))
+            {
+                master.ShowDialog();
+            }
+            var again = new M0004P_User();
+            again.Show();
+            Application.DoEvents();
+            var names = Find<TreeView>(again, "Tree_Group").Nodes[0].Nodes.Cast<TreeNode>().Select(n => n.Text).ToList();
+            again.Close();
+            Assert.That(names, Has.Member("新しいグループ2").And.Member("新しいグループ3").And.No.Member("新しいグループ1"));
+        }
+
+        [Test]
         public void EmptyUserName_IsRefusedWithE0001()
         {
             Assert.That(Login("admin", "Admin12345"), Is.True);

@@ -511,7 +511,7 @@ namespace DrawingManagement.Window
         private void Btn_AddGroup_Click(object sender, EventArgs e)
         {
             TreeNode parent = this.Tree_Group.SelectedNode ?? this.Tree_Group.Nodes[0];
-            int n = this.getAllNodes(this.Tree_Group.Nodes).Count(node => ((IDictionary<string, string>)node.Tag)["USER_GROUP_ID"].StartsWith("NEW_")) + 1;
+            int n = this.getAllNodes(this.Tree_Group.Nodes).Select(node => ((IDictionary<string, string>)node.Tag)["USER_GROUP_ID"]).Where(id => id.StartsWith("NEW_")).Select(id => int.TryParse(id.Substring(4), out int k) ? k : 0).DefaultIfEmpty(0).Max() + 1;
             IDictionary<string, string> parentTag = (IDictionary<string, string>)parent.Tag;
             TreeNode node = new TreeNode("新しいグループ" + n)
             {
