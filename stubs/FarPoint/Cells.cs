@@ -36,6 +36,8 @@ namespace FarPoint.Win.Spread
 
         public bool Visible { get; set; } = true;
 
+        public object Tag { get; set; }
+
         public float Height { get; set; } = 20F;
 
         public bool Resizable { get; set; } = true;

@@ -447,7 +447,12 @@ namespace DrawingManagement.Window
             if (Convert.ToInt32(sheet.Cells[row, this.intCountColumn].Value) == 0) return;
 
             int level = Convert.ToInt32(sheet.Cells[row, this.intLevelColumn].Value);
+            var marker = new object();
+            sheet.Rows[row].Tag = marker;
             var records = await this.getNextLevelRecords(this.GetRecordId(row), level);
+            row = this.findTaggedRow(marker);
+            if (row < 0) return;
+            sheet.Rows[row].Tag = null;
             if (records == null) return;
 
             this.removeChildRows(row);
@@ -461,6 +466,19 @@ namespace DrawingManagement.Window
             }
             sheet.Cells[row, this.intAcquiredColumn].Value = ACQUIRED;
             sheet.Cells[row, COL_TENKAI].Value = 1;
+        }
+
+        /// <summary>
+        /// 目印を付けた行の今の位置（無ければ -1）
+        /// </summary>
+        private int findTaggedRow(object marker)
+        {
+            var sheet = this.Spr_Result.ActiveSheet;
+            for (int i = 0; i < sheet.RowCount; i++)
+            {
+                if (ReferenceEquals(sheet.Rows[i].Tag, marker)) return i;
+            }
+            return -1;
         }
 
         /// <summary>
