@@ -239,7 +239,7 @@ namespace DrawingManagementParking.Data
             copy.SEIKYU_STATUS = this.SEIKYU_STATUS;
             copy.BRAIN_NG_FLG = this.BRAIN_NG_FLG;
             copy.SUETSUKE_REMAIND_PAGE = this.SUETSUKE_REMAIND_PAGE;
-            copy.SETTING_LIST = this.SETTING_LIST;
+            copy.SETTING_LIST = this.SETTING_LIST == null ? null : this.SETTING_LIST.Copy();
             return copy;
         }
     }
