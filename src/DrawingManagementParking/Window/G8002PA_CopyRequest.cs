@@ -442,8 +442,8 @@ namespace DrawingManagementParking.Window
                     this.header.HAKKO_NAME = DrawingManagementCommon.Data.UserInfo.GetInstance().UserName;
                     this.header.HAIFUSAKI = this.Txt_Tel.Text;
 
-                    // 納品時刻をyyyyMMddhhmmss形式で登録する。
-                    this.header.KIBO_NOKI = DateTime.Parse(this.Txt_DeliveryTime.Text).ToString("yyyyMMddhhmmss");
+                    // 納品時刻をyyyyMMddHHmmss形式で登録する。
+                    this.header.KIBO_NOKI = DateTime.Parse(this.Txt_DeliveryTime.Text).ToString("yyyyMMddHHmmss");
                     this.header.FUTAN_CODE = this.Txt_HutanCode.Text;
                     this.header.SAKUBAN = this.Txt_Sakuban.Text;
                     procType = CopyRequestCommonFunc.REQUEST_PROC_TYPE.REGIST;
