@@ -352,7 +352,7 @@ namespace DrawingManagementParking.Window
 
                 SheetView wkSheet = this.Spr_ShijishoMeisai.ActiveSheet;
                 int colIdx = wkSheet.ActiveCell.Column.Index;
-                wkSheet.SetActiveCell(wkSheet.Rows.Count, colIdx);
+                wkSheet.SetActiveCell(wkSheet.Rows.Count - 1, colIdx);
                 this.Spr_ShijishoMeisai.ShowActiveCell(VerticalPosition.Top, HorizontalPosition.Center);
                 EnableJudgeBtn_DelLastRow();
             }
