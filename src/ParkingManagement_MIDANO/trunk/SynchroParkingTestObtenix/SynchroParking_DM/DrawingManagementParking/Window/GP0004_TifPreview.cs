@@ -475,7 +475,12 @@ namespace DrawingManagementParking.Window
             {
                 // Mono (libgdiplus): RotateFlip on a Clone of a multi-page TIFF frees the shared frame twice and aborts; show a copy of the frame
                 imgSrc.SelectActiveFrame(new FrameDimension(imgSrc.FrameDimensionsList[0]), pageIdx);
+                var prevImage = Pic_Thumbnail.Image;
                 Pic_Thumbnail.Image = new Bitmap(imgSrc);
+                if (prevImage != null && prevImage != Pic_Thumbnail.ErrorImage)
+                {
+                    prevImage.Dispose();
+                }
             }
             if (rotate != 0)
             {
@@ -808,7 +813,7 @@ namespace DrawingManagementParking.Window
                 }
                 else if (zoomLevel < ZOOM_CHANGE && scaleChange > 0)
                 {
-                    scaleChange = ZOOM_CHANGE - scaleChange;
+                    scaleChange = ZOOM_CHANGE - zoomLevel;
                 }
                 else
                 {
