@@ -692,31 +692,32 @@ namespace DrawingManagementParking.Window
                                 // キャンセルボタン有:cancelAfterProc 無:以下のみ
                                 if (cancelToken.IsCancellationRequested)
                                 {
-                                    cancelAfterProc(clickRow);
                                     return;
                                 }
                             }
 
+                        });
+
+                        if (cancelToken.IsCancellationRequested) { cancelAfterProc(clickRow); }
+                        else
+                        {
                             // 親の取得済フラグ
                             wkSheet.Cells[clickRow, colIdx_ChildGetZumi].Value = "1";
                             // 親のチェック状態
                             wkSheet.Cells[clickRow, colIdx_Zuban].Text = true.ToString();
 
-                            if (cancelToken.IsCancellationRequested) { cancelAfterProc(clickRow); return; }
-
-                        });
-
-                        // 行のデータを一気に表にセット
-                        DataTable baseData = (DataTable)Spr_Result.DataSource;
-                        int currentRowIdx = clickRow+1;
-                        foreach (DataRow dr in expandAllData.Rows)
-                        {
-                            DataRow newRow = baseData.NewRow();
-                            newRow.ItemArray = dr.ItemArray;
-                            baseData.Rows.InsertAt(newRow, currentRowIdx);
-                            int lv = Convert.ToInt32(newRow[COLUMN_LEVEL]);
-                            sheetDesign(newRow, currentRowIdx, (lv-1)* paddingPx, true);
-                            currentRowIdx++;
+                            // 行のデータを一気に表にセット
+                            DataTable baseData = (DataTable)Spr_Result.DataSource;
+                            int currentRowIdx = clickRow+1;
+                            foreach (DataRow dr in expandAllData.Rows)
+                            {
+                                DataRow newRow = baseData.NewRow();
+                                newRow.ItemArray = dr.ItemArray;
+                                baseData.Rows.InsertAt(newRow, currentRowIdx);
+                                int lv = Convert.ToInt32(newRow[COLUMN_LEVEL]);
+                                sheetDesign(newRow, currentRowIdx, (lv-1)* paddingPx, true);
+                                currentRowIdx++;
+                            }
                         }
                     }
                 }
@@ -820,6 +821,11 @@ namespace DrawingManagementParking.Window
                     if (cellTypes is ButtonCellType)
                     {
                         cellTypes = new ButtonCellType() { Text = receiveSeiGyaku.Equals("1") ? DmsLanguage.GetText(LabelId.ID349) : DmsLanguage.GetText(LabelId.ID348) };
+                    }
+
+                    if (cellTypes is DateTimeCellType)
+                    {
+                        cellTypes = new DateTimeCellType();
                     }
 
                     
@@ -1236,6 +1242,7 @@ namespace DrawingManagementParking.Window
                                 if (String.IsNullOrWhiteSpace(dataKbn))
                                     wkEnable = false;
                             }
+                            openMenu.DropDownItems[subContextIdxList[SPR_CONTEXT_SUBMENU_OPEN_PARKING.BUHIN]].Enabled = wkEnable;
                             break;
 
                         //指示書
@@ -1260,6 +1267,7 @@ namespace DrawingManagementParking.Window
                                 if (String.IsNullOrWhiteSpace(dataKbn))
                                     wkEnable2 = false;
                             }
+                            openMenu.DropDownItems[subContextIdxList[SPR_CONTEXT_SUBMENU_OPEN_PARKING.SHIJI]].Enabled = wkEnable2;
                             break;
                     }
                 }
