@@ -165,7 +165,7 @@ namespace DrawingManagementParking.Window
                 this.Txt_Sakuban.Text = this.header.SAKUBAN;
                 this.Txt_Tel.Text = this.header.HAIFUSAKI;
                 DateTime noki;
-                this.Txt_DeliveryTime.Text = DateTime.TryParseExact(this.header.KIBO_NOKI, "yyyyMMddhhmmss", null, System.Globalization.DateTimeStyles.None, out noki)
+                this.Txt_DeliveryTime.Text = DateTime.TryParseExact(this.header.KIBO_NOKI, "yyyyMMddHHmmss", null, System.Globalization.DateTimeStyles.None, out noki)
                     ? noki.ToString("yyyy/MM/dd") : this.header.KIBO_NOKI;
                 // 登録済みの依頼は 作番・配布先・希望納期 を変えない（regist は新規のときだけ写す）
                 bool isNew = this.header.IRAI_STATUS == "0";

@@ -62,8 +62,8 @@ namespace DrawingManagementParking.Window
 
             // 発行日 / 希望納期をフォーマット
             CopyRequestHeaderInfo hdr = this.header.getDeepCopy();
-            hdr.HAKKO_DATE = DateTime.Parse(this.header.HAKKO_DATE).ToString("yyyyMMddhhmmss");
-            hdr.KIBO_NOKI = DateTime.Parse(this.header.KIBO_NOKI).ToString("yyyy/MM/dd hh:mm:ss");
+            hdr.HAKKO_DATE = DateTime.Parse(this.header.HAKKO_DATE).ToString("yyyyMMddHHmmss");
+            hdr.KIBO_NOKI = DateTime.Parse(this.header.KIBO_NOKI).ToString("yyyy/MM/dd HH:mm:ss");
             using (DmsWebRequest webRequest = new DmsWebRequest(this))
             {
                 webRequest.WebAPI = WebAPIDefine.IX_QS0006;
@@ -968,7 +968,7 @@ namespace DrawingManagementParking.Window
                 {
                     this.header.HAKKO_NAME = UserInfo.GetInstance().UserName;
                     this.header.HAIFUSAKI = this.Txt_Tel.Text;
-                    this.header.KIBO_NOKI = DateTime.Parse(this.Txt_DeliveryTime.Text).ToString("yyyyMMddhhmmss");
+                    this.header.KIBO_NOKI = DateTime.Parse(this.Txt_DeliveryTime.Text).ToString("yyyyMMddHHmmss");
                     this.header.SAKUBAN = this.Txt_Sakuban.Text;
                     saveType = TYPE_SAVE.REGIST;
                 }
