@@ -96,7 +96,7 @@ namespace DrawingManagementParking.Common
             GetInitData();
 
             //取得テーブル確認
-            if (cadInitFileTable == null)
+            if (cadInitFileTable == null || cadSetFilePathTable == null || cadSetFilePathTable.Rows.Count == 0)
             {
                 StecLogger.Fatal("AutoCADクライアント変換に必要な情報を取得できませんでした。");
                 return false;
