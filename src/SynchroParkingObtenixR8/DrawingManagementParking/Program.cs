@@ -682,6 +682,7 @@ namespace DrawingManagementParking {
           if (value.Id != current.Id) {
 
             // プロセス開始日付チェック 
+            try {
             if (DateTime.Compare(value.StartTime, current.StartTime) <= 0) {
 
               StecLogger.Info("過去に起動されたプロセス有り");
@@ -703,6 +704,9 @@ namespace DrawingManagementParking {
 
               result = true;
               break;
+            }
+            } catch (System.ComponentModel.Win32Exception) {
+              // 他ユーザーのプロセスは参照できないため対象外とする
             }
           }
         }
