@@ -674,8 +674,6 @@ namespace DrawingManagement.Window
             catch (Exception ex)
             {
                 ShowException(ex);
-
-                throw;
             }
         }
 
