@@ -136,14 +136,14 @@ namespace DrawingManagementParking.Window
                 // 指定した行情報の部品照合結果を設定する
                 foreach (CopyRequestMeisaiInfo item in filterMeisai)
                 {
-                    item.RECORD_ID = (string)dr[COLUMNS_MEISAI_INFO.RECORD_ID.ToString()] ?? string.Empty;
-                    item.KAITEI_NO = (string)dr[COLUMNS_MEISAI_INFO.KAITEI_NO.ToString()] ?? string.Empty;
-                    item.STATUS = (string)dr[COLUMNS_MEISAI_INFO.STATUS.ToString()] ?? string.Empty;
-                    item.HINMEI = (string)dr[COLUMNS_MEISAI_INFO.HINMEI.ToString()] ?? string.Empty;
-                    item.DOCUMENT_TYPE = (string)dr[COLUMNS_MEISAI_INFO.DOCUMENT_TYPE.ToString()] ?? string.Empty;
-                    item.DOCUMENT_KBN = (string)dr[COLUMNS_MEISAI_INFO.DOCUMENT_KBN.ToString()] ?? string.Empty;
-                    item.TECH_KBN = (string)dr[COLUMNS_MEISAI_INFO.TECH_KBN.ToString()] ?? string.Empty;
-                    item.SONAE = (string)dr[COLUMNS_MEISAI_INFO.SONAE.ToString()] ?? string.Empty;
+                    item.RECORD_ID = dr[COLUMNS_MEISAI_INFO.RECORD_ID.ToString()] as string ?? string.Empty;
+                    item.KAITEI_NO = dr[COLUMNS_MEISAI_INFO.KAITEI_NO.ToString()] as string ?? string.Empty;
+                    item.STATUS = dr[COLUMNS_MEISAI_INFO.STATUS.ToString()] as string ?? string.Empty;
+                    item.HINMEI = dr[COLUMNS_MEISAI_INFO.HINMEI.ToString()] as string ?? string.Empty;
+                    item.DOCUMENT_TYPE = dr[COLUMNS_MEISAI_INFO.DOCUMENT_TYPE.ToString()] as string ?? string.Empty;
+                    item.DOCUMENT_KBN = dr[COLUMNS_MEISAI_INFO.DOCUMENT_KBN.ToString()] as string ?? string.Empty;
+                    item.TECH_KBN = dr[COLUMNS_MEISAI_INFO.TECH_KBN.ToString()] as string ?? string.Empty;
+                    item.SONAE = dr[COLUMNS_MEISAI_INFO.SONAE.ToString()] as string ?? string.Empty;
                     item.PAGECOUNT_A1 = int.Parse(dr[COLUMNS_MEISAI_INFO.PAGECOUNT_A1.ToString()].ToString());
                     item.PAGECOUNT_A2 = int.Parse(dr[COLUMNS_MEISAI_INFO.PAGECOUNT_A2.ToString()].ToString());
                     item.PAGECOUNT_A3 = int.Parse(dr[COLUMNS_MEISAI_INFO.PAGECOUNT_A3.ToString()].ToString());
