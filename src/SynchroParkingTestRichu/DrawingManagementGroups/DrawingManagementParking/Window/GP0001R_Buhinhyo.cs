@@ -515,7 +515,7 @@ namespace DrawingManagementParking.Window
             FarPoint.Win.Spread.SheetView wkSheet = Spr_Kaitei.ActiveSheet;
             for (int rowIdx = 0; rowIdx < wkSheet.Rows.Count; rowIdx++)
             {
-                wkSheet.Cells[rowIdx, colIdx_MEISAI_ID].Value = meisaiId;
+                wkSheet.Cells[rowIdx, colIdx_Kaitei_Meisai_ID].Value = meisaiId;
                 meisaiId++;
             }
         }
