@@ -689,6 +689,7 @@ namespace DrawingManagementParking.Window
                     if (!DmsMessage.IsCanContinu(dmsReq.ResMessageId))
                     {
                         Close();
+                        return result;
                     }
                     if (!string.IsNullOrWhiteSpace(dmsReq.ResMessageId))
                     {
@@ -704,6 +705,11 @@ namespace DrawingManagementParking.Window
                         var rw = msgList.Rows[0];
                         fileId = rw[TBW_FILE_WORK.FILE_ID.ToString()].ToString();
                     }
+                }
+                else
+                {
+                    Close();
+                    return result;
                 }
 
                 List<DmsFileUploadItem> itemList = new List<DmsFileUploadItem>();
