@@ -511,7 +511,7 @@ namespace DrawingManagementParking.Window
                 Btn_Saiban_Click(sender, new EventArgs());
 
                 // 明細
-                foreach (DataRow dr in dtMeisai.Rows)
+                foreach (DataRow dr in dtMeisai.Rows.Cast<DataRow>().ToList())
                 {
                     if (!dr[TBW_E_BOM_MEISAI.MEISAI_STATUS.ToString()].Equals("0")) {
                         dr.Delete();
