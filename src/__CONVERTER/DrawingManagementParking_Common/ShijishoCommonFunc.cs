@@ -1337,6 +1337,7 @@ namespace DrawingManagementParking.Common
                 if (range == null)
                 {
                     from = wkSheet.ActiveRowIndex;
+                    to = from + 1;
                 }
                 else
                 {
@@ -1385,10 +1386,10 @@ namespace DrawingManagementParking.Common
 
             CellRange range = wkSheet.GetSelection(0);
 
-            int from = range.Row;
-            int selectedRowCount = range.RowCount;
+            int from = range?.Row ?? wkSheet.ActiveRowIndex;
+            int selectedRowCount = range?.RowCount ?? 1;
 
-            if (range.Row == -1)
+            if (range != null && range.Row == -1)
             {
                 from = 0;
                 selectedRowCount = wkSheet.Rows.Count;
@@ -1808,7 +1809,7 @@ namespace DrawingManagementParking.Common
 
                     //貼り付け対象が変更前と一緒のデータ
                     var bCheckBox = cType is CheckBoxCellType;
-                    string oldValue = bCheckBox ? bool.Parse(cell.Text) ? VISIBLE.ON : VISIBLE.OFF : cell.Text;
+                    string oldValue = bCheckBox ? (bool.TryParse(cell.Text, out var bChecked) && bChecked) ? VISIBLE.ON : VISIBLE.OFF : cell.Text;
                     string newValue = ReplaceLineBreak(values[j] ?? string.Empty, " ");
                     if (string.Equals(oldValue, newValue))
                         continue;
