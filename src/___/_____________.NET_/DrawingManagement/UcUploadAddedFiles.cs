@@ -897,7 +897,7 @@ namespace DrawingManagement.Form
         public void saveFileData()
         {
 
-            DataTable tbl = (DataTable)this.Spd_FileRelated.ActiveSheet.DataSource;
+            DataTable tbl = ((DataTable)this.Spd_FileRelated.ActiveSheet.DataSource).Copy();
 
             //フラグ更新
             DataRow[] rows = fileListDisp.Select(" DEL_FLG = '0'");
