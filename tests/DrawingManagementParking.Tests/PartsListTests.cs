@@ -296,6 +296,8 @@ namespace DrawingManagementParking.Tests
                 SheetView sheet = spread.ActiveSheet;
                 Assert.That(sheet.Cells[0, Col(spread, "RECORD_ID")].Text, Is.EqualTo("R90000001"), "the drawing of the line was looked up");
                 Assert.That(sheet.Cells[0, Col(spread, "BIKOU")].Text, Is.EqualTo("備考 日本語テキスト φ12（ｱ①）"));
+                Find<TextBox>(frm, "Txt_WorkV").Text = "V 溶接";
+                Find<TextBox>(frm, "Txt_WorkW").Text = "W 塗装";
 
                 Click(frm, "Btn_SaveTemp");
                 Assert.That(user.Messages.Last(), Does.Contain("完了"));
@@ -310,6 +312,7 @@ namespace DrawingManagementParking.Tests
             JObject load = Post(WebAPIDefine.WPI_D_GP0001R, ProcDefine.PROCID_GP0001R, ("ProcType", "UPDATE"), ("RECORD_ID", recordId), ("DataKbn", "R"));
             Assert.That(load["Record"]["STATUS"].ToString(), Is.EqualTo("2"));
             Assert.That(load["DocType"].ToString(), Is.EqualTo("02"));
+            Assert.That(load["Header"][0]["SAGYONAIYO_V"] + "/" + load["Header"][0]["SAGYONAIYO_W"], Is.EqualTo("V 溶接/W 塗装"), "each work box is stored in its own column");
             Assert.That(load["Meisai"].Select(m => m["HINMEI"].ToString()), Is.EqualTo(new[] { "パレット受け金具", "チェーン" }));
             Assert.That(load["Meisai"][0]["BIKOU"].ToString(), Is.EqualTo("備考 日本語テキスト φ12（ｱ①）"), "the Japanese 備考 is stored as written");
             JObject files = Post(WebAPIDefine.DmsFile, ProcDefine.Common, ("ProcType", "LIST"), ("RECORD_ID_LIST", new[] { recordId }));

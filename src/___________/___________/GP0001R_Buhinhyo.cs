@@ -104,8 +104,8 @@ namespace DrawingManagementParking.Window
             dr[TBW_E_BOM_HEADER.SAGYONAIYO_S.ToString()] = ConvertUtility.ToString(Txt_WorkS.Text, "");
             dr[TBW_E_BOM_HEADER.SAGYONAIYO_T.ToString()] = ConvertUtility.ToString(Txt_WorkT.Text, "");
             dr[TBW_E_BOM_HEADER.SAGYONAIYO_U.ToString()] = ConvertUtility.ToString(Txt_WorkU.Text, "");
-            dr[TBW_E_BOM_HEADER.SAGYONAIYO_V.ToString()] = ConvertUtility.ToString(Txt_WorkW.Text, "");
-            dr[TBW_E_BOM_HEADER.SAGYONAIYO_W.ToString()] = ConvertUtility.ToString(Txt_WorkV.Text, "");
+            dr[TBW_E_BOM_HEADER.SAGYONAIYO_V.ToString()] = ConvertUtility.ToString(Txt_WorkV.Text, "");
+            dr[TBW_E_BOM_HEADER.SAGYONAIYO_W.ToString()] = ConvertUtility.ToString(Txt_WorkW.Text, "");
             dr[TBW_E_BOM_HEADER.SAGYONAIYO_X.ToString()] = ConvertUtility.ToString(Txt_WorkX.Text, "");
             dr[TBW_E_BOM_HEADER.SAGYONAIYO_Y.ToString()] = ConvertUtility.ToString(Txt_WorkY.Text, "");
             dr[TBW_E_BOM_HEADER.SAGYONAIYO_Z.ToString()] = ConvertUtility.ToString(Txt_WorkZ.Text, "");
