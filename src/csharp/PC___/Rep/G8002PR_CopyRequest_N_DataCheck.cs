@@ -199,13 +199,13 @@ namespace DrawingManagementParking.Window
 
                 foreach (CopyRequestMeisaiInfo rowItem in showDetail)
                 {
-                    rowItem.RECORD_ID = (string)dr[CopyRequestCommonFunc.COLUMNS_MEISAI_INFO.RECORD_ID.ToString()] ?? string.Empty;
-                    rowItem.KAITEI_NO = (string)dr[CopyRequestCommonFunc.COLUMNS_MEISAI_INFO.KAITEI_NO.ToString()] ?? string.Empty;
-                    rowItem.STATUS = (string)dr[CopyRequestCommonFunc.COLUMNS_MEISAI_INFO.STATUS.ToString()] ?? string.Empty;
-                    rowItem.HINMEI = (string)dr[CopyRequestCommonFunc.COLUMNS_MEISAI_INFO.HINMEI.ToString()] ?? string.Empty;
-                    rowItem.DOCUMENT_TYPE = (string)dr[CopyRequestCommonFunc.COLUMNS_MEISAI_INFO.DOCUMENT_TYPE.ToString()] ?? string.Empty;
-                    rowItem.DOCUMENT_KBN = (string)dr[CopyRequestCommonFunc.COLUMNS_MEISAI_INFO.DOCUMENT_KBN.ToString()] ?? string.Empty;
-                    rowItem.TECH_KBN = (string)dr[CopyRequestCommonFunc.COLUMNS_MEISAI_INFO.TECH_KBN.ToString()] ?? string.Empty;
+                    rowItem.RECORD_ID = dr[CopyRequestCommonFunc.COLUMNS_MEISAI_INFO.RECORD_ID.ToString()] as string ?? string.Empty;
+                    rowItem.KAITEI_NO = dr[CopyRequestCommonFunc.COLUMNS_MEISAI_INFO.KAITEI_NO.ToString()] as string ?? string.Empty;
+                    rowItem.STATUS = dr[CopyRequestCommonFunc.COLUMNS_MEISAI_INFO.STATUS.ToString()] as string ?? string.Empty;
+                    rowItem.HINMEI = dr[CopyRequestCommonFunc.COLUMNS_MEISAI_INFO.HINMEI.ToString()] as string ?? string.Empty;
+                    rowItem.DOCUMENT_TYPE = dr[CopyRequestCommonFunc.COLUMNS_MEISAI_INFO.DOCUMENT_TYPE.ToString()] as string ?? string.Empty;
+                    rowItem.DOCUMENT_KBN = dr[CopyRequestCommonFunc.COLUMNS_MEISAI_INFO.DOCUMENT_KBN.ToString()] as string ?? string.Empty;
+                    rowItem.TECH_KBN = dr[CopyRequestCommonFunc.COLUMNS_MEISAI_INFO.TECH_KBN.ToString()] as string ?? string.Empty;
                     //追加
                     rowItem.SONAE = string.Empty;
                     rowItem.PAGECOUNT_A1 = int.Parse(dr[CopyRequestCommonFunc.COLUMNS_MEISAI_INFO.PAGECOUNT_A1.ToString()].ToString());
