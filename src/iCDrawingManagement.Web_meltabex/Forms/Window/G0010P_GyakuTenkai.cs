@@ -958,7 +958,7 @@ namespace DrawingManagementParking.Window
                             }
 
                             // 親レコード追加
-                            await Task.Run(() =>
+                            await Task.Factory.StartNew(() =>
                             {
                                 intAddRow = clickRow + 1;
                                 // 親のleftPaddingを取得
@@ -985,7 +985,7 @@ namespace DrawingManagementParking.Window
                                     cancelAfterProc(clickRow);
                                     return;
                                 }
-                            });
+                            }, CancellationToken.None, TaskCreationOptions.None, TaskScheduler.FromCurrentSynchronizationContext());
                         }
                     }
                 }
