@@ -583,6 +583,10 @@ namespace DrawingManagementParking.Window
                         cellType = celType;
                         sheet.ColumnHeader.Cells[0, i].Text = " ";
                     }
+                    if (cellType is DateTimeCellType)
+                    {
+                        cellType = new DateTimeCellType();
+                    }
                     sheet.Columns[i].CellType = cellType;
                 }
                 // 指定しない場合はテキスト型
