@@ -302,6 +302,7 @@ namespace DrawingManagementParking.Tests
                 JObject stored = Stored(frm.PARAM_ID);
                 Assert.That((string)stored["DATA_KBN"], Is.EqualTo("OLD"));
                 Assert.That((string)stored["HEADER"]["PRODUCT_KBN_VALUE"], Is.EqualTo("機械式駐車場"));
+                Assert.That((string)stored["HEADER"]["KIBO_NOKI"], Is.EqualTo("20270115000000"), "the delivery day is stored on the 24-hour clock");
                 Assert.That(stored["MEISAI"].Select(m => (string)m["ZUBAN"] + "/" + (string)m["SAGYO"]), Is.EqualTo(new[] { "CP-ZU-101/A", "CP-ZU-102/B" }));
 
                 // the record (kind 3, data kbn OLD) opens in the old form
