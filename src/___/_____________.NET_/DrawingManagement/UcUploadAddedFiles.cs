@@ -941,8 +941,8 @@ namespace DrawingManagement.Form
             DataRow[] retRows = fileListDisp.Select(" DEL_FLG = '1'");
             for (int iRet = 0; iRet < retRows.Length; iRet++)
             {
-               DataRow ribow = retRows[iRet];
-               tbl.ImportRow(ribow);
+               DataRow row = retRows[iRet];
+               tbl.ImportRow(row);
             }
 
             fileListUpdate = tbl;
