@@ -188,9 +188,9 @@ namespace DrawingManagementParking.Window
             {
                 if (publishZokuseiGroupId != prmZokuseiGroupId)
                 {
-                    var pemssageId = "E0101";
+                    var msgId = "E0101";
                     object[] parm = { DmsLanguage.GetText(LabelId.S_LABEL_199) };
-                    DMSMessageBox.ShowMessage(pemssageId, parm);
+                    DMSMessageBox.ShowMessage(msgId, parm);
 
                     return false;
                 }
@@ -1168,18 +1168,18 @@ namespace DrawingManagementParking.Window
             }
 
             //pdf変換する必要があるかどうかをチェックする
-            var ret2 = checker.GetConvertFileData(recordIdList.ToArray(), true);
+            var convertFiles = checker.GetConvertFileData(recordIdList.ToArray(), true);
 
-            if(ret2 == null)
+            if(convertFiles == null)
             {
                 hasError = true;
 
                 return false;
             }
 
-            if (ret2.Rows.Count > 0)
+            if (convertFiles.Rows.Count > 0)
             {
-                foreach (DataRow row in ret2.Rows)
+                foreach (DataRow row in convertFiles.Rows)
                 {
                     if (!"1".Equals(row[$"{TBW_FILE.DELETE_FLAG}"]?.ToString()))
                     {
