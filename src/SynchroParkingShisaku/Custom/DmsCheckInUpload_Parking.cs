@@ -379,11 +379,11 @@ namespace DrawingManagementParking.Common
                 }
             }
             //変換済みファイルの削除
-            foreach (DmsFileUploadItem deleteFiles in convertDeleteFileList)
+            foreach (DmsFileUploadItem deleteFile in convertDeleteFileList)
             {
-                if (File.Exists(deleteFiles.LocalPath))
+                if (File.Exists(deleteFile.LocalPath))
                 {
-                    File.Delete(deleteFiles.LocalPath);
+                    File.Delete(deleteFile.LocalPath);
                 }
             }
         }
