@@ -982,8 +982,7 @@ namespace DrawingManagementParking.Window
 
                     //アップロードファイル
                     var fileList = new List<DmsFileUploadItem>();
-                    var regRowFile = regRow;
-                    var fileItem = new DmsFileUploadItem(regRowFile);
+                    var fileItem = new DmsFileUploadItem(regRow);
                     // D&Dじゃない
                     fileItem.Drag_Drop_Flag = "0";
                     fileList.Add(fileItem);

@@ -597,8 +597,7 @@ namespace DrawingManagementParking.Window
                 bool res = await req.DoPostAsync(true);
                 if (res)
                 {
-                    string r = req.ResMessageId;
-                    if (r == "I0001")
+                    if (req.ResMessageId == "I0001")
                     {
                         DrawingManagementParking.Data.SystemVariable.Userprint = req.DeserializeObject<string>(RES_PARAMS.UserPrint.ToString());
                         isChange = false;
@@ -740,8 +739,7 @@ namespace DrawingManagementParking.Window
                             bool res = await req.DoPostAsync(false);
                             if (res)
                             {
-                                string r = req.ResMessageId;
-                                if (r == "I0001")
+                                if (req.ResMessageId == "I0001")
                                 {
                                     changeRow.BeginEdit();
                                     changeRow[COLUMNS_USER.IS_DEL.ToString()] = "1";
