@@ -541,7 +541,7 @@ namespace DrawingManagementParking.Window
                 dt.Columns.Add(new DataColumn(listConfAry[i, (int)listConfIdx.LIST_BIND_ID]));
 
                 //詳細ボタンの生成
-                if (listConfAry[i, 0].Equals(LabelId.LABEL_230.ToString()))
+                if (listConfAry[i, (int)listConfIdx.LIST_LABEL_ID].Equals(LabelId.LABEL_230.ToString()))
                 {
                     ButtonCellType bct = new ButtonCellType();
                     bct.Text = DmsLanguage.GetText(LabelId.LABEL_230.ToString());
@@ -554,31 +554,31 @@ namespace DrawingManagementParking.Window
                 }
 
                 //一覧のカラムインデックスを保管する。
-                if (listConfAry[i, 0].Equals(LabelId.LABEL_519.ToString()))
+                if (listConfAry[i, (int)listConfIdx.LIST_LABEL_ID].Equals(LabelId.LABEL_519.ToString()))
                 {
                     //図面のカラムインデックスを保存
                     colIdx_Zu = i;
                 }
 
-                if (listConfAry[i, 0].Equals(TBW_RECORD.RECORD_ID.ToString()))
+                if (listConfAry[i, (int)listConfIdx.LIST_LABEL_ID].Equals(TBW_RECORD.RECORD_ID.ToString()))
                 {
                     //RECORD_IDのカラムインデックスを保存
                     colIdx_RECORD_ID = i;
                 }
 
-                if (listConfAry[i, 0].Equals(TBW_RECORD.KAITEI_NO.ToString()))
+                if (listConfAry[i, (int)listConfIdx.LIST_LABEL_ID].Equals(TBW_RECORD.KAITEI_NO.ToString()))
                 {
                     //改訂Noのカラムインデックスを保存
                     colIdx_KAITEI_NO = i;
                 }
 
-                if (listConfAry[i, 0].Equals(TBW_RECORD.FILE_FLG.ToString()))
+                if (listConfAry[i, (int)listConfIdx.LIST_LABEL_ID].Equals(TBW_RECORD.FILE_FLG.ToString()))
                 {
                     //ファイルフラグのカラムインデックスを保存
                     colIdx_FILE_FLG = i;
                 }
 
-                if (listConfAry[i, 0].Equals(CON_COLUMN_SECURITY))
+                if (listConfAry[i, (int)listConfIdx.LIST_LABEL_ID].Equals(CON_COLUMN_SECURITY))
                 {
                     //セキュリティ区分
                     colIdx_SECURITY = i;
