@@ -32,7 +32,7 @@ namespace DrawingManagement.Window.Mikanryo
             InitializeComponent();
 
             var cmd = (DmsCommandParking)DmsCommand.GetInstance();
-            initFooterButton("", cmd.IsUserCanPrint() ? 1 : 2, false);
+            initFooterButton("", cmd.IsUserCanPrint() ? PRINT_MODE_PRINTABLE : 2, false);
 
             // 20240530_ハードコードから/Resource/FormText.txtへ移動
             Text = DmsLanguage.GetText(LabelId.F2125);
