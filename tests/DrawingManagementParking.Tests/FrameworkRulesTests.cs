@@ -80,7 +80,7 @@ namespace DrawingManagementParking.Tests
         [Test, Apartment(System.Threading.ApartmentState.STA)]
         public void DoPostAsync_AnErrorTheServerAnswers_IsReadByTheCallerInsideItsResult()
         {
-            // sheet R's register (first commit: DoPostAsync(false), the server's message read inside if (retResult.Result)):
+            // sheet R's register (DoPostAsync(false), the server's message read inside if (retResult.Result)):
             // a work number the ledger does not hold is refused by the server with E0010, which the sheet shows
             DmsCommand.SetInstance(new DmsCommandParking());
             UserInfo.SetInstance(new UserInfoParking());

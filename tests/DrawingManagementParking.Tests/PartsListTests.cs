@@ -244,7 +244,7 @@ namespace DrawingManagementParking.Tests
                 Assert.That(Find<Label>(again, "Lbl_Status").Text, Is.EqualTo("【チェックアウト中】"));
                 Assert.That(Lines(Find<DmsSpread>(again, "Spr_Result")), Has.Count.EqualTo(4));
 
-                Assume.That(ServerHas(WebAPIDefine.get_DataFiles_Record_Checkin_Common), "the check-in APIs of DmsCheckInUpload_Parking (issue 13) are not in this server");
+                Assume.That(ServerHas(WebAPIDefine.get_DataFiles_Record_Checkin_Common), "the check-in APIs of DmsCheckInUpload_Parking are not in this server");
                 Click(again, "Btn_CheckIn");
                 Assert.That(again.IsDisposed, Is.True, string.Join(" / ", user.Messages));
             }
@@ -571,7 +571,7 @@ namespace DrawingManagementParking.Tests
                 Find<TextBox>(frm, "Txt_Hinmei").Text = "プレビュー用仕様書";
                 Click(frm, "Btn_Saiban");
                 recordId = frm.PARAM_ID;
-                Assert.That(Find<Button>(frm, "Btn_PDFPreview").Enabled, Is.False, "the first commit disables the preview after numbering");
+                Assert.That(Find<Button>(frm, "Btn_PDFPreview").Enabled, Is.False, "the preview is disabled after numbering");
                 Click(frm, "Btn_ImportExcel");
                 Click(frm, "Btn_SaveTemp");
                 Assert.That(user.Messages.Last(), Does.Contain("完了"));

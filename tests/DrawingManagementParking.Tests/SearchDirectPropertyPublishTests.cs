@@ -25,7 +25,7 @@ using PdfSharp.Pdf;
 namespace DrawingManagementParking.Tests
 {
     /// <summary>
-    /// Issue 9 (search), jobs J4 (direct search by management number, its custom key settings), J5 (the property window:
+    /// Jobs J4 (direct search by management number, its custom key settings), J5 (the property window:
     /// attributes and an edited main file saved) and J19 (records sent to a public folder). The records are the seed's
     /// DS-0901 (R000000901), DS-0902 (R000000902) and DS-0903 (R000000903).
     /// </summary>

@@ -41,7 +41,7 @@ namespace DrawingManagementParking.Common
             NONE,
             /// <summary>参照のみ</summary>
             READ_ONLY,
-            /// <summary>新規（新規登録と同じモード：初回コミットの画面は両方の名前で読み書きする）</summary>
+            /// <summary>新規（新規登録と同じモード：画面は両方の名前で読み書きする）</summary>
             NEW = NEW_REGIST
         }
 
