@@ -8,7 +8,6 @@ namespace DrawingManagementParking.Common
 {
     /// <summary>
     /// 画面共通の操作（パーキング版）のうち、画面（GP0004_TifPreview, G0002P_DialogSendPublish）を開くもの。
-    /// それらの画面がビルドに加わるまで、このファイルも csproj の "not yet joined" にある。
     /// </summary>
     public partial class DmsCommandParking
     {
