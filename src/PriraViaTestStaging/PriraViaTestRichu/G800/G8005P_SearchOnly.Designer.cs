@@ -49,12 +49,12 @@ namespace DrawingManagement.Window
             {
                 string sortKey = row["SORT_KEY"].ToString();
                 //val
-                DmsTextBox val = (DmsTextBox)this.getControl_keyword(sortKey);
+                DmsTextBox val = this.getControl_keyword(sortKey);
                 //ope
-                DmsComboBox comb = (DmsComboBox)this.getControl_Joken(sortKey);
+                DmsComboBox comb = this.getControl_Joken(sortKey);
                 //date
-                DmsDate dateFrom = (DmsDate)this.getControl_keyword_DateFrom(sortKey);
-                DmsDate dateTo = (DmsDate)this.getControl_keyword_DateTo(sortKey);
+                DmsDate dateFrom = this.getControl_keyword_DateFrom(sortKey);
+                DmsDate dateTo = this.getControl_keyword_DateTo(sortKey);
 
 
                 foreach (DmsSearchItem item in searchItemList)
@@ -148,7 +148,7 @@ namespace DrawingManagement.Window
             using (DmsWebRequest web = new DmsWebRequest(this))
             {
                 web.WebAPI = WebAPIDefine.G8005P;
-                web.ProcId = (ProcDefine)(int)ButtonAttribute.SEARCHADD;     // 1ボタンで制御する
+                web.ProcId = (ProcDefine)ButtonAttribute.SEARCHADD;     // 1ボタンで制御する
                 web.Language = SystemVariable.ApplicationLanguage;
                 web.ProcName = DmsLanguage.GetText(LabelId.CmnMD_026);
 

@@ -56,7 +56,7 @@ namespace DrawingManagement.Window
 
                     // 作業リンク画面表示
                     var f = new DrawingManagementParking.Window.GP0008_SagyoLink(targetId);
-                    f.ShowForm((DmsBaseForm)this, false);
+                    f.ShowForm(this, false);
                 }
             }
             catch (Exception ex)
@@ -408,7 +408,7 @@ namespace DrawingManagement.Window
 
                 if (this.selectedIds.Length != 0)
                 {
-                    DmsCommand.GetInstance().ProcCheckout((DmsBaseForm)this, this.selectedIds, true);
+                    DmsCommand.GetInstance().ProcCheckout(this, this.selectedIds, true);
 
                 }
                 else
@@ -463,7 +463,7 @@ namespace DrawingManagement.Window
             {
                 this.StatusMessage = "";
 
-                if (DmsCommand.GetInstance().ProcCheckoutCancel((DmsBaseForm)this, this.selectedIds, true))
+                if (DmsCommand.GetInstance().ProcCheckoutCancel(this, this.selectedIds, true))
                 {
                     refresh(null);
 
@@ -793,7 +793,7 @@ namespace DrawingManagement.Window
 
             if (Spd_SearchOnly.ActiveSheet is SheetView)
             {
-                var sheet = (FarPoint.Win.Spread.SheetView)Spd_SearchOnly.ActiveSheet;
+                var sheet = Spd_SearchOnly.ActiveSheet;
 
                 for (int i = 0; i < sheet.Columns.Count; i++)
                 {

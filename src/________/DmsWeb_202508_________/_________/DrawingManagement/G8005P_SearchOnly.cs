@@ -688,7 +688,7 @@ namespace DrawingManagement.Window
                     if (imgicon != null)
                     {
                         Spd_SearchOnly.ActiveSheet.Cells[row, 0].HorizontalAlignment = CellHorizontalAlignment.Center;
-                        Spd_SearchOnly.ActiveSheet.Cells[row, 0].Value = statusImages[resultno.ToString()];
+                        Spd_SearchOnly.ActiveSheet.Cells[row, 0].Value = statusImages[resultno];
                     }
                     else
                     {
