@@ -569,7 +569,7 @@ namespace DrawingManagement.Window
             try
             {
                 string recordId = selectedIds[0];
-                await CommonAction.OpenCustomUpdateGamen(this, recordId, "1");
+                await CommonAction.OpenCustomUpdateGamen(this, recordId, DrawingManagementParking.Const.ConstValueParking.CustomType.BuhinSetsumeisyo.valString);
             }
             catch (Exception ex)
             {
@@ -583,7 +583,7 @@ namespace DrawingManagement.Window
             try
             {
                 string recordId = selectedIds[0];
-                await CommonAction.OpenCustomUpdateGamen(this, recordId, "2");
+                await CommonAction.OpenCustomUpdateGamen(this, recordId, DrawingManagementParking.Const.ConstValueParking.CustomType.SagyoShijisyo.valString);
             }
             catch (Exception ex)
             {
@@ -597,7 +597,7 @@ namespace DrawingManagement.Window
             try
             {
                 string recordId = selectedIds[0];
-                await CommonAction.OpenCustomUpdateGamen(this, recordId, "3");
+                await CommonAction.OpenCustomUpdateGamen(this, recordId, DrawingManagementParking.Const.ConstValueParking.CustomType.KoseiBuhinSetsumeisyo.valString);
             }
             catch (Exception ex)
             {
@@ -611,7 +611,7 @@ namespace DrawingManagement.Window
             try
             {
                 string recordId = selectedIds[0];
-                await CommonAction.OpenCustomUpdateGamen(this, recordId, "4");
+                await CommonAction.OpenCustomUpdateGamen(this, recordId, DrawingManagementParking.Const.ConstValueParking.CustomType.ZumenMokuroku.valString);
             }
             catch (Exception ex)
             {

@@ -574,7 +574,7 @@ namespace DrawingManagementParking.Window
                 int clickRow = wkSheet.ActiveRowIndex;
                 string recordId = wkSheet.Cells[clickRow, intIdColumn].Text;
 
-                await CommonAction.OpenCustomUpdateGamen(this, recordId, "1"); // D2304
+                await CommonAction.OpenCustomUpdateGamen(this, recordId, ConstValueParking.CustomType.BuhinSetsumeisyo.valString); // D2304
             }
             catch (Exception ex)
             {
@@ -592,7 +592,7 @@ namespace DrawingManagementParking.Window
                 int clickRow = wkSheet.ActiveRowIndex;
                 string recordId = wkSheet.Cells[clickRow, intIdColumn].Text;
 
-                await CommonAction.OpenCustomUpdateGamen(this, recordId, "2"); // D2304
+                await CommonAction.OpenCustomUpdateGamen(this, recordId, ConstValueParking.CustomType.SagyoShijisyo.valString); // D2304
             }
             catch (Exception ex)
             {
@@ -609,7 +609,7 @@ namespace DrawingManagementParking.Window
                 int clickRow = wkSheet.ActiveRowIndex;
                 string recordId = wkSheet.Cells[clickRow, intIdColumn].Text;
 
-                await CommonAction.OpenCustomUpdateGamen(this, recordId, "4"); // D2304
+                await CommonAction.OpenCustomUpdateGamen(this, recordId, ConstValueParking.CustomType.ZumenMokuroku.valString); // D2304
             }
             catch (Exception ex)
             {
@@ -627,7 +627,7 @@ namespace DrawingManagementParking.Window
                 int clickRow = wkSheet.ActiveRowIndex;
                 string recordId = wkSheet.Cells[clickRow, intIdColumn].Text;
 
-                await CommonAction.OpenCustomUpdateGamen(this, recordId, "3"); // D2304
+                await CommonAction.OpenCustomUpdateGamen(this, recordId, ConstValueParking.CustomType.KoseiBuhinSetsumeisyo.valString); // D2304
             }
             catch (Exception ex)
             {

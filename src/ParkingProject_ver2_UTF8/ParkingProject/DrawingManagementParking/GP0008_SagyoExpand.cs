@@ -1361,7 +1361,7 @@ namespace DrawingManagementParking.Window
                 var mouseRow = wkSheet.ActiveRowIndex;
                 var recordId = wkSheet.Cells[mouseRow, colIdx_RecordId].Text;
 
-                await CommonAction.OpenCustomUpdateGamen(this, recordId, "1");
+                await CommonAction.OpenCustomUpdateGamen(this, recordId, ConstValueParking.CustomType.BuhinSetsumeisyo.valString);
             }
             catch (Exception ex)
             {
@@ -1382,7 +1382,7 @@ namespace DrawingManagementParking.Window
                 var mouseRow = wkSheet.ActiveRowIndex;
                 var recordId = wkSheet.Cells[mouseRow, colIdx_RecordId].Text;
 
-                await CommonAction.OpenCustomUpdateGamen(this, recordId, "2");
+                await CommonAction.OpenCustomUpdateGamen(this, recordId, ConstValueParking.CustomType.SagyoShijisyo.valString);
             }
             catch (Exception ex)
             {
