@@ -101,12 +101,12 @@ namespace DrawingManagement.Window
                         menu.Items[mainContextIdxList[SPR_CONTEXT_MENU.SEND_TO_PUBLISH]].Enabled = canPublishSendto;
                         menu.Items[mainContextIdxList[SPR_CONTEXT_MENU.SEND_TO_PUBLISH_BOM]].Enabled = false;
 
-                        cSubMenuOpen.DropDownItems[originalContextMenuCount + 0].Enabled = true;
-                        cSubMenuOpen.DropDownItems[originalContextMenuCount + 2].Enabled = true;
-                        cSubMenuOpen.DropDownItems[originalContextMenuCount + 3].Enabled = true;
-                        cSubMenuOpen.DropDownItems[originalContextMenuCount + 5].Enabled = true;
-                        cSubMenuOpen.DropDownItems[originalContextMenuCount + 4].Enabled = true;
-                        cSubMenuOpen.DropDownItems[originalContextMenuCount + 6].Enabled = true;
+                        cSubMenuOpen.DropDownItems[originalContextMenuCount + (int)SPR_CONTEXT_MENU_PARKING.ZUMEN].Enabled = true;
+                        cSubMenuOpen.DropDownItems[originalContextMenuCount + (int)SPR_CONTEXT_MENU_PARKING.BUHIN].Enabled = true;
+                        cSubMenuOpen.DropDownItems[originalContextMenuCount + (int)SPR_CONTEXT_MENU_PARKING.SHIJI].Enabled = true;
+                        cSubMenuOpen.DropDownItems[originalContextMenuCount + (int)SPR_CONTEXT_MENU_PARKING.COPY].Enabled = true;
+                        cSubMenuOpen.DropDownItems[originalContextMenuCount + (int)SPR_CONTEXT_MENU_PARKING.ZUMENMOKUROKU].Enabled = true;
+                        cSubMenuOpen.DropDownItems[originalContextMenuCount + (int)SPR_CONTEXT_MENU_PARKING.SAGYOLINK].Enabled = true;
 
                         // 共通フォルダで無ければ共通フォルダ送付を不可能にする
                         if (!OptionSettings.IsCommonFolderTree())
@@ -171,43 +171,43 @@ namespace DrawingManagement.Window
                                 switch (docType)
                                 {
                                     case "1":
-                                        cSubMenuOpen.DropDownItems[originalContextMenuCount + 3].Enabled = false;
-                                        cSubMenuOpen.DropDownItems[originalContextMenuCount + 5].Enabled = false;
-                                        cSubMenuOpen.DropDownItems[originalContextMenuCount + 4].Enabled = false;
+                                        cSubMenuOpen.DropDownItems[originalContextMenuCount + (int)SPR_CONTEXT_MENU_PARKING.SHIJI].Enabled = false;
+                                        cSubMenuOpen.DropDownItems[originalContextMenuCount + (int)SPR_CONTEXT_MENU_PARKING.COPY].Enabled = false;
+                                        cSubMenuOpen.DropDownItems[originalContextMenuCount + (int)SPR_CONTEXT_MENU_PARKING.ZUMENMOKUROKU].Enabled = false;
                                         menu.Items[mainContextIdxList[SPR_CONTEXT_MENU.CHECKIN]].Enabled = false;
                                         menu.Items[mainContextIdxList[SPR_CONTEXT_MENU.SEND_TO_PUBLISH_BOM]].Enabled = canPublishSendto;
                                         break;
                                     case "2":
-                                        cSubMenuOpen.DropDownItems[originalContextMenuCount + 2].Enabled = false;
-                                        cSubMenuOpen.DropDownItems[originalContextMenuCount + 5].Enabled = false;
-                                        cSubMenuOpen.DropDownItems[originalContextMenuCount + 4].Enabled = false;
+                                        cSubMenuOpen.DropDownItems[originalContextMenuCount + (int)SPR_CONTEXT_MENU_PARKING.BUHIN].Enabled = false;
+                                        cSubMenuOpen.DropDownItems[originalContextMenuCount + (int)SPR_CONTEXT_MENU_PARKING.COPY].Enabled = false;
+                                        cSubMenuOpen.DropDownItems[originalContextMenuCount + (int)SPR_CONTEXT_MENU_PARKING.ZUMENMOKUROKU].Enabled = false;
                                         menu.Items[mainContextIdxList[SPR_CONTEXT_MENU.CHECKIN]].Enabled = false;
                                         break;
                                     case "3":
-                                        cSubMenuOpen.DropDownItems[originalContextMenuCount + 2].Enabled = false;
-                                        cSubMenuOpen.DropDownItems[originalContextMenuCount + 3].Enabled = false;
-                                        cSubMenuOpen.DropDownItems[originalContextMenuCount + 4].Enabled = false;
+                                        cSubMenuOpen.DropDownItems[originalContextMenuCount + (int)SPR_CONTEXT_MENU_PARKING.BUHIN].Enabled = false;
+                                        cSubMenuOpen.DropDownItems[originalContextMenuCount + (int)SPR_CONTEXT_MENU_PARKING.SHIJI].Enabled = false;
+                                        cSubMenuOpen.DropDownItems[originalContextMenuCount + (int)SPR_CONTEXT_MENU_PARKING.ZUMENMOKUROKU].Enabled = false;
                                         menu.Items[mainContextIdxList[SPR_CONTEXT_MENU.CHECKIN]].Enabled = false;
                                         break;
                                     case "4":
-                                        cSubMenuOpen.DropDownItems[originalContextMenuCount + 2].Enabled = false;
-                                        cSubMenuOpen.DropDownItems[originalContextMenuCount + 3].Enabled = false;
-                                        cSubMenuOpen.DropDownItems[originalContextMenuCount + 5].Enabled = false;
+                                        cSubMenuOpen.DropDownItems[originalContextMenuCount + (int)SPR_CONTEXT_MENU_PARKING.BUHIN].Enabled = false;
+                                        cSubMenuOpen.DropDownItems[originalContextMenuCount + (int)SPR_CONTEXT_MENU_PARKING.SHIJI].Enabled = false;
+                                        cSubMenuOpen.DropDownItems[originalContextMenuCount + (int)SPR_CONTEXT_MENU_PARKING.COPY].Enabled = false;
                                         menu.Items[mainContextIdxList[SPR_CONTEXT_MENU.CHECKIN]].Enabled = false;
                                         break;
                                     case "5":
-                                        cSubMenuOpen.DropDownItems[originalContextMenuCount + 3].Enabled = false;
-                                        cSubMenuOpen.DropDownItems[originalContextMenuCount + 5].Enabled = false;
-                                        cSubMenuOpen.DropDownItems[originalContextMenuCount + 4].Enabled = false;
+                                        cSubMenuOpen.DropDownItems[originalContextMenuCount + (int)SPR_CONTEXT_MENU_PARKING.SHIJI].Enabled = false;
+                                        cSubMenuOpen.DropDownItems[originalContextMenuCount + (int)SPR_CONTEXT_MENU_PARKING.COPY].Enabled = false;
+                                        cSubMenuOpen.DropDownItems[originalContextMenuCount + (int)SPR_CONTEXT_MENU_PARKING.ZUMENMOKUROKU].Enabled = false;
                                         break;
                                     case "0":
-                                        cSubMenuOpen.DropDownItems[originalContextMenuCount + 2].Enabled = false;
-                                        cSubMenuOpen.DropDownItems[originalContextMenuCount + 3].Enabled = false;
-                                        cSubMenuOpen.DropDownItems[originalContextMenuCount + 5].Enabled = false;
-                                        cSubMenuOpen.DropDownItems[originalContextMenuCount + 4].Enabled = false;
+                                        cSubMenuOpen.DropDownItems[originalContextMenuCount + (int)SPR_CONTEXT_MENU_PARKING.BUHIN].Enabled = false;
+                                        cSubMenuOpen.DropDownItems[originalContextMenuCount + (int)SPR_CONTEXT_MENU_PARKING.SHIJI].Enabled = false;
+                                        cSubMenuOpen.DropDownItems[originalContextMenuCount + (int)SPR_CONTEXT_MENU_PARKING.COPY].Enabled = false;
+                                        cSubMenuOpen.DropDownItems[originalContextMenuCount + (int)SPR_CONTEXT_MENU_PARKING.ZUMENMOKUROKU].Enabled = false;
                                         break;
                                 }
-                                cSubMenuOpen.DropDownItems[originalContextMenuCount + 6].Enabled = hasLink;
+                                cSubMenuOpen.DropDownItems[originalContextMenuCount + (int)SPR_CONTEXT_MENU_PARKING.SAGYOLINK].Enabled = hasLink;
                                 menu.Items[mainContextIdxList[SPR_CONTEXT_MENU.EDIT_KAITEI_NO]].Enabled = cKaitei;
                                 menu.Items[mainContextIdxList[SPR_CONTEXT_MENU.PROHIBIT]].Enabled = cHaizu;
                                 menu.Items[mainContextIdxList[SPR_CONTEXT_MENU.PROHIBIT_CANCEL]].Enabled = cHaizuKaijo;
@@ -219,24 +219,24 @@ namespace DrawingManagement.Window
                                     {
                                         if (UserInfo.GetInstance().checkAccessLevel(DmsCommonConstValue.FormId.G8041, DmsCommonConstValue.SECURITY.VIEW))
                                         {
-                                            cSubMenuOpen.DropDownItems[originalContextMenuCount + 3].Enabled = false;
+                                            cSubMenuOpen.DropDownItems[originalContextMenuCount + (int)SPR_CONTEXT_MENU_PARKING.SHIJI].Enabled = false;
                                         }
                                     }
                                     else if (dataKbn == "R")
                                     {
                                         if (UserInfo.GetInstance().checkAccessLevel(DmsCommonConstValue.FormId.G8042, DmsCommonConstValue.SECURITY.VIEW))
                                         {
-                                            cSubMenuOpen.DropDownItems[originalContextMenuCount + 3].Enabled = false;
+                                            cSubMenuOpen.DropDownItems[originalContextMenuCount + (int)SPR_CONTEXT_MENU_PARKING.SHIJI].Enabled = false;
                                         }
                                     }
                                     else
                                     {
-                                        cSubMenuOpen.DropDownItems[originalContextMenuCount + 3].Enabled = false;
+                                        cSubMenuOpen.DropDownItems[originalContextMenuCount + (int)SPR_CONTEXT_MENU_PARKING.SHIJI].Enabled = false;
                                     }
                                 }
                                 else
                                 {
-                                    cSubMenuOpen.DropDownItems[originalContextMenuCount + 3].Enabled = false;
+                                    cSubMenuOpen.DropDownItems[originalContextMenuCount + (int)SPR_CONTEXT_MENU_PARKING.SHIJI].Enabled = false;
                                 }
 
                                 // 管理/履歴
@@ -244,19 +244,19 @@ namespace DrawingManagement.Window
                                 {
                                     if (UserInfo.GetInstance().checkAccessLevel(DmsCommonConstValue.FormId.G8068, DmsCommonConstValue.SECURITY.VIEW))
                                     {
-                                        cSubMenuOpen.DropDownItems[originalContextMenuCount + 2].Enabled = false;
+                                        cSubMenuOpen.DropDownItems[originalContextMenuCount + (int)SPR_CONTEXT_MENU_PARKING.BUHIN].Enabled = false;
                                     }
                                 }
                                 else if (dataKbn == "R")
                                 {
                                     if (UserInfo.GetInstance().checkAccessLevel(DmsCommonConstValue.FormId.G8069, DmsCommonConstValue.SECURITY.VIEW))
                                     {
-                                        cSubMenuOpen.DropDownItems[originalContextMenuCount + 2].Enabled = false;
+                                        cSubMenuOpen.DropDownItems[originalContextMenuCount + (int)SPR_CONTEXT_MENU_PARKING.BUHIN].Enabled = false;
                                     }
                                 }
                                 else if (string.IsNullOrWhiteSpace(dataKbn))
                                 {
-                                    cSubMenuOpen.DropDownItems[originalContextMenuCount + 2].Enabled = false;
+                                    cSubMenuOpen.DropDownItems[originalContextMenuCount + (int)SPR_CONTEXT_MENU_PARKING.BUHIN].Enabled = false;
                                 }
 
                                 // 旧/通常
@@ -264,38 +264,38 @@ namespace DrawingManagement.Window
                                 {
                                     if (UserInfo.GetInstance().checkAccessLevel(DmsCommonConstValue.FormId.G8043, DmsCommonConstValue.SECURITY.VIEW))
                                     {
-                                        cSubMenuOpen.DropDownItems[originalContextMenuCount + 5].Enabled = false;
+                                        cSubMenuOpen.DropDownItems[originalContextMenuCount + (int)SPR_CONTEXT_MENU_PARKING.COPY].Enabled = false;
                                     }
                                 }
                                 else if (dataKbn == "K")
                                 {
                                     if (UserInfo.GetInstance().checkAccessLevel(DmsCommonConstValue.FormId.G8055, DmsCommonConstValue.SECURITY.VIEW))
                                     {
-                                        cSubMenuOpen.DropDownItems[originalContextMenuCount + 5].Enabled = false;
+                                        cSubMenuOpen.DropDownItems[originalContextMenuCount + (int)SPR_CONTEXT_MENU_PARKING.COPY].Enabled = false;
                                     }
                                 }
                                 else if (dataKbn == "R")
                                 {
                                     if (UserInfo.GetInstance().checkAccessLevel(DmsCommonConstValue.FormId.G8056, DmsCommonConstValue.SECURITY.VIEW))
                                     {
-                                        cSubMenuOpen.DropDownItems[originalContextMenuCount + 5].Enabled = false;
+                                        cSubMenuOpen.DropDownItems[originalContextMenuCount + (int)SPR_CONTEXT_MENU_PARKING.COPY].Enabled = false;
                                     }
                                 }
                                 else
                                 {
-                                    cSubMenuOpen.DropDownItems[originalContextMenuCount + 5].Enabled = false;
+                                    cSubMenuOpen.DropDownItems[originalContextMenuCount + (int)SPR_CONTEXT_MENU_PARKING.COPY].Enabled = false;
                                 }
 
                                 // 訂正書Excel
                                 if (UserInfo.GetInstance().checkAccessLevel(DmsCommonConstValue.FormId.G8059, DmsCommonConstValue.SECURITY.VIEW))
                                 {
-                                    cSubMenuOpen.DropDownItems[originalContextMenuCount + 4].Enabled = false;
+                                    cSubMenuOpen.DropDownItems[originalContextMenuCount + (int)SPR_CONTEXT_MENU_PARKING.ZUMENMOKUROKU].Enabled = false;
                                 }
 
                                 // 部品表
                                 if (UserInfo.GetInstance().checkAccessLevel(DmsCommonConstValue.FormId.G8045, DmsCommonConstValue.SECURITY.VIEW))
                                 {
-                                    cSubMenuOpen.DropDownItems[originalContextMenuCount + 6].Enabled = false;
+                                    cSubMenuOpen.DropDownItems[originalContextMenuCount + (int)SPR_CONTEXT_MENU_PARKING.SAGYOLINK].Enabled = false;
                                 }
 
                                 // 図番編集権限なしの場合、図番編集を出来ないようにする
@@ -313,19 +313,19 @@ namespace DrawingManagement.Window
                             }
                             else
                             {
-                                cSubMenuOpen.DropDownItems[originalContextMenuCount + 2].Enabled = false;
-                                cSubMenuOpen.DropDownItems[originalContextMenuCount + 3].Enabled = false;
-                                cSubMenuOpen.DropDownItems[originalContextMenuCount + 5].Enabled = false;
-                                cSubMenuOpen.DropDownItems[originalContextMenuCount + 4].Enabled = false;
-                                cSubMenuOpen.DropDownItems[originalContextMenuCount + 6].Enabled = false;   // 部品表出力
+                                cSubMenuOpen.DropDownItems[originalContextMenuCount + (int)SPR_CONTEXT_MENU_PARKING.BUHIN].Enabled = false;
+                                cSubMenuOpen.DropDownItems[originalContextMenuCount + (int)SPR_CONTEXT_MENU_PARKING.SHIJI].Enabled = false;
+                                cSubMenuOpen.DropDownItems[originalContextMenuCount + (int)SPR_CONTEXT_MENU_PARKING.COPY].Enabled = false;
+                                cSubMenuOpen.DropDownItems[originalContextMenuCount + (int)SPR_CONTEXT_MENU_PARKING.ZUMENMOKUROKU].Enabled = false;
+                                cSubMenuOpen.DropDownItems[originalContextMenuCount + (int)SPR_CONTEXT_MENU_PARKING.SAGYOLINK].Enabled = false;   // 部品表出力
                             }
                         }
                         else
                         {
-                            cSubMenuOpen.DropDownItems[originalContextMenuCount + 2].Enabled = false;
-                            cSubMenuOpen.DropDownItems[originalContextMenuCount + 3].Enabled = false;
-                            cSubMenuOpen.DropDownItems[originalContextMenuCount + 4].Enabled = false;
-                            cSubMenuOpen.DropDownItems[originalContextMenuCount + 5].Enabled = false;
+                            cSubMenuOpen.DropDownItems[originalContextMenuCount + (int)SPR_CONTEXT_MENU_PARKING.BUHIN].Enabled = false;
+                            cSubMenuOpen.DropDownItems[originalContextMenuCount + (int)SPR_CONTEXT_MENU_PARKING.SHIJI].Enabled = false;
+                            cSubMenuOpen.DropDownItems[originalContextMenuCount + (int)SPR_CONTEXT_MENU_PARKING.ZUMENMOKUROKU].Enabled = false;
+                            cSubMenuOpen.DropDownItems[originalContextMenuCount + (int)SPR_CONTEXT_MENU_PARKING.COPY].Enabled = false;
                         }
 
                         // 選択複数の場合の右クリックメニュー制御

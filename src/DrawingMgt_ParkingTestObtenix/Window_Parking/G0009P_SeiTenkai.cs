@@ -285,20 +285,20 @@ namespace DrawingManagementParking.Window
             var recordIds = getSelectedRecordIds(true);
 
             contextMenuOpen.DropDownItems[originalContextMenuCount].Enabled = true;
-            contextMenuOpen.DropDownItems[originalContextMenuCount + 2].Enabled = true;    //リンク操作
-            contextMenuOpen.DropDownItems[originalContextMenuCount + 3].Enabled = true;
-            contextMenuOpen.DropDownItems[originalContextMenuCount + 4].Enabled = true;
-            contextMenuOpen.DropDownItems[originalContextMenuCount + 5].Enabled = true;
-            contextMenuOpen.DropDownItems[originalContextMenuCount + 6].Enabled = true;
+            contextMenuOpen.DropDownItems[originalContextMenuCount + (int)SPR_CONTEXT_MENU_PARKING.BUHIN].Enabled = true;    //リンク操作
+            contextMenuOpen.DropDownItems[originalContextMenuCount + (int)SPR_CONTEXT_MENU_PARKING.SHIJI].Enabled = true;
+            contextMenuOpen.DropDownItems[originalContextMenuCount + (int)SPR_CONTEXT_MENU_PARKING.ZUMENMOKUROKU].Enabled = true;
+            contextMenuOpen.DropDownItems[originalContextMenuCount + (int)SPR_CONTEXT_MENU_PARKING.COPY].Enabled = true;
+            contextMenuOpen.DropDownItems[originalContextMenuCount + (int)SPR_CONTEXT_MENU_PARKING.SAGYOLINK].Enabled = true;
 
             if (e.Cancel || recordIds.Length == 0)
             {
                 contextMenuOpen.DropDownItems[originalContextMenuCount].Enabled = false;
-                contextMenuOpen.DropDownItems[originalContextMenuCount + 2].Enabled = false;    //リンク操作
-                contextMenuOpen.DropDownItems[originalContextMenuCount + 3].Enabled = false;
-                contextMenuOpen.DropDownItems[originalContextMenuCount + 4].Enabled = false;
-                contextMenuOpen.DropDownItems[originalContextMenuCount + 5].Enabled = false;
-                contextMenuOpen.DropDownItems[originalContextMenuCount + 6].Enabled = false;
+                contextMenuOpen.DropDownItems[originalContextMenuCount + (int)SPR_CONTEXT_MENU_PARKING.BUHIN].Enabled = false;    //リンク操作
+                contextMenuOpen.DropDownItems[originalContextMenuCount + (int)SPR_CONTEXT_MENU_PARKING.SHIJI].Enabled = false;
+                contextMenuOpen.DropDownItems[originalContextMenuCount + (int)SPR_CONTEXT_MENU_PARKING.ZUMENMOKUROKU].Enabled = false;
+                contextMenuOpen.DropDownItems[originalContextMenuCount + (int)SPR_CONTEXT_MENU_PARKING.COPY].Enabled = false;
+                contextMenuOpen.DropDownItems[originalContextMenuCount + (int)SPR_CONTEXT_MENU_PARKING.SAGYOLINK].Enabled = false;
                 context.Items[((int)SPR_CONTEXT_MENU.AIKUCHI)].Enabled = false;
                 context.Items[((int)SPR_CONTEXT_MENU.KIROKU_NINZU)].Enabled = false;
                 context.Items[((int)SPR_CONTEXT_MENU.SAIKOSHIN)].Enabled = false;
@@ -328,56 +328,56 @@ namespace DrawingManagementParking.Window
                     {
                         //製作図
                         case "1":
-                            contextMenuOpen.DropDownItems[originalContextMenuCount + 3].Enabled = false;
-                            contextMenuOpen.DropDownItems[originalContextMenuCount + 5].Enabled = false;
-                            contextMenuOpen.DropDownItems[originalContextMenuCount + 4].Enabled = false;
+                            contextMenuOpen.DropDownItems[originalContextMenuCount + (int)SPR_CONTEXT_MENU_PARKING.SHIJI].Enabled = false;
+                            contextMenuOpen.DropDownItems[originalContextMenuCount + (int)SPR_CONTEXT_MENU_PARKING.COPY].Enabled = false;
+                            contextMenuOpen.DropDownItems[originalContextMenuCount + (int)SPR_CONTEXT_MENU_PARKING.ZUMENMOKUROKU].Enabled = false;
                             context.Items[(int)SPR_CONTEXT_MENU.CHANGE_FILE].Enabled = false;
                             break;
 
                         //依頼書
                         case "2":
                             //受注状況一覧(T)：依頼書作成(Q)：閲覧・修正
-                            contextMenuOpen.DropDownItems[originalContextMenuCount + 2].Enabled = false;
-                            contextMenuOpen.DropDownItems[originalContextMenuCount + 5].Enabled = false;
-                            contextMenuOpen.DropDownItems[originalContextMenuCount + 4].Enabled = false;
+                            contextMenuOpen.DropDownItems[originalContextMenuCount + (int)SPR_CONTEXT_MENU_PARKING.BUHIN].Enabled = false;
+                            contextMenuOpen.DropDownItems[originalContextMenuCount + (int)SPR_CONTEXT_MENU_PARKING.COPY].Enabled = false;
+                            contextMenuOpen.DropDownItems[originalContextMenuCount + (int)SPR_CONTEXT_MENU_PARKING.ZUMENMOKUROKU].Enabled = false;
                             context.Items[(int)SPR_CONTEXT_MENU.CHANGE_FILE].Enabled = false;
                             break;
 
                         //作業連絡票
                         case "3":
-                            contextMenuOpen.DropDownItems[originalContextMenuCount + 2].Enabled = false;
-                            contextMenuOpen.DropDownItems[originalContextMenuCount + 3].Enabled = false;
-                            contextMenuOpen.DropDownItems[originalContextMenuCount + 4].Enabled = false;
+                            contextMenuOpen.DropDownItems[originalContextMenuCount + (int)SPR_CONTEXT_MENU_PARKING.BUHIN].Enabled = false;
+                            contextMenuOpen.DropDownItems[originalContextMenuCount + (int)SPR_CONTEXT_MENU_PARKING.SHIJI].Enabled = false;
+                            contextMenuOpen.DropDownItems[originalContextMenuCount + (int)SPR_CONTEXT_MENU_PARKING.ZUMENMOKUROKU].Enabled = false;
                             context.Items[(int)SPR_CONTEXT_MENU.CHANGE_FILE].Enabled = false;
                             break;
 
                         //出庫報告記録
                         case "4":
-                            contextMenuOpen.DropDownItems[originalContextMenuCount + 2].Enabled = false;
-                            contextMenuOpen.DropDownItems[originalContextMenuCount + 3].Enabled = false;
-                            contextMenuOpen.DropDownItems[originalContextMenuCount + 5].Enabled = false;
+                            contextMenuOpen.DropDownItems[originalContextMenuCount + (int)SPR_CONTEXT_MENU_PARKING.BUHIN].Enabled = false;
+                            contextMenuOpen.DropDownItems[originalContextMenuCount + (int)SPR_CONTEXT_MENU_PARKING.SHIJI].Enabled = false;
+                            contextMenuOpen.DropDownItems[originalContextMenuCount + (int)SPR_CONTEXT_MENU_PARKING.COPY].Enabled = false;
                             context.Items[(int)SPR_CONTEXT_MENU.CHANGE_FILE].Enabled = false;
                             break;
 
                         //その他文書
                         case "5":
-                            contextMenuOpen.DropDownItems[originalContextMenuCount + 3].Enabled = false;
-                            contextMenuOpen.DropDownItems[originalContextMenuCount + 5].Enabled = false;
-                            contextMenuOpen.DropDownItems[originalContextMenuCount + 4].Enabled = false;
+                            contextMenuOpen.DropDownItems[originalContextMenuCount + (int)SPR_CONTEXT_MENU_PARKING.SHIJI].Enabled = false;
+                            contextMenuOpen.DropDownItems[originalContextMenuCount + (int)SPR_CONTEXT_MENU_PARKING.COPY].Enabled = false;
+                            contextMenuOpen.DropDownItems[originalContextMenuCount + (int)SPR_CONTEXT_MENU_PARKING.ZUMENMOKUROKU].Enabled = false;
                             break;
 
                         //ターンテーブル
                         case "0":
-                            contextMenuOpen.DropDownItems[originalContextMenuCount + 2].Enabled = false;
-                            contextMenuOpen.DropDownItems[originalContextMenuCount + 3].Enabled = false;
-                            contextMenuOpen.DropDownItems[originalContextMenuCount + 5].Enabled = false;
-                            contextMenuOpen.DropDownItems[originalContextMenuCount + 4].Enabled = false;
+                            contextMenuOpen.DropDownItems[originalContextMenuCount + (int)SPR_CONTEXT_MENU_PARKING.BUHIN].Enabled = false;
+                            contextMenuOpen.DropDownItems[originalContextMenuCount + (int)SPR_CONTEXT_MENU_PARKING.SHIJI].Enabled = false;
+                            contextMenuOpen.DropDownItems[originalContextMenuCount + (int)SPR_CONTEXT_MENU_PARKING.COPY].Enabled = false;
+                            contextMenuOpen.DropDownItems[originalContextMenuCount + (int)SPR_CONTEXT_MENU_PARKING.ZUMENMOKUROKU].Enabled = false;
                             context.Items[(int)SPR_CONTEXT_MENU.CHANGE_FILE].Enabled = true;
                             break;
                     }
 
                     //開くメニューの動作
-                    contextMenuOpen.DropDownItems[originalContextMenuCount + 6].Enabled = tmpHasLink;
+                    contextMenuOpen.DropDownItems[originalContextMenuCount + (int)SPR_CONTEXT_MENU_PARKING.SAGYOLINK].Enabled = tmpHasLink;
                     if (!string.IsNullOrWhiteSpace(tmpDataKbn))
                     {
                         if (tmpDataKbn == "K")
@@ -385,25 +385,25 @@ namespace DrawingManagementParking.Window
                             //確定版で確定版権限なし、は非表示
                             if (UserInfo.GetInstance().checkAccessLevel(DmsCommonConstValue.FormId.ZUMEN_MEISAI_KAKUTEI_VIEW, DmsCommonConstValue.SECURITY.NONE))
                             {
-                                contextMenuOpen.DropDownItems[originalContextMenuCount + 3].Enabled = false;
+                                contextMenuOpen.DropDownItems[originalContextMenuCount + (int)SPR_CONTEXT_MENU_PARKING.SHIJI].Enabled = false;
                             }
                         }
                         else if (tmpDataKbn == "R")
                         {
                             if (UserInfo.GetInstance().checkAccessLevel(DmsCommonConstValue.FormId.ZUMEN_MEISAI_RIREKI_VIEW, DmsCommonConstValue.SECURITY.NONE))
                             {
-                                contextMenuOpen.DropDownItems[originalContextMenuCount + 3].Enabled = false;
+                                contextMenuOpen.DropDownItems[originalContextMenuCount + (int)SPR_CONTEXT_MENU_PARKING.SHIJI].Enabled = false;
                             }
                         }
                         else
                         {
-                            contextMenuOpen.DropDownItems[originalContextMenuCount + 3].Enabled = false;
+                            contextMenuOpen.DropDownItems[originalContextMenuCount + (int)SPR_CONTEXT_MENU_PARKING.SHIJI].Enabled = false;
                         }
 
                     }
                     else
                     {
-                        contextMenuOpen.DropDownItems[originalContextMenuCount + 3].Enabled = false;
+                        contextMenuOpen.DropDownItems[originalContextMenuCount + (int)SPR_CONTEXT_MENU_PARKING.SHIJI].Enabled = false;
                     }
 
                     if (!string.IsNullOrWhiteSpace(tmpDataKbn))
@@ -412,24 +412,24 @@ namespace DrawingManagementParking.Window
                         {
                             if (UserInfo.GetInstance().checkAccessLevel(DmsCommonConstValue.FormId.IRAI_KAKUTEI, DmsCommonConstValue.SECURITY.NONE))
                             {
-                                contextMenuOpen.DropDownItems[originalContextMenuCount + 2].Enabled = false;
+                                contextMenuOpen.DropDownItems[originalContextMenuCount + (int)SPR_CONTEXT_MENU_PARKING.BUHIN].Enabled = false;
                             }
                         }
                         else if (tmpDataKbn == "R")
                         {
                             if (UserInfo.GetInstance().checkAccessLevel(DmsCommonConstValue.FormId.IRAI_RIREKI, DmsCommonConstValue.SECURITY.NONE))
                             {
-                                contextMenuOpen.DropDownItems[originalContextMenuCount + 2].Enabled = false;
+                                contextMenuOpen.DropDownItems[originalContextMenuCount + (int)SPR_CONTEXT_MENU_PARKING.BUHIN].Enabled = false;
                             }
                         }
                         else
                         {
-                            contextMenuOpen.DropDownItems[originalContextMenuCount + 2].Enabled = false;
+                            contextMenuOpen.DropDownItems[originalContextMenuCount + (int)SPR_CONTEXT_MENU_PARKING.BUHIN].Enabled = false;
                         }
                     }
                     else
                     {
-                        contextMenuOpen.DropDownItems[originalContextMenuCount + 2].Enabled = false;
+                        contextMenuOpen.DropDownItems[originalContextMenuCount + (int)SPR_CONTEXT_MENU_PARKING.BUHIN].Enabled = false;
                     }
 
                     if (!string.IsNullOrWhiteSpace(tmpDataKbn))
@@ -438,50 +438,50 @@ namespace DrawingManagementParking.Window
                         {
                             if (UserInfo.GetInstance().checkAccessLevel(DmsCommonConstValue.FormId.DISP_LINKTEKIYO_REKISAKU_RIREKI, DmsCommonConstValue.SECURITY.NONE))
                             {
-                                contextMenuOpen.DropDownItems[originalContextMenuCount + 5].Enabled = false;
+                                contextMenuOpen.DropDownItems[originalContextMenuCount + (int)SPR_CONTEXT_MENU_PARKING.COPY].Enabled = false;
                             }
                         }
                         else if (tmpDataKbn == "K")
                         {
                             if (UserInfo.GetInstance().checkAccessLevel(DmsCommonConstValue.FormId.WORK_REKI_KAKUTEI, DmsCommonConstValue.SECURITY.NONE))
                             {
-                                contextMenuOpen.DropDownItems[originalContextMenuCount + 5].Enabled = false;
+                                contextMenuOpen.DropDownItems[originalContextMenuCount + (int)SPR_CONTEXT_MENU_PARKING.COPY].Enabled = false;
                             }
                         }
                         else if (tmpDataKbn == "R")
                         {
                             if (UserInfo.GetInstance().checkAccessLevel(DmsCommonConstValue.FormId.WORK_REKI_RIREKI, DmsCommonConstValue.SECURITY.NONE))
                             {
-                                contextMenuOpen.DropDownItems[originalContextMenuCount + 5].Enabled = false;
+                                contextMenuOpen.DropDownItems[originalContextMenuCount + (int)SPR_CONTEXT_MENU_PARKING.COPY].Enabled = false;
                             }
                         }
                         else
                         {
-                            contextMenuOpen.DropDownItems[originalContextMenuCount + 5].Enabled = false;
+                            contextMenuOpen.DropDownItems[originalContextMenuCount + (int)SPR_CONTEXT_MENU_PARKING.COPY].Enabled = false;
                         }
                     }
                     else
                     {
-                        contextMenuOpen.DropDownItems[originalContextMenuCount + 5].Enabled = false;
+                        contextMenuOpen.DropDownItems[originalContextMenuCount + (int)SPR_CONTEXT_MENU_PARKING.COPY].Enabled = false;
                     }
 
                     if (UserInfo.GetInstance().checkAccessLevel(DmsCommonConstValue.FormId.WORK_OYA, DmsCommonConstValue.SECURITY.NONE))
                     {
-                        contextMenuOpen.DropDownItems[originalContextMenuCount + 4].Enabled = false;
+                        contextMenuOpen.DropDownItems[originalContextMenuCount + (int)SPR_CONTEXT_MENU_PARKING.ZUMENMOKUROKU].Enabled = false;
                     }
                     if (UserInfo.GetInstance().checkAccessLevel(DmsCommonConstValue.FormId.DISP_LINKTEKIYO_ALLEDIT, DmsCommonConstValue.SECURITY.NONE))
                     {
-                        contextMenuOpen.DropDownItems[originalContextMenuCount + 6].Enabled = false;
+                        contextMenuOpen.DropDownItems[originalContextMenuCount + (int)SPR_CONTEXT_MENU_PARKING.SAGYOLINK].Enabled = false;
                     }
                 }
                 else
                 {
                     contextMenuOpen.DropDownItems[originalContextMenuCount].Enabled = false;
-                    contextMenuOpen.DropDownItems[originalContextMenuCount + 2].Enabled = false;
-                    contextMenuOpen.DropDownItems[originalContextMenuCount + 3].Enabled = false;
-                    contextMenuOpen.DropDownItems[originalContextMenuCount + 4].Enabled = false;
-                    contextMenuOpen.DropDownItems[originalContextMenuCount + 5].Enabled = false;
-                    contextMenuOpen.DropDownItems[originalContextMenuCount + 6].Enabled = false;
+                    contextMenuOpen.DropDownItems[originalContextMenuCount + (int)SPR_CONTEXT_MENU_PARKING.BUHIN].Enabled = false;
+                    contextMenuOpen.DropDownItems[originalContextMenuCount + (int)SPR_CONTEXT_MENU_PARKING.SHIJI].Enabled = false;
+                    contextMenuOpen.DropDownItems[originalContextMenuCount + (int)SPR_CONTEXT_MENU_PARKING.ZUMENMOKUROKU].Enabled = false;
+                    contextMenuOpen.DropDownItems[originalContextMenuCount + (int)SPR_CONTEXT_MENU_PARKING.COPY].Enabled = false;
+                    contextMenuOpen.DropDownItems[originalContextMenuCount + (int)SPR_CONTEXT_MENU_PARKING.SAGYOLINK].Enabled = false;
                 }
 
                 //関連のリンク操作を活性化 = true
@@ -495,11 +495,11 @@ namespace DrawingManagementParking.Window
             }
             else
             {
-                contextMenuOpen.DropDownItems[originalContextMenuCount + 2].Enabled = false;
-                contextMenuOpen.DropDownItems[originalContextMenuCount + 3].Enabled = false;
-                contextMenuOpen.DropDownItems[originalContextMenuCount + 4].Enabled = false;
-                contextMenuOpen.DropDownItems[originalContextMenuCount + 5].Enabled = false;
-                contextMenuOpen.DropDownItems[originalContextMenuCount + 6].Enabled = false;
+                contextMenuOpen.DropDownItems[originalContextMenuCount + (int)SPR_CONTEXT_MENU_PARKING.BUHIN].Enabled = false;
+                contextMenuOpen.DropDownItems[originalContextMenuCount + (int)SPR_CONTEXT_MENU_PARKING.SHIJI].Enabled = false;
+                contextMenuOpen.DropDownItems[originalContextMenuCount + (int)SPR_CONTEXT_MENU_PARKING.ZUMENMOKUROKU].Enabled = false;
+                contextMenuOpen.DropDownItems[originalContextMenuCount + (int)SPR_CONTEXT_MENU_PARKING.COPY].Enabled = false;
+                contextMenuOpen.DropDownItems[originalContextMenuCount + (int)SPR_CONTEXT_MENU_PARKING.SAGYOLINK].Enabled = false;
 
                 //複数の場合
                 //挿げ替え

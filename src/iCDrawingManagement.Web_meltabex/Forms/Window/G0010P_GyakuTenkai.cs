@@ -429,19 +429,19 @@ namespace DrawingManagementParking.Window
                 var recordArr = recordIds.ToArray();
 
                 contextMenuOpen.DropDownItems[originalContextMenuCount].Enabled = true;
-                contextMenuOpen.DropDownItems[originalContextMenuCount + 2].Enabled = true;//87 部品構成表
-                contextMenuOpen.DropDownItems[originalContextMenuCount + 3].Enabled = true;//88 作業指示書
-                contextMenuOpen.DropDownItems[originalContextMenuCount + 4].Enabled = true;//91 図面目録
-                contextMenuOpen.DropDownItems[originalContextMenuCount + 5].Enabled = true;//83 構成部品化設計書
-                contextMenuOpen.DropDownItems[originalContextMenuCount + 6].Enabled = true;//904 作業リンク
+                contextMenuOpen.DropDownItems[originalContextMenuCount + (int)SPR_CONTEXT_MENU_PARKING.BUHIN].Enabled = true;//87 部品構成表
+                contextMenuOpen.DropDownItems[originalContextMenuCount + (int)SPR_CONTEXT_MENU_PARKING.SHIJI].Enabled = true;//88 作業指示書
+                contextMenuOpen.DropDownItems[originalContextMenuCount + (int)SPR_CONTEXT_MENU_PARKING.ZUMENMOKUROKU].Enabled = true;//91 図面目録
+                contextMenuOpen.DropDownItems[originalContextMenuCount + (int)SPR_CONTEXT_MENU_PARKING.COPY].Enabled = true;//83 構成部品化設計書
+                contextMenuOpen.DropDownItems[originalContextMenuCount + (int)SPR_CONTEXT_MENU_PARKING.SAGYOLINK].Enabled = true;//904 作業リンク
                 if (e.Cancel || recordArr.Length == 0)
                 {
                     contextMenuOpen.DropDownItems[originalContextMenuCount].Enabled = false;
-                    contextMenuOpen.DropDownItems[originalContextMenuCount + 2].Enabled = false;//87 部品構成表
-                    contextMenuOpen.DropDownItems[originalContextMenuCount + 3].Enabled = false;//88 作業指示書
-                    contextMenuOpen.DropDownItems[originalContextMenuCount + 4].Enabled = false;//91 図面目録
-                    contextMenuOpen.DropDownItems[originalContextMenuCount + 5].Enabled = false;//83 構成部品化設計書
-                    contextMenuOpen.DropDownItems[originalContextMenuCount + 6].Enabled = false;//904 作業リンク
+                    contextMenuOpen.DropDownItems[originalContextMenuCount + (int)SPR_CONTEXT_MENU_PARKING.BUHIN].Enabled = false;//87 部品構成表
+                    contextMenuOpen.DropDownItems[originalContextMenuCount + (int)SPR_CONTEXT_MENU_PARKING.SHIJI].Enabled = false;//88 作業指示書
+                    contextMenuOpen.DropDownItems[originalContextMenuCount + (int)SPR_CONTEXT_MENU_PARKING.ZUMENMOKUROKU].Enabled = false;//91 図面目録
+                    contextMenuOpen.DropDownItems[originalContextMenuCount + (int)SPR_CONTEXT_MENU_PARKING.COPY].Enabled = false;//83 構成部品化設計書
+                    contextMenuOpen.DropDownItems[originalContextMenuCount + (int)SPR_CONTEXT_MENU_PARKING.SAGYOLINK].Enabled = false;//904 作業リンク
 
                     context.Items[mainContextIdxList[SPR_CONTEXT_MENU.REGISTCOPY]].Enabled = false;
                     context.Items[mainContextIdxList[SPR_CONTEXT_MENU.RIREKI]].Enabled = false;
@@ -469,62 +469,62 @@ namespace DrawingManagementParking.Window
                         {
                             case "1":
                                 //88 作業指示書
-                                contextMenuOpen.DropDownItems[originalContextMenuCount + 3].Enabled = false;
+                                contextMenuOpen.DropDownItems[originalContextMenuCount + (int)SPR_CONTEXT_MENU_PARKING.SHIJI].Enabled = false;
                                 //83 構成部品化設計書
-                                contextMenuOpen.DropDownItems[originalContextMenuCount + 5].Enabled = false;
+                                contextMenuOpen.DropDownItems[originalContextMenuCount + (int)SPR_CONTEXT_MENU_PARKING.COPY].Enabled = false;
                                 //91 図面目録
-                                contextMenuOpen.DropDownItems[originalContextMenuCount + 4].Enabled = false;
+                                contextMenuOpen.DropDownItems[originalContextMenuCount + (int)SPR_CONTEXT_MENU_PARKING.ZUMENMOKUROKU].Enabled = false;
                                 context.Items[(int)SPR_CONTEXT_MENU.DELETE].Enabled = false;
                                 break;
                             case "2":
                                 //87 部品構成表
-                                contextMenuOpen.DropDownItems[originalContextMenuCount + 2].Enabled = false;
+                                contextMenuOpen.DropDownItems[originalContextMenuCount + (int)SPR_CONTEXT_MENU_PARKING.BUHIN].Enabled = false;
                                 //83 構成部品化設計書
-                                contextMenuOpen.DropDownItems[originalContextMenuCount + 5].Enabled = false;
+                                contextMenuOpen.DropDownItems[originalContextMenuCount + (int)SPR_CONTEXT_MENU_PARKING.COPY].Enabled = false;
                                 //91 図面目録
-                                contextMenuOpen.DropDownItems[originalContextMenuCount + 4].Enabled = false;
+                                contextMenuOpen.DropDownItems[originalContextMenuCount + (int)SPR_CONTEXT_MENU_PARKING.ZUMENMOKUROKU].Enabled = false;
                                 context.Items[(int)SPR_CONTEXT_MENU.DELETE].Enabled = false;
                                 break;
                             case "3":
                                 //87 部品構成表
-                                contextMenuOpen.DropDownItems[originalContextMenuCount + 2].Enabled = false;
+                                contextMenuOpen.DropDownItems[originalContextMenuCount + (int)SPR_CONTEXT_MENU_PARKING.BUHIN].Enabled = false;
                                 //88 作業指示書
-                                contextMenuOpen.DropDownItems[originalContextMenuCount + 3].Enabled = false;
+                                contextMenuOpen.DropDownItems[originalContextMenuCount + (int)SPR_CONTEXT_MENU_PARKING.SHIJI].Enabled = false;
                                 //91 図面目録
-                                contextMenuOpen.DropDownItems[originalContextMenuCount + 4].Enabled = false;
+                                contextMenuOpen.DropDownItems[originalContextMenuCount + (int)SPR_CONTEXT_MENU_PARKING.ZUMENMOKUROKU].Enabled = false;
                                 context.Items[(int)SPR_CONTEXT_MENU.DELETE].Enabled = false;
                                 break;
                             case "4":
                                 //87 部品構成表
-                                contextMenuOpen.DropDownItems[originalContextMenuCount + 2].Enabled = false;
+                                contextMenuOpen.DropDownItems[originalContextMenuCount + (int)SPR_CONTEXT_MENU_PARKING.BUHIN].Enabled = false;
                                 //88 作業指示書
-                                contextMenuOpen.DropDownItems[originalContextMenuCount + 3].Enabled = false;
+                                contextMenuOpen.DropDownItems[originalContextMenuCount + (int)SPR_CONTEXT_MENU_PARKING.SHIJI].Enabled = false;
                                 //83 構成部品化設計書
-                                contextMenuOpen.DropDownItems[originalContextMenuCount + 5].Enabled = false;
+                                contextMenuOpen.DropDownItems[originalContextMenuCount + (int)SPR_CONTEXT_MENU_PARKING.COPY].Enabled = false;
                                 context.Items[(int)SPR_CONTEXT_MENU.DELETE].Enabled = false;
                                 break;
                             case "5":
                                 //88 作業指示書
-                                contextMenuOpen.DropDownItems[originalContextMenuCount + 3].Enabled = false;
+                                contextMenuOpen.DropDownItems[originalContextMenuCount + (int)SPR_CONTEXT_MENU_PARKING.SHIJI].Enabled = false;
                                 //83 構成部品化設計書
-                                contextMenuOpen.DropDownItems[originalContextMenuCount + 5].Enabled = false;
+                                contextMenuOpen.DropDownItems[originalContextMenuCount + (int)SPR_CONTEXT_MENU_PARKING.COPY].Enabled = false;
                                 //91 図面目録
-                                contextMenuOpen.DropDownItems[originalContextMenuCount + 4].Enabled = false;
+                                contextMenuOpen.DropDownItems[originalContextMenuCount + (int)SPR_CONTEXT_MENU_PARKING.ZUMENMOKUROKU].Enabled = false;
                                 break;
                             case "0":
                                 //87 部品構成表
-                                contextMenuOpen.DropDownItems[originalContextMenuCount + 2].Enabled = false;
+                                contextMenuOpen.DropDownItems[originalContextMenuCount + (int)SPR_CONTEXT_MENU_PARKING.BUHIN].Enabled = false;
                                 //88 作業指示書
-                                contextMenuOpen.DropDownItems[originalContextMenuCount + 3].Enabled = false;
+                                contextMenuOpen.DropDownItems[originalContextMenuCount + (int)SPR_CONTEXT_MENU_PARKING.SHIJI].Enabled = false;
                                 //83 構成部品化設計書
-                                contextMenuOpen.DropDownItems[originalContextMenuCount + 5].Enabled = false;
+                                contextMenuOpen.DropDownItems[originalContextMenuCount + (int)SPR_CONTEXT_MENU_PARKING.COPY].Enabled = false;
                                 //91 図面目録
-                                contextMenuOpen.DropDownItems[originalContextMenuCount + 4].Enabled = false;
+                                contextMenuOpen.DropDownItems[originalContextMenuCount + (int)SPR_CONTEXT_MENU_PARKING.ZUMENMOKUROKU].Enabled = false;
                                 context.Items[(int)SPR_CONTEXT_MENU.DELETE].Enabled = true;
                                 break;
                         }
                         //904 作業リンク
-                        contextMenuOpen.DropDownItems[originalContextMenuCount + 6].Enabled = blhasLink;
+                        contextMenuOpen.DropDownItems[originalContextMenuCount + (int)SPR_CONTEXT_MENU_PARKING.SAGYOLINK].Enabled = blhasLink;
 
                         if (!string.IsNullOrWhiteSpace(strDataKbn))
                         {
@@ -532,25 +532,25 @@ namespace DrawingManagementParking.Window
                             {//K
                                 if (UserInfo.GetInstance().checkAccessLevel(DmsCommonConstValue.FormId.G0041, DmsCommonConstValue.SECURITY.SEC_NORMAL))
                                 {//新規登録
-                                    contextMenuOpen.DropDownItems[originalContextMenuCount + 3].Enabled = false;
+                                    contextMenuOpen.DropDownItems[originalContextMenuCount + (int)SPR_CONTEXT_MENU_PARKING.SHIJI].Enabled = false;
                                 }
                             }
                             else if (strDataKbn == ConstValueParking.DataKbn.R.ToString())
                             {//R
                                 if (UserInfo.GetInstance().checkAccessLevel(DmsCommonConstValue.FormId.G0042, DmsCommonConstValue.SECURITY.SEC_NORMAL))
                                 {//新規登録
-                                    contextMenuOpen.DropDownItems[originalContextMenuCount + 3].Enabled = false;
+                                    contextMenuOpen.DropDownItems[originalContextMenuCount + (int)SPR_CONTEXT_MENU_PARKING.SHIJI].Enabled = false;
                                 }
                             }
                             else
                             {//その他
-                                contextMenuOpen.DropDownItems[originalContextMenuCount + 3].Enabled = false;
+                                contextMenuOpen.DropDownItems[originalContextMenuCount + (int)SPR_CONTEXT_MENU_PARKING.SHIJI].Enabled = false;
                             }
                         }
                         else
                         {
                             //作業指示書非表示
-                            contextMenuOpen.DropDownItems[originalContextMenuCount + 3].Enabled = false;
+                            contextMenuOpen.DropDownItems[originalContextMenuCount + (int)SPR_CONTEXT_MENU_PARKING.SHIJI].Enabled = false;
                         }
 
                         if (!string.IsNullOrWhiteSpace(strDataKbn))
@@ -559,25 +559,25 @@ namespace DrawingManagementParking.Window
                             {//K
                                 if (UserInfo.GetInstance().checkAccessLevel(DmsCommonConstValue.FormId.G0068, DmsCommonConstValue.SECURITY.SEC_NORMAL))
                                 {//新規登録
-                                    contextMenuOpen.DropDownItems[originalContextMenuCount + 2].Enabled = false;
+                                    contextMenuOpen.DropDownItems[originalContextMenuCount + (int)SPR_CONTEXT_MENU_PARKING.BUHIN].Enabled = false;
                                 }
                             }
                             else if (strDataKbn == ConstValueParking.DataKbn.R.ToString())
                             {//R
                                 if (UserInfo.GetInstance().checkAccessLevel(DmsCommonConstValue.FormId.G0069, DmsCommonConstValue.SECURITY.SEC_NORMAL))
                                 {//新規登録
-                                    contextMenuOpen.DropDownItems[originalContextMenuCount + 2].Enabled = false;
+                                    contextMenuOpen.DropDownItems[originalContextMenuCount + (int)SPR_CONTEXT_MENU_PARKING.BUHIN].Enabled = false;
                                 }
                             }
                             else
                             {//その他
-                                contextMenuOpen.DropDownItems[originalContextMenuCount + 2].Enabled = false;
+                                contextMenuOpen.DropDownItems[originalContextMenuCount + (int)SPR_CONTEXT_MENU_PARKING.BUHIN].Enabled = false;
                             }
                         }
                         else
                         {
                             //部品構成表非表示
-                            contextMenuOpen.DropDownItems[originalContextMenuCount + 2].Enabled = false;
+                            contextMenuOpen.DropDownItems[originalContextMenuCount + (int)SPR_CONTEXT_MENU_PARKING.BUHIN].Enabled = false;
                         }
 
                         if (!string.IsNullOrWhiteSpace(strDataKbn))
@@ -586,55 +586,55 @@ namespace DrawingManagementParking.Window
                             {//OLD
                                 if (UserInfo.GetInstance().checkAccessLevel(DmsCommonConstValue.FormId.G0043, DmsCommonConstValue.SECURITY.SEC_NORMAL))
                                 {//新規登録
-                                    contextMenuOpen.DropDownItems[originalContextMenuCount + 5].Enabled = false;
+                                    contextMenuOpen.DropDownItems[originalContextMenuCount + (int)SPR_CONTEXT_MENU_PARKING.COPY].Enabled = false;
                                 }
                             }
                             else if (strDataKbn == ConstValueParking.DataKbn.K.ToString())
                             {//K
                                 if (UserInfo.GetInstance().checkAccessLevel(DmsCommonConstValue.FormId.G0055, DmsCommonConstValue.SECURITY.SEC_NORMAL))
                                 {//新規登録
-                                    contextMenuOpen.DropDownItems[originalContextMenuCount + 5].Enabled = false;
+                                    contextMenuOpen.DropDownItems[originalContextMenuCount + (int)SPR_CONTEXT_MENU_PARKING.COPY].Enabled = false;
                                 }
                             }
                             else if (strDataKbn == ConstValueParking.DataKbn.R.ToString())
                             {//R
                                 if (UserInfo.GetInstance().checkAccessLevel(DmsCommonConstValue.FormId.G0056, DmsCommonConstValue.SECURITY.SEC_NORMAL))
                                 {//新規登録
-                                    contextMenuOpen.DropDownItems[originalContextMenuCount + 5].Enabled = false;
+                                    contextMenuOpen.DropDownItems[originalContextMenuCount + (int)SPR_CONTEXT_MENU_PARKING.COPY].Enabled = false;
                                 }
                             }
                             else
                             {//その他
-                                contextMenuOpen.DropDownItems[originalContextMenuCount + 5].Enabled = false;
+                                contextMenuOpen.DropDownItems[originalContextMenuCount + (int)SPR_CONTEXT_MENU_PARKING.COPY].Enabled = false;
                             }
                         }
                         else
                         {
                             //構成部品化設計書非表示
-                            contextMenuOpen.DropDownItems[originalContextMenuCount + 5].Enabled = false;
+                            contextMenuOpen.DropDownItems[originalContextMenuCount + (int)SPR_CONTEXT_MENU_PARKING.COPY].Enabled = false;
                         }
                         if (UserInfo.GetInstance().checkAccessLevel(DmsCommonConstValue.FormId.G0059, DmsCommonConstValue.SECURITY.SEC_NORMAL))
                         {//新規登録
-                            contextMenuOpen.DropDownItems[originalContextMenuCount + 4].Enabled = false;
+                            contextMenuOpen.DropDownItems[originalContextMenuCount + (int)SPR_CONTEXT_MENU_PARKING.ZUMENMOKUROKU].Enabled = false;
                         }
                         if (UserInfo.GetInstance().checkAccessLevel(DmsCommonConstValue.FormId.G0045, DmsCommonConstValue.SECURITY.SEC_NORMAL))
                         {//新規登録
-                            contextMenuOpen.DropDownItems[originalContextMenuCount + 6].Enabled = false;
+                            contextMenuOpen.DropDownItems[originalContextMenuCount + (int)SPR_CONTEXT_MENU_PARKING.SAGYOLINK].Enabled = false;
                         }
                     }
                     else
                     {
                         contextMenuOpen.DropDownItems[originalContextMenuCount].Enabled = false;
                         //87 部品構成表
-                        contextMenuOpen.DropDownItems[originalContextMenuCount + 2].Enabled = false;
+                        contextMenuOpen.DropDownItems[originalContextMenuCount + (int)SPR_CONTEXT_MENU_PARKING.BUHIN].Enabled = false;
                         //88 作業指示書
-                        contextMenuOpen.DropDownItems[originalContextMenuCount + 3].Enabled = false;
+                        contextMenuOpen.DropDownItems[originalContextMenuCount + (int)SPR_CONTEXT_MENU_PARKING.SHIJI].Enabled = false;
                         //91 図面目録
-                        contextMenuOpen.DropDownItems[originalContextMenuCount + 4].Enabled = false;
+                        contextMenuOpen.DropDownItems[originalContextMenuCount + (int)SPR_CONTEXT_MENU_PARKING.ZUMENMOKUROKU].Enabled = false;
                         //83 構成部品化設計書
-                        contextMenuOpen.DropDownItems[originalContextMenuCount + 5].Enabled = false;
+                        contextMenuOpen.DropDownItems[originalContextMenuCount + (int)SPR_CONTEXT_MENU_PARKING.COPY].Enabled = false;
                         //904 作業リンク
-                        contextMenuOpen.DropDownItems[originalContextMenuCount + 6].Enabled = false;
+                        contextMenuOpen.DropDownItems[originalContextMenuCount + (int)SPR_CONTEXT_MENU_PARKING.SAGYOLINK].Enabled = false;
                     }
 
                     context.Items[mainContextIdxList[SPR_CONTEXT_MENU.REGISTCOPY]].Enabled = true;
@@ -644,15 +644,15 @@ namespace DrawingManagementParking.Window
                 else
                 {
                     //87 部品構成表
-                    contextMenuOpen.DropDownItems[originalContextMenuCount + 2].Enabled = false;
+                    contextMenuOpen.DropDownItems[originalContextMenuCount + (int)SPR_CONTEXT_MENU_PARKING.BUHIN].Enabled = false;
                     //88 作業指示書
-                    contextMenuOpen.DropDownItems[originalContextMenuCount + 3].Enabled = false;
+                    contextMenuOpen.DropDownItems[originalContextMenuCount + (int)SPR_CONTEXT_MENU_PARKING.SHIJI].Enabled = false;
                     //91 図面目録
-                    contextMenuOpen.DropDownItems[originalContextMenuCount + 4].Enabled = false;
+                    contextMenuOpen.DropDownItems[originalContextMenuCount + (int)SPR_CONTEXT_MENU_PARKING.ZUMENMOKUROKU].Enabled = false;
                     //83 構成部品化設計書
-                    contextMenuOpen.DropDownItems[originalContextMenuCount + 5].Enabled = false;
+                    contextMenuOpen.DropDownItems[originalContextMenuCount + (int)SPR_CONTEXT_MENU_PARKING.COPY].Enabled = false;
                     //904 作業リンク
-                    contextMenuOpen.DropDownItems[originalContextMenuCount + 6].Enabled = false;
+                    contextMenuOpen.DropDownItems[originalContextMenuCount + (int)SPR_CONTEXT_MENU_PARKING.SAGYOLINK].Enabled = false;
 
                     context.Items[mainContextIdxList[SPR_CONTEXT_MENU.REGISTCOPY]].Enabled = false;
                     context.Items[mainContextIdxList[SPR_CONTEXT_MENU.RIREKI]].Enabled = false;
