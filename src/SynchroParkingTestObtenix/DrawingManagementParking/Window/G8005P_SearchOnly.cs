@@ -33,9 +33,9 @@ namespace DrawingManagement.Window
                 // 既に作業リンク画面が開かれているかチェック
                 var isOpen = false;
 
-                var mainRncForm = (DrawingManagementParking.Window.G0002P_Main)cmd.GetMainForm();
+                var mainForm = (DrawingManagementParking.Window.G0002P_Main)cmd.GetMainForm();
 
-                foreach (var childWindow in mainRncForm.ChildWindows)
+                foreach (var childWindow in mainForm.ChildWindows)
                 {
                     if (childWindow.GamenId == DmsCommonConstValue.FormId.GP0008P_SagyoLink &&
                         !childWindow.IsDisposed)
@@ -187,7 +187,7 @@ namespace DrawingManagement.Window
 
                 }
 
-                List<DmsFileUploadItem> targetFils = new List<DmsFileUploadItem>();
+                List<DmsFileUploadItem> targetFiles = new List<DmsFileUploadItem>();
 
                 DmsFileUploadItem item = new DmsFileUploadItem();
                 item.RECORD_ID = id;
@@ -197,7 +197,7 @@ namespace DrawingManagement.Window
                 item.Drag_Drop_Flag = "1";
                 item.LocalPath = filePath;
 
-                targetFils.Add(item);
+                targetFiles.Add(item);
 
                 bool result = false;
 
@@ -206,7 +206,7 @@ namespace DrawingManagement.Window
                     webReq.ProcName = "Relation";
                     webReq.WebAPI = CustomWebAPI.Related;
 
-                    var request = webReq.FileuploadAsync(targetFils, true);
+                    var request = webReq.FileuploadAsync(targetFiles, true);
 
                     if (request.Result)
                     {

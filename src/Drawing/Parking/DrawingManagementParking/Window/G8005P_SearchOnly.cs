@@ -33,12 +33,12 @@ namespace DrawingManagement.Window
         {
             try
             {
-                DmsComboBox Cmb_ItemX1 = (DmsComboBox)sender;
-                string sortKey = Cmb_ItemX1.Name;
+                DmsComboBox joken = (DmsComboBox)sender;
+                string sortKey = joken.Name;
                 DmsTextBox keyword = getControl_keyword(sortKey);
 
                 // クリアが選択されたか？
-                if (Cmb_ItemX1.SelectedValue.ToString() == "010")
+                if (joken.SelectedValue.ToString() == "010")
                 {
                     // フラグ、カスタム条件を指定した場合はテキストは入力不可にしてサーバ負荷をなくす。
                     keyword.Text = string.Empty;
@@ -48,7 +48,7 @@ namespace DrawingManagement.Window
                 // InputTypeを取得
                 foreach (DataRow row in searchEntryList.Rows)
                 {
-                    if (Cmb_ItemX1.Name == row["SORT_KEY"].ToString())
+                    if (joken.Name == row["SORT_KEY"].ToString())
                     {
                         if (row["INPUT_TYPE"].ToString() == "4" || row["INPUT_TYPE"].ToString() == "10")
                         {
@@ -73,10 +73,10 @@ namespace DrawingManagement.Window
                 string zokuseiKomokuId = string.Empty;
                 string zoseiKomokuName = string.Empty;
                 string sortKey = string.Empty;
-                PictureBox ptb_ItemX = (PictureBox)sender;
+                PictureBox icon = (PictureBox)sender;
                 foreach (DataRow row in searchEntryList.Rows)
                 {
-                    if (row["SORT_KEY"].ToString() == ptb_ItemX.Name)
+                    if (row["SORT_KEY"].ToString() == icon.Name)
                     {
                         zokuseiKomokuId = row["ZOKUSEI_KOMOKU_ID"].ToString();
                         zoseiKomokuName = row["ZOKUSEI_KOMOKU_NAME"].ToString();
@@ -770,10 +770,10 @@ namespace DrawingManagement.Window
         {
             for (int i = 1; i <= 20; i++)
             {
-                string typeIdx = i.ToString();
+                string sortKey = i.ToString();
 
                 // キーワード
-                this.getControl_keyword(typeIdx).Text = string.Empty;
+                this.getControl_keyword(sortKey).Text = string.Empty;
 
                 // 条件
                 DmsComboBox joken = this.getControl_Joken(i.ToString());
@@ -781,9 +781,9 @@ namespace DrawingManagement.Window
                 {
                     joken.SelectedIndex = 0;
 
-                    if (this.jokenTypeList.ContainsKey(typeIdx))
+                    if (this.jokenTypeList.ContainsKey(sortKey))
                     {
-                        string type = jokenTypeList[typeIdx];
+                        string type = jokenTypeList[sortKey];
                         if (this.HasCustomDefault(type))
                         {
                             joken.SelectedValue = this.customTypeJoken[type];
@@ -792,8 +792,8 @@ namespace DrawingManagement.Window
                 }
                 
                 // 期間
-                this.getControl_keyword_DateFrom(typeIdx).Text = string.Empty;
-                this.getControl_keyword_DateTo(typeIdx).Text = string.Empty;
+                this.getControl_keyword_DateFrom(sortKey).Text = string.Empty;
+                this.getControl_keyword_DateTo(sortKey).Text = string.Empty;
             }
         }
 
@@ -804,15 +804,15 @@ namespace DrawingManagement.Window
         {
             for (int i = 1; i <= 20; i++)
             {
-                string typeIdx = i.ToString();
+                string sortKey = i.ToString();
 
-                this.getControl_ItemName(typeIdx).Visible = false;
-                this.getControl_keyword(typeIdx).Visible = false;
-                this.getControl_Icon(typeIdx).Visible = false;
-                this.getControl_Joken(typeIdx).Visible = false;
-                this.getControl_keyword_DateFrom(typeIdx).Visible = false;
-                this.getControl_keyword_DateTo(typeIdx).Visible = false;
-                this.getControl_keyword_DateFromTo(typeIdx).Visible = false;
+                this.getControl_ItemName(sortKey).Visible = false;
+                this.getControl_keyword(sortKey).Visible = false;
+                this.getControl_Icon(sortKey).Visible = false;
+                this.getControl_Joken(sortKey).Visible = false;
+                this.getControl_keyword_DateFrom(sortKey).Visible = false;
+                this.getControl_keyword_DateTo(sortKey).Visible = false;
+                this.getControl_keyword_DateFromTo(sortKey).Visible = false;
             }
         }
     }
