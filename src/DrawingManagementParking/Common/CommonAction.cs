@@ -62,43 +62,43 @@ namespace DrawingManagementParking.Common
         {
             if (pdffiles == null || pdffiles.Length == 0) return false;
 
-            var capacity = StaticVariable.MultiPreviewList;
+            var previewList = StaticVariable.MultiPreviewList;
 
             // If user have not opened Multi Display before
-            if (0 == capacity.Count)
+            if (0 == previewList.Count)
             {
                 var newframe = new G8001P_MultiZumenPreview(pdffiles, 1);
                 newframe.ShowForm(null, true);
-                if (newframe.IsOpen) capacity.Add(newframe);
+                if (newframe.IsOpen) previewList.Add(newframe);
                 return true;
             }
             // If user have only one frame originally
-            if (1 == capacity.Count && isOpenOrigin)
+            if (1 == previewList.Count && isOpenOrigin)
             {
-                DmsCommand.ActivateForm(capacity[0]);
-                capacity[0].addChildForm(pdffiles);
+                DmsCommand.ActivateForm(previewList[0]);
+                previewList[0].addChildForm(pdffiles);
                 return true;
             }
 
             // Items of selecting currentframe
             if (!isForceOpenNew)
             {
-                using (var optscr = new G8001P_SelectZumenPreview())
+                using (var selectForm = new G8001P_SelectZumenPreview())
                 {
-                    if (!optscr.IsOpen)
+                    if (!selectForm.IsOpen)
                     {
-                        DMSMessageBox.ShowMessage(sender, "E0003", GetText(LabelId.LBLPDF) , optscr.ErrorMessage);
+                        DMSMessageBox.ShowMessage(sender, "E0003", GetText(LabelId.LBLPDF) , selectForm.ErrorMessage);
                         return false;
                     }
 
-                    if (DialogResult.OK != optscr.ShowDialog()) return false;
-                    if (optscr.IsOpenNew)
+                    if (DialogResult.OK != selectForm.ShowDialog()) return false;
+                    if (selectForm.IsOpenNew)
                     {
                         isForceOpenNew = true;
                     }
                     else
                     {
-                        var active = StaticVariable.MultiPreviewList[optscr.TargetIndex];
+                        var active = StaticVariable.MultiPreviewList[selectForm.TargetIndex];
                         DmsCommand.ActivateForm(active);
                         active.addChildForm(pdffiles);
                         return true;
@@ -114,7 +114,7 @@ namespace DrawingManagementParking.Common
                 newScr.ShowForm(null, true);
                 if (newScr.IsOpen)
                 {
-                    capacity.Add(newScr);
+                    previewList.Add(newScr);
                     return true;
                 }
             }
@@ -167,33 +167,33 @@ namespace DrawingManagementParking.Common
                 return OpenG8001P(sender, pdffiles);
             }
 
-            var capacity = StaticVariable.MultiPreviewList;
+            var previewList = StaticVariable.MultiPreviewList;
             var nowShown = isSingle ? (((GP0004_TifPreview)sender).MdiParent as G8001P_MultiZumenPreview) : sender as G8001P_MultiZumenPreview;
             bool isForceOpenNew = false;
 
-            if (capacity.Count == 0)
+            if (previewList.Count == 0)
             {
                 // If User has opened Multi Display Function for the first time
                 isForceOpenNew = true;
             }
             else
             {
-                using (var optscr = new G8001P_SelectZumenPreview())
+                using (var selectForm = new G8001P_SelectZumenPreview())
                 {
-                    if (!optscr.IsOpen)
+                    if (!selectForm.IsOpen)
                     {
-                        DMSMessageBox.ShowMessage(sender, "E0003", GetText(LabelId.LBLPDF), optscr.ErrorMessage);
+                        DMSMessageBox.ShowMessage(sender, "E0003", GetText(LabelId.LBLPDF), selectForm.ErrorMessage);
                         return false;
                     }
 
-                    if (DialogResult.OK != optscr.ShowDialog()) return false;
-                    if (optscr.IsOpenNew)
+                    if (DialogResult.OK != selectForm.ShowDialog()) return false;
+                    if (selectForm.IsOpenNew)
                     {
                         isForceOpenNew = true;
                     }
                     else
                     {
-                        var active = StaticVariable.MultiPreviewList[optscr.TargetIndex];
+                        var active = StaticVariable.MultiPreviewList[selectForm.TargetIndex];
 
                         if (ReferenceEquals(nowShown, active)) return false;
                         
@@ -214,7 +214,7 @@ namespace DrawingManagementParking.Common
                 
                 if (newScr.IsOpen)
                 {
-                    capacity.Add(newScr);
+                    previewList.Add(newScr);
                     return true;
                 }
             }
@@ -681,10 +681,10 @@ namespace DrawingManagementParking.Common
         /// <returns></returns>
         public static int GetMultiPreviewSaiban()
         {
-            var capacity = StaticVariable.MultiPreviewList;
-            if (capacity.Count == 0) return 1;
+            var previewList = StaticVariable.MultiPreviewList;
+            if (previewList.Count == 0) return 1;
 
-            return capacity[capacity.Count - 1].GamenNo + 1;
+            return previewList[previewList.Count - 1].GamenNo + 1;
         }
 
         /// <summary>
