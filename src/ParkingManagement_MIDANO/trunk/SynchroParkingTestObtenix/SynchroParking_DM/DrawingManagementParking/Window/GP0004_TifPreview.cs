@@ -845,14 +845,14 @@ namespace DrawingManagementParking.Window
                 {
                     Pic_Thumbnail.Location = new Point(0, 0);
                 }
-                int maxAfterY = (int)(Pnl_Thumbnail.VerticalScroll.Maximum - Pnl_Thumbnail.VerticalScroll.LargeChange + 1);
-                int maxAfterX = (int)(Pnl_Thumbnail.HorizontalScroll.Maximum - Pnl_Thumbnail.HorizontalScroll.LargeChange + 1);
+                int maxAfterY = Pnl_Thumbnail.VerticalScroll.Maximum - Pnl_Thumbnail.VerticalScroll.LargeChange + 1;
+                int maxAfterX = Pnl_Thumbnail.HorizontalScroll.Maximum - Pnl_Thumbnail.HorizontalScroll.LargeChange + 1;
                 Pnl_Thumbnail.AutoScrollPosition = new Point(maxAfterX / 2, maxAfterY / 2);
             }
             else
             {
-                int maxAfterY = (int)(Pnl_Thumbnail.VerticalScroll.Maximum - Pnl_Thumbnail.VerticalScroll.LargeChange + 1);
-                int maxAfterX = (int)(Pnl_Thumbnail.HorizontalScroll.Maximum - Pnl_Thumbnail.HorizontalScroll.LargeChange + 1);
+                int maxAfterY = Pnl_Thumbnail.VerticalScroll.Maximum - Pnl_Thumbnail.VerticalScroll.LargeChange + 1;
+                int maxAfterX = Pnl_Thumbnail.HorizontalScroll.Maximum - Pnl_Thumbnail.HorizontalScroll.LargeChange + 1;
                 double dy = maxAfterY * panY;
                 int newY = (int)dy;
                 double dx = maxAfterX * panX;
@@ -868,8 +868,8 @@ namespace DrawingManagementParking.Window
         /// </summary>
         private void GetPanningRatio()
         {
-            int maxX = (int)Pnl_Thumbnail.HorizontalScroll.Maximum - Pnl_Thumbnail.HorizontalScroll.LargeChange + 1;
-            int maxY = (int)Pnl_Thumbnail.VerticalScroll.Maximum - Pnl_Thumbnail.VerticalScroll.LargeChange + 1;
+            int maxX = Pnl_Thumbnail.HorizontalScroll.Maximum - Pnl_Thumbnail.HorizontalScroll.LargeChange + 1;
+            int maxY = Pnl_Thumbnail.VerticalScroll.Maximum - Pnl_Thumbnail.VerticalScroll.LargeChange + 1;
             panX = (double)scrollPoint.X / maxX;
             panY = (double)scrollPoint.Y / maxY;
         }
