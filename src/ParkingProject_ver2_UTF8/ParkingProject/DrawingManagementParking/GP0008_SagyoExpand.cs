@@ -434,7 +434,7 @@ namespace DrawingManagementParking.Window
                         string recordId = wkSheet.Cells[clickRow, colIdx_RecordId].Value.ToString();
                         // 表示中かを出し分ける
                         bool isOpened = false;
-                        string dataKbn = cmd.checkDataKbn(this, recordId, "2");
+                        string dataKbn = cmd.checkDataKbn(this, recordId, ConstValueParking.CustomType.SagyoShijisyo.valString);
 
                         bool isObtenix = false;
                         foreach (DmsBaseForm baseFrm in this.OwnerForm.ChildWindows)
@@ -493,7 +493,7 @@ namespace DrawingManagementParking.Window
                         string recordId = wkSheet.Cells[clickRow, colIdx_RecordId].Value.ToString();
                         // 表示中かを出し分ける
                         bool isOpened = false;
-                        string dataKbn = cmd.checkDataKbn(this, recordId, "1");
+                        string dataKbn = cmd.checkDataKbn(this, recordId, ConstValueParking.CustomType.BuhinSetsumeisyo.valString);
 
                         foreach (DmsBaseForm baseFrm in this.OwnerForm.ChildWindows)
                         {
