@@ -162,7 +162,7 @@ namespace DrawingManagementParking.Window
                 
                 foreach (DmsBaseForm frm in thisForm.ChildWindows)
                 {
-                    if ((int)frm.GamenId == (int)DmsCommonConstValue.FormId.SEIZUZUMI_SHINSEICHU)
+                    if (frm.GamenId == DmsCommonConstValue.FormId.SEIZUZUMI_SHINSEICHU)
                     {
                         if (!frm.IsDisposed)
                         {
@@ -199,7 +199,7 @@ namespace DrawingManagementParking.Window
                 var isopened = false;
                 foreach (DmsBaseForm frm in ownerForm.ChildWindows)
                 {
-                    if ((int)frm.GamenId == (int)DmsCommonConstValue.FormId.GAKUTENKAI_SHINSEICHU)
+                    if (frm.GamenId == DmsCommonConstValue.FormId.GAKUTENKAI_SHINSEICHU)
                     {
                         if (!frm.IsDisposed)
                         {
@@ -302,7 +302,7 @@ namespace DrawingManagementParking.Window
                 context.Items[((int)SPR_CONTEXT_MENU.AIKUCHI)].Enabled = false;
                 context.Items[((int)SPR_CONTEXT_MENU.KIROKU_NINZU)].Enabled = false;
                 context.Items[((int)SPR_CONTEXT_MENU.SAIKOSHIN)].Enabled = false;
-                context.Items[((int)intShinseiColumn)].Enabled = false;
+                context.Items[intShinseiColumn].Enabled = false;
                 return;
             }
             
@@ -509,7 +509,7 @@ namespace DrawingManagementParking.Window
                 //最新更新
                 context.Items[((int)SPR_CONTEXT_MENU.SAIKOSHIN)].Enabled = false;
                 //申請
-                context.Items[((int)intShinseiColumn)].Enabled = true;
+                context.Items[intShinseiColumn].Enabled = true;
             }
 
 
