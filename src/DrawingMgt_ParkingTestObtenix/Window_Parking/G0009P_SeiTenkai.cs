@@ -524,16 +524,16 @@ namespace DrawingManagementParking.Window
 
 
             //--2019/10/21 参照PDF印刷権限追加対応
-            var userPritnNkn = cmd.IsUserPrintOk();
-            var userPritnSaveAsNkn = cmd.IsUserCanPrint();
+            var allowPrint = cmd.IsUserPrintOk();
+            var allowAccess = cmd.IsUserCanPrint();
 
-            contextMenuSaveAs.Enabled = userPritnSaveAsNkn;
+            contextMenuSaveAs.Enabled = allowAccess;
 
             //印刷
-            contextMenuOpen.DropDownItems[0].Enabled = userPritnNkn;
+            contextMenuOpen.DropDownItems[0].Enabled = allowPrint;
 
             //参照PDF印刷
-            contextMenuSaveAs.DropDownItems[0].Enabled = userPritnNkn;
+            contextMenuSaveAs.DropDownItems[0].Enabled = allowPrint;
             }
             catch (Exception dke)
             {
