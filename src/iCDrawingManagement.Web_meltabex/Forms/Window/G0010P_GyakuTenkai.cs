@@ -910,7 +910,6 @@ namespace DrawingManagementParking.Window
             cancelToken = new CancellationTokenSource();
             // 選択行のレコードIDを取得
             SheetView wkSheet = Spr_Result.ActiveSheet;
-            var test = wkSheet.Rows;
             string selectRecordId = wkSheet.Cells[clickRow, intIdColumn].Text;   //記録ID
             int rowsNum = wkSheet.Rows.Count;
             int pRecordsNum = Convert.ToInt32(wkSheet.Cells[clickRow, intPRecColumn].Value);
