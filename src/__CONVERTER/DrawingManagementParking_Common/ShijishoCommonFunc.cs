@@ -2761,9 +2761,9 @@ namespace DrawingManagementParking.Common
             FlowLayoutPanel haifuSakiPanel = GetHaifuSakiPanel();
             foreach (DataRow row in conData.Rows)
             {
-                string donyu = row[TBM_KUBUN.KOUMOKU_VALUE1.ToString()].ToString();
+                string haifuNo = row[TBM_KUBUN.KOUMOKU_VALUE1.ToString()].ToString();
                 string defName = row[TBM_KUBUN.KOUMOKU_NAME.ToString()].ToString();
-                string ctrName = "Txt_Haifu" + donyu + "Name";
+                string ctrName = "Txt_Haifu" + haifuNo + "Name";
                 DmsTextBox ctr = GetControl<DmsTextBox>(haifuSakiPanel, ctrName);
                 if (ctr == null)
                 {
@@ -2779,10 +2779,10 @@ namespace DrawingManagementParking.Common
 
             int maxHaifu = isKuko ? 7 : 9;
             FlowLayoutPanel haifuSakiPanel = GetHaifuSakiPanel();
-            for (int donyu = 2; donyu <= maxHaifu; donyu++)
+            for (int haifuNo = 2; haifuNo <= maxHaifu; haifuNo++)
             {
-                GetControl<DmsTextBox>(haifuSakiPanel, $"Txt_Haifu{donyu}").Text = shijishoHeader[$"HAIFU_{donyu}"].ToString();
-                GetControl<DmsTextBox>(haifuSakiPanel, $"Txt_Haifu{donyu}Name").Text = shijishoHeader[$"HAIFU_{donyu}_NAME"].ToString();
+                GetControl<DmsTextBox>(haifuSakiPanel, $"Txt_Haifu{haifuNo}").Text = shijishoHeader[$"HAIFU_{haifuNo}"].ToString();
+                GetControl<DmsTextBox>(haifuSakiPanel, $"Txt_Haifu{haifuNo}Name").Text = shijishoHeader[$"HAIFU_{haifuNo}_NAME"].ToString();
             }
 
         }
