@@ -432,23 +432,23 @@ namespace DrawingManagementParking.Common
                     switch (docKindKbn)
                     {
                         case "A1図面":
-                            arguments = "/i \"" + convertPath + "\" /s \"" + StaticVariable.CADToPDFScript[0] + "\" /readonly /isolate \"" + ProfileName + "\" \"" + AutoCADProfilePath + "\"";
+                            arguments = "/i \"" + convertPath + "\" /s \"" + StaticVariable.CADToPDFScript[(int)AUTOCAD_SCRIPT.A1] + "\" /readonly /isolate \"" + ProfileName + "\" \"" + AutoCADProfilePath + "\"";
                             break;
 
                         case "A2図面":
-                            arguments = "/i \"" + convertPath + "\" /s \"" + StaticVariable.CADToPDFScript[1] + "\" /readonly /isolate \"" + ProfileName + "\" \"" + AutoCADProfilePath + "\"";
+                            arguments = "/i \"" + convertPath + "\" /s \"" + StaticVariable.CADToPDFScript[(int)AUTOCAD_SCRIPT.A2] + "\" /readonly /isolate \"" + ProfileName + "\" \"" + AutoCADProfilePath + "\"";
                             break;
 
                         case "A3図面":
-                            arguments = "/i \"" + convertPath + "\" /s \"" + StaticVariable.CADToPDFScript[2] + "\" /readonly /isolate \"" + ProfileName + "\" \"" + AutoCADProfilePath + "\"";
+                            arguments = "/i \"" + convertPath + "\" /s \"" + StaticVariable.CADToPDFScript[(int)AUTOCAD_SCRIPT.A3] + "\" /readonly /isolate \"" + ProfileName + "\" \"" + AutoCADProfilePath + "\"";
                             break;
 
                         case "A4図面":
-                            arguments = "/i \"" + convertPath + "\" /s \"" + StaticVariable.CADToPDFScript[3] + "\" /readonly /isolate \"" + ProfileName + "\" \"" + AutoCADProfilePath + "\"";
+                            arguments = "/i \"" + convertPath + "\" /s \"" + StaticVariable.CADToPDFScript[(int)AUTOCAD_SCRIPT.A4] + "\" /readonly /isolate \"" + ProfileName + "\" \"" + AutoCADProfilePath + "\"";
                             break;
 
                         default:
-                            arguments = "/i \"" + convertPath + "\" /s \"" + StaticVariable.CADToPDFScript[3] + "\" /readonly /isolate \"" + ProfileName + "\" \"" + AutoCADProfilePath + "\"";
+                            arguments = "/i \"" + convertPath + "\" /s \"" + StaticVariable.CADToPDFScript[(int)AUTOCAD_SCRIPT.A4] + "\" /readonly /isolate \"" + ProfileName + "\" \"" + AutoCADProfilePath + "\"";
                             break;
                     }
 
