@@ -550,9 +550,8 @@ namespace DrawingManagementParking.Window
                 sheet.BindDataColumn(i, Column.ZOKUSEI_KOMOKU_ID.ToString());
                 sheet.ColumnHeader.Cells[0, i].HorizontalAlignment = CellHorizontalAlignment.Left;
                 int width = Column.WIDTH;
-                int widthInt = int.Parse(width.ToString());
-                sheet.SetColumnWidth(i, widthInt);
-                if (widthInt > 0)
+                sheet.SetColumnWidth(i, width);
+                if (width > 0)
                 {
                     sheet.ColumnHeader.Cells[0, i].Text = Column.ZOKUSEI_KOMOKU_NAME.ToString();
                 }
