@@ -507,9 +507,9 @@ namespace DrawingManagementParking {
 
       // アセンブリバージョンが新クライアントパッケージバージョンより古い場合、メッセージ出力
       if (!result) {
-        string msgback = "C0013";
-        string[] obje = new string[2] { assemblyName.Version.ToString(), version };
-        DMSMessageBox.ShowMessage(msgback, obje);
+        string messageId = "C0013";
+        string[] messageArgs = new string[2] { assemblyName.Version.ToString(), version };
+        DMSMessageBox.ShowMessage(messageId, messageArgs);
       }
       return result;
     }
