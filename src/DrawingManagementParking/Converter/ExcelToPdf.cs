@@ -65,7 +65,7 @@ namespace DrawingManagementParking.Converter
                                                              Type.Missing, Type.Missing, Type.Missing);
 
                     XlFixedFormatType xlFixedFormat = XlFixedFormatType.xlTypePDF;
-                    object qulity = XlFixedFormatQuality.xlQualityStandard;
+                    object quality = XlFixedFormatQuality.xlQualityStandard;
                     bool includeDocProps = true;
                     bool ignorePrint = false;
                     object fromPage = Type.Missing;
@@ -75,7 +75,7 @@ namespace DrawingManagementParking.Converter
 
                     try
                     {
-                        workbook.ExportAsFixedFormat(xlFixedFormat, dstFilePath, qulity, includeDocProps, ignorePrint, fromPage, toPage, optimize, OpenAfterPublish);
+                        workbook.ExportAsFixedFormat(xlFixedFormat, dstFilePath, quality, includeDocProps, ignorePrint, fromPage, toPage, optimize, OpenAfterPublish);
                     }
                     catch (Exception ex)
                     {
