@@ -33,9 +33,9 @@ namespace DrawingManagement.Window
                 // 既に作業リンク画面が開かれているかチェック
                 var isOpen = false;
 
-                var mainRncForm = (DrawingManagementParking.Window.G0002P_Main)cmd.GetMainForm();
+                var mainForm = (DrawingManagementParking.Window.G0002P_Main)cmd.GetMainForm();
 
-                foreach (var childWindow in mainRncForm.ChildWindows)
+                foreach (var childWindow in mainForm.ChildWindows)
                 {
                     if (childWindow.GamenId == DmsCommonConstValue.FormId.GP0008P_SagyoLink &&
                         !childWindow.IsDisposed)
@@ -56,7 +56,7 @@ namespace DrawingManagement.Window
 
                     // 作業リンク画面表示
                     var f = new DrawingManagementParking.Window.GP0008_SagyoLink(targetId);
-                    f.ShowForm((DmsBaseForm)this, false);
+                    f.ShowForm(this, false);
                 }
             }
             catch (Exception ex)
@@ -187,7 +187,7 @@ namespace DrawingManagement.Window
 
                 }
 
-                List<DmsFileUploadItem> targetFils = new List<DmsFileUploadItem>();
+                List<DmsFileUploadItem> targetFiles = new List<DmsFileUploadItem>();
 
                 DmsFileUploadItem item = new DmsFileUploadItem();
                 item.RECORD_ID = id;
@@ -197,7 +197,7 @@ namespace DrawingManagement.Window
                 item.Drag_Drop_Flag = "1";
                 item.LocalPath = filePath;
 
-                targetFils.Add(item);
+                targetFiles.Add(item);
 
                 bool result = false;
 
@@ -206,7 +206,7 @@ namespace DrawingManagement.Window
                     webReq.ProcName = "Relation";
                     webReq.WebAPI = CustomWebAPI.Related;
 
-                    var request = webReq.FileuploadAsync(targetFils, true);
+                    var request = webReq.FileuploadAsync(targetFiles, true);
 
                     if (request.Result)
                     {
@@ -408,7 +408,7 @@ namespace DrawingManagement.Window
 
                 if (this.selectedIds.Length != 0)
                 {
-                    DmsCommand.GetInstance().ProcCheckout((DmsBaseForm)this, this.selectedIds, true);
+                    DmsCommand.GetInstance().ProcCheckout(this, this.selectedIds, true);
 
                 }
                 else
@@ -463,7 +463,7 @@ namespace DrawingManagement.Window
             {
                 this.StatusMessage = "";
 
-                if (DmsCommand.GetInstance().ProcCheckoutCancel((DmsBaseForm)this, this.selectedIds, true))
+                if (DmsCommand.GetInstance().ProcCheckoutCancel(this, this.selectedIds, true))
                 {
                     refresh(null);
 
@@ -793,7 +793,7 @@ namespace DrawingManagement.Window
 
             if (Spd_SearchOnly.ActiveSheet is SheetView)
             {
-                var sheet = (FarPoint.Win.Spread.SheetView)Spd_SearchOnly.ActiveSheet;
+                var sheet = Spd_SearchOnly.ActiveSheet;
 
                 for (int i = 0; i < sheet.Columns.Count; i++)
                 {

@@ -434,7 +434,7 @@ namespace DrawingManagementParking.Window
                         string recordId = wkSheet.Cells[clickRow, colIdx_RecordId].Value.ToString();
                         // 表示中かを出し分ける
                         bool isOpened = false;
-                        string dataKbn = cmd.checkDataKbn(this, recordId, "2");
+                        string dataKbn = cmd.checkDataKbn(this, recordId, ConstValueParking.CustomType.SagyoShijisyo.valString);
 
                         bool isObtenix = false;
                         foreach (DmsBaseForm baseFrm in this.OwnerForm.ChildWindows)
@@ -493,7 +493,7 @@ namespace DrawingManagementParking.Window
                         string recordId = wkSheet.Cells[clickRow, colIdx_RecordId].Value.ToString();
                         // 表示中かを出し分ける
                         bool isOpened = false;
-                        string dataKbn = cmd.checkDataKbn(this, recordId, "1");
+                        string dataKbn = cmd.checkDataKbn(this, recordId, ConstValueParking.CustomType.BuhinSetsumeisyo.valString);
 
                         foreach (DmsBaseForm baseFrm in this.OwnerForm.ChildWindows)
                         {
@@ -1361,7 +1361,7 @@ namespace DrawingManagementParking.Window
                 var mouseRow = wkSheet.ActiveRowIndex;
                 var recordId = wkSheet.Cells[mouseRow, colIdx_RecordId].Text;
 
-                await CommonAction.OpenCustomUpdateGamen(this, recordId, "1");
+                await CommonAction.OpenCustomUpdateGamen(this, recordId, ConstValueParking.CustomType.BuhinSetsumeisyo.valString);
             }
             catch (Exception ex)
             {
@@ -1382,7 +1382,7 @@ namespace DrawingManagementParking.Window
                 var mouseRow = wkSheet.ActiveRowIndex;
                 var recordId = wkSheet.Cells[mouseRow, colIdx_RecordId].Text;
 
-                await CommonAction.OpenCustomUpdateGamen(this, recordId, "2");
+                await CommonAction.OpenCustomUpdateGamen(this, recordId, ConstValueParking.CustomType.SagyoShijisyo.valString);
             }
             catch (Exception ex)
             {
