@@ -256,12 +256,12 @@ namespace DrawingManagementParking.Window
 
                 // Import
                 // Header
-                int hInm = -1;               // 品名行
-                int hKss = -1;               // 型式行
-                int kRR = -1;               // 改訂履歴行
-                int kRRED = -1;             // 改訂履歴行END   
+                int hinmeiRow = -1;               // 品名行
+                int katashikiRow = -1;               // 型式行
+                int kaiteiRirekiRow = -1;               // 改訂履歴行
+                int kaiteiRirekiEndRow = -1;             // 改訂履歴行END   
                 int work = -1;              // 作業
-                int kij = -1;               // 記事
+                int kijiRow = -1;               // 記事
                 Dictionary<string, int> workListIndex = new Dictionary<string, int>();
                 SheetView spvSheet = Spr_Kaitei.ActiveSheet;
                 if( spvSheet.Rows.Count > 0 ) spvSheet.RemoveRows( 0, spvSheet.Rows.Count );
@@ -270,26 +270,26 @@ namespace DrawingManagementParking.Window
                 {
                     if( ldb.Rows[i].ItemArray[0].ToString().Equals( CON_EXCEL_HINMEI ) )
                     {
-                        hInm = hInm == -1 ? i : hInm;
+                        hinmeiRow = hinmeiRow == -1 ? i : hinmeiRow;
                     }
                     if( ldb.Rows[i].ItemArray[0].ToString().Equals( CON_EXCEL_KATASHIKI ) )
                     {
-                        hKss = hKss == -1 ? i : hKss;
+                        katashikiRow = katashikiRow == -1 ? i : katashikiRow;
                     }
                     if( ldb.Rows[i].ItemArray[0].ToString().Equals( CON_EXCEL_KAITEIRIREKI ) )
                     {
-                        kRR = kRR == -1 ? i + 2 : kRR;
+                        kaiteiRirekiRow = kaiteiRirekiRow == -1 ? i + 2 : kaiteiRirekiRow;
                     }
                     if( ldb.Rows[i].ItemArray[0].ToString().Equals( CON_EXCEL_KAITEIRIREKI_END ) )
                     {
-                        kRRED = kRRED == -1 ? i - 1 : kRRED;
+                        kaiteiRirekiEndRow = kaiteiRirekiEndRow == -1 ? i - 1 : kaiteiRirekiEndRow;
                     }
                     if( ldb.Rows[i].ItemArray[0].ToString().Equals( CON_EXCEL_SAGYONAIYO ) )
                     {
                         work = work == -1 ? i + 2 : work;
                     }
 
-                    if( work > 0 && kij < 0 )
+                    if( work > 0 && kijiRow < 0 )
                     {
                         for( int idx = 0; idx < workList.Count; idx++ )
                         {
@@ -305,26 +305,26 @@ namespace DrawingManagementParking.Window
                     {
                         if( i + 1 < ldb.Rows.Count )
                         {
-                            kij = kij == -1 ? i + 1 : kij;
+                            kijiRow = kijiRow == -1 ? i + 1 : kijiRow;
                         }
                     }
                 }
                 // 品名
-                if( hInm > 0 )
+                if( hinmeiRow > 0 )
                 {
-                    Txt_Hinmei.Text = ldb.Rows[hInm].ItemArray[1].ToString();
-                    Txt_DraftingName.Text = ldb.Rows[hInm].ItemArray[7].ToString();
+                    Txt_Hinmei.Text = ldb.Rows[hinmeiRow].ItemArray[1].ToString();
+                    Txt_DraftingName.Text = ldb.Rows[hinmeiRow].ItemArray[7].ToString();
                 }
                 // 型式
-                if( hKss > 0 )
+                if( katashikiRow > 0 )
                 {
-                    Txt_Katashiki.Text = ldb.Rows[hKss].ItemArray[1].ToString();
-                    Txt_DraftingDate.Text = reEditDate( ldb.Rows[hKss].ItemArray[7].ToString(), false );
+                    Txt_Katashiki.Text = ldb.Rows[katashikiRow].ItemArray[1].ToString();
+                    Txt_DraftingDate.Text = reEditDate( ldb.Rows[katashikiRow].ItemArray[7].ToString(), false );
                 }
                 
-                if( kRR > 0 && kRRED > 0 && kRRED - kRR >= 0 )
+                if( kaiteiRirekiRow > 0 && kaiteiRirekiEndRow > 0 && kaiteiRirekiEndRow - kaiteiRirekiRow >= 0 )
                 {
-                    for( int i = kRR; i <= kRRED; i++ )
+                    for( int i = kaiteiRirekiRow; i <= kaiteiRirekiEndRow; i++ )
                     {
                         if( string.IsNullOrWhiteSpace( ldb.Rows[i].ItemArray[0].ToString() ) &&
                             string.IsNullOrWhiteSpace( ldb.Rows[i].ItemArray[1].ToString() ) &&
@@ -365,9 +365,9 @@ namespace DrawingManagementParking.Window
                     worksCheckedChange();
                 }
 
-                if( kij > 0 )
+                if( kijiRow > 0 )
                 {
-                    string str = ldb.Rows[kij].ItemArray[0].ToString();
+                    string str = ldb.Rows[kijiRow].ItemArray[0].ToString();
                     Txt_Kiji.Text = str.Replace( "\n", "\r\n" );
                 }
                 // Detail

@@ -293,14 +293,14 @@ namespace DrawingManagementParking.Window
             }
 
             // ブレインテック機械情報を取得
-            Dictionary<string, string> mode = this.fnc.getBrainTechInfo(this, machineNo, this._recordId_CopyRequest);
-            if (mode != null)
+            Dictionary<string, string> brainTechInfo = this.fnc.getBrainTechInfo(this, machineNo, this._recordId_CopyRequest);
+            if (brainTechInfo != null)
             {
                 // 一時フォルダ作成
-                string str = SystemVariable.PrivateDataFileFolder + Path.DirectorySeparatorChar + DrawingManagementCommon.Data.UserInfo.GetInstance().UserId + Path.DirectorySeparatorChar + "BrainTech" + Path.DirectorySeparatorChar;
-                if (!Directory.Exists(str + "Origin" + Path.DirectorySeparatorChar))
+                string folderPath = SystemVariable.PrivateDataFileFolder + Path.DirectorySeparatorChar + DrawingManagementCommon.Data.UserInfo.GetInstance().UserId + Path.DirectorySeparatorChar + "BrainTech" + Path.DirectorySeparatorChar;
+                if (!Directory.Exists(folderPath + "Origin" + Path.DirectorySeparatorChar))
                 {
-                    Directory.CreateDirectory(str + "Origin" + Path.DirectorySeparatorChar);
+                    Directory.CreateDirectory(folderPath + "Origin" + Path.DirectorySeparatorChar);
                 }
                 try
                 {
@@ -313,7 +313,7 @@ namespace DrawingManagementParking.Window
                         return;
                     }
 
-                    List<CopyRequestMeisaiInfo> ini = new List<CopyRequestMeisaiInfo>();
+                    List<CopyRequestMeisaiInfo> validMeisai = new List<CopyRequestMeisaiInfo>();
                     for (int i = 0; i < this.meisai.Count; i++)
                     {
                         CopyRequestMeisaiInfo copyRequestMeisaiInfo = new CopyRequestMeisaiInfo();
@@ -323,7 +323,7 @@ namespace DrawingManagementParking.Window
                             (bool)sheet.Cells[i, this.colIdxList[COLUMNS_MEISAI_INFO.PRINT.ToString()]].Value)
                         {
                             //出力対象
-                            ini.Add(copyRequestMeisaiInfo);
+                            validMeisai.Add(copyRequestMeisaiInfo);
                         }
                         // 完了済以外のコピー依頼で、出力対象外の行があった場合、問い合わせダイアログ表示
                         if (!"4".Equals(this.header.IRAI_STATUS) && "コピー依頼".Equals(this.header.REQUEST_KBN))
@@ -340,25 +340,25 @@ namespace DrawingManagementParking.Window
                         }
                     }
 
-                    foreach (CopyRequestMeisaiInfo copyRequestMeisaiInfo2 in ini)
+                    foreach (CopyRequestMeisaiInfo meisaiItem in validMeisai)
                     {
                         //出力ファイル作成
-                        if (!this.fnc.getOutputFile(this, copyRequestMeisaiInfo2, str))
+                        if (!this.fnc.getOutputFile(this, meisaiItem, folderPath))
                         {
                             return;
                         }
                     }
 
                     //出力先ディレクトリ
-                    string text = mode["PATH"];
+                    string outputPath = brainTechInfo["PATH"];
 
                     // 出力先ディレクトリ作成
-                    if (!Directory.Exists(text + Path.DirectorySeparatorChar))
+                    if (!Directory.Exists(outputPath + Path.DirectorySeparatorChar))
                     {
-                        Directory.CreateDirectory(text + Path.DirectorySeparatorChar);
+                        Directory.CreateDirectory(outputPath + Path.DirectorySeparatorChar);
                     }
 
-                    if (this.fnc.doOutput(this.header, ini, mode, str, isPrint))
+                    if (this.fnc.doOutput(this.header, validMeisai, brainTechInfo, folderPath, isPrint))
                     {
                         if (isPrint)
                         {
@@ -398,7 +398,7 @@ namespace DrawingManagementParking.Window
                 finally
                 {
                     // 一時フォルダ削除
-                    Directory.Delete(str, true);
+                    Directory.Delete(folderPath, true);
                     // 枝番ありの場合は戻す
                     this.fnc.addIndentZubanAllRow(this.meisai);
                 }

@@ -202,7 +202,7 @@ namespace DrawingManagementParking.Window
 
             #region 明細
 
-            List<string> billMap = new List<string>();
+            List<string> duplicateList = new List<string>();
             var sprBill = Spr_Result.ActiveSheet;
             List<string> list = new List<string>();
             for (int i = 0; i < sprBill.Rows.Count; i++)
@@ -273,13 +273,13 @@ namespace DrawingManagementParking.Window
                         }
                     }
 
-                    var imultNum = StringUtility.GetByteCount(trimStr);
-                    if (imultNum > 3)
+                    var byteCount = StringUtility.GetByteCount(trimStr);
+                    if (byteCount > 3)
                     {
                         sprBill.Cells[i, colIdx].BackColor = DmsConstColor.ERROR_BACK_COLOR;
                         sprBill.SetActiveCell(i, colIdx);
                         Spr_Result.ShowActiveCell(VerticalPosition.Center, HorizontalPosition.Center);
-                        throw new LogicException("E0004", DmsLanguage.GetText(listConfAry[colIdx, 0]), imultNum.ToString(), "3");
+                        throw new LogicException("E0004", DmsLanguage.GetText(listConfAry[colIdx, 0]), byteCount.ToString(), "3");
                     }
                 }
 
@@ -350,9 +350,9 @@ namespace DrawingManagementParking.Window
                             string str = sprBill.Cells[i, colIdx_Zuban].Text + " " + sprBill.Cells[i, colIdx_SAGYO].Text;
                             if (list.Contains(str))
                             {
-                                if (!billMap.Contains(str))
+                                if (!duplicateList.Contains(str))
                                 {
-                                    billMap.Add(str);
+                                    duplicateList.Add(str);
                                 }
                             }
                             list.Add(str);
@@ -402,9 +402,9 @@ namespace DrawingManagementParking.Window
 
             #endregion 明細
 
-            if (billMap.Count > 0)
+            if (duplicateList.Count > 0)
             {
-                if (DMSMessageBox.ShowMessage("QS0007", ("\r   " + string.Join("\r   ", billMap) + "\r")) == DialogResult.No)
+                if (DMSMessageBox.ShowMessage("QS0007", ("\r   " + string.Join("\r   ", duplicateList) + "\r")) == DialogResult.No)
                 {
                     return false;
                 }

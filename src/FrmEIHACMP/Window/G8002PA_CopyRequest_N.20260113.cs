@@ -685,9 +685,9 @@ namespace DrawingManagementParking.Window
                 //ショートカットキー実行
                 SetShortcutKeys.ShortcutKeyOpen(e);
             }
-            catch (Exception cpe)
+            catch (Exception ex)
             {
-                ShowException(cpe);
+                ShowException(ex);
             }
         }
 

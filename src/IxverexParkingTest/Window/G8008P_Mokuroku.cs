@@ -275,7 +275,7 @@ namespace DrawingManagementParking.Window
         /// </summary>
         private void setCustomControls()
         {
-            DataTable dach = null;
+            DataTable zokuseiKoumokuList = null;
 
             using (DmsWebRequest req = new DmsWebRequest(this))
             {
@@ -293,7 +293,7 @@ namespace DrawingManagementParking.Window
                         this.MokurokuHeader = req.DeserializeObject<DataTable>(JSON_RES.MokurokuHeader.ToString());
                         this.MokurokuMeisai = req.DeserializeObject<DataTable>(JSON_RES.MokurokuMeisai.ToString());
                         this.ZumenMokurokuZokuseiKomoku = req.DeserializeObject<List<ZokuseiKomoku>>(JSON_RES.ZumenMokurokuZokuseiKomoku.ToString());
-                        dach = req.DeserializeObject<DataTable>(JSON_RES.ZokuseiKoumokuList.ToString());
+                        zokuseiKoumokuList = req.DeserializeObject<DataTable>(JSON_RES.ZokuseiKoumokuList.ToString());
                         this.SaibanZokuseiList = req.DeserializeObject<List<DmsSaibanItem.ZokuseiValue>>(JSON_RES.SaibanZokuseiList.ToString());
                         this.RecordInfo = req.DeserializeObject<DataTable>(JSON_RES.RecordInfo.ToString());
                         this.ZokuseiGroupIdCommon = req.DeserializeObject<String>(JSON_RES.ZokuseiGroupIdCommon.ToString());
@@ -326,9 +326,9 @@ namespace DrawingManagementParking.Window
                 MokurokuMeisaiColomsSet();
             }
 
-            if (ZumenMokurokuZokuseiKomoku != null && ZumenMokurokuZokuseiKomoku.Count > 0 && dach != null && dach.Rows.Count > 0)
+            if (ZumenMokurokuZokuseiKomoku != null && ZumenMokurokuZokuseiKomoku.Count > 0 && zokuseiKoumokuList != null && zokuseiKoumokuList.Rows.Count > 0)
             {
-                ZokuseiMap(dach);
+                ZokuseiMap(zokuseiKoumokuList);
             }
         }
 

@@ -203,7 +203,7 @@ namespace DrawingManagementParking.Window
         /// <param name="row">明細行目</param>
         private void ChangeBackColorMaisaiSpread(int row)
         {
-            var superbillFlg = this.Spr_ShijishoMeisai.ActiveSheet.Cells[row, this.meisaiColumnIndex.ROW_ADD_FLG_VIEW].Text;
+            var rowAddFlg = this.Spr_ShijishoMeisai.ActiveSheet.Cells[row, this.meisaiColumnIndex.ROW_ADD_FLG_VIEW].Text;
             var deleteFlg = this.Spr_ShijishoMeisai.ActiveSheet.Cells[row, this.meisaiColumnIndex.ROW_DELETE_FLG].Text;
             var tehaiTorikeshiFlg = this.Spr_ShijishoMeisai.ActiveSheet.Cells[row, this.meisaiColumnIndex.TEHAI_TORIKESHI_FLG].Text;
             if (!string.IsNullOrEmpty(deleteFlg) && ("1").Equals(deleteFlg))
@@ -215,7 +215,7 @@ namespace DrawingManagementParking.Window
             {
                 this.Spr_ShijishoMeisai.ActiveSheet.Rows[row].BackColor = Color.Pink;
             }
-            else if (("*").Equals(superbillFlg))
+            else if (("*").Equals(rowAddFlg))
             {
                 //背景を黄色
                 this.Spr_ShijishoMeisai.ActiveSheet.Rows[row].BackColor = Color.LightYellow;

@@ -447,8 +447,8 @@ namespace DrawingManagementParking.Window
         private void ryuyou()
         {
             // 現在の内容を引き継いだコピー依頼画面を表示する
-            G8002PA_CopyRequest_N ggaid8002Form = new G8002PA_CopyRequest_N(header, meisai);
-            ggaid8002Form.ShowForm(null, true);
+            G8002PA_CopyRequest_N form = new G8002PA_CopyRequest_N(header, meisai);
+            form.ShowForm(null, true);
         }
         /// <summary>
         /// 選択したテンプレートを自動で呼び出すかを確認

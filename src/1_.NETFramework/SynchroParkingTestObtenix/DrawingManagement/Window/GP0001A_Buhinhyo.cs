@@ -282,13 +282,13 @@ namespace DrawingManagementParking.Window
                     ISheet sheet1 = workbook.GetSheetAt(0);
                     for (int i = koubanIdx; i <= sheet1.LastRowNum; i++)
                     {
-                        ICell cst = sheet1.GetRow(i)?.GetCell(1);
-                        if (cst == null)
+                        ICell cell = sheet1.GetRow(i)?.GetCell(1);
+                        if (cell == null)
                         {
                             continue;
                         }
-                        IFont font = cst.CellStyle.GetFont(workbook);
-                        if (string.IsNullOrWhiteSpace(cst.ToString()))
+                        IFont font = cell.CellStyle.GetFont(workbook);
+                        if (string.IsNullOrWhiteSpace(cell.ToString()))
                         {
                             ksLineList.Add(i);
                         }

@@ -225,12 +225,12 @@ namespace DrawingManagementParking.Window
         {
             try
             {
-                string samenam = "";
+                string hinmei = "";
                 string record_id = "";
                 if (!string.IsNullOrWhiteSpace(Txt_SekoKanriNo.Text))
                 {
-                    SearchHinmai(Txt_SekoKanriNo.Text, true, out samenam, out record_id);
-                    Lbl_SekoKanriName.Text = samenam;
+                    SearchHinmai(Txt_SekoKanriNo.Text, true, out hinmei, out record_id);
+                    Lbl_SekoKanriName.Text = hinmei;
                     MokurokuHeader.Rows[0][TBW_MOKUROKU_HEADER.SEKO_RECORD_ID.ToString()] = record_id;
                 }
                 else
@@ -254,12 +254,12 @@ namespace DrawingManagementParking.Window
         {
             try
             {
-                string samenam = "";
+                string hinmei = "";
                 string record_id = "";
                 if (!string.IsNullOrWhiteSpace(Txt_KikaiKanriNo.Text))
                 {
-                    SearchHinmai(Txt_KikaiKanriNo.Text, true, out samenam, out record_id);
-                    Lbl_KikaiKanriName.Text = samenam;
+                    SearchHinmai(Txt_KikaiKanriNo.Text, true, out hinmei, out record_id);
+                    Lbl_KikaiKanriName.Text = hinmei;
                     MokurokuHeader.Rows[0][TBW_MOKUROKU_HEADER.KIKAI_RECORD_ID.ToString()] = record_id;
                 }
                 else
@@ -283,12 +283,12 @@ namespace DrawingManagementParking.Window
         {
             try
             {
-                string samenam = "";
+                string hinmei = "";
                 string record_id = "";
                 if (!string.IsNullOrWhiteSpace(Txt_DenkiKanriNo.Text))
                 {
-                    SearchHinmai(Txt_DenkiKanriNo.Text, true, out samenam, out record_id);
-                    Lbl_DenkiKanriName.Text = samenam;
+                    SearchHinmai(Txt_DenkiKanriNo.Text, true, out hinmei, out record_id);
+                    Lbl_DenkiKanriName.Text = hinmei;
                     MokurokuHeader.Rows[0][TBW_MOKUROKU_HEADER.DENKI_RECORD_ID.ToString()] = record_id;
                 }
                 else
@@ -312,12 +312,12 @@ namespace DrawingManagementParking.Window
         {
             try
             {
-                string samenam = "";
+                string hinmei = "";
                 string record_id = "";
                 if (!string.IsNullOrWhiteSpace(Txt_KenchikuKanriNo.Text))
                 {
-                    SearchHinmai(Txt_KenchikuKanriNo.Text, true, out samenam, out record_id);
-                    Lbl_KenchikuKanriName.Text = samenam;
+                    SearchHinmai(Txt_KenchikuKanriNo.Text, true, out hinmei, out record_id);
+                    Lbl_KenchikuKanriName.Text = hinmei;
                     MokurokuHeader.Rows[0][TBW_MOKUROKU_HEADER.KENCHIKU_RECORD_ID.ToString()] = record_id;
                 }
                 else
@@ -341,12 +341,12 @@ namespace DrawingManagementParking.Window
         {
             try
             {
-                string samenam = "";
+                string hinmei = "";
                 string record_id = "";
                 if (!string.IsNullOrWhiteSpace(Txt_ManualKanriNo.Text))
                 {
-                    SearchHinmai(Txt_ManualKanriNo.Text, true, out samenam, out record_id);
-                    Lbl_ManualKanriName.Text = samenam;
+                    SearchHinmai(Txt_ManualKanriNo.Text, true, out hinmei, out record_id);
+                    Lbl_ManualKanriName.Text = hinmei;
                     MokurokuHeader.Rows[0][TBW_MOKUROKU_HEADER.MANUAL_RECORD_ID.ToString()] = record_id;
                 }
                 else
@@ -647,18 +647,18 @@ namespace DrawingManagementParking.Window
                 Txt_ManualKanriNo.Text = MokurokuHeader.Rows[0][TBW_MOKUROKU_HEADER.MANUAL_KANRI_NO.ToString()].ToString();
                 Txt_Tokki.Text = MokurokuHeader.Rows[0][TBW_MOKUROKU_HEADER.TOKKI_JIKO.ToString()].ToString();
                 
-                string samenam = "";
+                string hinmei = "";
                 string record_id = "";
-                SearchHinmai(Txt_SekoKanriNo.Text, false, out samenam, out record_id);
-                Lbl_SekoKanriName.Text = samenam;
-                SearchHinmai(Txt_KikaiKanriNo.Text, false, out samenam, out record_id);
-                Lbl_KikaiKanriName.Text = samenam;
-                SearchHinmai(Txt_DenkiKanriNo.Text, false, out samenam, out record_id);
-                Lbl_DenkiKanriName.Text = samenam;
-                SearchHinmai(Txt_KenchikuKanriNo.Text, false, out samenam, out record_id);
-                Lbl_KenchikuKanriName.Text = samenam;
-                SearchHinmai(Txt_ManualKanriNo.Text, false, out samenam, out record_id);
-                Lbl_ManualKanriName.Text = samenam;
+                SearchHinmai(Txt_SekoKanriNo.Text, false, out hinmei, out record_id);
+                Lbl_SekoKanriName.Text = hinmei;
+                SearchHinmai(Txt_KikaiKanriNo.Text, false, out hinmei, out record_id);
+                Lbl_KikaiKanriName.Text = hinmei;
+                SearchHinmai(Txt_DenkiKanriNo.Text, false, out hinmei, out record_id);
+                Lbl_DenkiKanriName.Text = hinmei;
+                SearchHinmai(Txt_KenchikuKanriNo.Text, false, out hinmei, out record_id);
+                Lbl_KenchikuKanriName.Text = hinmei;
+                SearchHinmai(Txt_ManualKanriNo.Text, false, out hinmei, out record_id);
+                Lbl_ManualKanriName.Text = hinmei;
             }
 
             /* 図面管理情報設定 */

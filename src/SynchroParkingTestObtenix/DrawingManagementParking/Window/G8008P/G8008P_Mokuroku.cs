@@ -341,12 +341,12 @@ namespace DrawingManagementParking.Window
             checkMustInput();
 
             //■施工業者のチェック
-            string traderApleCodeResult = "";
-            string hinmaResult = "";
+            string hinmei = "";
+            string recordId = "";
             if (Txt_SekoKanriNo.Text != "")
             {
-                SearchHinmai(Txt_SekoKanriNo.Text, false, out traderApleCodeResult, out hinmaResult);
-                if (hinmaResult == "")
+                SearchHinmai(Txt_SekoKanriNo.Text, false, out hinmei, out recordId);
+                if (recordId == "")
                 {
                     Txt_SekoKanriNo.SetErrorColor();
                     Txt_SekoKanriNo.Focus();
@@ -357,8 +357,8 @@ namespace DrawingManagementParking.Window
             //■機械のチェック
             if (Txt_KikaiKanriNo.Text != "")
             {
-                SearchHinmai(Txt_KikaiKanriNo.Text, false, out traderApleCodeResult, out hinmaResult);
-                if (hinmaResult == "")
+                SearchHinmai(Txt_KikaiKanriNo.Text, false, out hinmei, out recordId);
+                if (recordId == "")
                 {
                     Txt_KikaiKanriNo.SetErrorColor();
                     Txt_KikaiKanriNo.Focus();
@@ -369,8 +369,8 @@ namespace DrawingManagementParking.Window
             //■電気のチェック
             if (Txt_DenkiKanriNo.Text != "")
             {
-                SearchHinmai(Txt_DenkiKanriNo.Text, false, out traderApleCodeResult, out hinmaResult);
-                if (hinmaResult == "")
+                SearchHinmai(Txt_DenkiKanriNo.Text, false, out hinmei, out recordId);
+                if (recordId == "")
                 {
                     Txt_DenkiKanriNo.SetErrorColor();
                     Txt_DenkiKanriNo.Focus();
@@ -381,8 +381,8 @@ namespace DrawingManagementParking.Window
             //■建築のチェック
             if (Txt_KenchikuKanriNo.Text != "")
             {
-                SearchHinmai(Txt_KenchikuKanriNo.Text, false, out traderApleCodeResult, out hinmaResult);
-                if (hinmaResult == "")
+                SearchHinmai(Txt_KenchikuKanriNo.Text, false, out hinmei, out recordId);
+                if (recordId == "")
                 {
                     Txt_KenchikuKanriNo.SetErrorColor();
                     Txt_KenchikuKanriNo.Focus();
@@ -393,8 +393,8 @@ namespace DrawingManagementParking.Window
             //■取扱説明書のチェック
             if (Txt_ManualKanriNo.Text != "")
             {
-                SearchHinmai(Txt_ManualKanriNo.Text, false, out traderApleCodeResult, out hinmaResult);
-                if (hinmaResult == "")
+                SearchHinmai(Txt_ManualKanriNo.Text, false, out hinmei, out recordId);
+                if (recordId == "")
                 {
                     Txt_ManualKanriNo.SetErrorColor();
                     Txt_ManualKanriNo.Focus();

@@ -577,7 +577,7 @@ namespace DrawingManagementParking.Window
             int row;
 
             //選択した行のインデックスを格納
-            var indecies = new List<string>();
+            var indices = new List<string>();
 
             //選択行分ループ
             foreach (CellRange range in ranges)
@@ -587,16 +587,16 @@ namespace DrawingManagementParking.Window
                     row = range.Row + i;
 
                     //選択行のインデックスを格納
-                    indecies.Add(row.ToString());
+                    indices.Add(row.ToString());
                 }
             }
 
             //重複時を除外
-            string[] uniqueIndecy = DmsCommand.RemoveDuplication(indecies.ToArray(), false, false);
-            fnc.SetZubanZokuseiInfoList(uniqueIndecy, isFileImport);
+            string[] uniqueIndices = DmsCommand.RemoveDuplication(indices.ToArray(), false, false);
+            fnc.SetZubanZokuseiInfoList(uniqueIndices, isFileImport);
 
             //図番属性再取得
-            foreach (string index in uniqueIndecy)
+            foreach (string index in uniqueIndices)
             {
                 int tmpindex = Convert.ToInt32(index);
 

@@ -453,7 +453,7 @@ namespace DrawingManagementParking.Window
             //保存時にチェックで存在しない図番（数量#を取り除く）を抽出、更新の場合はメッセージを出す
             if (isUpdate)
             {
-                var zubanNotkens = new List<string>();
+                var zubanErr = new List<string>();
                 var zubanSagyoErr = new List<string>();
                 var meisaiErrors = new List<string>();
 
@@ -491,9 +491,9 @@ namespace DrawingManagementParking.Window
                             if (string.IsNullOrEmpty(sagyo))
                             {
                                 var sagyoErrorValue = zuban;
-                                if (!(zubanNotkens.Contains(sagyoErrorValue)))
+                                if (!(zubanErr.Contains(sagyoErrorValue)))
                                 {
-                                    zubanNotkens.Add(sagyoErrorValue);
+                                    zubanErr.Add(sagyoErrorValue);
                                 }
                             }
                             else
@@ -517,9 +517,9 @@ namespace DrawingManagementParking.Window
                     return (false);
                 }
 
-                if (zubanNotkens.Count > 0)
+                if (zubanErr.Count > 0)
                  {
-                     var message = "   " + string.Join("\r   ", zubanNotkens) + "\r";
+                     var message = "   " + string.Join("\r   ", zubanErr) + "\r";
 
                      if (DMSMessageBox.ShowMessage("QS0003", message) == DialogResult.No)
                      {

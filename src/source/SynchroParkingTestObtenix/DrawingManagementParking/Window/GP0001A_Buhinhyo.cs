@@ -46,22 +46,22 @@ namespace DrawingManagementParking.Window
             }
             Directory.CreateDirectory(Path.GetDirectoryName(headerFilePath));
 
-            using (DmsWebRequest webem = new DmsWebRequest(this))
+            using (DmsWebRequest req = new DmsWebRequest(this))
             {
                 // ヘッダー取得
                 DataTable headerDt = ScreenToData_Header(false);
                 DataTable kaiteiDt = ScreenToData_Kaitei();
                 DataTable meisaiDt = ScreenToData_Meisai();
 
-                webem.ProcId = ProcDefine.他;
-                webem.WebAPI = WebAPIDefine.SaveHintsho;
-                webem.SetParams(SAVE_REQ_PARAMS.ProcType.ToString(), "PDF");
-                webem.SetParams(SAVE_REQ_PARAMS.DisplayKaiteiNo.ToString(), this.displayKaiteiNo);
-                webem.SetParams(SAVE_REQ_PARAMS.Header.ToString(), headerDt);
-                webem.SetParams(SAVE_REQ_PARAMS.Kaitei.ToString(), kaiteiDt);
-                webem.SetParams(SAVE_REQ_PARAMS.Meisai.ToString(), meisaiDt);
+                req.ProcId = ProcDefine.他;
+                req.WebAPI = WebAPIDefine.SaveHintsho;
+                req.SetParams(SAVE_REQ_PARAMS.ProcType.ToString(), "PDF");
+                req.SetParams(SAVE_REQ_PARAMS.DisplayKaiteiNo.ToString(), this.displayKaiteiNo);
+                req.SetParams(SAVE_REQ_PARAMS.Header.ToString(), headerDt);
+                req.SetParams(SAVE_REQ_PARAMS.Kaitei.ToString(), kaiteiDt);
+                req.SetParams(SAVE_REQ_PARAMS.Meisai.ToString(), meisaiDt);
 
-                Task<bool> ret = webem.DoDownload(Path.GetDirectoryName(headerFilePath));
+                Task<bool> ret = req.DoDownload(Path.GetDirectoryName(headerFilePath));
                 if (!ret.Result)
                 {
                     return result;

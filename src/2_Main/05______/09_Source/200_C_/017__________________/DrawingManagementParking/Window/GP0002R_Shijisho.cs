@@ -319,7 +319,7 @@ namespace DrawingManagementParking.Window
         /// </summary>
         private void ChangeBackColorMaisaiSpread(int row)
         {
-            var kumizuOutFlg = Spr_ShijishoMeisai.ActiveSheet.Cells[row, meisaiColumnIndex.ROW_ADD_FLG_VIEW].Text;
+            var rowAddFlg = Spr_ShijishoMeisai.ActiveSheet.Cells[row, meisaiColumnIndex.ROW_ADD_FLG_VIEW].Text;
             var deleteFlg = Spr_ShijishoMeisai.ActiveSheet.Cells[row, meisaiColumnIndex.ROW_DELETE_FLG].Text;
             var tehaiTorikeshiFlg = Spr_ShijishoMeisai.ActiveSheet.Cells[row, meisaiColumnIndex.TEHAI_TORIKESHI_FLG].Text;
             if (!string.IsNullOrEmpty(deleteFlg) && "1".Equals(deleteFlg))
@@ -331,7 +331,7 @@ namespace DrawingManagementParking.Window
             {
                 Spr_ShijishoMeisai.ActiveSheet.Rows[row].BackColor = Color.Pink;
             }
-            else if ("*".Equals(kumizuOutFlg))
+            else if ("*".Equals(rowAddFlg))
             {
                 //追加行
                 Spr_ShijishoMeisai.ActiveSheet.Rows[row].BackColor = Color.LightYellow;
