@@ -557,7 +557,7 @@ namespace DrawingManagementParking.Window
                         pdffile.RECORD_NAME = recordName;
 
                         await Task.Yield();
-                        ( (DmsCommandParking)(object)DmsCommand.GetInstance() ).OpenDisplayableRefFile( this, pdffile, false );
+                        ( (DmsCommandParking)DmsCommand.GetInstance() ).OpenDisplayableRefFile( this, pdffile, false );
                     }
                     
                 } 

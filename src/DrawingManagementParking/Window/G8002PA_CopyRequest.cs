@@ -419,7 +419,7 @@ namespace DrawingManagementParking.Window
 
                     if (pages >= this.warningPageNum)
                     {
-                        if ((int)DrawingManagementCommon.DMSMessageBox.ShowMessage("QP0015", pages.ToString()) != (int)DialogResult.Yes)
+                        if (DrawingManagementCommon.DMSMessageBox.ShowMessage("QP0015", pages.ToString()) != DialogResult.Yes)
                         {
                             return;
                         }
@@ -566,7 +566,7 @@ namespace DrawingManagementParking.Window
 
             // 確認メッセージ
             LabelId labelId = string.IsNullOrEmpty(this.Cmb_CallSetting.SelectedValue.ToString()) ? LabelId.Lbl_Toroku : LabelId.Lbl_Koshin;
-            if ((int)DMSMessageBox.ShowMessage("Q0002", this.Cmb_CallSetting.Text, DmsLanguage.GetText(labelId)) != (int)DialogResult.Yes)
+            if (DMSMessageBox.ShowMessage("Q0002", this.Cmb_CallSetting.Text, DmsLanguage.GetText(labelId)) != DialogResult.Yes)
             {
                 return;
             }
@@ -631,7 +631,7 @@ namespace DrawingManagementParking.Window
         private void delTmplate()
         {
             // 確認メッセージを表示
-            if ((int)DrawingManagementCommon.DMSMessageBox.ShowMessage("Q0002", this.Cmb_CallSetting.Text, DmsLanguage.GetText(LabelId.Lbl_SakuJo)) != (int)DialogResult.Yes)
+            if (DrawingManagementCommon.DMSMessageBox.ShowMessage("Q0002", this.Cmb_CallSetting.Text, DmsLanguage.GetText(LabelId.Lbl_SakuJo)) != DialogResult.Yes)
             {
                 return;
             }

@@ -207,7 +207,7 @@ namespace DrawingManagementParking.Window
             this.receiveRecordId = string.IsNullOrEmpty(recordId) ? null : recordId;
             this.GamenId = DmsCommonConstValue.FormId.GP0001R_BUHINHYO_EDIT_R;
             this.ImgMinus = Properties.Resources.minus;
-            this.cmd = (DrawingManagementParking.Common.DmsCommandParking)(object)DrawingManagement.Common.DmsCommand.GetInstance();
+            this.cmd = (DrawingManagementParking.Common.DmsCommandParking)DrawingManagement.Common.DmsCommand.GetInstance();
         }
 
         /// <summary>親フォームから引き継いだ図面ID</summary>

@@ -806,7 +806,7 @@ namespace DrawingManagementParking.Window
                         File.Move(mainFilePathRaw, prePath);
                     }
                     //改訂前後を見るプレビューをそのまま見る
-                    ((DmsCommandParking)(object)DmsCommand.GetInstance()).OpenDisplayableRefFile(this, pdffile, false);
+                    ((DmsCommandParking)DmsCommand.GetInstance()).OpenDisplayableRefFile(this, pdffile, false);
                 }
                 else
                 {
