@@ -547,10 +547,10 @@ namespace DrawingManagementParking.Window
                     var wkSheet = Spr_Result.ActiveSheet;
                     if( wkSheet.GetCellType( e.Row, e.Column ) is HyperLinkCellType )
                     {
-                        var recordId = wkSheet.Cells[e.Row, colIdx_RECORD_ID].Text.ToString();
+                        var recordId = wkSheet.Cells[e.Row, colIdx_RECORD_ID].Text;
                         if( string.IsNullOrEmpty( recordId ) ) return;
-                        var kaiteiNo = Convert.ToInt32( wkSheet.Cells[e.Row, colIdx_KAITEI_NO].Text.ToString() );
-                        string recordName = wkSheet.Cells[e.Row, colIdx_Zuban].Text.ToString();
+                        var kaiteiNo = Convert.ToInt32( wkSheet.Cells[e.Row, colIdx_KAITEI_NO].Text );
+                        string recordName = wkSheet.Cells[e.Row, colIdx_Zuban].Text;
                         pdffile = new DmsRecordFile();
                         pdffile.RECORD_ID = recordId;
                         pdffile.KAITEI_NO = kaiteiNo;

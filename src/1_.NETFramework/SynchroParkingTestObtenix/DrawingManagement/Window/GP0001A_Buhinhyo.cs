@@ -477,14 +477,14 @@ namespace DrawingManagementParking.Window
                     {
                         return;
                     }
-                    string recordId = wkSheet.Cells[e.Row, colIdx_RECORD_ID].Text.ToString();
+                    string recordId = wkSheet.Cells[e.Row, colIdx_RECORD_ID].Text;
                     if (string.IsNullOrEmpty(recordId))
                     {
                         return;
                     }
 
-                    int kaiteiNo = Convert.ToInt32(wkSheet.Cells[e.Row, colIdx_KAITEI_NO].Text.ToString());
-                    string recordName = wkSheet.Cells[e.Row, colIdx_Zuban].Text.ToString();
+                    int kaiteiNo = Convert.ToInt32(wkSheet.Cells[e.Row, colIdx_KAITEI_NO].Text);
+                    string recordName = wkSheet.Cells[e.Row, colIdx_Zuban].Text;
 
                     // 渡すDTO作成
                     DmsRecordFile pdffile = new DmsRecordFile();
