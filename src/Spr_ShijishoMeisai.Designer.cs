@@ -213,11 +213,11 @@ namespace DrawingManagementParking.Window {
 
                 // 図番が存在しない場合は
                 // 図番型式の半角英数字記号チェック
-                string tmpTuban = fnc.GetCellText(row, meisaiColumnIndex.ZUBAN);
+                string tmpZuban = fnc.GetCellText(row, meisaiColumnIndex.ZUBAN);
                 string tmpKatashiki = fnc.GetCellText(row, meisaiColumnIndex.KATASHIKI);
 
                 if (isCheckIn) {
-                    if (string.IsNullOrWhiteSpace(tmpTuban) && !string.IsNullOrWhiteSpace(tmpKatashiki)) {
+                    if (string.IsNullOrWhiteSpace(tmpZuban) && !string.IsNullOrWhiteSpace(tmpKatashiki)) {
                         validateSpreadHalfAlphaNumberKigou(Spr_ShijishoMeisai, row, meisaiColumnIndex.KATASHIKI, DrawingManagementCommon.Lang.DmsLanguage.GetText(LabelId.F80301_Label41));
                     }
                 }
