@@ -501,7 +501,7 @@ namespace DrawingManagementParking.Window
                 r[TBW_SHIJISHO_MEISAI.MEISAI_NO.ToString()] = GetMaxValue(dt, null, TBW_SHIJISHO_MEISAI.MEISAI_NO.ToString()) + 1;
                 r[TBW_SHIJISHO_MEISAI.ROW_DEL_FLG.ToString()] = "0";
                 r[TBW_SHIJISHO_MEISAI.ROW_ADD_FLG.ToString()] = "1";
-                r[ShijishoCommonFunc.SHIJISHO_MEISAI.ROW_ADD_FLG_VIEW.ToString()] = "*";
+                r[ShijishoCommonFunc.SHIJISHO_MEISAI.ROW_ADD_FLG_VIEW.ToString()] = ShijishoCommonFunc.ROW_ADD_VIEW_STRING;
                 //手配取消フラグ
                 r[TBW_SHIJISHO_MEISAI.TEHAI_TORIKESHI_FLG.ToString()] = "0";
                 r[ShijishoCommonFunc.SHIJISHO_MEISAI.SORT_NO_GAMEN.ToString()] = i + 100000;

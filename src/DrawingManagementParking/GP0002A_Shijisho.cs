@@ -35,7 +35,7 @@ namespace DrawingManagementParking.Window
             firstRow[TBW_SHIJISHO_MEISAI.MEISAI_NO.ToString()] = GetMaxValue(dataTable, null, TBW_SHIJISHO_MEISAI.MEISAI_NO.ToString()) + 1;
             firstRow[TBW_SHIJISHO_MEISAI.ROW_DEL_FLG.ToString()] = "0";
             firstRow[TBW_SHIJISHO_MEISAI.ROW_ADD_FLG.ToString()] = "1";
-            firstRow[SHIJISHO_MEISAI.ROW_ADD_FLG_VIEW.ToString()] = "*";
+            firstRow[SHIJISHO_MEISAI.ROW_ADD_FLG_VIEW.ToString()] = ROW_ADD_VIEW_STRING;
             firstRow[TBW_SHIJISHO_MEISAI.TEHAI_TORIKESHI_FLG.ToString()] = "0";
             if (dataTable.Rows.Count == 0)
             {

@@ -215,7 +215,7 @@ namespace DrawingManagementParking.Window
             {
                 this.Spr_ShijishoMeisai.ActiveSheet.Rows[row].BackColor = Color.Pink;
             }
-            else if (("*").Equals(rowAddFlg))
+            else if (ShijishoCommonFunc.ROW_ADD_VIEW_STRING.Equals(rowAddFlg))
             {
                 //背景を黄色
                 this.Spr_ShijishoMeisai.ActiveSheet.Rows[row].BackColor = Color.LightYellow;

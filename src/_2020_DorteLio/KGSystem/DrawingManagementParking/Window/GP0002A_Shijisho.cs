@@ -251,7 +251,7 @@ namespace DrawingManagementParking.Window
                             // 行追加フラグ
                             row[TBW_SHIJISHO_MEISAI.ROW_ADD_FLG.ToString()] = "1";
                             // 行追加フラグ画面表示用
-                            row[ShijishoCommonFunc.SHIJISHO_MEISAI.ROW_ADD_FLG_VIEW.ToString()] = "*";
+                            row[ShijishoCommonFunc.SHIJISHO_MEISAI.ROW_ADD_FLG_VIEW.ToString()] = ShijishoCommonFunc.ROW_ADD_VIEW_STRING;
                             // 手配取消フラグ
                             row[TBW_SHIJISHO_MEISAI.TEHAI_TORIKESHI_FLG.ToString()] = "0";
                             // 画面に表示している順番

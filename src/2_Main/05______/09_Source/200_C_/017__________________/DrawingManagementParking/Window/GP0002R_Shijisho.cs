@@ -331,7 +331,7 @@ namespace DrawingManagementParking.Window
             {
                 Spr_ShijishoMeisai.ActiveSheet.Rows[row].BackColor = Color.Pink;
             }
-            else if ("*".Equals(rowAddFlg))
+            else if (ROW_ADD_VIEW_STRING.Equals(rowAddFlg))
             {
                 //追加行
                 Spr_ShijishoMeisai.ActiveSheet.Rows[row].BackColor = Color.LightYellow;
