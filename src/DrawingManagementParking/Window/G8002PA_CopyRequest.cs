@@ -229,8 +229,8 @@ namespace DrawingManagementParking.Window
 
                     case "Btn_Regist":
                         //登録ボタン
-                        FarPoint.Win.Spread.SheetView sheetHeader = this.Spr_Detail.ActiveSheet;
-                        this.fnc.resetErrorColor(sheetHeader, this.colIdxList);
+                        FarPoint.Win.Spread.SheetView sheet = this.Spr_Detail.ActiveSheet;
+                        this.fnc.resetErrorColor(sheet, this.colIdxList);
                         this.regist();
                         break;
                     case "Btn_Check":

@@ -30,7 +30,7 @@ namespace DrawingManagementParking.Window
             SheetView sheet = Spr_Detail.ActiveSheet;
             try
             {
-                DataTable dtBuhinche;
+                DataTable dtBuhinCheck;
                 if (isNeedConfirm)
                 {
                     // 事前確認
@@ -59,9 +59,9 @@ namespace DrawingManagementParking.Window
                     return ret;
                 }
                 // 部品照合実行
-                if (fnc.getZubanData(this, header, meisai, fnc.getZubanDistinct(meisai), out dtBuhinche))
+                if (fnc.getZubanData(this, header, meisai, fnc.getZubanDistinct(meisai), out dtBuhinCheck))
                 {
-                    foreach (DataRow item in dtBuhinche.Rows)
+                    foreach (DataRow item in dtBuhinCheck.Rows)
                     {
                         if ("1" == item["DL_FLG"].ToString())
                         {
@@ -85,7 +85,7 @@ namespace DrawingManagementParking.Window
                     }
 
                     // 部品照合画面の表示
-                    setBuhinCheckInfo(dtBuhinche);
+                    setBuhinCheckInfo(dtBuhinCheck);
 
                     ret = true;
                 }
