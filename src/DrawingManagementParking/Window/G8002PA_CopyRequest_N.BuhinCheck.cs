@@ -30,7 +30,7 @@ namespace DrawingManagementParking.Window
             SheetView sheet = Spr_Detail.ActiveSheet;
             try
             {
-                DataTable dtBuhinche;
+                DataTable dtBuhinCheck;
                 if (isNeedConfirm)
                 {
                     // 事前確認
@@ -59,9 +59,9 @@ namespace DrawingManagementParking.Window
                     return ret;
                 }
                 // 部品照合実行
-                if (fnc.getZubanData(this, header, meisai, fnc.getZubanDistinct(meisai), out dtBuhinche))
+                if (fnc.getZubanData(this, header, meisai, fnc.getZubanDistinct(meisai), out dtBuhinCheck))
                 {
-                    foreach (DataRow item in dtBuhinche.Rows)
+                    foreach (DataRow item in dtBuhinCheck.Rows)
                     {
                         if ("1" == item["DL_FLG"].ToString())
                         {
@@ -85,7 +85,7 @@ namespace DrawingManagementParking.Window
                     }
 
                     // 部品照合画面の表示
-                    setBuhinCheckInfo(dtBuhinche);
+                    setBuhinCheckInfo(dtBuhinCheck);
 
                     ret = true;
                 }
@@ -447,8 +447,8 @@ namespace DrawingManagementParking.Window
         private void ryuyou()
         {
             // 現在の内容を引き継いだコピー依頼画面を表示する
-            G8002PA_CopyRequest_N ggaid8002Form = new G8002PA_CopyRequest_N(header, meisai);
-            ggaid8002Form.ShowForm(null, true);
+            G8002PA_CopyRequest_N form = new G8002PA_CopyRequest_N(header, meisai);
+            form.ShowForm(null, true);
         }
         /// <summary>
         /// 選択したテンプレートを自動で呼び出すかを確認

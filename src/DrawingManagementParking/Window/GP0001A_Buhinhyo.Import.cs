@@ -282,13 +282,13 @@ namespace DrawingManagementParking.Window
                     ISheet sheet1 = workbook.GetSheetAt(0);
                     for (int i = koubanIdx; i <= sheet1.LastRowNum; i++)
                     {
-                        ICell cst = sheet1.GetRow(i)?.GetCell(1);
-                        if (cst == null)
+                        ICell cell = sheet1.GetRow(i)?.GetCell(1);
+                        if (cell == null)
                         {
                             continue;
                         }
-                        IFont font = cst.CellStyle.GetFont(workbook);
-                        if (string.IsNullOrWhiteSpace(cst.ToString()))
+                        IFont font = cell.CellStyle.GetFont(workbook);
+                        if (string.IsNullOrWhiteSpace(cell.ToString()))
                         {
                             ksLineList.Add(i);
                         }
@@ -477,14 +477,14 @@ namespace DrawingManagementParking.Window
                     {
                         return;
                     }
-                    string recordId = wkSheet.Cells[e.Row, colIdx_RECORD_ID].Text.ToString();
+                    string recordId = wkSheet.Cells[e.Row, colIdx_RECORD_ID].Text;
                     if (string.IsNullOrEmpty(recordId))
                     {
                         return;
                     }
 
-                    int kaiteiNo = Convert.ToInt32(wkSheet.Cells[e.Row, colIdx_KAITEI_NO].Text.ToString());
-                    string recordName = wkSheet.Cells[e.Row, colIdx_Zuban].Text.ToString();
+                    int kaiteiNo = Convert.ToInt32(wkSheet.Cells[e.Row, colIdx_KAITEI_NO].Text);
+                    string recordName = wkSheet.Cells[e.Row, colIdx_Zuban].Text;
 
                     // 渡すDTO作成
                     DmsRecordFile pdffile = new DmsRecordFile();
