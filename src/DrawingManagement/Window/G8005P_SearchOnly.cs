@@ -481,12 +481,12 @@ namespace DrawingManagement.Window
                 {
                     if (Rdb_Kuko.Checked)
                     {
-                        productKbn = "R";
+                        productKbn = "K";
                         sheetDataKbnList[this.sheetName] = "K";
                     }
                     else if (Rdb_Ritchu.Checked)
                     {
-                        productKbn = "K";
+                        productKbn = "R";
                         sheetDataKbnList[this.sheetName] = "R";
                     }
 

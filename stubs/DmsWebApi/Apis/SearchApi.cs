@@ -73,11 +73,11 @@ namespace DmsWebApi.Apis {
     }
 
     /// <summary>
-    /// GET_SEARCH_RANGE: 画面は空港を選ぶと Datakbn "R"、立駐で "K" を送る（除くデータ区分）。
-    /// 検索範囲（SearchRange）は、パーキングのデータ区分（K / R）のうち Datakbn 以外のもの。
+    /// GET_SEARCH_RANGE: 画面は空調を選ぶと Datakbn "K"、立駐で "R" を送る。
+    /// 検索範囲（SearchRange）は、パーキングのデータ区分（K / R）のうち Datakbn のもの。
     /// </summary>
-    public static string SearchRange(string excludedKbn) =>
-      string.Join(",", new[] { "K", "R" }.Where(k => k != excludedKbn));
+    public static string SearchRange(string kbn) =>
+      string.Join(",", new[] { "K", "R" }.Where(k => k == kbn));
 
     // ---------- 検索 ----------
 
