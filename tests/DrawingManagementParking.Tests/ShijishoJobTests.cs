@@ -247,6 +247,37 @@ namespace DrawingManagementParking.Tests
         }
 
         [Test]
+        public void SheetA_OrderRequestTakenByAnotherSheet_ImportedOnceTheUserAgrees()
+        {
+            using (var user = new UserActions(f => { }))
+            using (var askedAgain = new Timer { Interval = 10 })
+            {
+                // asked a second time, the user answers no (the request is not repeated without end)
+                bool again = false;
+                int before = int.MaxValue;
+                askedAgain.Tick += (s, e) =>
+                {
+                    var box = Application.OpenForms.OfType<DMSMessageBox.MessageForm>().FirstOrDefault(f => f.Visible);
+                    if (box == null || !user.Messages.Skip(before).Any(m => m.Contains("QS0001")) || !box.Controls["Lbl_Message"].Text.Contains("QS0001")) return;
+                    again = true;
+                    ((Button)box.CancelButton).PerformClick();
+                };
+                askedAgain.Start();
+                var first = NumberedSheetA(user);
+                first.ImportSiyo("0", "S24-0215", "", "", "2026/12/01", "", "", "", "0001", "");
+                Click(first, "Btn_TempSave");
+                first.Close();
+                var frm = NumberedSheetA(user);
+                before = user.Messages.Count;
+                frm.ImportSiyo("0", "S24-0215", "", "", "2026/12/01", "", "", "", "0001", "");
+                Assert.That(again, Is.False, "asked once");
+                Assert.That(user.Messages.Skip(before).Count(m => m.Contains("QS0001")), Is.EqualTo(1), string.Join(" / ", user.Messages));
+                SheetView sheet = Ctl<DmsSpread>(frm, "Spr_ShijishoMeisai").ActiveSheet;
+                Assert.That(sheet.Cells[0, Column(sheet, H_ZUBAN)].Text, Is.EqualTo("DA-1003"));
+            }
+        }
+
+        [Test]
         public void SheetA_AttachedWorkbook_RegisterRefusedUntilThePreviewWasMade()
         {
             string workbook = PartsListTests.PartsListWorkbook(("DA-1001", "昇降フレーム", "SS400", "1"));
@@ -407,7 +438,7 @@ namespace DrawingManagementParking.Tests
             Assert.That(id, Is.Empty);
             Post(WebAPIDefine.ShiijiShoAPI, "SIYO_IMPORT", new Dictionary<string, object> { ["Sakuban"] = "S24-0215", ["SeqNo"] = "0001", ["ShijishoNo"] = "OTHER" }, out id);
             Assert.That(id, Is.EqualTo("QS0001"));
-            res = Post(WebAPIDefine.ShiijiShoAPI, "SIYO_IMPORT", new Dictionary<string, object> { ["Sakuban"] = "S24-0215", ["SeqNo"] = "0001", ["ShijishoNo"] = "OTHER", ["warningOKFlg"] = "1" }, out id);
+            res = Post(WebAPIDefine.ShiijiShoAPI, "SIYO_IMPORT", new Dictionary<string, object> { ["Sakuban"] = "S24-0215", ["SeqNo"] = "0001", ["ShijishoNo"] = "OTHER", ["WarningOKFlg"] = "1" }, out id);
             Assert.That(id, Is.Empty);
             Post(WebAPIDefine.ShiijiShoAPI, "SIYO_IMPORT", new Dictionary<string, object> { ["Sakuban"] = "S24-0215", ["SeqNo"] = "0009" }, out id);
             Assert.That(id, Is.EqualTo("E0010"));

@@ -197,6 +197,7 @@ namespace DrawingManagementParking.Window
                 req.SetParams(ShijishoCommonFunc.REQ_SHIJI.BkName.ToString(), bkname);
                 req.SetParams(ShijishoCommonFunc.REQ_SHIJI.SeqNo.ToString(), seqno);
                 req.SetParams(ShijishoCommonFunc.REQ_SHIJI.Status.ToString(), tistatus);
+                req.SetParams(ShijishoCommonFunc.REQ_SHIJI.WarningOKFlg.ToString(), warningOKFlg);
                 req.SetParams(ShijishoCommonFunc.REQ_SHIJI.DATA_KBN, DataKbn);
                 bool res = req.DoPostAsync(false, "").Result;
 

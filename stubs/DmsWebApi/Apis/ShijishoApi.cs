@@ -408,7 +408,7 @@ namespace DmsWebApi.Apis {
 
     /// <summary>
     /// SIYO_IMPORT: Sakuban, SeqNo（手配依頼）→ OrderMeisai（TBT_TEHAI_IRAI_MEISAI のその依頼の明細、行番号順）。
-    /// 明細の無い依頼は E0010。同じ手配依頼を別の指示書が取り込み済みで、確認（warningOKFlg）前なら QS0001（取込済みの指示書番号）。
+    /// 明細の無い依頼は E0010。同じ手配依頼を別の指示書が取り込み済みで、確認（WarningOKFlg）前なら QS0001（取込済みの指示書番号）。
     /// </summary>
     private ApiResponse SiyoImport(ApiRequest req) {
       string sakuban = req.Param("Sakuban").Trim(), seqNo = req.Param("SeqNo").Trim();
@@ -419,7 +419,7 @@ namespace DmsWebApi.Apis {
       string self = req.Param("ShijishoNo");
       var other = store.Rows(HeaderTable).FirstOrDefault(h => DataStore.Get(h, "SAKUBAN") == sakuban
         && DataStore.Get(h, "TEHAISEQNO") == seqNo && DataStore.Get(h, "SHIJISHONO") != self);
-      if (other != null && req.Param("warningOKFlg") != "1") {
+      if (other != null && req.Param("WarningOKFlg") != "1") {
         return ApiResponse.Message(ConfirmImport, "手配依頼 " + sakuban + " " + seqNo + " は指示書 " + DataStore.Get(other, "SHIJISHONO") + " に取込済みです。取り込みますか？");
       }
       return new ApiResponse().Set("OrderMeisai", DataStore.ToTable(rows, OrderColumns));
