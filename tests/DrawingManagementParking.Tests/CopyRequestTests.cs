@@ -118,6 +118,19 @@ namespace DrawingManagementParking.Tests
                 SheetView sheet = ((DmsSpread)frm.Controls.Find("Spr_Detail", true)[0]).ActiveSheet;
                 Assert.That(Zubans(meisai), Is.EqualTo(new[] { "CP-SHIJI-001" }));
 
+                // 流用 of a work request issued earlier: the new request shows the kind and date it takes over
+                var header = Get<CopyRequestHeaderInfo>(frm, "header");
+                header.REQUEST_KBN = "作業依頼";
+                header.HAKKO_DATE = "2026/01/05 09:00:00";
+                Press(frm, "Btn_Ryuyou");
+                var reuse = Application.OpenForms.OfType<G8002PA_CopyRequest_N>().Single(f => f != frm && !f.IsDisposed);
+                Assert.That(Get<CopyRequestHeaderInfo>(reuse, "header").REQUEST_KBN, Is.EqualTo(header.REQUEST_KBN).And.Not.Empty);
+                Assert.That(((RadioButton)reuse.Controls.Find("Rad_IraiCopy", true)[0]).Checked, Is.EqualTo(header.REQUEST_KBN == "コピー依頼"));
+                Assert.That(((RadioButton)reuse.Controls.Find("Rad_IraiSagyo", true)[0]).Checked, Is.EqualTo(header.REQUEST_KBN == "作業依頼"));
+                Assert.That(reuse.Controls.Find("Txt_HakkoDate", true)[0].Text, Is.EqualTo(DateTime.Parse(header.HAKKO_DATE).ToString("yyyy/MM/dd")));
+                Assert.That(((Label)reuse.Controls.Find("Lbl_RecordName", true)[0]).Text, Is.Empty);
+                reuse.Close();
+
                 // expand the instruction sheet, then the parts list it holds (one level: the omitted drawing stays out)
                 sheet.SetActiveCell(0, 4);
                 Click(frm, "menuTenkaiShiji_Click");

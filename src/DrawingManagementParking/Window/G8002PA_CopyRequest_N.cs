@@ -55,35 +55,6 @@ namespace DrawingManagementParking.Window
         /// </summary>
         private void setHeaderBasic(bool isTemplateImport = false)
         {
-            //レコード名:コピー依頼番号
-            Lbl_RecordName.Text = header.COPY_REQUEST_NO;
-
-            //依頼状態の設定
-            Lbl_Status.Text = statusKbnList.Select("KOMOKU_ID = '" + header.IRAI_STATUS + "'")[0]["KOMOKU_NAME"].ToString();
-
-            //依頼区分
-            Rad_IraiCopy.Checked = ("コピー依頼" == header.REQUEST_KBN);
-            Rad_IraiSagyo.Checked = ("作業依頼" == header.REQUEST_KBN);
-            Rad_IraiRegist.Checked = ("登録依頼" == header.REQUEST_KBN);
-
-            //発行日の設定
-            if (!string.IsNullOrEmpty(header.HAKKO_DATE))
-            {
-                Txt_HakkoDate.Text = DateTime.Parse(header.HAKKO_DATE).ToString("yyyy/MM/dd");
-            }
-
-            //テンプレート取込以外の場合、指示書の情報をセット
-            if (!isTemplateImport)
-            {
-                if (!(string.IsNullOrWhiteSpace(_recordID_Shijisho) || string.IsNullOrWhiteSpace(_sagyo)))
-                {
-                    header.FUTAN_CODE = _sakuban?? string.Empty;
-                    header.SAKUBAN = _sakuban ?? string.Empty;
-                    header.PRODUCT_KBN_VALUE = _seihinKbn ?? string.Empty;
-                    header.BUSU_ALL = _haifuCnt;
-                }
-            }
-
             //流用時はヘッダーを初期化
             if (ryuyoFlg)
             {
@@ -117,6 +88,35 @@ namespace DrawingManagementParking.Window
                 header.SEIKYU_STATUS = "0";
                 header.BRAIN_NG_FLG = "0";
                 header.SUETSUKE_REMAIND_PAGE = 0;
+            }
+
+            //レコード名:コピー依頼番号
+            Lbl_RecordName.Text = header.COPY_REQUEST_NO;
+
+            //依頼状態の設定
+            Lbl_Status.Text = statusKbnList.Select("KOMOKU_ID = '" + header.IRAI_STATUS + "'")[0]["KOMOKU_NAME"].ToString();
+
+            //依頼区分
+            Rad_IraiCopy.Checked = ("コピー依頼" == header.REQUEST_KBN);
+            Rad_IraiSagyo.Checked = ("作業依頼" == header.REQUEST_KBN);
+            Rad_IraiRegist.Checked = ("登録依頼" == header.REQUEST_KBN);
+
+            //発行日の設定
+            if (!string.IsNullOrEmpty(header.HAKKO_DATE))
+            {
+                Txt_HakkoDate.Text = DateTime.Parse(header.HAKKO_DATE).ToString("yyyy/MM/dd");
+            }
+
+            //テンプレート取込以外の場合、指示書の情報をセット
+            if (!isTemplateImport)
+            {
+                if (!(string.IsNullOrWhiteSpace(_recordID_Shijisho) || string.IsNullOrWhiteSpace(_sagyo)))
+                {
+                    header.FUTAN_CODE = _sakuban?? string.Empty;
+                    header.SAKUBAN = _sakuban ?? string.Empty;
+                    header.PRODUCT_KBN_VALUE = _seihinKbn ?? string.Empty;
+                    header.BUSU_ALL = _haifuCnt;
+                }
             }
 
             //旧依頼から流用する項目

@@ -17,23 +17,6 @@ namespace DrawingManagementParking.Window
     {
         private void setHeaderBasic(bool isTemplateImport = false)
         {
-            Lbl_RecordName.Text = header.COPY_REQUEST_NO;
-            Lbl_Status.Text = statusKbnList.Select("KOMOKU_ID = '" + header.IRAI_STATUS + "'")[0]["KOMOKU_NAME"].ToString();
-
-            Rad_IraiCopy.Checked = "コピー依頼" == header.REQUEST_KBN;
-            Rad_IraiSagyo.Checked = "作業依頼" == header.REQUEST_KBN;
-
-            // 発行年月日
-            if (!string.IsNullOrEmpty(header.HAKKO_DATE))
-            {
-                Txt_HakkoDate.Text = DateTime.Parse(header.HAKKO_DATE).ToString("yyyy/MM/dd");
-            }
-            // 指示の場合
-            if (!isTemplateImport && !string.IsNullOrWhiteSpace(this._recordID_Shijisho) && !string.IsNullOrWhiteSpace(this._sagyo))
-            {
-                this.header.PRODUCT_KBN_VALUE = this._seihinKbn ?? string.Empty;
-                this.header.BUSU_ALL = this._haifuCnt;
-            }
             // 流用の場合
             if (ryuyoFlg)
             {
@@ -64,6 +47,23 @@ namespace DrawingManagementParking.Window
                 header.SEIKYU_STATUS = "0";
                 header.BRAIN_NG_FLG = "0";
                 header.SUETSUKE_REMAIND_PAGE = 0;
+            }
+            Lbl_RecordName.Text = header.COPY_REQUEST_NO;
+            Lbl_Status.Text = statusKbnList.Select("KOMOKU_ID = '" + header.IRAI_STATUS + "'")[0]["KOMOKU_NAME"].ToString();
+
+            Rad_IraiCopy.Checked = "コピー依頼" == header.REQUEST_KBN;
+            Rad_IraiSagyo.Checked = "作業依頼" == header.REQUEST_KBN;
+
+            // 発行年月日
+            if (!string.IsNullOrEmpty(header.HAKKO_DATE))
+            {
+                Txt_HakkoDate.Text = DateTime.Parse(header.HAKKO_DATE).ToString("yyyy/MM/dd");
+            }
+            // 指示の場合
+            if (!isTemplateImport && !string.IsNullOrWhiteSpace(this._recordID_Shijisho) && !string.IsNullOrWhiteSpace(this._sagyo))
+            {
+                this.header.PRODUCT_KBN_VALUE = this._seihinKbn ?? string.Empty;
+                this.header.BUSU_ALL = this._haifuCnt;
             }
 
            //////////////　以下は画面の初期表示設定
