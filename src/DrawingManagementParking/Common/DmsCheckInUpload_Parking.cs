@@ -209,7 +209,7 @@ namespace DrawingManagementParking.Common
         /// 変換ファイル取得
         /// </summary>
         /// <param name="recordIds">変換対象ファイルの識別子配列</param>
-        /// <returns>変換ファイル情報（通信失敗時は null）</returns>
+        /// <returns>変換ファイル情報（通信失敗時・メッセージが返った時は null）</returns>
         public DataTable GetConvertFileData(string[] recordIds, bool isCheckWork)
         {
             using (DmsWebRequest webClient = new DmsWebRequest(form))
@@ -242,9 +242,9 @@ namespace DrawingManagementParking.Common
                         //対象ファイルの一覧を取得
                         convFileList = webClient.DeserializeObject<System.Data.DataTable>(JSON_RES.TARGET_FILE_LIST.ToString());
                         convFileInfo = webClient.DeserializeObject<System.Data.DataTable>(JSON_RES.TARGET_FILE_INFO.ToString());
-                    }
 
-                    return convFileList;
+                        return convFileList;
+                    }
                 }
             }
 

@@ -637,6 +637,10 @@ namespace DrawingManagementParking.Window
                     recordIds.Add(receiveRecordId);
 
                     DataTable convTarget = checkIn.GetConvertFileData(recordIds.ToArray(), true);
+                    if (convTarget == null)
+                    {
+                        return;
+                    }
                     if (convTarget.Rows.Count > 0)
                     {
                         //CAD<>PDFコンバートツールの存在チェック

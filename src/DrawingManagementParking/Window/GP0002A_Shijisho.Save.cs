@@ -68,6 +68,9 @@ namespace DrawingManagementParking.Window
 
                 // 変換ファイルが存在するか
                 var convFile = dbControl.GetConvertFileData(targetIds.ToArray(), true);
+                if (convFile == null) {
+                    return false;
+                }
                 if (convFile.Rows.Count > 0) {
 
                     // CADTOPDF Processが実行可能かチェック
