@@ -73,7 +73,7 @@ namespace DmsWebApi.Apis {
     }
 
     /// <summary>
-    /// GET_SEARCH_RANGE: 画面は空調を選ぶと Datakbn "K"、立駐で "R" を送る。
+    /// GET_SEARCH_RANGE: 画面は空港を選ぶと Datakbn "K"、立駐で "R" を送る。
     /// 検索範囲（SearchRange）は、パーキングのデータ区分（K / R）のうち Datakbn のもの。
     /// </summary>
     public static string SearchRange(string kbn) =>
